@@ -1,0 +1,5066 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Threading;
+using AppListInfo = libts.service.ios._AppListInfo;
+using BackupEditorContext = libts.service.ios.BackupEditorContext;
+using CColumn = libts.core.CColumn;
+using IOFilesInfo = libts.service.ios.IOFilesInfo;
+using ListFiles = libts.service.ios.ListFiles;
+using TSGuard = libts.core.TSGuard;
+using TSGuardLock = libts.core.TSGuardLock;
+
+internal unsafe partial class ModuleFunctions
+{
+	/// <summary>
+	/// Start-up progress for native initialization. The Reset* helpers below put it back to
+	/// NotStarted.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static b.Progress nativeProgress;
+
+	/// <summary>
+	/// Set to 1 by Interlocked.Exchange in DomainUnloadHandler, so the app-domain exit callbacks
+	/// run at most once even if the unload event fires more than once.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static int uninitializing;
+
+	[FixedAddressValueType]
+	internal static b.Progress vtableProgress;
+
+	/// <summary>
+	/// Nonzero once this app domain finished initialization. DomainUnloadHandler does nothing while
+	/// it is zero.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static int domainInitialized;
+
+	[FixedAddressValueType]
+	internal static b.Progress perProcessProgress;
+
+	[FixedAddressValueType]
+	internal static bool isDefaultDomain;
+
+	[FixedAddressValueType]
+	internal static b.Progress perDomainProgress;
+
+	/// <summary>
+	/// One past the last used slot of the app-domain exit list. Like __onexitbegin_app_domain, it
+	/// holds an EncodePointer value and must go through DecodePointer before it is dereferenced.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static delegate*<void>* __onexitend_app_domain;
+
+	/// <summary>
+	/// GCHandle of the object used as the monitor for the exit lists. Null means no lock has been
+	/// set up yet.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static void* lockHandle;
+
+	/// <summary>
+	/// Count of InitializeLock calls not yet matched by UninitializeLock. The lock is released only
+	/// when it drops to zero.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static int lockRefCount;
+
+	/// <summary>
+	/// Capacity of the app-domain exit list in 4-byte slots, not in bytes.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static uint __exit_list_size_app_domain;
+
+	/// <summary>
+	/// Start of the app-domain exit list, stored encoded with EncodePointer.
+	/// </summary>
+	[FixedAddressValueType]
+	internal static delegate*<void>* __onexitbegin_app_domain;
+
+	[DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
+	[SuppressUnmanagedCodeSecurity]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SecurityCritical]
+	public static extern void* DecodePointer(void* _Ptr);
+
+	[DllImport("KERNEL32.dll", EntryPoint = "EncodePointer")]
+	[SecurityCritical]
+	[SuppressUnmanagedCodeSecurity]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	public static extern void* EncodePointer(void* _Ptr);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern _Cvtvec* LocinfoGetCvt(std._Locinfo* p0, _Cvtvec* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern sbyte* LocinfoDays(std._Locinfo* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern sbyte* LocinfoMonths(std._Locinfo* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern ushort* LocinfoWideDays(std._Locinfo* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern ushort* LocinfoWideMonths(std._Locinfo* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void ColumnNativeDestroy(CColumn* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern CColumn* ColumnNativeCopy(CColumn* p0, CColumn* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _invalid_parameter_noinfo_noreturn();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint wcslen(char* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int __CxxQueryExceptionSize();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int __CxxDetectRethrow(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint strlen(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __ExceptionPtrDestroy(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void delete(void* p0, uint p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void RaiseStdError(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void ThrowBadAlloc();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __ExceptionPtrCopy(void* p0, void* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* @new(uint p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* memcpy(void* p0, void* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* calloc(uint p0, uint p1);
+
+	[DllImport("", EntryPoint = "_Mbrtowc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int _Mbrtowc(char* p0, sbyte* p1, uint p2, _Mbstatet* p3, _Cvtvec* p4);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void DeleteArray(void* p0, uint p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __std_exception_destroy(__std_exception_data* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern double atof(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int GetFileTime(void* p0, _FILETIME* p1, _FILETIME* p2, _FILETIME* p3);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* memset(void* p0, int p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern tm* _localtime64(long* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int CloseHandle(void* p0);
+
+	[DllImport("", EntryPoint = "_atoi64", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern long atoll(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* CreateFileA(sbyte* p0, uint p1, uint p2, _SECURITY_ATTRIBUTES* p3, uint p4, uint p5, void* p6);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* CreateFileW(char* p0, uint p1, uint p2, _SECURITY_ATTRIBUTES* p3, uint p4, uint p5, void* p6);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int SetFileTime(void* p0, _FILETIME* p1, _FILETIME* p2, _FILETIME* p3);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern std.nt* WideToNarrow(std.nt* p0, std.ol* p1, uint p2);
+
+	[DllImport("", EntryPoint = "GetProcessHeap", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* GetProcessHeap();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* HeapAlloc(void* p0, uint p1, uint p2);
+
+	[DllImport("", EntryPoint = "lstrcpyA", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern sbyte* lstrcpyA(sbyte* p0, sbyte* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int HeapFree(void* p0, uint p1, void* p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* memmove(void* p0, void* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint WhatsAppBackupOpen(void** p0, char* p1, int p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint WhatsAppBackupClose(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint WhatsAppBackupCommit(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint WhatsAppBackupSetOption(void* p0, int p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint WhatsAppBackupAddFile(void* p0, sbyte* p1, sbyte* p2, char* p3, libts.service.ios._WhatsAppBackupFileType p4);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint BackupEditorOpen(BackupEditorContext** p0, char* p1, int p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void BackupEditorRelease(BackupEditorContext* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint BackupEditorCommit(BackupEditorContext* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint BackupEditorAddFile(BackupEditorContext* p0, sbyte* p1, sbyte* p2, char* p3, libts.service.ios._BackupFileType p4);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint AppdataBackupOpen(void** p0, char* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint AppdataBackupCreate(void** p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint AppdataBackupClose(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint AppdataBackupSetOption(void* p0, int p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint AppdataBackupAddFile(void* p0, sbyte* p1, sbyte* p2, char* p3, libts.service.ios._AppdataBackupFileType p4);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern TSGuardLock* GuardLockConstruct(TSGuardLock* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GuardLockDestroy(TSGuardLock* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern TSGuard* GuardConstruct(TSGuard* p0, TSGuardLock* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GuardDestroy(TSGuard* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* malloc(uint p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void free(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* NewArray(uint p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern sbyte* strcpy(sbyte* p0, sbyte* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void DeleteArray(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void Sleep(uint p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern sbyte* NativeStrStr(sbyte* p0, sbyte* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GuardLockAcquire(TSGuardLock* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GuardLockRelease(TSGuardLock* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int atoi(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int strcmp(sbyte* p0, sbyte* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int heif2jpg(char* p0, char* p1, int p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int FreeLibrary(HINSTANCE__* p0);
+
+	[DllImport("", EntryPoint = "LoadLibraryW", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern HINSTANCE__* LoadLibraryW(char* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void NativeTrace(sbyte* p0);
+
+	[DllImport("", EntryPoint = "GetModuleFileNameW", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint GetModuleFileNameW(HINSTANCE__* p0, char* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int GetFileVersionInfoA(sbyte* p0, uint p1, uint p2, void* p3);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int strcat_s(sbyte* p0, uint p1, sbyte* p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void GetNativeSystemInfo(_SYSTEM_INFO* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int strncmp(sbyte* p0, sbyte* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int _access(sbyte* p0, int p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int VerQueryValueA(void* p0, sbyte* p1, void** p2, uint* p3);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint GetEnvironmentVariableA(sbyte* p0, sbyte* p1, uint p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint GetFileVersionInfoSizeA(sbyte* p0, uint* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int ConvertMedia(char* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int ProbeMedia(char* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int stopconver();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int CurCMDinit(char* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int audio2m4r(sbyte* p0, sbyte* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int getcurprocess();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int HEVC2H264(sbyte* p0, sbyte* p1, double p2);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern ulong Info_GetDuration(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern sbyte* Info_GetMetaData(void* p0, sbyte* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* Info_Create(uint p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint Info_Close(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern sbyte* Info_GetVideoName(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint Info_Open(void* p0, sbyte* p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void Info_Release(void* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int StrToIntA(sbyte* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern libts.service.ios.TSSystemFactory* GetSystemFactory();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int QueryPath(char* p0, uint p1);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void ReleaseSystemFactory();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void terminate();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void* _getFiberPtrId();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _cexit();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void abort();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __security_init_cookie();
+
+	/// <summary>
+	/// Count is in UTF-16 units, so the byte count passed to memcpy is _N * 2. For example, 5
+	/// characters copy 10 bytes.
+	/// </summary>
+	internal static char* wmemcpy(char* _S1, char* _S2, uint _N)
+	{
+		return (char*)memcpy(_S1, _S2, _N * 2u);
+	}
+
+	/// <summary>
+	/// Placement form: allocates nothing and returns _Where, so the caller constructs the object in
+	/// storage it already owns.
+	/// </summary>
+	internal static void* @new(uint _Size, void* _Where)
+	{
+		return _Where;
+	}
+
+	internal static void ExceptionPtrDestroy(std.exception_ptr* self)
+	{
+		__ExceptionPtrDestroy(self);
+	}
+
+	[SpecialName]
+	internal static std.exception_ptr* ExceptionPtrAssign(std.exception_ptr* self, std.exception_ptr* _Rhs)
+	{
+		__ExceptionPtrCopy(self, _Rhs);
+		return self;
+	}
+
+	internal static int MaxInt()
+	{
+		return int.MaxValue;
+	}
+
+	internal static sbyte* CharTraitsCopy(sbyte* _First1, sbyte* _First2, uint _Count)
+	{
+		return (sbyte*)memcpy(_First1, _First2, _Count);
+	}
+
+	internal static void CharTraitsAssign(sbyte* _Left, sbyte* _Right)
+	{
+		*_Left = *_Right;
+	}
+
+	internal static void ContainerOrphanAll(std._Container_base0* self)
+	{
+	}
+
+	/// <summary>
+	/// Zeroes only the first 4-byte word (the proxy pointer); the unused argument means nothing is
+	/// copied.
+	/// </summary>
+	[SpecialName]
+	internal static std._Container_base12* ContainerBase12Init(std._Container_base12* self, std._Container_base12* unused)
+	{
+		*(int*)self = 0;
+		return self;
+	}
+
+	/// <summary>
+	/// Clears the proxy and next-iterator words before adopting, so the copy never keeps the links
+	/// of _Right.
+	/// </summary>
+	[SpecialName]
+	internal static std._Iterator_base12* IteratorBase12Copy(std._Iterator_base12* self, std._Iterator_base12* _Right)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		blh(self, _Right);
+		return self;
+	}
+
+	/// <summary>
+	/// A null parent leaves the iterator unattached. Otherwise it shares the parent's proxy, which
+	/// is the parent's first word.
+	/// </summary>
+	internal static void IteratorAdopt(std._Iterator_base12* self, std._Container_base12* _Parent)
+	{
+		if (_Parent == null)
+		{
+			return;
+		}
+		std._Container_proxy* proxy = *(std._Container_proxy**)_Parent;
+		*(std._Container_proxy**)self = proxy;
+	}
+
+	internal static uint IdentityCount(uint _Count)
+	{
+		return _Count;
+	}
+
+	internal static void* AllocateBytes(uint _Bytes)
+	{
+		return @new(_Bytes);
+	}
+
+	/// <summary>
+	/// Reverses AllocateManuallyVectorAligned. The word just below the aligned pointer holds the
+	/// raw block address, and _Bytes grows by the same 35 bytes of padding that were added on
+	/// allocation.
+	/// </summary>
+	internal static void AdjustManuallyVectorAligned(void** _Ptr, uint* _Bytes)
+	{
+		*_Bytes = *_Bytes + 35;
+		uint* block = (uint*)*_Ptr;
+		uint container = block[-1];
+		// The distance from the raw block to the aligned pointer must be 4 to 35. It is at least 4
+		// because the back-pointer slot sits there, and at most 35 because that is all the
+		// padding. Any other value means the pointer was not produced by the aligned allocator.
+		uint offset = (uint)*_Ptr - container;
+		if (offset < 4 || offset > 35)
+		{
+			_invalid_parameter_noinfo_noreturn();
+		}
+		*_Ptr = (void*)container;
+	}
+
+	internal static void RuntimeErrorDestroy(std.runtime_error* self)
+	{
+		bkw((std.exception*)self);
+	}
+
+	internal static void BadCastDestroy(std.bad_cast* self)
+	{
+		bkw((std.exception*)self);
+	}
+
+	internal static void SystemErrorBaseDestroy(std._System_error* self)
+	{
+		RuntimeErrorDestroy((std.runtime_error*)self);
+	}
+
+	internal static void SystemErrorDestroy(std.system_error* self)
+	{
+		SystemErrorBaseDestroy((std._System_error*)self);
+	}
+
+	internal static void IosFailureDestroy(std.ios_base.failure* self)
+	{
+		SystemErrorDestroy((std.system_error*)self);
+	}
+
+	/// <summary>
+	/// Copies the terminator as well. For a 3-character string, count is 4 and 8 bytes are copied.
+	/// calloc failure raises bad_alloc rather than returning null.
+	/// </summary>
+	internal static char* WideStrDup(char* _Ptr)
+	{
+		uint count = wcslen(_Ptr) + 1;
+		char* copy = (char*)calloc(count, 2u);
+		if (copy == null)
+		{
+			ThrowBadAlloc();
+		}
+		wmemcpy(copy, _Ptr, count);
+		return copy;
+	}
+
+	[SpecialName]
+	internal static std.oc* OcConstruct(std.oc* self, std.oc* unused)
+	{
+		return self;
+	}
+
+	/// <summary>
+	/// Element count of the CColumn vector. Elements are 48 bytes, so 96 bytes between first and
+	/// last gives 2.
+	/// </summary>
+	internal static uint ColumnVectorSize(std.oi* self)
+	{
+		return (uint)(((byte*)*ColumnVectorLastRefConst((std.qr*)self) - (byte*)*ColumnVectorFirstRefConst((std.qr*)self)) / 48);
+	}
+
+	internal static void ColumnVectorDestroy(std.oi* self)
+	{
+		ColumnVectorTidy(self);
+	}
+
+	internal static void WStringDestroy(std.qe* self)
+	{
+		WStringPairDestroy((std.qi*)self);
+	}
+
+	internal static void StringDestroy(std.qf* self)
+	{
+		StringPairDestroy((std.qj*)self);
+	}
+
+	internal static void WStringPairDestroy(std.qi* self)
+	{
+		WStringValDestroy((std.qm*)self);
+	}
+
+	internal static void StringPairDestroy(std.qj* self)
+	{
+		StringValDestroy((std.qn*)self);
+	}
+
+	internal static void WStringValDestroy(std.qm* self)
+	{
+		WStringBxtyDestroy((std.qm._Bxty*)self);
+	}
+
+	internal static void StringValDestroy(std.qn* self)
+	{
+		StringBxtyDestroy((std.qn._Bxty*)self);
+	}
+
+	/// <summary>
+	/// Vector layout on this 32-bit target: first at +0, last at +4, end-of-capacity at +8. Size is
+	/// last - first and capacity is end - first.
+	/// </summary>
+	internal static CColumn** ColumnVectorLastRefConst(std.qr* self)
+	{
+		return (CColumn**)((byte*)ColumnVectorDataConst(self) + 4);
+	}
+
+	internal static CColumn** ColumnVectorLastRef(std.qr* self)
+	{
+		return (CColumn**)((byte*)ColumnVectorData(self) + 4);
+	}
+
+	internal static CColumn** ColumnVectorFirstRefConst(std.qr* self)
+	{
+		return (CColumn**)ColumnVectorDataConst(self);
+	}
+
+	internal static CColumn** ColumnVectorFirstRef(std.qr* self)
+	{
+		return (CColumn**)ColumnVectorData(self);
+	}
+
+	internal static std.qs* ColumnVectorData(std.qr* self)
+	{
+		return ColumnVectorPairData((std.re*)self);
+	}
+
+	internal static std.qt* ColumnVectorAllocConst(std.qr* self)
+	{
+		return ColumnVectorPairAllocConst((std.re*)self);
+	}
+
+	internal static std.qt* ColumnVectorAlloc(std.qr* self)
+	{
+		return ColumnVectorPairAlloc((std.re*)self);
+	}
+
+	/// <summary>
+	/// Order matters: elements are destroyed before the block is freed, and the pointers are nulled
+	/// last so a second Tidy finds first == null and does nothing.
+	/// </summary>
+	internal static void ColumnVectorTidy(std.oi* self)
+	{
+		ColumnVectorOrphanAll((std.qr*)self);
+		if (*ColumnVectorFirstRef((std.qr*)self) != null)
+		{
+			ColumnVectorDestroyRange(self, *ColumnVectorFirstRef((std.qr*)self), *ColumnVectorLastRef((std.qr*)self));
+			// Capacity is read from end before end is nulled, so the full allocation is returned,
+			// not just the used part.
+			ColumnDeallocate(ColumnVectorAlloc((std.qr*)self), *ColumnVectorFirstRef((std.qr*)self), ColumnVectorCapacity(self));
+			*ColumnVectorFirstRef((std.qr*)self) = null;
+			*ColumnVectorLastRef((std.qr*)self) = null;
+			*ColumnVectorEndRef((std.qr*)self) = null;
+		}
+	}
+
+	internal static void WStringBxtyDestroy(std.qm._Bxty* self)
+	{
+	}
+
+	/// <summary>
+	/// Small-buffer rule: while the capacity word at +20 is below 8, the characters are stored
+	/// inline at the start of the object. From 8 on, the first word is a heap pointer.
+	/// </summary>
+	internal static char* WStringPtrConst(std.qm* self)
+	{
+		char* result = (char*)self;
+		if (WStringIsLarge(self))
+		{
+			result = UnfancyWChar(*(char**)self);
+		}
+		return result;
+	}
+
+	internal static std.qm* WStringValConst(std.qe* self)
+	{
+		return WStringPairValConst((std.qi*)self);
+	}
+
+	internal static void StringBxtyDestroy(std.qn._Bxty* self)
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool StringIsLarge(std.qn* self)
+	{
+		// Narrow strings keep up to 15 chars plus terminator inline (16 bytes). A capacity of 16
+		// or more means the first word points to the heap.
+		return 16u <= *(uint*)((byte*)self + 20);
+	}
+
+	internal static sbyte* StringPtrConst(std.qn* self)
+	{
+		sbyte* result = (sbyte*)self;
+		if (StringIsLarge(self))
+		{
+			result = UnfancyChar(*(sbyte**)self);
+		}
+		return result;
+	}
+
+	internal static std.ra* CharAllocatorCopy(std.ra* self, std.ra* _Al)
+	{
+		return self;
+	}
+
+	internal static std.qn* StringValConst(std.qf* self)
+	{
+		return StringPairValConst((std.qj*)self);
+	}
+
+	internal static std.qn* StringVal(std.qf* self)
+	{
+		return StringPairVal((std.qj*)self);
+	}
+
+	internal static std.ra* StringAllocConst(std.qf* self)
+	{
+		return StringPairAllocConst((std.qj*)self);
+	}
+
+	internal static std.ra* StringAlloc(std.qf* self)
+	{
+		return StringPairAlloc((std.qj*)self);
+	}
+
+	internal static void StringOrphanAll(std.qf* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)StringVal(self));
+	}
+
+	internal static uint* MaxRef(uint* _Left, uint* _Right)
+	{
+		return (*_Left < *_Right) ? _Right : _Left;
+	}
+
+	internal static sbyte* CharAllocate(std.ra* self, uint _Count)
+	{
+		return (sbyte*)AllocateMemory(IdentityCount(_Count));
+	}
+
+	internal static void CharDeallocate(std.ra* self, sbyte* _Ptr, uint _Count)
+	{
+		// Size passed to box must match what was allocated, because large blocks carry alignment
+		// padding that is found from the size.
+		box(_Ptr, _Count);
+	}
+
+	internal static char* WCharTraitsCopy(char* _First1, char* _First2, uint _Count)
+	{
+		return wmemcpy(_First1, _First2, _Count);
+	}
+
+	internal static std.qs* ColumnVectorPairData(std.re* self)
+	{
+		return (std.qs*)self;
+	}
+
+	internal static std.qt* ColumnVectorPairAllocConst(std.re* self)
+	{
+		return (std.qt*)self;
+	}
+
+	internal static std.qt* ColumnVectorPairAlloc(std.re* self)
+	{
+		return (std.qt*)self;
+	}
+
+	internal static CColumn** ColumnVectorEndRefConst(std.qr* self)
+	{
+		return (CColumn**)((byte*)ColumnVectorDataConst(self) + 8);
+	}
+
+	internal static CColumn** ColumnVectorEndRef(std.qr* self)
+	{
+		return (CColumn**)((byte*)ColumnVectorData(self) + 8);
+	}
+
+	internal static std.qs* ColumnVectorDataConst(std.qr* self)
+	{
+		return ColumnVectorPairDataConst((std.re*)self);
+	}
+
+	internal static void ColumnVectorOrphanAll(std.qr* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)ColumnVectorData(self));
+	}
+
+	internal static void ColumnVectorDestroyRange(std.oi* self, CColumn* _First, CColumn* _Last)
+	{
+		boy(_First, _Last, ColumnVectorAlloc((std.qr*)self));
+	}
+
+	/// <summary>
+	/// Capacity in elements. For example, end - first of 480 bytes gives 10 columns.
+	/// </summary>
+	internal static uint ColumnVectorCapacity(std.oi* self)
+	{
+		return (uint)(((byte*)*ColumnVectorEndRefConst((std.qr*)self) - (byte*)*ColumnVectorFirstRefConst((std.qr*)self)) / 48);
+	}
+
+	internal static void ColumnDeallocate(std.qt* self, CColumn* _Ptr, uint _Count)
+	{
+		// Bytes, not elements, are handed back: 10 columns free 480 bytes.
+		box(_Ptr, _Count * 48u);
+	}
+
+	internal static std.qm* WStringPairValConst(std.qi* self)
+	{
+		return (std.qm*)self;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool WStringIsLarge(std.qm* self)
+	{
+		// 8 UTF-16 units fill the 16-byte inline buffer, so capacity 8 or more means the data is
+		// on the heap.
+		return 8u <= *(uint*)((byte*)self + 20);
+	}
+
+	internal static std.rk* WCharAllocatorCopy(std.rk* self, std.rk* _Al)
+	{
+		return self;
+	}
+
+	internal static std.qm* WStringVal(std.qe* self)
+	{
+		return WStringPairVal((std.qi*)self);
+	}
+
+	internal static std.rk* WStringAllocConst(std.qe* self)
+	{
+		return WStringPairAllocConst((std.qi*)self);
+	}
+
+	internal static std.rk* WStringAlloc(std.qe* self)
+	{
+		return WStringPairAlloc((std.qi*)self);
+	}
+
+	internal static void WStringOrphanAll(std.qe* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)WStringVal(self));
+	}
+
+	internal static std.qn* StringPairValConst(std.qj* self)
+	{
+		return (std.qn*)self;
+	}
+
+	internal static std.qn* StringPairVal(std.qj* self)
+	{
+		return (std.qn*)self;
+	}
+
+	internal static std.ra* StringPairAllocConst(std.qj* self)
+	{
+		return (std.ra*)self;
+	}
+
+	internal static std.ra* StringPairAlloc(std.qj* self)
+	{
+		return (std.ra*)self;
+	}
+
+	internal static uint CharMaxSize(std.ra* unused)
+	{
+		return uint.MaxValue;
+	}
+
+	internal static void WCharDeallocate(std.rk* self, char* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 2u);
+	}
+
+	internal static void WCharTraitsAssign(char* _Left, char* _Right)
+	{
+		*(ushort*)_Left = *(ushort*)_Right;
+	}
+
+	internal static std.qs* ColumnVectorPairDataConst(std.re* self)
+	{
+		return (std.qs*)self;
+	}
+
+	internal static std.qm* WStringPairVal(std.qi* self)
+	{
+		return (std.qm*)self;
+	}
+
+	internal static std.rk* WStringPairAllocConst(std.qi* self)
+	{
+		return (std.rk*)self;
+	}
+
+	internal static std.rk* WStringPairAlloc(std.qi* self)
+	{
+		return (std.rk*)self;
+	}
+
+	internal static char* WCharAllocate(std.rk* self, uint _Count)
+	{
+		return (char*)AllocateMemory(WCharByteSize(_Count));
+	}
+
+	internal static uint WCharMaxSize(std.rk* unused)
+	{
+		// Largest count whose byte size (count * 2) still fits in a signed 32-bit length.
+		return 2147483647u;
+	}
+
+	internal static uint* MinRef(uint* _Left, uint* _Right)
+	{
+		return (*_Right < *_Left) ? _Right : _Left;
+	}
+
+	internal static CColumn* UnfancyColumn(CColumn* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static sbyte* UnfancyChar(sbyte* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static std.qf* StringConstructWithAlloc(std.qf* self, std.ra* _Al)
+	{
+		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
+		StringPairInitWithAlloc((std.qj*)self, tag, ForwardCharAllocator(_Al));
+		return self;
+	}
+
+	internal static char* UnfancyWChar(char* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static char** AddressOfWChar(char** _Val)
+	{
+		return _Val;
+	}
+
+	internal static void WCharPtrDestroy(std.rk* unused, char** _Ptr)
+	{
+	}
+
+	internal static std.qe* WStringConstructWithAlloc(std.qe* self, std.rk* _Al)
+	{
+		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
+		WStringPairInitWithAlloc((std.qi*)self, tag, ForwardWCharAllocator(_Al));
+		return self;
+	}
+
+	internal static sbyte** AddressOfChar(sbyte** _Val)
+	{
+		return _Val;
+	}
+
+	internal static void CharPtrDestroy(std.ra* unused, sbyte** _Ptr)
+	{
+	}
+
+	internal static void CharPtrConstruct(std.ra* unused, sbyte** _Ptr, sbyte** source)
+	{
+		*(sbyte**)@new(4u, _Ptr) = *ForwardCharPtr(source);
+	}
+
+	/// <summary>
+	/// Requests of 4096 bytes or more get a 32-byte-aligned block with a back pointer. Smaller ones
+	/// go straight to operator new. Zero returns null without allocating, and the matching free
+	/// must treat null the same way.
+	/// </summary>
+	internal static void* AllocateMemory(uint _Bytes)
+	{
+		if (_Bytes >= 4096u)
+		{
+			return AllocateManuallyVectorAligned(_Bytes);
+		}
+		if (_Bytes != 0u)
+		{
+			return AllocateBytes(_Bytes);
+		}
+		return null;
+	}
+
+	internal static void WCharPtrConstruct(std.rk* unused, char** _Ptr, char** source)
+	{
+		*(char**)@new(4u, _Ptr) = *ForwardWCharPtr(source);
+	}
+
+	/// <summary>
+	/// Clamps on overflow: above 2147483647 characters the product would wrap, so uint.MaxValue is
+	/// returned to make the allocation fail instead of returning a block that is too small.
+	/// </summary>
+	internal static uint WCharByteSize(uint _Count)
+	{
+		uint byteCount = _Count * 2u;
+		if (2147483647u < _Count)
+		{
+			byteCount = uint.MaxValue;
+		}
+		return byteCount;
+	}
+
+	internal static std.qs* ColumnVectorValClear(std.qs* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+
+	internal static CColumn* ColumnAllocate(std.qt* self, uint _Count)
+	{
+		return (CColumn*)AllocateMemory(ColumnByteSize(_Count));
+	}
+
+	internal static std.qt* ColumnAllocatorCopy(std.qt* self, std.qt* _Al)
+	{
+		return self;
+	}
+
+	internal static uint ColumnMaxSize(std.qt* unused)
+	{
+		// uint.MaxValue / 48, the most 48-byte columns whose byte size fits in 32 bits.
+		return 89478485u;
+	}
+
+	/// <summary>
+	/// Returns false for zero without allocating and leaves all three pointers null. Asking for
+	/// more than the maximum element count throws through bpd before any allocation.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool ColumnVectorBuy(std.oi* self, uint _Newcapacity)
+	{
+		*ColumnVectorFirstRef((std.qr*)self) = null;
+		*ColumnVectorLastRef((std.qr*)self) = null;
+		*ColumnVectorEndRef((std.qr*)self) = null;
+		if (_Newcapacity == 0u)
+		{
+			return false;
+		}
+		if (_Newcapacity > bpe(self))
+		{
+			bpd();
+		}
+		*ColumnVectorFirstRef((std.qr*)self) = ColumnAllocate(ColumnVectorAlloc((std.qr*)self), _Newcapacity);
+		*ColumnVectorLastRef((std.qr*)self) = *ColumnVectorFirstRef((std.qr*)self);
+		*ColumnVectorEndRef((std.qr*)self) = (CColumn*)((byte*)*ColumnVectorFirstRef((std.qr*)self) + (int)_Newcapacity * 48);
+		return true;
+	}
+
+	internal static std.qm._Bxty* WStringBxtyInit(std.qm._Bxty* self)
+	{
+		return self;
+	}
+
+	internal static std.qn._Bxty* StringBxtyInit(std.qn._Bxty* self)
+	{
+		return self;
+	}
+
+	/// <summary>
+	/// Byte-by-byte copy that includes the terminator: "ab" gives a 3-byte buffer. The other two
+	/// arguments are ignored.
+	/// </summary>
+	internal static sbyte* MaybeDupString(sbyte* _Ptr, sbyte* unused1, _Cvtvec* unused2)
+	{
+		uint remaining = strlen(_Ptr) + 1u;
+		sbyte* copy = (sbyte*)calloc(remaining, 1u);
+		if (copy == null)
+		{
+			ThrowBadAlloc();
+		}
+		sbyte* target = copy;
+		while (0u < remaining)
+		{
+			*target = *_Ptr;
+			remaining--;
+			target++;
+			_Ptr++;
+		}
+		return copy;
+	}
+
+	internal static CColumn* UnfancyColumnConst(CColumn* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static std.ra* ForwardCharAllocator(std.ra* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.qj* StringPairInitWithAlloc(std.qj* self, std._One_then_variadic_args_t unused, std.ra* _Val1)
+	{
+		ForwardCharAllocator(_Val1);
+		bpi((std.qn*)self);
+		return self;
+	}
+
+	internal static std.rk* ForwardWCharAllocator(std.rk* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.qi* WStringPairInitWithAlloc(std.qi* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
+	{
+		ForwardWCharAllocator(_Val1);
+		bph((std.qm*)self);
+		return self;
+	}
+
+	internal static sbyte** ForwardCharPtr(sbyte** _Arg)
+	{
+		return _Arg;
+	}
+
+	/// <summary>
+	/// Adds 35 bytes: 31 to round up to a 32-byte boundary and 4 for the slot holding the raw
+	/// address. If the addition wraps, the size is pinned to uint.MaxValue so the allocation fails.
+	/// </summary>
+	internal static void* AllocateManuallyVectorAligned(uint _Bytes)
+	{
+		uint blockSize = _Bytes + 35u;
+		if (blockSize <= _Bytes)
+		{
+			blockSize = uint.MaxValue;
+		}
+		uint block = (uint)AllocateBytes(blockSize);
+		if (block == 0u)
+		{
+			_invalid_parameter_noinfo_noreturn();
+		}
+		// Masking with ~31 after adding 35 leaves at least 4 bytes below the aligned address for
+		// the back pointer. For example, raw 0x1004 gives aligned 0x1020, with the raw address
+		// stored at 0x101C.
+		void* aligned = (void*)((block + 35u) & 4294967264u);
+		((uint*)aligned)[-1] = block;
+		return aligned;
+	}
+
+	/// <summary>
+	/// Walks in 48-byte steps, so _Last must be reachable from _First by whole elements or the loop
+	/// never stops.
+	/// </summary>
+	internal static void DestroyColumnRange(CColumn* _First, CColumn* _Last, std.qt* _Al, std.mt unused)
+	{
+		while (_First != _Last)
+		{
+			DestroyColumn(_Al, UnfancyColumn(_First));
+			_First = (CColumn*)((byte*)_First + 48);
+		}
+	}
+
+	internal static char** ForwardWCharPtr(char** _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static int ColumnDistance(CColumn** _First, CColumn** _Last)
+	{
+		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
+		return ColumnDistanceTagged(_First, _Last, tag);
+	}
+
+	internal static std.qr* ColumnVectorValConstruct(std.qr* self, std.qt* _Al)
+	{
+		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
+		ColumnVectorPairInitWithAlloc((std.re*)self, tag, ForwardColumnAllocator(_Al));
+		return self;
+	}
+
+	internal static CColumn* ColumnUninitializedMove(std.oi* self, CColumn* _First, CColumn* _Last, CColumn* _Dest)
+	{
+		return bqc(_First, _Last, _Dest, ColumnVectorAlloc((std.qr*)self));
+	}
+
+	/// <summary>
+	/// Same overflow clamp as WCharByteSize. Above 89478485 columns, 48 * count would wrap.
+	/// </summary>
+	internal static uint ColumnByteSize(uint _Count)
+	{
+		uint byteCount = _Count * 48u;
+		if (89478485u < _Count)
+		{
+			byteCount = uint.MaxValue;
+		}
+		return byteCount;
+	}
+
+	internal static void DestroyColumn(std.qt* unused, CColumn* _Ptr)
+	{
+		ColumnScalarDelete(_Ptr, 0u);
+	}
+
+	internal static std._Unused_parameter* UnusedParameterInit(std._Unused_parameter* self, std.mc* unused)
+	{
+		return self;
+	}
+
+	internal static int ColumnDistanceTagged(CColumn** _First, CColumn** _Last, std.random_access_iterator_tag unused)
+	{
+		return (int)(((byte*)*_Last - (byte*)*_First) / 48);
+	}
+
+	internal static CColumn* GetUnwrappedColumn(CColumn* _Src, int unused)
+	{
+		return _Src;
+	}
+
+	internal static void SeekColumn(CColumn** _It, CColumn* _UIt)
+	{
+		*_It = _UIt;
+	}
+
+	internal static std.qt* ForwardColumnAllocator(std.qt* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.re* ColumnVectorPairInitWithAlloc(std.re* self, std._One_then_variadic_args_t unused, std.qt* _Val1)
+	{
+		ForwardColumnAllocator(_Val1);
+		ColumnVectorValClear((std.qs*)self);
+		return self;
+	}
+
+	/// <summary>
+	/// Bit 0 of flags selects whether the 48-byte storage is freed after the native destructor.
+	/// With 0 only the destructor runs, as required for elements inside a vector buffer.
+	/// </summary>
+	internal static void* ColumnScalarDelete(CColumn* self, uint flags)
+	{
+		ColumnNativeDestroy(self);
+		if ((flags & 1u) != 0u)
+		{
+			delete(self, 48u);
+		}
+		return self;
+	}
+
+	/// <summary>
+	/// Release: setting first equal to the current end makes the later destroy an empty range, so
+	/// constructed elements survive.
+	/// </summary>
+	internal static CColumn* ColumnBackoutRelease(std.sf* self)
+	{
+		*(CColumn**)self = *(CColumn**)((byte*)self + 4);
+		return *(CColumn**)((byte*)self + 4);
+	}
+
+	/// <summary>
+	/// On unwind, destroys everything built so far (first to current), so a throwing copy leaves no
+	/// half-built range behind.
+	/// </summary>
+	internal static void ColumnBackoutDestroy(std.sf* self)
+	{
+		boy(*(CColumn**)self, *(CColumn**)((byte*)self + 4), *(std.qt**)((byte*)self + 8));
+	}
+
+	/// <summary>
+	/// Layout: first at +0, current at +4, allocator at +8. Both pointers start at _Dest, meaning
+	/// nothing is built yet.
+	/// </summary>
+	internal static std.sf* ColumnBackoutInit(std.sf* self, CColumn* _Dest, std.qt* _Al_)
+	{
+		*(CColumn**)self = _Dest;
+		*(CColumn**)((byte*)self + 4) = _Dest;
+		*(std.qt**)((byte*)self + 8) = _Al_;
+		return self;
+	}
+
+	/// <summary>
+	/// Constructs at the current slot and only then advances by 48, so a throw leaves current on
+	/// the last fully built element.
+	/// </summary>
+	internal static void ColumnBackoutEmplace(std.sf* self, CColumn* value)
+	{
+		ConstructColumn(*(std.qt**)((byte*)self + 8), UnfancyColumn(*(CColumn**)((byte*)self + 4)), ForwardColumn(value));
+		*(CColumn**)((byte*)self + 4) = (CColumn*)((byte*)*(CColumn**)((byte*)self + 4) + 48);
+	}
+
+	internal static CColumn* ForwardColumn(CColumn* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static void ConstructColumn(std.qt* unused, CColumn* _Ptr, CColumn* source)
+	{
+		ColumnNativeCopy((CColumn*)@new(48u, _Ptr), ForwardColumn(source));
+	}
+
+	internal static void BookmarkCallbackOnBegin(CBookmarkCallbackImpl* self, char* lpDeviceId)
+	{
+	}
+
+	internal static void BookmarkCallbackOnUpdate(CBookmarkCallbackImpl* self, char* lpDeviceId)
+	{
+	}
+
+	internal static void BookmarkCallbackOnEnd(CBookmarkCallbackImpl* self, char* lpDeviceId)
+	{
+	}
+
+	internal static void ContactCallbackOnBegin(CContactCallbackImpl* self, char* lpDeviceId)
+	{
+	}
+
+	internal static void ContactCallbackOnUpdate(CContactCallbackImpl* self, char* lpDeviceId)
+	{
+	}
+
+	internal static void ContactCallbackOnEnd(CContactCallbackImpl* self, char* lpDeviceId)
+	{
+	}
+
+	internal static tm* LocalTime(long* _Time)
+	{
+		return _localtime64(_Time);
+	}
+
+	/// <summary>
+	/// Null is treated as an empty string: null vs "b" gives -'b', and two nulls give 0. Comparison
+	/// is on signed chars, so bytes above 127 order as negative values.
+	/// </summary>
+	internal static int CompareStrings(sbyte* lpszLeft, sbyte* lpszRight)
+	{
+		int result = 0;
+		if (lpszLeft == null)
+		{
+			if (lpszRight != null)
+			{
+				result = -*lpszRight;
+			}
+		}
+		else if (lpszRight == null)
+		{
+			result = *lpszLeft;
+		}
+		else
+		{
+			while (*lpszLeft != 0 && *lpszRight != 0 && *lpszLeft == *lpszRight)
+			{
+				lpszLeft++;
+				lpszRight++;
+			}
+			result = *lpszLeft - *lpszRight;
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Returns null for a null or empty source or a zero ch. The scan stops at index 0 without
+	/// testing it, so when ch is not found the result is the first character, not null.
+	/// </summary>
+	internal static sbyte* FindLastChar(sbyte* lpszSrc, sbyte ch)
+	{
+		sbyte* found = null;
+		if (ch != 0 && lpszSrc != null)
+		{
+			int index = (int)strlen(lpszSrc);
+			if (index > 0)
+			{
+				index--;
+				while (index > 0 && ch != lpszSrc[index])
+				{
+					index--;
+				}
+				found = lpszSrc + index;
+			}
+		}
+		return found;
+	}
+
+	/// <summary>
+	/// A null lpszShort returns lpszLong unchanged. An empty lpszLong gives null. An empty
+	/// lpszShort matches at the first character of a non-empty lpszLong.
+	/// </summary>
+	internal static sbyte* FindSubstring(sbyte* lpszLong, sbyte* lpszShort, [MarshalAs(UnmanagedType.U1)] bool ignoreCase)
+	{
+		sbyte* found = null;
+		sbyte* start = lpszLong;
+		if (lpszShort == null)
+		{
+			return lpszLong;
+		}
+		while (*start != 0)
+		{
+			sbyte* longCursor = start;
+			sbyte* shortCursor = lpszShort;
+			if (!ignoreCase)
+			{
+				while (*longCursor != 0 && *shortCursor != 0 && *longCursor == *shortCursor)
+				{
+					longCursor++;
+					shortCursor++;
+				}
+			}
+			else
+			{
+				// Case folding is ASCII only: letters differ by 32 between cases. Other bytes must
+				// match exactly.
+				while (*longCursor != 0 && *shortCursor != 0 && (*longCursor == *shortCursor || (*longCursor >= 'A' && *longCursor <= 'Z' && *longCursor + 32 == *shortCursor) || (*longCursor >= 'a' && *longCursor <= 'z' && *longCursor - 32 == *shortCursor)))
+				{
+					longCursor++;
+					shortCursor++;
+				}
+			}
+			if (*shortCursor == 0)
+			{
+				found = start;
+				break;
+			}
+			start++;
+		}
+		return found;
+	}
+
+	/// <summary>
+	/// Overlap-safe copy of _N UTF-16 units, i.e. _N * 2 bytes.
+	/// </summary>
+	internal static char* wmemmove(char* _S1, char* _S2, uint _N)
+	{
+		return (char*)memmove(_S1, _S2, _N * 2u);
+	}
+
+	internal static uint ConvertSize(uint _Len)
+	{
+		return _Len;
+	}
+
+	internal static char* WStringCStr(std.ol* self)
+	{
+		return WStringPtrConst(WStringValConst((std.qe*)self));
+	}
+
+	/// <summary>
+	/// Size lives at +16 and capacity at +20 in both narrow and wide strings. Size excludes the
+	/// terminator.
+	/// </summary>
+	internal static uint StringSize(std.nt* self)
+	{
+		return *(uint*)((byte*)StringValConst((std.qf*)self) + 16);
+	}
+
+	internal static sbyte* StringCStr(std.nt* self)
+	{
+		return StringPtrConst(StringValConst((std.qf*)self));
+	}
+
+	internal static std.qe* WStringDefaultConstruct(std.qe* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		WStringPairDefaultInit((std.qi*)self, tag);
+		return self;
+	}
+
+	internal static std.ol* WStringAssign(std.ol* self, char* _Ptr)
+	{
+		return btq(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
+	}
+
+	internal static char* WStringPtr(std.qm* self)
+	{
+		char* result = (char*)self;
+		if (WStringIsLarge(self))
+		{
+			result = UnfancyWChar(*(char**)self);
+		}
+		return result;
+	}
+
+	internal static char* WCharTraitsMove(char* _First1, char* _First2, uint _Count)
+	{
+		return wmemmove(_First1, _First2, _Count);
+	}
+
+	internal static uint WCharTraitsLength(char* _First)
+	{
+		return wcslen(_First);
+	}
+
+	internal static std.qi* WStringPairDefaultInit(std.qi* self, std._Zero_then_variadic_args_t unused)
+	{
+		WCharAllocatorInit((std.rk*)self);
+		bph((std.qm*)self);
+		return self;
+	}
+
+	internal static std.rk* WCharAllocatorInit(std.rk* self)
+	{
+		return self;
+	}
+
+	/// <summary>
+	/// Bit 0 of flags frees the 40-byte object after the destructor. Without it, only the embedded
+	/// lock is torn down.
+	/// </summary>
+	internal static void* BookProgressCallbackScalarDelete(TS.Implement.BookProgressCallback* self, uint flags)
+	{
+		BookProgressCallbackDestroy(self);
+		if ((flags & 1u) != 0u)
+		{
+			delete(self, 40u);
+		}
+		return self;
+	}
+
+	internal static void BookProgressCallbackDestroy(TS.Implement.BookProgressCallback* self)
+	{
+		// The guard lock is embedded at offset 12 of the callback object, not pointed to.
+		GuardLockDestroy((TSGuardLock*)((byte*)self + 12));
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool WStringEmpty(std.ol* self)
+	{
+		return WStringSize(self) == 0u;
+	}
+
+	internal static uint WStringSize(std.ol* self)
+	{
+		return *(uint*)((byte*)WStringValConst((std.qe*)self) + 16);
+	}
+
+	internal static void BookmarkImportOnProgress(CBookmarkImportCallbackImpl* self, char* lpDeviceId, uint dwError)
+	{
+	}
+
+	internal static void BookmarkImportOnComplete(CBookmarkImportCallbackImpl* self, char* lpDeviceId, uint dwError)
+	{
+	}
+
+	internal static void BookmarkDeleteOnProgress(CBookmarkDeleteCallbackImpl* self, char* lpDeviceId, uint dwError)
+	{
+	}
+
+	internal static void BookmarkDeleteOnComplete(CBookmarkDeleteCallbackImpl* self, char* lpDeviceId, uint dwError)
+	{
+	}
+
+	internal static uint WStringLength(std.ol* self)
+	{
+		return *(uint*)((byte*)WStringValConst((std.qe*)self) + 16);
+	}
+
+	internal static void ContactDeleteOnComplete(TS.Implement.CContactDeleteCallbackImpl* self, char* lpDeviceId, uint dwError)
+	{
+	}
+
+	internal static std.qf* StringDefaultConstruct(std.qf* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		StringPairDefaultInit((std.qj*)self, tag);
+		return self;
+	}
+
+	internal static std.qj* StringPairDefaultInit(std.qj* self, std._Zero_then_variadic_args_t unused)
+	{
+		CharAllocatorInit((std.ra*)self);
+		bpi((std.qn*)self);
+		return self;
+	}
+
+	internal static std.ra* CharAllocatorInit(std.ra* self)
+	{
+		return self;
+	}
+
+	internal static sbyte* strstr(sbyte* _String, sbyte* _SubString)
+	{
+		return NativeStrStr(_String, _SubString);
+	}
+
+	internal static uint CharTraitsLength(sbyte* _First)
+	{
+		return strlen(_First);
+	}
+
+	internal static sbyte* CharTraitsMove(sbyte* _First1, sbyte* _First2, uint _Count)
+	{
+		return (sbyte*)memmove(_First1, _First2, _Count);
+	}
+
+	internal static void IteratorAdoptNone(std._Iterator_base0* self, void* unused)
+	{
+	}
+
+	/// <summary>
+	/// A file is backed up when either the device-side name or the local name passes its check. The
+	/// result is written as 1 or 0.
+	/// </summary>
+	internal static void DeviceBackupShouldBackupFile(DeviceBackupCallback* self, sbyte* deviceFileName, sbyte* localFileName, int* shouldBackupFile)
+	{
+		*shouldBackupFile = (bxj(self, deviceFileName) || bxk(self, localFileName)) ? 1 : 0;
+	}
+
+	/// <summary>
+	/// Entries are 64 bytes apart. The identifier string pointer is at +4 in each entry.
+	/// </summary>
+	internal static void DeviceBackupSetAppList(DeviceBackupCallback* self, AppListInfo* pApps, int iCount)
+	{
+		if (pApps != null && iCount > 0)
+		{
+			for (int i = 0; i < iCount; i++)
+			{
+				AppListInfo* app = (AppListInfo*)((byte*)pApps + i * 64);
+				if (app == null)
+				{
+					continue;
+				}
+				sbyte* identifier = *(sbyte**)((byte*)app + 4);
+				// Slots start at offset 12 of the callback. Each known identifier has a fixed
+				// index from 0 to 7. Later entries with the same identifier overwrite earlier
+				// ones, and unknown identifiers are skipped.
+				AppListInfo** slots = (AppListInfo**)((byte*)self + 12);
+				if (0 == CompareStrings(APP_IDENTIFIER_WHATAPP, identifier))
+				{
+					// Only the pointer is stored, so pApps must stay alive as long as the callback
+					// may read these slots.
+					slots[0] = app;
+				}
+				else if (0 == CompareStrings(APP_IDENTIFIER_KIK, identifier))
+				{
+					slots[1] = app;
+				}
+				else if (0 == CompareStrings(APP_IDENTIFIER_VIBER, identifier))
+				{
+					slots[2] = app;
+				}
+				else if (0 == CompareStrings(APP_IDENTIFIER_TANGO, identifier))
+				{
+					slots[3] = app;
+				}
+				else if (0 == CompareStrings(APP_IDENTIFIER_LINE, identifier))
+				{
+					slots[4] = app;
+				}
+				else if (0 == CompareStrings(APP_IDENTIFIER_WECHAT, identifier))
+				{
+					slots[5] = app;
+				}
+				else if (0 == CompareStrings(APP_IDENTIFIER_FACEBOOK, identifier))
+				{
+					slots[6] = app;
+				}
+				else if (0 == CompareStrings(APP_IDENTIFIER_WHATAPP_BUSINESS, identifier))
+				{
+					slots[7] = app;
+				}
+			}
+		}
+		else
+		{
+			// A null list or a non-positive count clears the slot area, so stale pointers from an
+			// earlier list are dropped.
+			memset((byte*)self + 12, 0, 40u);
+		}
+	}
+
+	internal static void DeviceBackupSetFilter(DeviceBackupCallback* self, int iFilter)
+	{
+		*(int*)((byte*)self + 8) = iFilter;
+	}
+
+	/// <summary>
+	/// The version is stored as a float at offset 52, after the slot area.
+	/// </summary>
+	internal static void DeviceBackupSetVersion(DeviceBackupCallback* self, float version)
+	{
+		*(float*)((byte*)self + 52) = version;
+	}
+
+	internal static void AppMapDestroy(std.aat* self)
+	{
+		bzu((std.aaw*)self);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool AppMapIteratorNotEqual(std.aas* self, std.aas* _Right)
+	{
+		return !AppMapIteratorEqual(self, _Right);
+	}
+
+	internal static std.aav* AppMapIteratorDeref(std.aau* self)
+	{
+		return AppMapAddressOf(AppMapIteratorValue(self));
+	}
+
+	internal static std.aau* AppMapIteratorInit(std.aau* self)
+	{
+		AppMapIteratorBaseInit((std.aas*)self);
+		return self;
+	}
+
+	internal static std.aau* AppMapEnd(std.aaw* self, std.aau* result)
+	{
+		std.aaz* head = TreeValue((std.aba*)self);
+		AppMapIteratorInit(result, *(std.aay**)head, ForwardTreeValue(head));
+		return result;
+	}
+
+	internal static std.aau* AppMapBegin(std.aaw* self, std.aau* result)
+	{
+		std.aaz* head = TreeValue((std.aba*)self);
+		AppMapIteratorInit(result, *TreeLeftmost(head), ForwardTreeValue(head));
+		return result;
+	}
+
+	internal static std.aav* AppMapAddressOf(std.aav* _Val)
+	{
+		return AppEntryAddressOf(_Val);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool AppMapIteratorEqual(std.aas* self, std.aas* _Right)
+	{
+		return *(std.aay**)self == *(std.aay**)_Right;
+	}
+
+	internal static std.aas* AppMapIteratorBaseInit(std.aas* self)
+	{
+		TreeIteratorBaseInit((std.abe*)self);
+		return self;
+	}
+
+	internal static std.aau* AppMapIteratorDefault(std.aau* self)
+	{
+		AppMapConstIteratorDefault((std.aas*)self);
+		return self;
+	}
+
+	internal static std.aav* AppMapIteratorValue(std.aau* self)
+	{
+		return TreeNodeValue((std.aas*)self);
+	}
+
+	internal static std.aau* AppMapIteratorInit(std.aau* self, std.aay* _Pnode, std.aaz* _Plist)
+	{
+		AppMapIteratorBaseInit((std.aas*)self, _Pnode, _Plist);
+		return self;
+	}
+
+	internal static std.aay** TreeLeftmost(std.aaz* self)
+	{
+		// The tree head node's first word is its leftmost link, +4 the root and +8 the rightmost.
+		// In an empty tree all three point back to the head.
+		return (std.aay**)*(std.aay**)self;
+	}
+
+	internal static std.aaz* TreeValue(std.aba* self)
+	{
+		return TreeValueOf(TreeCompressedPair((std.abc*)self));
+	}
+
+	internal static void TreeFreeHead(std.aba* self)
+	{
+		TreeFreeNode(self, *(std.aay**)TreeValue(self));
+	}
+
+	internal static std.aaw* AppMapConstruct(std.aaw* self, std.abb* _Parg)
+	{
+		car((std.aba*)self, _Parg);
+		return self;
+	}
+
+	internal static sbyte* StringPtr(std.qn* self)
+	{
+		sbyte* result = (sbyte*)self;
+		if (StringIsLarge(self))
+		{
+			result = UnfancyChar(*(sbyte**)self);
+		}
+		return result;
+	}
+
+	internal static void StringPropagateAllocator(std.qf* self, std.ra* _Al)
+	{
+		PropagateCharAllocator(StringAlloc(self), _Al);
+	}
+
+	internal static std.nt* StringAssign(std.nt* self, sbyte* _Ptr)
+	{
+		return cah(self, _Ptr, ConvertSize(CharTraitsLength(_Ptr)));
+	}
+
+	internal static void StringTakeContents(std.nt* self, std.nt* _Right, std.mc unused)
+	{
+		std.qn* rightVal = StringVal((std.qf*)_Right);
+		byte* target = (byte*)AddressOfStringVal(StringVal((std.qf*)self));
+		byte* source = (byte*)AddressOfStringVal(rightVal);
+		memcpy(target, source, 24u);
+		bvr(_Right);
+	}
+
+	internal static std.abd* TreeCompressedPair(std.abc* self)
+	{
+		return (std.abd*)self;
+	}
+
+	internal static std.aaz* TreeValueOf(std.abd* self)
+	{
+		return (std.aaz*)self;
+	}
+
+	internal static std.abe* TreeIteratorBaseInit(std.abe* self)
+	{
+		*(int*)self = 0;
+		return self;
+	}
+
+	internal static std.aas* AppMapConstIteratorDefault(std.aas* self)
+	{
+		cat((std.abe*)self);
+		return self;
+	}
+
+	internal static std.aav* TreeNodeValue(std.aas* self)
+	{
+		// The stored value starts 16 bytes into each tree node, after the three links and the
+		// colour and nil bytes.
+		return (std.aav*)((byte*)*(std.aay**)self + 16);
+	}
+
+	internal static std.aas* AppMapIteratorBaseInit(std.aas* self, std.aay* _Pnode, std.aaz* _Plist)
+	{
+		TreeIteratorBaseInit((std.abe*)self, _Pnode, _Plist);
+		return self;
+	}
+
+	internal static void TreeFreeNode(std.aba* self, std.aay* _Pnode)
+	{
+		cbr(TreeNodeAllocator(self), _Pnode);
+	}
+
+	internal static std.abe* TreeIteratorBaseInit(std.abe* self, std.aay* _Pnode, std.aaz* _Plist)
+	{
+		*(std.aay**)self = _Pnode;
+		IteratorAdoptNone((std._Iterator_base0*)self, _Plist);
+		return self;
+	}
+
+	internal static std.abf* TreeNodeAllocator(std.aba* self)
+	{
+		return TreeAllocatorOf(TreeCompressedPair((std.abc*)self));
+	}
+
+	internal static void TreeSetHead(std.aba* self)
+	{
+		*(std.aay**)TreeValue(self) = cbc(self);
+	}
+
+	/// <summary>
+	/// After erasing, the root, leftmost and rightmost links all point at the head node, and the
+	/// count at +4 is reset to 0. Other code relies on this empty-tree shape.
+	/// </summary>
+	internal static void TreeClear(std.aaw* self)
+	{
+		std.aaz* head = TreeValue((std.aba*)self);
+		std.aay* headNode = *(std.aay**)head;
+		TreeEraseSubtree(self, *TreeRoot(head));
+		*TreeRoot(head) = headNode;
+		*TreeLeftmost(head) = headNode;
+		*TreeRightmost(head) = headNode;
+		*(int*)((byte*)head + 4) = 0;
+	}
+
+	internal static std.abf* TreeAllocatorOf(std.abd* self)
+	{
+		return (std.abf*)self;
+	}
+
+	internal static std.aay** TreeRightmost(std.aaz* self)
+	{
+		return (std.aay**)((byte*)*(std.aay**)self + 8);
+	}
+
+	internal static std.aay** TreeRoot(std.aaz* self)
+	{
+		return (std.aay**)((byte*)*(std.aay**)self + 4);
+	}
+
+	/// <summary>
+	/// Recurses down the right child (+8) and loops down the left (+0), so stack depth follows only
+	/// the right spines. The byte at +13 is nonzero on the head/nil node and ends the walk.
+	/// </summary>
+	internal static void TreeEraseSubtree(std.aaw* self, std.aay* _Rootnode)
+	{
+		std.aay* node = _Rootnode;
+		while (*((sbyte*)node + 13) == 0)
+		{
+			TreeEraseSubtree(self, *(std.aay**)((byte*)node + 8));
+			node = *(std.aay**)node;
+			std.abf* allocator = TreeNodeAllocator((std.aba*)self);
+			// The value is destroyed before its node is returned to the allocator.
+			DestroyAppEntry(allocator, AppEntryAddressOf((std.aav*)((byte*)_Rootnode + 16)));
+			cbr(allocator, _Rootnode);
+			_Rootnode = node;
+		}
+	}
+
+	internal static std.aay* TreeNodeAllocate(std.abf* self, uint _Count)
+	{
+		return (std.aay*)AllocateMemory(TreeNodeByteSize(_Count));
+	}
+
+	internal static void TreeNodeDeallocate(std.abf* self, std.aay* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 44u);
+	}
+
+	internal static std.aaz* ForwardTreeValue(std.aaz* _Val)
+	{
+		return _Val;
+	}
+
+	internal static std.nt* ForwardStringRef(std.nt* _Val)
+	{
+		return _Val;
+	}
+
+	internal static std.nt* ForwardString(std.nt* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.ra* ForwardCharAllocatorRef(std.ra* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.aav* AppEntryAddressOf(std.aav* _Val)
+	{
+		return _Val;
+	}
+
+	internal static void PropagateCharAllocator(std.ra* _Left, std.ra* _Right)
+	{
+		std.mc tag = default(std.mc);
+		PropagateCharAllocator(_Left, _Right, tag);
+	}
+
+	internal static std.qn* AddressOfStringVal(std.qn* _Val)
+	{
+		return _Val;
+	}
+
+	internal static std.abc* TreeCompressedPairInit(std.abc* self, std._One_then_variadic_args_t unused, std.abb* _Val1, std._Zero_then_variadic_args_t* _Val2)
+	{
+		ForwardTreeAllocator(_Val1);
+		TreeValueInit((std.abd*)self, *ForwardZeroArgs(_Val2));
+		return self;
+	}
+
+	internal static void DestroyAppEntry(std.abf* unused, std.aav* _Ptr)
+	{
+		AppEntryScalarDelete(_Ptr, 0u);
+	}
+
+	internal static std.aay** AddressOfNodePtr(std.aay** _Val)
+	{
+		return _Val;
+	}
+
+	internal static void ConstructNodePtr(std.abf* unused, std.aay** _Ptr, std.aay** source)
+	{
+		*(std.aay**)@new(4u, _Ptr) = *ForwardNodePtr(source);
+	}
+
+	/// <summary>
+	/// Tree nodes are 44 bytes. Above 97612893 nodes the byte count would wrap, so it is pinned to
+	/// uint.MaxValue.
+	/// </summary>
+	internal static uint TreeNodeByteSize(uint _Count)
+	{
+		uint byteCount = _Count * 44u;
+		if (97612893u < _Count)
+		{
+			byteCount = uint.MaxValue;
+		}
+		return byteCount;
+	}
+
+	/// <summary>
+	/// Bit 0 of flags frees the 28-byte entry. The destructor only tears down the wide string at
+	/// offset 4.
+	/// </summary>
+	internal static void* AppEntryScalarDelete(std.aav* self, uint flags)
+	{
+		AppEntryDestroy(self);
+		if ((flags & 1u) != 0u)
+		{
+			delete(self, 28u);
+		}
+		return self;
+	}
+
+	internal static void AppEntryDestroy(std.aav* self)
+	{
+		bmg((std.ol*)((byte*)self + 4));
+	}
+
+	internal static void TreeNodeDeallocateRaw(std.abf* unused, std.aay* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 44u);
+	}
+
+	internal static void PropagateCharAllocator(std.ra* _Left, std.ra* _Right, std.mc unused)
+	{
+		ForwardCharAllocatorRef(_Right);
+	}
+
+	internal static void DestroyNodePtr(std.abf* unused, std.aay** _Ptr)
+	{
+	}
+
+	internal static std.abb* ForwardTreeAllocator(std.abb* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std._Zero_then_variadic_args_t* ForwardZeroArgs(std._Zero_then_variadic_args_t* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.abd* TreeValueInit(std.abd* self, std._Zero_then_variadic_args_t unused)
+	{
+		TreeNodeAllocatorInit((std.abf*)self);
+		TreeHeadInit((std.aaz*)self);
+		return self;
+	}
+
+	internal static sbyte* ForwardCharPtrRef(sbyte* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.aay** ForwardNodePtr(std.aay** _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.aaz* TreeHeadInit(std.aaz* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		return self;
+	}
+
+	internal static std.abf* TreeNodeAllocatorInit(std.abf* self)
+	{
+		return self;
+	}
+
+	internal static void ContainerSwapProxy(std._Container_base0* self, std._Container_base0* unused)
+	{
+	}
+
+	/// <summary>
+	/// Sets the flag at offset 8 while holding the lock at offset 12, so readers under the same
+	/// lock see it in order.
+	/// </summary>
+	internal static void AddMediaItemCallbackSignal(TS.Implement.AddMediaItemCallback* self)
+	{
+		GuardLockAcquire((TSGuardLock*)((byte*)self + 12));
+		*(int*)((byte*)self + 8) = 1;
+		GuardLockRelease((TSGuardLock*)((byte*)self + 12));
+	}
+
+	/// <summary>
+	/// Destroys the inner vectors but keeps the buffer: last goes back to first and capacity is
+	/// unchanged.
+	/// </summary>
+	internal static void NestedVectorClear(std.abv* self)
+	{
+		NestedVectorOrphanAll((std.aby*)self);
+		NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
+		*NestedVectorLastRef((std.aby*)self) = *NestedVectorFirstRef((std.aby*)self);
+	}
+
+	internal static void NestedVectorPushBack(std.abv* self, std.abw* _Val)
+	{
+		NestedVectorEmplaceBack(self, _Val);
+	}
+
+	internal static void NestedVectorEmplaceBack(std.abv* self, std.abw* value)
+	{
+		if (NestedVectorHasUnusedCapacity(self))
+		{
+			NestedVectorEmplaceInPlace(self, ForwardInt64Vector(value));
+		}
+		else
+		{
+			cfy(self, *NestedVectorLastRef((std.aby*)self), ForwardInt64Vector(value));
+		}
+	}
+
+	/// <summary>
+	/// Builds the new element in the spare slot before moving last by 12 bytes, so size never
+	/// covers an unbuilt element.
+	/// </summary>
+	internal static void NestedVectorEmplaceInPlace(std.abv* self, std.abw* value)
+	{
+		ConstructInt64Vector(NestedVectorAlloc((std.aby*)self), UnfancyInt64Vector(*NestedVectorLastRef((std.aby*)self)), ForwardInt64Vector(value));
+		NestedVectorOrphanRange(self, *NestedVectorLastRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
+		std.abw** lastRef = NestedVectorLastRef((std.aby*)self);
+		*lastRef = (std.abw*)((byte*)*lastRef + 12);
+	}
+
+	internal static void NestedVectorDestroy(std.abv* self)
+	{
+		NestedVectorTidy(self);
+	}
+
+	internal static std.abv* NestedVectorConstruct(std.abv* self)
+	{
+		NestedVectorValInit((std.aby*)self);
+		return self;
+	}
+
+	internal static void Int64VectorClear(std.abw* self)
+	{
+		Int64VectorOrphanAll((std.aca*)self);
+		Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
+		*Int64VectorLastRef((std.aca*)self) = *Int64VectorFirstRef((std.aca*)self);
+	}
+
+	internal static void Int64VectorPushBack(std.abw* self, long* _Val)
+	{
+		Int64VectorEmplaceBack(self, ForwardInt64Ref(_Val));
+	}
+
+	internal static void Int64VectorEmplaceBack(std.abw* self, long* value)
+	{
+		if (Int64VectorHasUnusedCapacity(self))
+		{
+			Int64VectorEmplaceInPlace(self, ForwardInt64(value));
+		}
+		else
+		{
+			cgd(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64(value));
+		}
+	}
+
+	/// <summary>
+	/// Advances last by 8 bytes only after the value is stored.
+	/// </summary>
+	internal static void Int64VectorEmplaceInPlace(std.abw* self, long* value)
+	{
+		ConstructInt64(Int64VectorAlloc((std.aca*)self), UnfancyInt64(*Int64VectorLastRef((std.aca*)self)), ForwardInt64(value));
+		Int64VectorOrphanRange(self, *Int64VectorLastRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
+		long** lastRef = Int64VectorLastRef((std.aca*)self);
+		*lastRef = (long*)((byte*)*lastRef + 8);
+	}
+
+	internal static void Int64VectorPushBackMove(std.abw* self, long* _Val)
+	{
+		Int64VectorEmplaceBackMove(self, _Val);
+	}
+
+	internal static void Int64VectorEmplaceBackMove(std.abw* self, long* value)
+	{
+		if (Int64VectorHasUnusedCapacity(self))
+		{
+			Int64VectorEmplaceInPlaceMove(self, ForwardInt64Move(value));
+		}
+		else
+		{
+			cgg(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64Move(value));
+		}
+	}
+
+	internal static void Int64VectorEmplaceInPlaceMove(std.abw* self, long* value)
+	{
+		ConstructInt64Move(Int64VectorAlloc((std.aca*)self), UnfancyInt64(*Int64VectorLastRef((std.aca*)self)), ForwardInt64Move(value));
+		Int64VectorOrphanRange(self, *Int64VectorLastRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
+		long** lastRef = Int64VectorLastRef((std.aca*)self);
+		*lastRef = (long*)((byte*)*lastRef + 8);
+	}
+
+	internal static void Int64VectorDestroy(std.abw* self)
+	{
+		Int64VectorTidy(self);
+	}
+
+	internal static std.abw* Int64VectorConstruct(std.abw* self)
+	{
+		Int64VectorValInit((std.aca*)self);
+		return self;
+	}
+
+	internal static void WStringVectorPushBack(std.abx* self, std.ol* _Val)
+	{
+		WStringVectorEmplaceBack(self, ForwardWStringRef(_Val));
+	}
+
+	internal static void WStringVectorEmplaceBack(std.abx* self, std.ol* value)
+	{
+		if (WStringVectorHasUnusedCapacity(self))
+		{
+			WStringVectorEmplaceInPlace(self, ForwardWString(value));
+		}
+		else
+		{
+			cgl(self, *WStringVectorLastRef((std.acc*)self), ForwardWString(value));
+		}
+	}
+
+	/// <summary>
+	/// A 24-byte wide string is copied into the spare slot, then last moves one element.
+	/// </summary>
+	internal static void WStringVectorEmplaceInPlace(std.abx* self, std.ol* value)
+	{
+		ConstructWString(WStringVectorAlloc((std.acc*)self), UnfancyWString(*WStringVectorLastRef((std.acc*)self)), ForwardWString(value));
+		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
+		std.ol** lastRef = WStringVectorLastRef((std.acc*)self);
+		*lastRef = (std.ol*)((byte*)*lastRef + 24);
+	}
+
+	internal static void WStringVectorDestroy(std.abx* self)
+	{
+		WStringVectorTidy(self);
+	}
+
+	internal static std.abx* WStringVectorConstruct(std.abx* self)
+	{
+		WStringVectorValInit((std.acc*)self);
+		return self;
+	}
+
+	internal static std.abw** NestedVectorLastRef(std.aby* self)
+	{
+		return (std.abw**)((byte*)NestedVectorData(self) + 4);
+	}
+
+	internal static std.abw** NestedVectorFirstRef(std.aby* self)
+	{
+		return (std.abw**)NestedVectorData(self);
+	}
+
+	internal static std.abz* NestedVectorAlloc(std.aby* self)
+	{
+		return NestedVectorPairAlloc((std.ace*)self);
+	}
+
+	internal static void NestedVectorOrphanAll(std.aby* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)NestedVectorData(self));
+	}
+
+	internal static std.aby* NestedVectorValInit(std.aby* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		NestedVectorPairInit((std.ace*)self, tag);
+		return self;
+	}
+
+	internal static long** Int64VectorLastRef(std.aca* self)
+	{
+		return (long**)((byte*)Int64VectorData(self) + 4);
+	}
+
+	internal static long** Int64VectorFirstRef(std.aca* self)
+	{
+		return (long**)Int64VectorData(self);
+	}
+
+	internal static std.acb* Int64VectorAlloc(std.aca* self)
+	{
+		return Int64VectorPairAlloc((std.acg*)self);
+	}
+
+	internal static void Int64VectorOrphanAll(std.aca* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)Int64VectorData(self));
+	}
+
+	internal static std.aca* Int64VectorValInit(std.aca* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		Int64VectorPairInit((std.acg*)self, tag);
+		return self;
+	}
+
+	internal static std.ol** WStringVectorLastRef(std.acc* self)
+	{
+		return (std.ol**)((byte*)WStringVectorData(self) + 4);
+	}
+
+	internal static std.acd* WStringVectorAlloc(std.acc* self)
+	{
+		return WStringVectorPairAlloc((std.aci*)self);
+	}
+
+	internal static std.acc* WStringVectorValInit(std.acc* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		WStringVectorPairInit((std.aci*)self, tag);
+		return self;
+	}
+
+	internal static void NestedVectorOrphanRange(std.abv* self, std.abw* first, std.abw* last)
+	{
+	}
+
+	internal static void NestedVectorTidy(std.abv* self)
+	{
+		NestedVectorOrphanAll((std.aby*)self);
+		if (*NestedVectorFirstRef((std.aby*)self) != null)
+		{
+			NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
+			NestedVectorDeallocate(NestedVectorAlloc((std.aby*)self), *NestedVectorFirstRef((std.aby*)self), NestedVectorCapacity(self));
+			*NestedVectorFirstRef((std.aby*)self) = null;
+			*NestedVectorLastRef((std.aby*)self) = null;
+			*NestedVectorEndRef((std.aby*)self) = null;
+		}
+	}
+
+	internal static void NestedVectorDestroyRange(std.abv* self, std.abw* _First, std.abw* _Last)
+	{
+		cgp(_First, _Last, NestedVectorAlloc((std.aby*)self));
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool NestedVectorHasUnusedCapacity(std.abv* self)
+	{
+		// Unused capacity exists when end and last differ. Pushing falls back to the reallocating
+		// path otherwise.
+		return *NestedVectorEndRefConst((std.aby*)self) != *NestedVectorLastRefConst((std.aby*)self);
+	}
+
+	internal static void Int64VectorOrphanRange(std.abw* self, long* first, long* last)
+	{
+	}
+
+	internal static void Int64VectorTidy(std.abw* self)
+	{
+		Int64VectorOrphanAll((std.aca*)self);
+		if (*Int64VectorFirstRef((std.aca*)self) != null)
+		{
+			Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
+			Int64VectorDeallocate(Int64VectorAlloc((std.aca*)self), *Int64VectorFirstRef((std.aca*)self), Int64VectorCapacity(self));
+			*Int64VectorFirstRef((std.aca*)self) = null;
+			*Int64VectorLastRef((std.aca*)self) = null;
+			*Int64VectorEndRef((std.aca*)self) = null;
+		}
+	}
+
+	internal static void Int64VectorDestroyRange(std.abw* self, long* _First, long* _Last)
+	{
+		cgq(_First, _Last, Int64VectorAlloc((std.aca*)self));
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool Int64VectorHasUnusedCapacity(std.abw* self)
+	{
+		return *Int64VectorEndRefConst((std.aca*)self) != *Int64VectorLastRefConst((std.aca*)self);
+	}
+
+	internal static void WStringVectorOrphanRange(std.abx* self, std.ol* first, std.ol* last)
+	{
+	}
+
+	internal static void WStringVectorTidy(std.abx* self)
+	{
+		WStringVectorOrphanAll((std.acc*)self);
+		if (*WStringVectorFirstRef((std.acc*)self) != null)
+		{
+			WStringVectorDestroyRange(self, *WStringVectorFirstRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
+			WStringVectorDeallocate(WStringVectorAlloc((std.acc*)self), *WStringVectorFirstRef((std.acc*)self), WStringVectorCapacity(self));
+			*WStringVectorFirstRef((std.acc*)self) = null;
+			*WStringVectorLastRef((std.acc*)self) = null;
+			*WStringVectorEndRef((std.acc*)self) = null;
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool WStringVectorHasUnusedCapacity(std.abx* self)
+	{
+		return *WStringVectorEndRefConst((std.acc*)self) != *WStringVectorLastRefConst((std.acc*)self);
+	}
+
+	internal static std.abz* NestedVectorPairAlloc(std.ace* self)
+	{
+		return (std.abz*)self;
+	}
+
+	internal static std.abw** NestedVectorEndRefConst(std.aby* self)
+	{
+		return (std.abw**)((byte*)NestedVectorDataConst(self) + 8);
+	}
+
+	internal static std.abw** NestedVectorEndRef(std.aby* self)
+	{
+		return (std.abw**)((byte*)NestedVectorData(self) + 8);
+	}
+
+	internal static std.abw** NestedVectorLastRefConst(std.aby* self)
+	{
+		return (std.abw**)((byte*)NestedVectorDataConst(self) + 4);
+	}
+
+	internal static std.acf* NestedVectorData(std.aby* self)
+	{
+		return NestedVectorPairData((std.ace*)self);
+	}
+
+	internal static std.acb* Int64VectorPairAlloc(std.acg* self)
+	{
+		return (std.acb*)self;
+	}
+
+	internal static long** Int64VectorEndRefConst(std.aca* self)
+	{
+		return (long**)((byte*)Int64VectorDataConst(self) + 8);
+	}
+
+	internal static long** Int64VectorEndRef(std.aca* self)
+	{
+		return (long**)((byte*)Int64VectorData(self) + 8);
+	}
+
+	internal static long** Int64VectorLastRefConst(std.aca* self)
+	{
+		return (long**)((byte*)Int64VectorDataConst(self) + 4);
+	}
+
+	internal static std.ach* Int64VectorData(std.aca* self)
+	{
+		return Int64VectorPairData((std.acg*)self);
+	}
+
+	internal static std.acd* WStringVectorPairAlloc(std.aci* self)
+	{
+		return (std.acd*)self;
+	}
+
+	internal static std.ol** WStringVectorEndRefConst(std.acc* self)
+	{
+		return (std.ol**)((byte*)WStringVectorDataConst(self) + 8);
+	}
+
+	internal static std.ol** WStringVectorEndRef(std.acc* self)
+	{
+		return (std.ol**)((byte*)WStringVectorData(self) + 8);
+	}
+
+	internal static std.ol** WStringVectorLastRefConst(std.acc* self)
+	{
+		return (std.ol**)((byte*)WStringVectorDataConst(self) + 4);
+	}
+
+	internal static std.ol** WStringVectorFirstRef(std.acc* self)
+	{
+		return (std.ol**)WStringVectorData(self);
+	}
+
+	internal static std.acj* WStringVectorData(std.acc* self)
+	{
+		return WStringVectorPairData((std.aci*)self);
+	}
+
+	internal static void WStringVectorOrphanAll(std.acc* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)WStringVectorData(self));
+	}
+
+	internal static uint NestedVectorCapacity(std.abv* self)
+	{
+		// Inner vectors are 12 bytes (three pointers), so 120 bytes of capacity means 10 elements.
+		return (uint)(((byte*)*NestedVectorEndRefConst((std.aby*)self) - (byte*)*NestedVectorFirstRefConst((std.aby*)self)) / 12);
+	}
+
+	internal static void NestedVectorDeallocate(std.abz* self, std.abw* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 12u);
+	}
+
+	internal static uint Int64VectorCapacity(std.abw* self)
+	{
+		// Shift by 3 divides by the 8-byte element size.
+		return (uint)(((byte*)*Int64VectorEndRefConst((std.aca*)self) - (byte*)*Int64VectorFirstRefConst((std.aca*)self)) >> 3);
+	}
+
+	internal static void Int64VectorDeallocate(std.acb* self, long* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 8u);
+	}
+
+	internal static void WStringVectorDestroyRange(std.abx* self, std.ol* _First, std.ol* _Last)
+	{
+		cgt(_First, _Last, WStringVectorAlloc((std.acc*)self));
+	}
+
+	internal static uint WStringVectorCapacity(std.abx* self)
+	{
+		return (uint)(((byte*)*WStringVectorEndRefConst((std.acc*)self) - (byte*)*WStringVectorFirstRefConst((std.acc*)self)) / 24);
+	}
+
+	internal static void WStringVectorDeallocate(std.acd* self, std.ol* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 24u);
+	}
+
+	internal static void WStringTakeContents(std.ol* self, std.ol* _Right, std.mc unused)
+	{
+		std.qm* rightVal = WStringVal((std.qe*)_Right);
+		byte* target = (byte*)AddressOfWStringVal(WStringVal((std.qe*)self));
+		byte* source = (byte*)AddressOfWStringVal(rightVal);
+		memcpy(target, source, 24u);
+		btp(_Right);
+	}
+
+	internal static std.acf* NestedVectorPairData(std.ace* self)
+	{
+		return (std.acf*)self;
+	}
+
+	internal static std.abw** NestedVectorFirstRefConst(std.aby* self)
+	{
+		return (std.abw**)NestedVectorDataConst(self);
+	}
+
+	internal static std.acf* NestedVectorDataConst(std.aby* self)
+	{
+		return NestedVectorPairDataConst((std.ace*)self);
+	}
+
+	internal static std.ach* Int64VectorPairData(std.acg* self)
+	{
+		return (std.ach*)self;
+	}
+
+	internal static long** Int64VectorFirstRefConst(std.aca* self)
+	{
+		return (long**)Int64VectorDataConst(self);
+	}
+
+	internal static std.ach* Int64VectorDataConst(std.aca* self)
+	{
+		return Int64VectorPairDataConst((std.acg*)self);
+	}
+
+	internal static std.acj* WStringVectorPairData(std.aci* self)
+	{
+		return (std.acj*)self;
+	}
+
+	internal static std.ol** WStringVectorFirstRefConst(std.acc* self)
+	{
+		return (std.ol**)WStringVectorDataConst(self);
+	}
+
+	internal static std.acj* WStringVectorDataConst(std.acc* self)
+	{
+		return WStringVectorPairDataConst((std.aci*)self);
+	}
+
+	internal static std.acf* NestedVectorPairDataConst(std.ace* self)
+	{
+		return (std.acf*)self;
+	}
+
+	internal static std.ach* Int64VectorPairDataConst(std.acg* self)
+	{
+		return (std.ach*)self;
+	}
+
+	internal static std.acj* WStringVectorPairDataConst(std.aci* self)
+	{
+		return (std.acj*)self;
+	}
+
+	internal static std.abw* ForwardInt64Vector(std.abw* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.abw* UnfancyInt64Vector(std.abw* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static void ConstructInt64Vector(std.abz* unused, std.abw* _Ptr, std.abw* source)
+	{
+		cdv((std.abw*)@new(12u, _Ptr), ForwardInt64Vector(source));
+	}
+
+	internal static long* ForwardInt64Ref(long* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static long* ForwardInt64(long* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static long* UnfancyInt64(long* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static void ConstructInt64(std.acb* unused, long* _Ptr, long* source)
+	{
+		*(long*)@new(8u, _Ptr) = *ForwardInt64(source);
+	}
+
+	internal static long* ForwardInt64Move(long* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static void ConstructInt64Move(std.acb* unused, long* _Ptr, long* source)
+	{
+		*(long*)@new(8u, _Ptr) = *ForwardInt64Move(source);
+	}
+
+	internal static std.ol* ForwardWStringRef(std.ol* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.ol* ForwardWString(std.ol* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.ol* UnfancyWString(std.ol* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static void ConstructWString(std.acd* unused, std.ol* _Ptr, std.ol* source)
+	{
+		daf((std.ol*)@new(24u, _Ptr), ForwardWString(source));
+	}
+
+	internal static std.ace* NestedVectorPairInit(std.ace* self, std._Zero_then_variadic_args_t unused)
+	{
+		NestedAllocatorInit((std.abz*)self);
+		NestedVectorValClear((std.acf*)self);
+		return self;
+	}
+
+	internal static std.acg* Int64VectorPairInit(std.acg* self, std._Zero_then_variadic_args_t unused)
+	{
+		Int64AllocatorInit((std.acb*)self);
+		Int64VectorValClear((std.ach*)self);
+		return self;
+	}
+
+	internal static std.aci* WStringVectorPairInit(std.aci* self, std._Zero_then_variadic_args_t unused)
+	{
+		WStringAllocatorInit((std.acd*)self);
+		WStringVectorValClear((std.acj*)self);
+		return self;
+	}
+
+	internal static std.qm* AddressOfWStringVal(std.qm* _Val)
+	{
+		return _Val;
+	}
+
+	internal static std.rk* ForwardWCharAllocatorRef(std.rk* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.acf* NestedVectorValClear(std.acf* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+
+	internal static std.ach* Int64VectorValClear(std.ach* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+
+	internal static std.acj* WStringVectorValClear(std.acj* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+
+	/// <summary>
+	/// Frees the old buffer first, then installs the new one. _Newsize must not exceed
+	/// _Newcapacity, and the new buffer must already hold _Newsize built elements.
+	/// </summary>
+	internal static void NestedVectorChangeArray(std.abv* self, std.abw* _Newvec, uint _Newsize, uint _Newcapacity)
+	{
+		NestedVectorOrphanAll((std.aby*)self);
+		if (*NestedVectorFirstRef((std.aby*)self) != null)
+		{
+			NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
+			NestedVectorDeallocate(NestedVectorAlloc((std.aby*)self), *NestedVectorFirstRef((std.aby*)self), NestedVectorCapacity(self));
+		}
+		*NestedVectorFirstRef((std.aby*)self) = _Newvec;
+		*NestedVectorLastRef((std.aby*)self) = (std.abw*)((byte*)_Newvec + (int)_Newsize * 12);
+		*NestedVectorEndRef((std.aby*)self) = (std.abw*)((byte*)_Newvec + (int)_Newcapacity * 12);
+	}
+
+	/// <summary>
+	/// Grows by half: capacity 10 and a need of 11 give 15, while a need of 20 gives 20. Near the
+	/// maximum, where another half would exceed the limit, exactly _Newsize is returned.
+	/// </summary>
+	internal static uint NestedVectorCalculateGrowth(std.abv* self, uint _Newsize)
+	{
+		uint oldCapacity = NestedVectorCapacity(self);
+		if (oldCapacity > chc(self) - oldCapacity / 2u)
+		{
+			return _Newsize;
+		}
+		uint geometric = oldCapacity + oldCapacity / 2u;
+		return (geometric < _Newsize) ? _Newsize : geometric;
+	}
+
+	internal static std.abw* NestedVectorUninitializedMove(std.abv* self, std.abw* _First, std.abw* _Last, std.abw* _Dest)
+	{
+		return cij(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
+	}
+
+	internal static uint NestedVectorSize(std.abv* self)
+	{
+		return (uint)(((byte*)*NestedVectorLastRefConst((std.aby*)self) - (byte*)*NestedVectorFirstRefConst((std.aby*)self)) / 12);
+	}
+
+	/// <summary>
+	/// Inner-vector elements are 12 bytes, so the 12-byte size helper is used despite its name.
+	/// </summary>
+	internal static std.abw* NestedVectorAllocate(std.abz* self, uint _Count)
+	{
+		return (std.abw*)AllocateMemory(Int64VectorByteSize(_Count));
+	}
+
+	internal static std.abz* NestedAllocatorInit(std.abz* self)
+	{
+		return self;
+	}
+
+	internal static void Int64VectorChangeArray(std.abw* self, long* _Newvec, uint _Newsize, uint _Newcapacity)
+	{
+		Int64VectorOrphanAll((std.aca*)self);
+		if (*Int64VectorFirstRef((std.aca*)self) != null)
+		{
+			Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
+			Int64VectorDeallocate(Int64VectorAlloc((std.aca*)self), *Int64VectorFirstRef((std.aca*)self), Int64VectorCapacity(self));
+		}
+		*Int64VectorFirstRef((std.aca*)self) = _Newvec;
+		*Int64VectorLastRef((std.aca*)self) = (long*)((byte*)_Newvec + (int)_Newsize * 8);
+		*Int64VectorEndRef((std.aca*)self) = (long*)((byte*)_Newvec + (int)_Newcapacity * 8);
+	}
+
+	internal static uint Int64VectorCalculateGrowth(std.abw* self, uint _Newsize)
+	{
+		uint oldCapacity = Int64VectorCapacity(self);
+		if (oldCapacity > chl(self) - oldCapacity / 2u)
+		{
+			return _Newsize;
+		}
+		uint geometric = oldCapacity + oldCapacity / 2u;
+		return (geometric < _Newsize) ? _Newsize : geometric;
+	}
+
+	internal static long* Int64VectorUninitializedMove(std.abw* self, long* _First, long* _Last, long* _Dest)
+	{
+		return cim(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+	}
+
+	internal static uint Int64VectorSize(std.abw* self)
+	{
+		return (uint)(((byte*)*Int64VectorLastRefConst((std.aca*)self) - (byte*)*Int64VectorFirstRefConst((std.aca*)self)) >> 3);
+	}
+
+	internal static long* Int64Allocate(std.acb* self, uint _Count)
+	{
+		return (long*)AllocateMemory(Int64ByteSize(_Count));
+	}
+
+	internal static std.acb* Int64AllocatorInit(std.acb* self)
+	{
+		return self;
+	}
+
+	internal static void WStringVectorChangeArray(std.abx* self, std.ol* _Newvec, uint _Newsize, uint _Newcapacity)
+	{
+		WStringVectorOrphanAll((std.acc*)self);
+		if (*WStringVectorFirstRef((std.acc*)self) != null)
+		{
+			WStringVectorDestroyRange(self, *WStringVectorFirstRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
+			WStringVectorDeallocate(WStringVectorAlloc((std.acc*)self), *WStringVectorFirstRef((std.acc*)self), WStringVectorCapacity(self));
+		}
+		*WStringVectorFirstRef((std.acc*)self) = _Newvec;
+		*WStringVectorLastRef((std.acc*)self) = (std.ol*)((byte*)_Newvec + (int)_Newsize * 24);
+		*WStringVectorEndRef((std.acc*)self) = (std.ol*)((byte*)_Newvec + (int)_Newcapacity * 24);
+	}
+
+	internal static uint WStringVectorCalculateGrowth(std.abx* self, uint _Newsize)
+	{
+		uint oldCapacity = WStringVectorCapacity(self);
+		if (oldCapacity > chu(self) - oldCapacity / 2u)
+		{
+			return _Newsize;
+		}
+		uint geometric = oldCapacity + oldCapacity / 2u;
+		return (geometric < _Newsize) ? _Newsize : geometric;
+	}
+
+	internal static std.ol* WStringVectorUninitializedMove(std.abx* self, std.ol* _First, std.ol* _Last, std.ol* _Dest)
+	{
+		return cir(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
+	}
+
+	internal static uint WStringVectorSize(std.abx* self)
+	{
+		return (uint)(((byte*)*WStringVectorLastRefConst((std.acc*)self) - (byte*)*WStringVectorFirstRefConst((std.acc*)self)) / 24);
+	}
+
+	internal static std.ol* WStringAllocate(std.acd* self, uint _Count)
+	{
+		return (std.ol*)AllocateMemory(WStringByteSize(_Count));
+	}
+
+	internal static std.acd* WStringAllocatorInit(std.acd* self)
+	{
+		return self;
+	}
+
+	/// <summary>
+	/// uint.MaxValue / 12.
+	/// </summary>
+	internal static uint NestedVectorMaxSize(std.abz* unused)
+	{
+		return 357913941u;
+	}
+
+	internal static std.abz* NestedVectorAllocConst(std.aby* self)
+	{
+		return NestedVectorPairAllocConst((std.ace*)self);
+	}
+
+	internal static std.acb* Int64AllocatorCopy(std.acb* self, std.acb* _Al)
+	{
+		return self;
+	}
+
+	internal static uint Int64MaxSize(std.acb* unused)
+	{
+		// uint.MaxValue / 8.
+		return 536870911u;
+	}
+
+	internal static std.acb* Int64VectorAllocConst(std.aca* self)
+	{
+		return Int64VectorPairAllocConst((std.acg*)self);
+	}
+
+	internal static uint WStringMaxSize(std.acd* unused)
+	{
+		// uint.MaxValue / 24, for 24-byte string objects.
+		return 178956970u;
+	}
+
+	internal static std.acd* WStringVectorAllocConst(std.acc* self)
+	{
+		return WStringVectorPairAllocConst((std.aci*)self);
+	}
+
+	internal static void NestedVectorMoveRange(std.abv* self, std.abw* _First, std.abw* _Last, std.abw* _Dest, std.mc unused)
+	{
+		cij(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool Int64VectorBuy(std.abw* self, uint _Newcapacity)
+	{
+		*Int64VectorFirstRef((std.aca*)self) = null;
+		*Int64VectorLastRef((std.aca*)self) = null;
+		*Int64VectorEndRef((std.aca*)self) = null;
+		if (_Newcapacity == 0u)
+		{
+			return false;
+		}
+		if (_Newcapacity > chl(self))
+		{
+			chg();
+		}
+		*Int64VectorFirstRef((std.aca*)self) = Int64Allocate(Int64VectorAlloc((std.aca*)self), _Newcapacity);
+		*Int64VectorLastRef((std.aca*)self) = *Int64VectorFirstRef((std.aca*)self);
+		*Int64VectorEndRef((std.aca*)self) = (long*)((byte*)*Int64VectorFirstRef((std.aca*)self) + (int)_Newcapacity * 8);
+		return true;
+	}
+
+	internal static void Int64VectorMoveRange(std.abw* self, long* _First, long* _Last, long* _Dest, std.mc unused)
+	{
+		cim(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+	}
+
+	internal static void WStringVectorMoveRange(std.abx* self, std.ol* _First, std.ol* _Last, std.ol* _Dest, std.mc unused)
+	{
+		cir(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
+	}
+
+	internal static std.abz* NestedVectorPairAllocConst(std.ace* self)
+	{
+		return (std.abz*)self;
+	}
+
+	internal static std.acb* Int64VectorPairAllocConst(std.acg* self)
+	{
+		return (std.acb*)self;
+	}
+
+	internal static std.acd* WStringVectorPairAllocConst(std.aci* self)
+	{
+		return (std.acd*)self;
+	}
+
+	internal static void DestroyInt64VectorRange(std.abw* _First, std.abw* _Last, std.abz* _Al, std.mt unused)
+	{
+		while (_First != _Last)
+		{
+			DestroyInt64Vector(_Al, UnfancyInt64Vector(_First));
+			_First = (std.abw*)((byte*)_First + 12);
+		}
+	}
+
+	/// <summary>
+	/// 64-bit integers need no destruction, so the range is left as is.
+	/// </summary>
+	internal static void DestroyInt64Range(long* first, long* last, std.acb* allocator, std.mc unused)
+	{
+	}
+
+	internal static void DestroyWStringRange(std.ol* _First, std.ol* _Last, std.acd* _Al, std.mt unused)
+	{
+		while (_First != _Last)
+		{
+			DestroyWString(_Al, UnfancyWString(_First));
+			_First = (std.ol*)((byte*)_First + 24);
+		}
+	}
+
+	internal static int Int64VectorDistance(std.abw** _First, std.abw** _Last)
+	{
+		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
+		return Int64VectorDistanceTagged(_First, _Last, tag);
+	}
+
+	/// <summary>
+	/// Clamped like the other size helpers: above 357913941 elements 12 * count would wrap.
+	/// </summary>
+	internal static uint Int64VectorByteSize(uint _Count)
+	{
+		uint byteCount = _Count * 12u;
+		if (357913941u < _Count)
+		{
+			byteCount = uint.MaxValue;
+		}
+		return byteCount;
+	}
+
+	internal static int Int64Distance(long** _First, long** _Last)
+	{
+		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
+		return Int64DistanceTagged(_First, _Last, tag);
+	}
+
+	internal static std.aca* Int64VectorValConstruct(std.aca* self, std.acb* _Al)
+	{
+		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
+		Int64VectorPairInitWithAlloc((std.acg*)self, tag, ForwardInt64Allocator(_Al));
+		return self;
+	}
+
+	internal static long* Int64VectorCopyRange(std.abw* self, long* _First, long* _Last, long* _Dest)
+	{
+		return cjk(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+	}
+
+	internal static uint Int64ByteSize(uint _Count)
+	{
+		uint byteCount = _Count * 8u;
+		if (536870911u < _Count)
+		{
+			byteCount = uint.MaxValue;
+		}
+		return byteCount;
+	}
+
+	internal static int WStringDistance(std.ol** _First, std.ol** _Last)
+	{
+		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
+		return WStringDistanceTagged(_First, _Last, tag);
+	}
+
+	internal static uint WStringByteSize(uint _Count)
+	{
+		uint byteCount = _Count * 24u;
+		if (178956970u < _Count)
+		{
+			byteCount = uint.MaxValue;
+		}
+		return byteCount;
+	}
+
+	internal static void DestroyInt64Vector(std.abz* unused, std.abw* _Ptr)
+	{
+		Int64VectorScalarDelete(_Ptr, 0u);
+	}
+
+	internal static void DestroyWString(std.acd* unused, std.ol* _Ptr)
+	{
+		WStringScalarDelete(_Ptr, 0u);
+	}
+
+	internal static std.abw* UnfancyInt64VectorConst(std.abw* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static int Int64VectorDistanceTagged(std.abw** _First, std.abw** _Last, std.random_access_iterator_tag unused)
+	{
+		return (int)(((byte*)*_Last - (byte*)*_First) / 12);
+	}
+
+	internal static std.abw* GetUnwrappedInt64Vector(std.abw* _Src, int unused)
+	{
+		return _Src;
+	}
+
+	internal static void SeekInt64Vector(std.abw** _It, std.abw* _UIt)
+	{
+		*_It = _UIt;
+	}
+
+	internal static long* UnfancyInt64Const(long* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static int Int64DistanceTagged(long** _First, long** _Last, std.random_access_iterator_tag unused)
+	{
+		return (int)(((byte*)*_Last - (byte*)*_First) >> 3);
+	}
+
+	internal static long* GetUnwrappedInt64(long* _Src, int unused)
+	{
+		return _Src;
+	}
+
+	internal static std._Really_trivial_ptr_iterator_tag* Int64PtrCategory(std._Really_trivial_ptr_iterator_tag* tags, long** first, long** last)
+	{
+		return tags;
+	}
+
+	internal static long* Int64UninitializedCopy(long* _First, long* _Last, long* _Dest, std.acb* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	{
+		return CopyMemmoveInt64(_First, _Last, _Dest);
+	}
+
+	internal static void SeekInt64(long** _It, long* _UIt)
+	{
+		*_It = _UIt;
+	}
+
+	internal static std.acb* ForwardInt64Allocator(std.acb* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.acg* Int64VectorPairInitWithAlloc(std.acg* self, std._One_then_variadic_args_t unused, std.acb* _Val1)
+	{
+		ForwardInt64Allocator(_Val1);
+		Int64VectorValClear((std.ach*)self);
+		return self;
+	}
+
+	internal static std.ol* UnfancyWStringConst(std.ol* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static int WStringDistanceTagged(std.ol** _First, std.ol** _Last, std.random_access_iterator_tag unused)
+	{
+		return (int)(((byte*)*_Last - (byte*)*_First) / 24);
+	}
+
+	internal static std.ol* GetUnwrappedWString(std.ol* _Src, int unused)
+	{
+		return _Src;
+	}
+
+	internal static void SeekWString(std.ol** _It, std.ol* _UIt)
+	{
+		*_It = _UIt;
+	}
+
+	internal static void* Int64VectorScalarDelete(std.abw* self, uint flags)
+	{
+		Int64VectorDestroy(self);
+		if ((flags & 1u) != 0u)
+		{
+			delete(self, 12u);
+		}
+		return self;
+	}
+
+	internal static void* WStringScalarDelete(std.ol* self, uint flags)
+	{
+		bmg(self);
+		if ((flags & 1u) != 0u)
+		{
+			delete(self, 24u);
+		}
+		return self;
+	}
+
+	internal static std.ol* WStringBackoutRelease(std.acn* self)
+	{
+		*(std.ol**)self = *(std.ol**)((byte*)self + 4);
+		return *(std.ol**)((byte*)self + 4);
+	}
+
+	internal static void WStringBackoutDestroy(std.acn* self)
+	{
+		cgt(*(std.ol**)self, *(std.ol**)((byte*)self + 4), *(std.acd**)((byte*)self + 8));
+	}
+
+	internal static std.acn* WStringBackoutInit(std.acn* self, std.ol* _Dest, std.acd* _Al_)
+	{
+		*(std.ol**)self = _Dest;
+		*(std.ol**)((byte*)self + 4) = _Dest;
+		*(std.acd**)((byte*)self + 8) = _Al_;
+		return self;
+	}
+
+	internal static std.abw* Int64VectorBackoutRelease(std.aco* self)
+	{
+		*(std.abw**)self = *(std.abw**)((byte*)self + 4);
+		return *(std.abw**)((byte*)self + 4);
+	}
+
+	internal static void Int64VectorBackoutDestroy(std.aco* self)
+	{
+		cgp(*(std.abw**)self, *(std.abw**)((byte*)self + 4), *(std.abz**)((byte*)self + 8));
+	}
+
+	internal static std.aco* Int64VectorBackoutInit(std.aco* self, std.abw* _Dest, std.abz* _Al_)
+	{
+		*(std.abw**)self = _Dest;
+		*(std.abw**)((byte*)self + 4) = _Dest;
+		*(std.abz**)((byte*)self + 8) = _Al_;
+		return self;
+	}
+
+	internal static std.abw* ForwardInt64VectorConst(std.abw* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static void Int64VectorBackoutEmplace(std.aco* self, std.abw* value)
+	{
+		ConstructInt64VectorMove(*(std.abz**)((byte*)self + 8), UnfancyInt64Vector(*(std.abw**)((byte*)self + 4)), ForwardInt64VectorMove(value));
+		*(std.abw**)((byte*)self + 4) = (std.abw*)((byte*)*(std.abw**)((byte*)self + 4) + 12);
+	}
+
+	/// <summary>
+	/// Trivially copyable elements are moved as raw bytes. memmove keeps overlapping ranges
+	/// correct. Returns the end of the written range.
+	/// </summary>
+	internal static long* CopyMemmoveInt64(long* _First, long* _Last, long* _Dest)
+	{
+		sbyte* first = (sbyte*)_First;
+		sbyte* dest = (sbyte*)_Dest;
+		uint byteCount = (uint)((sbyte*)_Last - first);
+		memmove(dest, first, byteCount);
+		return (long*)(dest + byteCount);
+	}
+
+	internal static std._Really_trivial_ptr_iterator_tag* Int64PtrCategoryMove(std._Really_trivial_ptr_iterator_tag* tags, long** first, long** last)
+	{
+		return tags;
+	}
+
+	internal static long* Int64UninitializedMoveRange(long* _First, long* _Last, long* _Dest, std.acb* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	{
+		return CopyMemmoveInt64(_First, _Last, _Dest);
+	}
+
+	internal static void WStringBackoutEmplace(std.acn* self, std.ol* value)
+	{
+		ConstructWString(*(std.acd**)((byte*)self + 8), UnfancyWString(*(std.ol**)((byte*)self + 4)), ForwardWString(value));
+		*(std.ol**)((byte*)self + 4) = (std.ol*)((byte*)*(std.ol**)((byte*)self + 4) + 24);
+	}
+
+	internal static std.abw* ForwardInt64VectorMove(std.abw* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static void ConstructInt64VectorMove(std.abz* unused, std.abw* _Ptr, std.abw* source)
+	{
+		dbm((std.abw*)@new(12u, _Ptr), ForwardInt64VectorMove(source));
+	}
+
+	/// <summary>
+	/// Takes the buffer of _Right and leaves it empty but valid, with all three pointers null, so
+	/// its later destruction frees nothing.
+	/// </summary>
+	internal static void Int64VectorMoveFrom(std.abw* self, std.abw* _Right, std.mc unused)
+	{
+		Int64VectorSwapProxy((std.aca*)self, (std.aca*)_Right);
+		*Int64VectorFirstRef((std.aca*)self) = *Int64VectorFirstRef((std.aca*)_Right);
+		*Int64VectorLastRef((std.aca*)self) = *Int64VectorLastRef((std.aca*)_Right);
+		*Int64VectorEndRef((std.aca*)self) = *Int64VectorEndRef((std.aca*)_Right);
+		*Int64VectorFirstRef((std.aca*)_Right) = null;
+		*Int64VectorLastRef((std.aca*)_Right) = null;
+		*Int64VectorEndRef((std.aca*)_Right) = null;
+	}
+
+	internal static void Int64VectorSwapProxy(std.aca* self, std.aca* _Right)
+	{
+		ContainerSwapProxy((std._Container_base0*)Int64VectorData(self), (std._Container_base0*)Int64VectorData(_Right));
+	}
+
+	internal static std.acb* ForwardInt64AllocatorConst(std.acb* _Arg)
+	{
+		return _Arg;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool ListFilesIteratorNotEqual(std.adc* self, std.adc* _Right)
+	{
+		return !ListFilesIteratorEqual(self, _Right);
+	}
+
+	internal static ListFiles* ListFilesIteratorDeref(std.ade* self)
+	{
+		return UnfancyListFiles(ListFilesIteratorPtr((std.adc*)self));
+	}
+
+	internal static ListFiles* UnfancyListFiles(ListFiles* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static void FilesInfoVectorPushBack(std.adb* self, IOFilesInfo* _Val)
+	{
+		FilesInfoVectorEmplaceBack(self, _Val);
+	}
+
+	internal static void FilesInfoVectorEmplaceBack(std.adb* self, IOFilesInfo* value)
+	{
+		if (FilesInfoVectorHasUnusedCapacity(self))
+		{
+			FilesInfoVectorEmplaceInPlace(self, ForwardFilesInfo(value));
+		}
+		else
+		{
+			cnj(self, *FilesInfoVectorLastRef((std.adh*)self), ForwardFilesInfo(value));
+		}
+	}
+
+	internal static void FilesInfoVectorEmplaceInPlace(std.adb* self, IOFilesInfo* value)
+	{
+		cni(FilesInfoVectorAlloc((std.adh*)self), UnfancyFilesInfo(*FilesInfoVectorLastRef((std.adh*)self)), ForwardFilesInfo(value));
+		FilesInfoVectorOrphanRange(self, *FilesInfoVectorLastRef((std.adh*)self), *FilesInfoVectorLastRef((std.adh*)self));
+		IOFilesInfo** lastRef = FilesInfoVectorLastRef((std.adh*)self);
+		*lastRef = (IOFilesInfo*)((byte*)*lastRef + 8);
+	}
+
+	internal static void FilesInfoVectorDestroy(std.adb* self)
+	{
+		FilesInfoVectorTidy(self);
+	}
+
+	internal static std.adb* FilesInfoVectorConstruct(std.adb* self)
+	{
+		FilesInfoVectorValInit((std.adh*)self);
+		return self;
+	}
+
+	internal static uint ListFilesVectorSize(std.ada* self)
+	{
+		// ListFiles entries are 32 bytes, hence the shift by 5.
+		return (uint)(((byte*)*ListFilesVectorLastRefConst((std.adi*)self) - (byte*)*ListFilesVectorFirstRefConst((std.adi*)self)) >> 5);
+	}
+
+	internal static std.ade* ListFilesVectorEnd(std.ada* self, std.ade* result)
+	{
+		ListFilesIteratorInit(result, *ListFilesVectorLastRef((std.adi*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.adi*)self)));
+		return result;
+	}
+
+	internal static std.ade* ListFilesVectorBegin(std.ada* self, std.ade* result)
+	{
+		ListFilesIteratorInit(result, *ListFilesVectorFirstRef((std.adi*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.adi*)self)));
+		return result;
+	}
+
+	internal static void ListFilesVectorDestroy(std.ada* self)
+	{
+		ListFilesVectorTidy(self);
+	}
+
+	internal static std.ada* ListFilesVectorConstruct(std.ada* self)
+	{
+		ListFilesVectorValInit((std.adi*)self);
+		return self;
+	}
+
+	internal static std.ol* WStringVectorAt(std.abx* self, uint _Pos)
+	{
+		return (std.ol*)((byte*)*WStringVectorFirstRef((std.acc*)self) + (int)(_Pos * 24u));
+	}
+
+	internal static void WStringVectorPushBackMove(std.abx* self, std.ol* _Val)
+	{
+		WStringVectorEmplaceBackMove(self, _Val);
+	}
+
+	internal static void WStringVectorEmplaceBackMove(std.abx* self, std.ol* value)
+	{
+		if (WStringVectorHasUnusedCapacity(self))
+		{
+			WStringVectorEmplaceInPlaceMove(self, ForwardWStringMove(value));
+		}
+		else
+		{
+			cnp(self, *WStringVectorLastRef((std.acc*)self), ForwardWStringMove(value));
+		}
+	}
+
+	internal static void WStringVectorEmplaceInPlaceMove(std.abx* self, std.ol* value)
+	{
+		ConstructWStringMove(WStringVectorAlloc((std.acc*)self), UnfancyWString(*WStringVectorLastRef((std.acc*)self)), ForwardWStringMove(value));
+		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
+		std.ol** lastRef = WStringVectorLastRef((std.acc*)self);
+		*lastRef = (std.ol*)((byte*)*lastRef + 24);
+	}
+
+	internal static std.adg* FilesInfoAllocatorCopy(std.adg* self, std.adg* _Al)
+	{
+		return self;
+	}
+
+	internal static IOFilesInfo** FilesInfoVectorLastRefConst(std.adh* self)
+	{
+		return (IOFilesInfo**)((byte*)FilesInfoVectorDataConst(self) + 4);
+	}
+
+	internal static IOFilesInfo** FilesInfoVectorLastRef(std.adh* self)
+	{
+		return (IOFilesInfo**)((byte*)FilesInfoVectorData(self) + 4);
+	}
+
+	internal static IOFilesInfo** FilesInfoVectorFirstRefConst(std.adh* self)
+	{
+		return (IOFilesInfo**)FilesInfoVectorDataConst(self);
+	}
+
+	internal static IOFilesInfo** FilesInfoVectorFirstRef(std.adh* self)
+	{
+		return (IOFilesInfo**)FilesInfoVectorData(self);
+	}
+
+	internal static std.adg* FilesInfoVectorAllocConst(std.adh* self)
+	{
+		return FilesInfoVectorPairAllocConst((std.adk*)self);
+	}
+
+	internal static std.adg* FilesInfoVectorAlloc(std.adh* self)
+	{
+		return FilesInfoVectorPairAlloc((std.adk*)self);
+	}
+
+	internal static std.adh* FilesInfoVectorValInit(std.adh* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		FilesInfoVectorPairInit((std.adk*)self, tag);
+		return self;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool ListFilesIteratorEqual(std.adc* self, std.adc* _Right)
+	{
+		ListFilesIteratorCompat(self, _Right);
+		// Iterators compare by element address only.
+		return *(ListFiles**)self == *(ListFiles**)_Right;
+	}
+
+	internal static ListFiles* ListFilesIteratorPtr(std.adc* self)
+	{
+		return *(ListFiles**)self;
+	}
+
+	internal static std.ade* ListFilesIteratorIncrement(std.ade* self)
+	{
+		ListFilesConstIteratorIncrement((std.adc*)self);
+		return self;
+	}
+
+	internal static std.ade* ListFilesIteratorInit(std.ade* self, ListFiles* _Parg, std._Container_base0* _Pvector)
+	{
+		ListFilesConstIteratorInit((std.adc*)self, _Parg, _Pvector);
+		return self;
+	}
+
+	internal static ListFiles** ListFilesVectorLastRefConst(std.adi* self)
+	{
+		return (ListFiles**)((byte*)ListFilesVectorDataConst(self) + 4);
+	}
+
+	internal static ListFiles** ListFilesVectorLastRef(std.adi* self)
+	{
+		return (ListFiles**)((byte*)ListFilesVectorData(self) + 4);
+	}
+
+	internal static ListFiles** ListFilesVectorFirstRefConst(std.adi* self)
+	{
+		return (ListFiles**)ListFilesVectorDataConst(self);
+	}
+
+	internal static ListFiles** ListFilesVectorFirstRef(std.adi* self)
+	{
+		return (ListFiles**)ListFilesVectorData(self);
+	}
+
+	internal static std.adj* ListFilesVectorData(std.adi* self)
+	{
+		return ListFilesVectorPairData((std.adm*)self);
+	}
+
+	internal static std.adi* ListFilesVectorValInit(std.adi* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		ListFilesVectorPairInit((std.adm*)self, tag);
+		return self;
+	}
+
+	internal static void FilesInfoVectorOrphanRange(std.adb* self, IOFilesInfo* first, IOFilesInfo* last)
+	{
+	}
+
+	internal static void FilesInfoVectorTidy(std.adb* self)
+	{
+		FilesInfoVectorOrphanAll((std.adh*)self);
+		if (*FilesInfoVectorFirstRef((std.adh*)self) != null)
+		{
+			FilesInfoVectorDestroyRange(self, *FilesInfoVectorFirstRef((std.adh*)self), *FilesInfoVectorLastRef((std.adh*)self));
+			FilesInfoDeallocate(FilesInfoVectorAlloc((std.adh*)self), *FilesInfoVectorFirstRef((std.adh*)self), FilesInfoVectorCapacity(self));
+			*FilesInfoVectorFirstRef((std.adh*)self) = null;
+			*FilesInfoVectorLastRef((std.adh*)self) = null;
+			*FilesInfoVectorEndRef((std.adh*)self) = null;
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool FilesInfoVectorBuy(std.adb* self, uint _Newcapacity)
+	{
+		*FilesInfoVectorFirstRef((std.adh*)self) = null;
+		*FilesInfoVectorLastRef((std.adh*)self) = null;
+		*FilesInfoVectorEndRef((std.adh*)self) = null;
+		if (_Newcapacity == 0u)
+		{
+			return false;
+		}
+		if (_Newcapacity > cmx(self))
+		{
+			cmu();
+		}
+		*FilesInfoVectorFirstRef((std.adh*)self) = FilesInfoAllocate(FilesInfoVectorAlloc((std.adh*)self), _Newcapacity);
+		*FilesInfoVectorLastRef((std.adh*)self) = *FilesInfoVectorFirstRef((std.adh*)self);
+		*FilesInfoVectorEndRef((std.adh*)self) = (IOFilesInfo*)((byte*)*FilesInfoVectorFirstRef((std.adh*)self) + (int)_Newcapacity * 8);
+		return true;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool FilesInfoVectorHasUnusedCapacity(std.adb* self)
+	{
+		return *FilesInfoVectorEndRefConst((std.adh*)self) != *FilesInfoVectorLastRefConst((std.adh*)self);
+	}
+
+	internal static uint FilesInfoVectorSize(std.adb* self)
+	{
+		return (uint)(((byte*)*FilesInfoVectorLastRefConst((std.adh*)self) - (byte*)*FilesInfoVectorFirstRefConst((std.adh*)self)) >> 3);
+	}
+
+	internal static void ListFilesVectorTidy(std.ada* self)
+	{
+		ListFilesVectorOrphanAll((std.adi*)self);
+		if (*ListFilesVectorFirstRef((std.adi*)self) != null)
+		{
+			ListFilesVectorDestroyRange(self, *ListFilesVectorFirstRef((std.adi*)self), *ListFilesVectorLastRef((std.adi*)self));
+			ListFilesDeallocate(ListFilesVectorAlloc((std.adi*)self), *ListFilesVectorFirstRef((std.adi*)self), ListFilesVectorCapacity(self));
+			*ListFilesVectorFirstRef((std.adi*)self) = null;
+			*ListFilesVectorLastRef((std.adi*)self) = null;
+			*ListFilesVectorEndRef((std.adi*)self) = null;
+		}
+	}
+
+	internal static std.adg* FilesInfoVectorPairAllocConst(std.adk* self)
+	{
+		return (std.adg*)self;
+	}
+
+	internal static std.adg* FilesInfoVectorPairAlloc(std.adk* self)
+	{
+		return (std.adg*)self;
+	}
+
+	internal static IOFilesInfo** FilesInfoVectorEndRefConst(std.adh* self)
+	{
+		return (IOFilesInfo**)((byte*)FilesInfoVectorDataConst(self) + 8);
+	}
+
+	internal static IOFilesInfo** FilesInfoVectorEndRef(std.adh* self)
+	{
+		return (IOFilesInfo**)((byte*)FilesInfoVectorData(self) + 8);
+	}
+
+	internal static std.adl* FilesInfoVectorDataConst(std.adh* self)
+	{
+		return FilesInfoVectorPairDataConst((std.adk*)self);
+	}
+
+	internal static std.adl* FilesInfoVectorData(std.adh* self)
+	{
+		return FilesInfoVectorPairData((std.adk*)self);
+	}
+
+	internal static void FilesInfoVectorOrphanAll(std.adh* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)FilesInfoVectorData(self));
+	}
+
+	internal static std.adj* ListFilesVectorPairData(std.adm* self)
+	{
+		return (std.adj*)self;
+	}
+
+	internal static void ListFilesIteratorCompat(std.adc* self, std.adc* _Right)
+	{
+	}
+
+	internal static std.adc* ListFilesConstIteratorIncrement(std.adc* self)
+	{
+		*(ListFiles**)self = (ListFiles*)((byte*)*(ListFiles**)self + 32);
+		return self;
+	}
+
+	internal static std.adc* ListFilesConstIteratorInit(std.adc* self, ListFiles* _Parg, std._Container_base0* _Pvector)
+	{
+		*(ListFiles**)self = _Parg;
+		IteratorAdoptNone((std._Iterator_base0*)self, _Pvector);
+		return self;
+	}
+
+	internal static ListFiles** ListFilesVectorEndRef(std.adi* self)
+	{
+		return (ListFiles**)((byte*)ListFilesVectorData(self) + 8);
+	}
+
+	internal static std.adj* ListFilesVectorDataConst(std.adi* self)
+	{
+		return ListFilesVectorPairDataConst((std.adm*)self);
+	}
+
+	internal static std.adn* ListFilesVectorAlloc(std.adi* self)
+	{
+		return ListFilesVectorPairAlloc((std.adm*)self);
+	}
+
+	internal static void ListFilesVectorOrphanAll(std.adi* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)ListFilesVectorData(self));
+	}
+
+	internal static void FilesInfoVectorDestroyRange(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last)
+	{
+		cns(_First, _Last, FilesInfoVectorAlloc((std.adh*)self));
+	}
+
+	internal static uint FilesInfoVectorCapacity(std.adb* self)
+	{
+		return (uint)(((byte*)*FilesInfoVectorEndRefConst((std.adh*)self) - (byte*)*FilesInfoVectorFirstRefConst((std.adh*)self)) >> 3);
+	}
+
+	internal static IOFilesInfo* FilesInfoAllocate(std.adg* self, uint _Count)
+	{
+		// IOFilesInfo elements are 8 bytes, the same as a long, so the 8-byte size helper fits.
+		return (IOFilesInfo*)AllocateMemory(Int64ByteSize(_Count));
+	}
+
+	internal static void FilesInfoDeallocate(std.adg* self, IOFilesInfo* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 8u);
+	}
+
+	internal static void ListFilesVectorDestroyRange(std.ada* self, ListFiles* _First, ListFiles* _Last)
+	{
+		cnt(_First, _Last, ListFilesVectorAlloc((std.adi*)self));
+	}
+
+	internal static uint ListFilesVectorCapacity(std.ada* self)
+	{
+		return (uint)(((byte*)*ListFilesVectorEndRefConst((std.adi*)self) - (byte*)*ListFilesVectorFirstRefConst((std.adi*)self)) >> 5);
+	}
+
+	internal static void ListFilesDeallocate(std.adn* self, ListFiles* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 32u);
+	}
+
+	internal static std.adl* FilesInfoVectorPairDataConst(std.adk* self)
+	{
+		return (std.adl*)self;
+	}
+
+	internal static std.adl* FilesInfoVectorPairData(std.adk* self)
+	{
+		return (std.adl*)self;
+	}
+
+	internal static uint FilesInfoMaxSize(std.adg* unused)
+	{
+		return 536870911u;
+	}
+
+	internal static std.adj* ListFilesVectorPairDataConst(std.adm* self)
+	{
+		return (std.adj*)self;
+	}
+
+	internal static std.adn* ListFilesVectorPairAlloc(std.adm* self)
+	{
+		return (std.adn*)self;
+	}
+
+	internal static ListFiles** ListFilesVectorEndRefConst(std.adi* self)
+	{
+		return (ListFiles**)((byte*)ListFilesVectorDataConst(self) + 8);
+	}
+
+	internal static IOFilesInfo* ForwardFilesInfo(IOFilesInfo* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static IOFilesInfo* UnfancyFilesInfo(IOFilesInfo* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static std.adh* FilesInfoVectorValConstruct(std.adh* self, std.adg* _Al)
+	{
+		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
+		FilesInfoVectorPairInitWithAlloc((std.adk*)self, tag, ForwardFilesInfoAllocator(_Al));
+		return self;
+	}
+
+	internal static IOFilesInfo* FilesInfoVectorUninitializedCopy(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
+	{
+		return cof(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+	}
+
+	internal static std.adj* AddressOfListFilesData(std.adj* _Val)
+	{
+		return _Val;
+	}
+
+	internal static std.ol* ForwardWStringMove(std.ol* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static void ConstructWStringMove(std.acd* unused, std.ol* _Ptr, std.ol* source)
+	{
+		bnf((std.ol*)@new(24u, _Ptr), ForwardWStringMove(source));
+	}
+
+	internal static std.adk* FilesInfoVectorPairInit(std.adk* self, std._Zero_then_variadic_args_t unused)
+	{
+		FilesInfoAllocatorInit((std.adg*)self);
+		FilesInfoVectorValClear((std.adl*)self);
+		return self;
+	}
+
+	internal static std.adm* ListFilesVectorPairInit(std.adm* self, std._Zero_then_variadic_args_t unused)
+	{
+		ListFilesAllocatorInit((std.adn*)self);
+		ListFilesVectorValClear((std.adj*)self);
+		return self;
+	}
+
+	internal static std.adl* FilesInfoVectorValClear(std.adl* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+
+	internal static std.adj* ListFilesVectorValClear(std.adj* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+
+	internal static void FilesInfoVectorChangeArray(std.adb* self, IOFilesInfo* _Newvec, uint _Newsize, uint _Newcapacity)
+	{
+		FilesInfoVectorOrphanAll((std.adh*)self);
+		if (*FilesInfoVectorFirstRef((std.adh*)self) != null)
+		{
+			FilesInfoVectorDestroyRange(self, *FilesInfoVectorFirstRef((std.adh*)self), *FilesInfoVectorLastRef((std.adh*)self));
+			FilesInfoDeallocate(FilesInfoVectorAlloc((std.adh*)self), *FilesInfoVectorFirstRef((std.adh*)self), FilesInfoVectorCapacity(self));
+		}
+		*FilesInfoVectorFirstRef((std.adh*)self) = _Newvec;
+		*FilesInfoVectorLastRef((std.adh*)self) = (IOFilesInfo*)((byte*)_Newvec + (int)_Newsize * 8);
+		*FilesInfoVectorEndRef((std.adh*)self) = (IOFilesInfo*)((byte*)_Newvec + (int)_Newcapacity * 8);
+	}
+
+	internal static uint FilesInfoVectorCalculateGrowth(std.adb* self, uint _Newsize)
+	{
+		uint oldCapacity = FilesInfoVectorCapacity(self);
+		if (oldCapacity > cmx(self) - oldCapacity / 2u)
+		{
+			return _Newsize;
+		}
+		uint geometric = oldCapacity + oldCapacity / 2u;
+		return (geometric < _Newsize) ? _Newsize : geometric;
+	}
+
+	internal static IOFilesInfo* FilesInfoVectorUninitializedMove(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
+	{
+		return coj(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+	}
+
+	internal static std.adg* FilesInfoAllocatorInit(std.adg* self)
+	{
+		return self;
+	}
+
+	internal static std.adn* ListFilesAllocatorInit(std.adn* self)
+	{
+		return self;
+	}
+
+	internal static void FilesInfoVectorMoveRange(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.mc unused)
+	{
+		coj(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+	}
+
+	internal static std.adg* ForwardFilesInfoAllocator(std.adg* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.adk* FilesInfoVectorPairInitWithAlloc(std.adk* self, std._One_then_variadic_args_t unused, std.adg* _Val1)
+	{
+		ForwardFilesInfoAllocator(_Val1);
+		FilesInfoVectorValClear((std.adl*)self);
+		return self;
+	}
+
+	internal static int FilesInfoDistance(IOFilesInfo** _First, IOFilesInfo** _Last)
+	{
+		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
+		return FilesInfoDistanceTagged(_First, _Last, tag);
+	}
+
+	/// <summary>
+	/// IOFilesInfo and ListFiles elements are released without running any destructor.
+	/// </summary>
+	internal static void DestroyFilesInfoRange(IOFilesInfo* first, IOFilesInfo* last, std.adg* allocator, std.mc unused)
+	{
+	}
+
+	internal static void DestroyListFilesRange(ListFiles* first, ListFiles* last, std.adn* allocator, std.mc unused)
+	{
+	}
+
+	internal static IOFilesInfo* UnfancyFilesInfoConst(IOFilesInfo* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static int FilesInfoDistanceTagged(IOFilesInfo** _First, IOFilesInfo** _Last, std.random_access_iterator_tag unused)
+	{
+		return (int)(((byte*)*_Last - (byte*)*_First) >> 3);
+	}
+
+	internal static IOFilesInfo* GetUnwrappedFilesInfo(IOFilesInfo* _Src, int unused)
+	{
+		return _Src;
+	}
+
+	internal static std._Really_trivial_ptr_iterator_tag* FilesInfoPtrCategory(std._Really_trivial_ptr_iterator_tag* tags, IOFilesInfo** first, IOFilesInfo** last)
+	{
+		return tags;
+	}
+
+	internal static IOFilesInfo* FilesInfoUninitializedCopyTagged(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	{
+		return CopyMemmoveFilesInfo(_First, _Last, _Dest);
+	}
+
+	internal static void SeekFilesInfo(IOFilesInfo** _It, IOFilesInfo* _UIt)
+	{
+		*_It = _UIt;
+	}
+
+	internal static std._Really_trivial_ptr_iterator_tag* FilesInfoPtrCategoryMove(std._Really_trivial_ptr_iterator_tag* tags, IOFilesInfo** first, IOFilesInfo** last)
+	{
+		return tags;
+	}
+
+	internal static IOFilesInfo* FilesInfoUninitializedMoveTagged(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	{
+		return CopyMemmoveFilesInfo(_First, _Last, _Dest);
+	}
+
+	internal static IOFilesInfo* CopyMemmoveFilesInfo(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
+	{
+		sbyte* first = (sbyte*)_First;
+		sbyte* dest = (sbyte*)_Dest;
+		uint byteCount = (uint)((sbyte*)_Last - first);
+		memmove(dest, first, byteCount);
+		return (IOFilesInfo*)(dest + byteCount);
+	}
+
+	internal static uint WStringFindChar(std.ol* self, [MarshalAs(UnmanagedType.U2)] char _Ch, uint _Off)
+	{
+		std.qm* val = WStringValConst((std.qe*)self);
+		return cpe(WStringPtrConst(val), *(uint*)((byte*)val + 16), _Off, _Ch);
+	}
+
+	internal static std.ol* WStringAppend(std.ol* self, char* _Ptr)
+	{
+		return cov(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
+	}
+
+	internal static void WStringPropagateAllocator(std.qe* self, std.rk* _Al)
+	{
+		PropagateWCharAllocator(WStringAlloc(self), _Al);
+	}
+
+	internal static std.rk* WStringGetAllocator(std.ol* self, std.rk* result)
+	{
+		WStringAllocConst((std.qe*)self);
+		return result;
+	}
+
+	/// <summary>
+	/// Throws through cpd if _Roff is past the end of _Right. _Count is then limited by cpb before
+	/// copying from offset _Roff, measured in characters, so the byte offset is _Roff * 2.
+	/// </summary>
+	internal static std.ol* WStringAssign(std.ol* self, std.ol* _Right, uint _Roff, uint _Count)
+	{
+		std.qm* rightVal = WStringValConst((std.qe*)_Right);
+		WStringCheckOffset(rightVal, _Roff);
+		_Count = cpb(rightVal, _Roff, _Count);
+		return btq(self, (char*)((byte*)WStringPtrConst(rightVal) + (int)(_Roff * 2u)), _Count);
+	}
+
+	internal static void WStringCheckOffset(std.qm* self, uint _Off)
+	{
+		// An offset equal to the size is allowed and means an empty tail.
+		if (*(uint*)((byte*)self + 16) < _Off)
+		{
+			cpd();
+		}
+	}
+
+	internal static std.ol* ForwardWStringLvalue(std.ol* _Val)
+	{
+		return _Val;
+	}
+
+	internal static void PropagateWCharAllocator(std.rk* _Left, std.rk* _Right)
+	{
+		std.mc tag = default(std.mc);
+		PropagateWCharAllocator(_Left, _Right, tag);
+	}
+
+	internal static std.qe* WStringCopyConstructAlloc(std.qe* self, std.rk* _Al)
+	{
+		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
+		WStringPairInitCopyAlloc((std.qi*)self, tag, ForwardWCharAllocatorMove(_Al));
+		return self;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool WCharTraitsEq(char* _Left, char* _Right)
+	{
+		return *(ushort*)_Left == *(ushort*)_Right;
+	}
+
+	internal static void PropagateWCharAllocator(std.rk* _Left, std.rk* _Right, std.mc unused)
+	{
+		ForwardWCharAllocatorRef(_Right);
+	}
+
+	internal static std.rk* ForwardWCharAllocatorMove(std.rk* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.qi* WStringPairInitCopyAlloc(std.qi* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
+	{
+		ForwardWCharAllocatorMove(_Val1);
+		bph((std.qm*)self);
+		return self;
+	}
+
+	internal static char* wmemset(char* _S, [MarshalAs(UnmanagedType.U2)] char _C, uint _N)
+	{
+		char* cursor = _S;
+		while (0u < _N)
+		{
+			*cursor = _C;
+			cursor++;
+			_N--;
+		}
+		return _S;
+	}
+
+	internal static std.nt* StringVectorAt(std.oj* self, uint _Pos)
+	{
+		// No bounds check: _Pos must be below StringVectorSize.
+		return (std.nt*)((byte*)*StringVectorFirstRef((std.rf*)self) + (int)(_Pos * 24u));
+	}
+
+	internal static uint StringVectorSize(std.oj* self)
+	{
+		return (uint)(((byte*)*StringVectorLastRefConst((std.rf*)self) - (byte*)*StringVectorFirstRefConst((std.rf*)self)) / 24);
+	}
+
+	internal static void StringVectorPushBack(std.oj* self, std.nt* _Val)
+	{
+		StringVectorEmplaceBack(self, _Val);
+	}
+
+	internal static void StringVectorEmplaceBack(std.oj* self, std.nt* value)
+	{
+		if (StringVectorHasUnusedCapacity(self))
+		{
+			StringVectorEmplaceInPlace(self, ForwardStringConst(value));
+		}
+		else
+		{
+			cto(self, *StringVectorLastRef((std.rf*)self), ForwardStringConst(value));
+		}
+	}
+
+	internal static void StringVectorEmplaceInPlace(std.oj* self, std.nt* value)
+	{
+		ConstructStringCopy(StringVectorAlloc((std.rf*)self), UnfancyString(*StringVectorLastRef((std.rf*)self)), ForwardStringConst(value));
+		StringVectorOrphanRange(self, *StringVectorLastRef((std.rf*)self), *StringVectorLastRef((std.rf*)self));
+		std.nt** lastRef = StringVectorLastRef((std.rf*)self);
+		*lastRef = (std.nt*)((byte*)*lastRef + 24);
+	}
+
+	internal static void StringVectorDestroy(std.oj* self)
+	{
+		StringVectorTidy(self);
+	}
+
+	internal static std.oj* StringVectorConstruct(std.oj* self)
+	{
+		StringVectorValInit((std.rf*)self);
+		return self;
+	}
+
+	internal static std.nt** StringVectorLastRefConst(std.rf* self)
+	{
+		return (std.nt**)((byte*)StringVectorDataConst(self) + 4);
+	}
+
+	internal static std.nt** StringVectorLastRef(std.rf* self)
+	{
+		return (std.nt**)((byte*)StringVectorData(self) + 4);
+	}
+
+	internal static std.nt** StringVectorFirstRefConst(std.rf* self)
+	{
+		return (std.nt**)StringVectorDataConst(self);
+	}
+
+	internal static std.nt** StringVectorFirstRef(std.rf* self)
+	{
+		return (std.nt**)StringVectorData(self);
+	}
+
+	internal static std.rg* StringVectorAlloc(std.rf* self)
+	{
+		return StringVectorPairAlloc((std.rn*)self);
+	}
+
+	internal static std.rf* StringVectorValInit(std.rf* self)
+	{
+		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
+		StringVectorPairInit((std.rn*)self, tag);
+		return self;
+	}
+
+	internal static void StringVectorOrphanRange(std.oj* self, std.nt* first, std.nt* last)
+	{
+	}
+
+	internal static void StringVectorTidy(std.oj* self)
+	{
+		StringVectorOrphanAll((std.rf*)self);
+		if (*StringVectorFirstRef((std.rf*)self) != null)
+		{
+			StringVectorDestroyRange(self, *StringVectorFirstRef((std.rf*)self), *StringVectorLastRef((std.rf*)self));
+			StringVectorDeallocate(StringVectorAlloc((std.rf*)self), *StringVectorFirstRef((std.rf*)self), StringVectorCapacity(self));
+			*StringVectorFirstRef((std.rf*)self) = null;
+			*StringVectorLastRef((std.rf*)self) = null;
+			*StringVectorEndRef((std.rf*)self) = null;
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool StringVectorHasUnusedCapacity(std.oj* self)
+	{
+		return *StringVectorEndRefConst((std.rf*)self) != *StringVectorLastRefConst((std.rf*)self);
+	}
+
+	internal static std.rg* StringVectorPairAlloc(std.rn* self)
+	{
+		return (std.rg*)self;
+	}
+
+	internal static std.nt** StringVectorEndRefConst(std.rf* self)
+	{
+		return (std.nt**)((byte*)StringVectorDataConst(self) + 8);
+	}
+
+	internal static std.nt** StringVectorEndRef(std.rf* self)
+	{
+		return (std.nt**)((byte*)StringVectorData(self) + 8);
+	}
+
+	internal static std.ro* StringVectorDataConst(std.rf* self)
+	{
+		return StringVectorPairDataConst((std.rn*)self);
+	}
+
+	internal static std.ro* StringVectorData(std.rf* self)
+	{
+		return StringVectorPairData((std.rn*)self);
+	}
+
+	internal static void StringVectorOrphanAll(std.rf* self)
+	{
+		ContainerOrphanAll((std._Container_base0*)StringVectorData(self));
+	}
+
+	internal static void StringVectorDestroyRange(std.oj* self, std.nt* _First, std.nt* _Last)
+	{
+		ctq(_First, _Last, StringVectorAlloc((std.rf*)self));
+	}
+
+	internal static uint StringVectorCapacity(std.oj* self)
+	{
+		return (uint)(((byte*)*StringVectorEndRefConst((std.rf*)self) - (byte*)*StringVectorFirstRefConst((std.rf*)self)) / 24);
+	}
+
+	internal static void StringVectorDeallocate(std.rg* self, std.nt* _Ptr, uint _Count)
+	{
+		box(_Ptr, _Count * 24u);
+	}
+
+	internal static std.ro* StringVectorPairDataConst(std.rn* self)
+	{
+		return (std.ro*)self;
+	}
+
+	internal static std.ro* StringVectorPairData(std.rn* self)
+	{
+		return (std.ro*)self;
+	}
+
+	internal static std.nt* ForwardStringConst(std.nt* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static std.nt* UnfancyString(std.nt* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static void ConstructStringCopy(std.rg* unused, std.nt* _Ptr, std.nt* source)
+	{
+		bmi((std.nt*)@new(24u, _Ptr), ForwardStringConst(source));
+	}
+
+	internal static std.rn* StringVectorPairInit(std.rn* self, std._Zero_then_variadic_args_t unused)
+	{
+		StringAllocatorInit((std.rg*)self);
+		StringVectorValClear((std.ro*)self);
+		return self;
+	}
+
+	internal static std.ro* StringVectorValClear(std.ro* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = 0;
+		return self;
+	}
+
+	internal static void StringVectorChangeArray(std.oj* self, std.nt* _Newvec, uint _Newsize, uint _Newcapacity)
+	{
+		StringVectorOrphanAll((std.rf*)self);
+		if (*StringVectorFirstRef((std.rf*)self) != null)
+		{
+			StringVectorDestroyRange(self, *StringVectorFirstRef((std.rf*)self), *StringVectorLastRef((std.rf*)self));
+			StringVectorDeallocate(StringVectorAlloc((std.rf*)self), *StringVectorFirstRef((std.rf*)self), StringVectorCapacity(self));
+		}
+		*StringVectorFirstRef((std.rf*)self) = _Newvec;
+		*StringVectorLastRef((std.rf*)self) = (std.nt*)((byte*)_Newvec + (int)_Newsize * 24);
+		*StringVectorEndRef((std.rf*)self) = (std.nt*)((byte*)_Newvec + (int)_Newcapacity * 24);
+	}
+
+	internal static uint StringVectorCalculateGrowth(std.oj* self, uint _Newsize)
+	{
+		uint oldCapacity = StringVectorCapacity(self);
+		if (oldCapacity > ctx(self) - oldCapacity / 2u)
+		{
+			return _Newsize;
+		}
+		uint geometric = oldCapacity + oldCapacity / 2u;
+		return (geometric < _Newsize) ? _Newsize : geometric;
+	}
+
+	internal static std.nt* StringVectorUninitializedMove(std.oj* self, std.nt* _First, std.nt* _Last, std.nt* _Dest)
+	{
+		return cud(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
+	}
+
+	/// <summary>
+	/// Narrow string objects are 24 bytes as well, so the 24-byte size helper is reused.
+	/// </summary>
+	internal static std.nt* StringAllocate(std.rg* self, uint _Count)
+	{
+		return (std.nt*)AllocateMemory(WStringByteSize(_Count));
+	}
+
+	internal static std.rg* StringAllocatorInit(std.rg* self)
+	{
+		return self;
+	}
+
+	internal static uint StringMaxSize(std.rg* unused)
+	{
+		return 178956970u;
+	}
+
+	internal static std.rg* StringVectorAllocConst(std.rf* self)
+	{
+		return StringVectorPairAllocConst((std.rn*)self);
+	}
+
+	internal static void StringVectorMoveRange(std.oj* self, std.nt* _First, std.nt* _Last, std.nt* _Dest, std.mc unused)
+	{
+		cud(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
+	}
+
+	internal static std.rg* StringVectorPairAllocConst(std.rn* self)
+	{
+		return (std.rg*)self;
+	}
+
+	internal static void DestroyStringRange(std.nt* _First, std.nt* _Last, std.rg* _Al, std.mt unused)
+	{
+		while (_First != _Last)
+		{
+			DestroyString(_Al, UnfancyString(_First));
+			_First = (std.nt*)((byte*)_First + 24);
+		}
+	}
+
+	internal static int StringDistance(std.nt** _First, std.nt** _Last)
+	{
+		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
+		return StringDistanceTagged(_First, _Last, tag);
+	}
+
+	internal static void DestroyString(std.rg* unused, std.nt* _Ptr)
+	{
+		StringScalarDelete(_Ptr, 0u);
+	}
+
+	internal static std.nt* UnfancyStringConst(std.nt* _Ptr)
+	{
+		return _Ptr;
+	}
+
+	internal static int StringDistanceTagged(std.nt** _First, std.nt** _Last, std.random_access_iterator_tag unused)
+	{
+		return (int)(((byte*)*_Last - (byte*)*_First) / 24);
+	}
+
+	internal static std.nt* GetUnwrappedString(std.nt* _Src, int unused)
+	{
+		return _Src;
+	}
+
+	internal static void SeekString(std.nt** _It, std.nt* _UIt)
+	{
+		*_It = _UIt;
+	}
+
+	internal static void* StringScalarDelete(std.nt* self, uint flags)
+	{
+		bmh(self);
+		if ((flags & 1u) != 0u)
+		{
+			delete(self, 24u);
+		}
+		return self;
+	}
+
+	internal static std.nt* StringBackoutRelease(std.ahq* self)
+	{
+		*(std.nt**)self = *(std.nt**)((byte*)self + 4);
+		return *(std.nt**)((byte*)self + 4);
+	}
+
+	internal static void StringBackoutDestroy(std.ahq* self)
+	{
+		ctq(*(std.nt**)self, *(std.nt**)((byte*)self + 4), *(std.rg**)((byte*)self + 8));
+	}
+
+	internal static std.ahq* StringBackoutInit(std.ahq* self, std.nt* _Dest, std.rg* _Al_)
+	{
+		*(std.nt**)self = _Dest;
+		*(std.nt**)((byte*)self + 4) = _Dest;
+		*(std.rg**)((byte*)self + 8) = _Al_;
+		return self;
+	}
+
+	internal static void StringBackoutEmplace(std.ahq* self, std.nt* value)
+	{
+		ConstructStringMove(*(std.rg**)((byte*)self + 8), UnfancyString(*(std.nt**)((byte*)self + 4)), ForwardStringMove(value));
+		*(std.nt**)((byte*)self + 4) = (std.nt*)((byte*)*(std.nt**)((byte*)self + 4) + 24);
+	}
+
+	internal static std.nt* ForwardStringMove(std.nt* _Arg)
+	{
+		return _Arg;
+	}
+
+	internal static void ConstructStringMove(std.rg* unused, std.nt* _Ptr, std.nt* source)
+	{
+		czv((std.nt*)@new(24u, _Ptr), ForwardStringMove(source));
+	}
+
+	internal static sbyte* StringCharAt(std.nt* self, uint _Off)
+	{
+		std.qn* val = StringValConst((std.qf*)self);
+		// No bounds check. _Off may equal the size to reach the terminator.
+		return (sbyte*)((byte*)StringPtrConst(val) + (int)_Off);
+	}
+
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	internal static void __ehvec_dtor(void* ptr, uint size, int count, delegate*<void*, void> destructor)
+	{
+		// Converts the count to uint and calls the unsigned overload.
+		__ehvec_dtor(ptr, size, (uint)count, destructor);
+	}
+
+	internal static void ThrowNestedLoadException(Exception innerException, Exception nestedException)
+	{
+		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+	}
+
+	internal static void ThrowModuleLoadException(string errorMessage)
+	{
+		throw new b.ModuleLoadException(errorMessage);
+	}
+
+	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
+	{
+		throw new b.ModuleLoadException(errorMessage, innerException);
+	}
+
+	internal static void RegisterModuleUninitializer(EventHandler handler)
+	{
+		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+	}
+
+	[SecuritySafeCritical]
+	internal static Guid ToGuid(_GUID* guid)
+	{
+		// Windows GUID layout: Data1 as 4 bytes, Data2 and Data3 as 2 bytes each, then 8 single
+		// bytes.
+		return new Guid(*(uint*)guid, *(ushort*)((byte*)guid + 4), *(ushort*)((byte*)guid + 6), *((byte*)guid + 8), *((byte*)guid + 9), *((byte*)guid + 10), *((byte*)guid + 11), *((byte*)guid + 12), *((byte*)guid + 13), *((byte*)guid + 14), *((byte*)guid + 15));
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool __scrt_is_safe_for_managed_code()
+	{
+		// DllMain reasons 0 (process detach) and 1 (process attach) run under the loader lock,
+		// where managed code must not run. Only later reasons count as safe.
+		return __scrt_native_dllmain_reason > 1u;
+	}
+
+	[SecuritySafeCritical]
+	internal static int KeepAliveCallback(void* cookie)
+	{
+		// Returns 0 and does nothing else of note. The GC.KeepAlive call only keeps the method
+		// from being optimised to nothing.
+		GC.KeepAlive(int.MaxValue);
+		return 0;
+	}
+
+	[SecuritySafeCritical]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool ShouldInitializeNative()
+	{
+		return (cvc() && !bjy) || (cvd() && !bkf && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool GetDefaultDomainFlag()
+	{
+		return bjw;
+	}
+
+	internal static void ResetDomainInitialized()
+	{
+		domainInitialized = 0;
+	}
+
+	internal static void ResetUninitializing()
+	{
+		uninitializing = 0;
+	}
+
+	internal static void ResetIsDefaultDomain()
+	{
+		isDefaultDomain = false;
+	}
+
+	internal static void ResetPerDomainProgress()
+	{
+		perDomainProgress = b.Progress.NotStarted;
+	}
+
+	internal static void ResetPerProcessProgress()
+	{
+		perProcessProgress = b.Progress.NotStarted;
+	}
+
+	internal static void ResetNativeProgress()
+	{
+		nativeProgress = b.Progress.NotStarted;
+	}
+
+	internal static void ResetVtableProgress()
+	{
+		vtableProgress = b.Progress.NotStarted;
+	}
+
+	[SecuritySafeCritical]
+	internal static void InitializeDefaultDomainChecked(b.LanguageSupport* self)
+	{
+		// The message is set before the step that may fail, so a failure reports which stage was
+		// running.
+		SetLoadErrorMessage((ajp*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		cvg();
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void RegisterUninitializeHandlers(b.LanguageSupport* self)
+	{
+		SetLoadErrorMessage((ajp*)self, "The C++ module failed to load during registration for the unload events.\n");
+		RegisterModuleUninitializer(new EventHandler(DomainUnloadHandler));
+	}
+
+	[SecurityCritical]
+	internal static void RunAppExitCallbacks()
+	{
+		_app_exit_callback();
+	}
+
+	[SecurityCritical]
+	internal static int NativeExitCallback(void* cookie)
+	{
+		// Exit callbacks run first. Then, if _cexit is due, the native start-up state goes back to
+		// uninitialized so a later load can start again.
+		_exit_callback();
+		bjy = false;
+		if (bkc)
+		{
+			_cexit();
+			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
+			bkc = false;
+		}
+		bkf = false;
+		return 0;
+	}
+
+	[PrePrepareMethod]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SecurityCritical]
+	internal static void DomainUnloadHandler(object sender, EventArgs e)
+	{
+		// Runs only for a domain that finished initialization, and only for the first unload
+		// event.
+		if (domainInitialized != 0 && Interlocked.Exchange(ref uninitializing, 1) == 0)
+		{
+			// The shared counter is read before the callbacks run. Only the call that brought it
+			// to zero does the final process-wide cleanup after them.
+			bool lastReference = Interlocked.Decrement(ref bjz) == 0;
+			RunAppExitCallbacks();
+			if (lastReference)
+			{
+				cvx();
+			}
+		}
+	}
+
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static void CleanupAfterFailure(b.LanguageSupport* self, Exception innerException)
+	{
+		// Undoes the increment from LanguageSupportInitialize. If the cleanup itself throws, both
+		// exceptions are reported together.
+		try
+		{
+			bool lastReference = Interlocked.Decrement(ref bjz) == 0;
+			RunAppExitCallbacks();
+			if (lastReference)
+			{
+				cvx();
+			}
+		}
+		catch (Exception nestedException)
+		{
+			ThrowNestedLoadException(innerException, nestedException);
+		}
+		catch
+		{
+			ThrowNestedLoadException(innerException, null);
+		}
+	}
+
+	[SecurityCritical]
+	internal static b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* self)
+	{
+		AllocLoadErrorMessage((ajp*)self);
+		return self;
+	}
+
+	[SecurityCritical]
+	internal static void LanguageSupportDestroy(b.LanguageSupport* self)
+	{
+		FreeLoadErrorMessage((ajp*)self);
+	}
+
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void LanguageSupportInitialize(b.LanguageSupport* self)
+	{
+		bool incremented = false;
+		RuntimeHelpers.PrepareConstrainedRegions();
+		try
+		{
+			SetLoadErrorMessage((ajp*)self, "The C++ module failed to load.\n");
+			// The increment happens in the finally of an empty try, a constrained region, so it
+			// cannot be cut short by an asynchronous abort between the increment and setting the
+			// flag.
+			RuntimeHelpers.PrepareConstrainedRegions();
+			try
+			{
+			}
+			finally
+			{
+				Interlocked.Increment(ref bjz);
+				incremented = true;
+			}
+			// If initialization throws, cleanup runs only when the counter was really incremented,
+			// then the load fails with the last stage message set.
+			cvu(self);
+		}
+		catch (Exception exception)
+		{
+			if (incremented)
+			{
+				CleanupAfterFailure(self, exception);
+			}
+			ThrowModuleLoadException(GetLoadErrorMessage((ajp*)self), exception);
+		}
+		catch
+		{
+			if (incremented)
+			{
+				CleanupAfterFailure(self, null);
+			}
+			ThrowModuleLoadException(GetLoadErrorMessage((ajp*)self), (Exception)null);
+		}
+	}
+
+	[SecuritySafeCritical]
+	internal static string GetLoadErrorMessage(ajp* self)
+	{
+		// The first 4-byte word of self holds a GCHandle as an int, which only fits in a 32-bit
+		// process. The handle must come from AllocLoadErrorMessage and not be freed yet.
+		IntPtr value = new IntPtr(*(int*)self);
+		GCHandle gcHandle = (GCHandle)value;
+		return (string)gcHandle.Target;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static ajp* SetLoadErrorMessage(ajp* self, string message)
+	{
+		IntPtr value = new IntPtr(*(int*)self);
+		GCHandle gcHandle = (GCHandle)value;
+		gcHandle.Target = message;
+		return self;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static void FreeLoadErrorMessage(ajp* self)
+	{
+		IntPtr value = new IntPtr(*(int*)self);
+		GCHandle gcHandle = (GCHandle)value;
+		// The word is zeroed after Free so a stale handle is not reused.
+		gcHandle.Free();
+		*(int*)self = 0;
+	}
+
+	[SecuritySafeCritical]
+	[DebuggerStepThrough]
+	internal static ajp* AllocLoadErrorMessage(ajp* self)
+	{
+		// Allocates an empty handle whose target SetLoadErrorMessage fills in later.
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)handle.ToPointer();
+		return self;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static ValueType GetLockHandle()
+	{
+		// Null means no lock object yet.
+		if (lockHandle != null)
+		{
+			IntPtr value = new IntPtr(lockHandle);
+			return (ValueType)GCHandle.FromIntPtr(value);
+		}
+		return null;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static void SetLockObject(object value)
+	{
+		lockHandle = null;
+		cwj(value);
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool IsLockInitialized()
+	{
+		return cwk() != null;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void AddLockRef()
+	{
+		// The first reference creates the lock object and starts counting from zero.
+		if (!IsLockInitialized())
+		{
+			SetLockObject(new object());
+			lockRefCount = 0;
+		}
+		lockRefCount++;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void ReleaseLockRef()
+	{
+		lockRefCount--;
+		// Last release tears the lock down. Calls must pair with AddLockRef or the count goes
+		// negative.
+		if (lockRefCount == 0)
+		{
+			cwl();
+		}
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void EnterLock()
+	{
+		Monitor.Enter(cwk());
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void ExitLock()
+	{
+		Monitor.Exit(cwk());
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool TryEnterLock()
+	{
+		bool result = false;
+		// Does nothing and returns false when no lock exists, so callers must check the result
+		// before assuming they hold it.
+		if (IsLockInitialized())
+		{
+			EnterLock();
+			result = true;
+		}
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool TryExitLock()
+	{
+		bool result = false;
+		if (IsLockInitialized())
+		{
+			ExitLock();
+			result = true;
+		}
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool InitializeLock()
+	{
+		AddLockRef();
+		return IsLockInitialized();
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void UninitializeLock()
+	{
+		ReleaseLockRef();
+	}
+
+	/// <summary>
+	/// Returns -1 for a null func, when the lock is not available, or when growth runs out of
+	/// memory. Returns 0 only after func is stored and both list pointers are written back encoded.
+	/// </summary>
+	[SecurityCritical]
+	internal static int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, delegate*<void>** __ponexitend_e, delegate*<void>** __ponexitbegin_e)
+	{
+		bool locked = true;
+		delegate*<void> added = null;
+		if (func == null)
+		{
+			return -1;
+		}
+		if (TryEnterLock() == locked)
+		{
+			try
+			{
+				try
+				{
+					delegate*<void>* begin = (delegate*<void>*)DecodePointer(*__ponexitbegin_e);
+					delegate*<void>* end = (delegate*<void>*)DecodePointer(*__ponexitend_e);
+					int usedBytes = (int)((byte*)end - (byte*)begin);
+					// Full when the used slots reach size - 1. usedBytes / 4 is the number of
+					// 4-byte function pointers in use.
+					if (*__pexit_list_size - 1 < (uint)usedBytes >> 2)
+					{
+						try
+						{
+							uint currentBytes = *__pexit_list_size * 4;
+							// Grows by the current size but by at most 2048 bytes. For example, 32
+							// slots (128 bytes) become 256 bytes and 64 slots.
+							uint extraBytes = (currentBytes < 2048u) ? currentBytes : 2048u;
+							// ReAllocHGlobal may move the block, so end is rebuilt from the new
+							// base plus the old used byte count.
+							IntPtr grown = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(currentBytes + extraBytes)));
+							end = (delegate*<void>*)((byte*)grown.ToPointer() + usedBytes);
+							begin = (delegate*<void>*)grown.ToPointer();
+							uint currentSize = *__pexit_list_size;
+							uint extraSize = (512u < currentSize) ? 512u : currentSize;
+							*__pexit_list_size = currentSize + extraSize;
+						}
+						catch (OutOfMemoryException)
+						{
+							// If the larger growth fails for lack of memory, a smaller increase is
+							// tried once. A second failure is swallowed by the outer catch and -1
+							// is returned.
+							IntPtr grown = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4 + 8)));
+							end = (delegate*<void>*)((byte*)grown.ToPointer() + ((byte*)end - (byte*)begin));
+							begin = (delegate*<void>*)grown.ToPointer();
+							*__pexit_list_size = *__pexit_list_size + 4;
+						}
+					}
+					*end = func;
+					end++;
+					added = func;
+					*__ponexitbegin_e = (delegate*<void>*)EncodePointer(begin);
+					*__ponexitend_e = (delegate*<void>*)EncodePointer(end);
+				}
+				catch (OutOfMemoryException)
+				{
+				}
+			}
+			finally
+			{
+				// The lock is released in finally so a failure while growing cannot leave it held.
+				TryExitLock();
+			}
+			if (added != null)
+			{
+				return 0;
+			}
+		}
+		return -1;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static int _initatexit_m()
+	{
+		bool initialized = true;
+		int result = 0;
+		if (InitializeLock() == initialized)
+		{
+			// 128 bytes hold 32 four-byte function pointers, matching the size of 32 set next.
+			// Begin and end both start encoded and equal, which means empty.
+			IntPtr block = Marshal.AllocHGlobal(128);
+			bkp = (delegate*<void>*)EncodePointer(block.ToPointer());
+			bkt = bkp;
+			bkq = 32u;
+			result = 1;
+		}
+		return result;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static int _initatexit_app_domain()
+	{
+		bool initialized = true;
+		if (InitializeLock() == initialized)
+		{
+			IntPtr block = Marshal.AllocHGlobal(128);
+			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(block.ToPointer());
+			__onexitend_app_domain = __onexitbegin_app_domain;
+			__exit_list_size_app_domain = 32u;
+		}
+		// Returns 1 even if the lock could not be set up. In that case the list pointers stay
+		// unset and _atexit_helper later refuses additions.
+		return 1;
+	}
+
+	[DebuggerStepThrough]
+	internal static ModuleHandle GetThisModuleHandle()
+	{
+		return typeof(b.ThisModule).Module.ModuleHandle;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
+	{
+		ModuleHandle moduleHandle = GetThisModuleHandle();
+		// The token is a metadata method token of this module, passed in the pointer slot. It is
+		// resolved to a callable native entry point.
+		RuntimeMethodHandle methodHandle = moduleHandle.ResolveMethodHandle((int)(void*)methodToken);
+		IntPtr functionPointer = methodHandle.GetFunctionPointer();
+		return (delegate*<void*>)functionPointer.ToPointer();
+	}
+}
