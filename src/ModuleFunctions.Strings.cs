@@ -1,0 +1,210 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal unsafe partial class ModuleFunctions
+{
+	/// <summary>
+	/// Frees a block from AllocateMemory. _Bytes must be the size that was asked for, since blocks
+	/// of 4096 bytes or more were aligned and are found again through their back pointer.
+	/// </summary>
+	internal static void box(void* _Ptr, uint _Bytes)
+	{
+		if (_Bytes >= 4096u)
+		{
+			AdjustManuallyVectorAligned(&_Ptr, &_Bytes);
+		}
+		delete(_Ptr, _Bytes);
+	}
+
+	internal static void RaiseStdError(string message)
+	{
+		RaiseStdError((sbyte*)Marshal.StringToHGlobalAnsi(message));
+	}
+
+	/// <summary>
+	/// Empty and small: size 0, capacity 7 wide characters in the inline buffer.
+	/// </summary>
+	internal static void bph(std.qm* self)
+	{
+		*(uint*)((byte*)self + 16) = 0u;
+		*(uint*)((byte*)self + 20) = 7u;
+		*(char*)self = '\0';
+	}
+
+	/// <summary>
+	/// Empty and small: size 0, capacity 15 narrow characters in the inline buffer.
+	/// </summary>
+	internal static void bpi(std.qn* self)
+	{
+		*(uint*)((byte*)self + 16) = 0u;
+		*(uint*)((byte*)self + 20) = 15u;
+		*(sbyte*)self = 0;
+	}
+
+	internal static void btp(std.ol* self)
+	{
+		bph(WStringVal((std.qe*)self));
+	}
+
+	internal static void bvr(std.nt* self)
+	{
+		bpi(StringVal((std.qf*)self));
+	}
+
+	internal static std.ol* btq(std.ol* self, char* _Ptr, uint _Count)
+	{
+		StringStore((byte*)WStringVal((std.qe*)self), 2u, WCharMaxSize(WStringAlloc((std.qe*)self)), 0u, (byte*)_Ptr, _Count);
+		return self;
+	}
+
+	internal static std.nt* cah(std.nt* self, sbyte* _Ptr, uint _Count)
+	{
+		StringStore((byte*)StringVal((std.qf*)self), 1u, CharMaxSize(StringAlloc((std.qf*)self)), 0u, (byte*)_Ptr, _Count);
+		return self;
+	}
+
+	internal static std.ol* cov(std.ol* self, char* _Ptr, uint _Count)
+	{
+		StringStore((byte*)WStringVal((std.qe*)self), 2u, WCharMaxSize(WStringAlloc((std.qe*)self)), WStringSize(self), (byte*)_Ptr, _Count);
+		return self;
+	}
+
+	/// <summary>
+	/// Shared by the narrow (_Unit 1) and wide (_Unit 2) strings: keeps the first _Keep characters,
+	/// puts _Count characters from _Ptr after them and terminates. When they do not fit, the
+	/// capacity grows to the total with the low bits set, and by at least half, and the old heap
+	/// block is freed only after the copy, so _Ptr may lie inside the string.
+	/// </summary>
+	internal static void StringStore(byte* val, uint _Unit, uint _AllocMax, uint _Keep, byte* _Ptr, uint _Count)
+	{
+		uint capacity = *(uint*)(val + 20);
+		bool large = capacity >= 16u / _Unit;
+		byte* text = large ? *(byte**)val : val;
+		if (_Count <= capacity - _Keep)
+		{
+			memmove(text + _Keep * _Unit, _Ptr, _Count * _Unit);
+		}
+		else
+		{
+			uint limit = (uint)MaxInt();
+			uint maxSize = *MinRef(&_AllocMax, &limit) - 1u;
+			if (maxSize - _Keep < _Count)
+			{
+				RaiseStdError("string too long");
+			}
+			uint newCapacity = (_Keep + _Count) | (16u / _Unit - 1u);
+			if (newCapacity > maxSize || capacity > maxSize - capacity / 2u)
+			{
+				newCapacity = maxSize;
+			}
+			else if (newCapacity < capacity + capacity / 2u)
+			{
+				newCapacity = capacity + capacity / 2u;
+			}
+			byte* block = (byte*)AllocateMemory((newCapacity + 1u) * _Unit);
+			memcpy(block, text, _Keep * _Unit);
+			memcpy(block + _Keep * _Unit, _Ptr, _Count * _Unit);
+			if (large)
+			{
+				box(text, (capacity + 1u) * _Unit);
+			}
+			*(byte**)val = block;
+			*(uint*)(val + 20) = newCapacity;
+			text = block;
+		}
+		*(uint*)(val + 16) = _Keep + _Count;
+		memset(text + (_Keep + _Count) * _Unit, 0, _Unit);
+	}
+
+	internal static uint cpb(std.qm* val, uint _Off, uint _Count)
+	{
+		uint tail = *(uint*)((byte*)val + 16) - _Off;
+		return (_Count < tail) ? _Count : tail;
+	}
+
+	internal static void cpd()
+	{
+		RaiseStdError("invalid string position");
+	}
+
+	/// <summary>
+	/// Index of the first _Ch at or after _Off, or uint.MaxValue when there is none.
+	/// </summary>
+	internal static uint cpe(char* _Text, uint _Length, uint _Off, char _Ch)
+	{
+		for (uint index = _Off; index < _Length; index++)
+		{
+			if (_Text[index] == _Ch)
+			{
+				return index;
+			}
+		}
+		return uint.MaxValue;
+	}
+
+	internal static void bmg(std.ol* self)
+	{
+		std.qm* val = WStringVal((std.qe*)self);
+		if (WStringIsLarge(val))
+		{
+			WCharDeallocate(WStringAlloc((std.qe*)self), *(char**)val, *(uint*)((byte*)val + 20) + 1u);
+		}
+		bph(val);
+		WStringDestroy((std.qe*)self);
+	}
+
+	internal static void bmh(std.nt* self)
+	{
+		std.qn* val = StringVal((std.qf*)self);
+		if (StringIsLarge(val))
+		{
+			CharDeallocate(StringAlloc((std.qf*)self), *(sbyte**)val, *(uint*)((byte*)val + 20) + 1u);
+		}
+		bpi(val);
+		StringDestroy((std.qf*)self);
+	}
+
+	internal static std.ol* daf(std.ol* self, std.ol* _Right)
+	{
+		WStringCopyConstructAlloc((std.qe*)self, WStringAllocConst((std.qe*)_Right));
+		return WStringAssign(self, _Right, 0u, uint.MaxValue);
+	}
+
+	internal static std.nt* bmi(std.nt* self, std.nt* _Right)
+	{
+		StringConstructWithAlloc((std.qf*)self, StringAllocConst((std.qf*)_Right));
+		return cah(self, StringCStr(_Right), StringSize(_Right));
+	}
+
+	internal static std.ol* bnf(std.ol* self, std.ol* _Right)
+	{
+		WStringConstructWithAlloc((std.qe*)self, WStringAlloc((std.qe*)_Right));
+		WStringTakeContents(self, _Right, default(std.mc));
+		return self;
+	}
+
+	internal static std.nt* czv(std.nt* self, std.nt* _Right)
+	{
+		StringConstructWithAlloc((std.qf*)self, StringAlloc((std.qf*)_Right));
+		StringTakeContents(self, _Right, default(std.mc));
+		return self;
+	}
+
+	/// <summary>
+	/// Adopts the container of _Right's proxy (the proxy's first word); without a proxy nothing
+	/// is adopted.
+	/// </summary>
+	internal static void blh(std._Iterator_base12* self, std._Iterator_base12* _Right)
+	{
+		std._Container_proxy* proxy = *(std._Container_proxy**)_Right;
+		if (proxy != null)
+		{
+			IteratorAdopt(self, *(std._Container_base12**)proxy);
+		}
+	}
+
+	internal static void bkw(std.exception* self)
+	{
+		__std_exception_destroy((__std_exception_data*)((byte*)self + 4));
+	}
+}

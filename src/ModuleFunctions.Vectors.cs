@@ -1,0 +1,445 @@
+using CColumn = libts.core.CColumn;
+using IOFilesInfo = libts.service.ios.IOFilesInfo;
+using ListFiles = libts.service.ios.ListFiles;
+
+internal unsafe partial class ModuleFunctions
+{
+	/// <summary>
+	/// The most elements a vector may hold: the smaller of MaxInt() and its allocator's maximum.
+	/// </summary>
+	internal static uint MaxElements(uint _AllocMax)
+	{
+		uint maxInt = (uint)MaxInt();
+		return *MinRef(&maxInt, &_AllocMax);
+	}
+
+	internal static uint bpe(std.oi* self)
+	{
+		return MaxElements(ColumnMaxSize(ColumnVectorAllocConst((std.qr*)self)));
+	}
+
+	internal static uint chc(std.abv* self)
+	{
+		return MaxElements(NestedVectorMaxSize(NestedVectorAllocConst((std.aby*)self)));
+	}
+
+	internal static uint chl(std.abw* self)
+	{
+		return MaxElements(Int64MaxSize(Int64VectorAllocConst((std.aca*)self)));
+	}
+
+	internal static uint chu(std.abx* self)
+	{
+		return MaxElements(WStringMaxSize(WStringVectorAllocConst((std.acc*)self)));
+	}
+
+	internal static uint ctx(std.oj* self)
+	{
+		return MaxElements(StringMaxSize(StringVectorAllocConst((std.rf*)self)));
+	}
+
+	internal static uint cmx(std.adb* self)
+	{
+		return MaxElements(FilesInfoMaxSize(FilesInfoVectorAllocConst((std.adh*)self)));
+	}
+
+	internal static void bpd()
+	{
+		RaiseStdError("vector<T> too long");
+	}
+
+	internal static void chg()
+	{
+		RaiseStdError("vector<T> too long");
+	}
+
+	internal static void cmu()
+	{
+		RaiseStdError("vector<T> too long");
+	}
+
+	internal static void boy(CColumn* _First, CColumn* _Last, std.qt* _Al)
+	{
+		DestroyColumnRange(_First, _Last, _Al, default(std.mt));
+	}
+
+	internal static void cgp(std.abw* _First, std.abw* _Last, std.abz* _Al)
+	{
+		DestroyInt64VectorRange(_First, _Last, _Al, default(std.mt));
+	}
+
+	internal static void cgq(long* _First, long* _Last, std.acb* _Al)
+	{
+		DestroyInt64Range(_First, _Last, _Al, default(std.mc));
+	}
+
+	internal static void cgt(std.ol* _First, std.ol* _Last, std.acd* _Al)
+	{
+		DestroyWStringRange(_First, _Last, _Al, default(std.mt));
+	}
+
+	internal static void ctq(std.nt* _First, std.nt* _Last, std.rg* _Al)
+	{
+		DestroyStringRange(_First, _Last, _Al, default(std.mt));
+	}
+
+	internal static void cns(IOFilesInfo* _First, IOFilesInfo* _Last, std.adg* _Al)
+	{
+		DestroyFilesInfoRange(_First, _Last, _Al, default(std.mc));
+	}
+
+	internal static void cnt(ListFiles* _First, ListFiles* _Last, std.adn* _Al)
+	{
+		DestroyListFilesRange(_First, _Last, _Al, default(std.mc));
+	}
+
+	/// <summary>
+	/// Builds copies of [_First, _Last) at _Dest and returns the end of what was built. A throw
+	/// destroys the elements built so far.
+	/// </summary>
+	internal static CColumn* bqc(CColumn* _First, CColumn* _Last, CColumn* _Dest, std.qt* _Al)
+	{
+		std.sf backout;
+		ColumnBackoutInit(&backout, _Dest, _Al);
+		try
+		{
+			for (; _First != _Last; _First = (CColumn*)((byte*)_First + 48))
+			{
+				ColumnBackoutEmplace(&backout, _First);
+			}
+			return ColumnBackoutRelease(&backout);
+		}
+		finally
+		{
+			ColumnBackoutDestroy(&backout);
+		}
+	}
+
+	internal static std.abw* cij(std.abw* _First, std.abw* _Last, std.abw* _Dest, std.abz* _Al)
+	{
+		std.aco backout;
+		Int64VectorBackoutInit(&backout, _Dest, _Al);
+		try
+		{
+			for (; _First != _Last; _First = (std.abw*)((byte*)_First + 12))
+			{
+				Int64VectorBackoutEmplace(&backout, _First);
+			}
+			return Int64VectorBackoutRelease(&backout);
+		}
+		finally
+		{
+			Int64VectorBackoutDestroy(&backout);
+		}
+	}
+
+	internal static std.ol* cir(std.ol* _First, std.ol* _Last, std.ol* _Dest, std.acd* _Al)
+	{
+		std.acn backout;
+		WStringBackoutInit(&backout, _Dest, _Al);
+		try
+		{
+			for (; _First != _Last; _First = (std.ol*)((byte*)_First + 24))
+			{
+				WStringBackoutEmplace(&backout, _First);
+			}
+			return WStringBackoutRelease(&backout);
+		}
+		finally
+		{
+			WStringBackoutDestroy(&backout);
+		}
+	}
+
+	internal static std.nt* cud(std.nt* _First, std.nt* _Last, std.nt* _Dest, std.rg* _Al)
+	{
+		std.ahq backout;
+		StringBackoutInit(&backout, _Dest, _Al);
+		try
+		{
+			for (; _First != _Last; _First = (std.nt*)((byte*)_First + 24))
+			{
+				StringBackoutEmplace(&backout, _First);
+			}
+			return StringBackoutRelease(&backout);
+		}
+		finally
+		{
+			StringBackoutDestroy(&backout);
+		}
+	}
+
+	internal static long* cim(long* _First, long* _Last, long* _Dest, std.acb* _Al)
+	{
+		std._Really_trivial_ptr_iterator_tag tags;
+		return Int64UninitializedMoveRange(_First, _Last, _Dest, _Al, *Int64PtrCategoryMove(&tags, &_First, &_Last), default(std.mc));
+	}
+
+	internal static long* cjk(long* _First, long* _Last, long* _Dest, std.acb* _Al)
+	{
+		std._Really_trivial_ptr_iterator_tag tags;
+		return Int64UninitializedCopy(_First, _Last, _Dest, _Al, *Int64PtrCategory(&tags, &_First, &_Last), default(std.mc));
+	}
+
+	internal static IOFilesInfo* coj(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
+	{
+		std._Really_trivial_ptr_iterator_tag tags;
+		return FilesInfoUninitializedMoveTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategoryMove(&tags, &_First, &_Last), default(std.mc));
+	}
+
+	internal static IOFilesInfo* cof(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
+	{
+		std._Really_trivial_ptr_iterator_tag tags;
+		return FilesInfoUninitializedCopyTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategory(&tags, &_First, &_Last), default(std.mc));
+	}
+
+	internal static void cni(std.adg* unused, IOFilesInfo* _Ptr, IOFilesInfo* value)
+	{
+		*(IOFilesInfo*)@new(8u, _Ptr) = *ForwardFilesInfo(value);
+	}
+
+	/// <summary>
+	/// Copy constructor: buys the size of _Right and copies its elements.
+	/// </summary>
+	internal static std.abw* cdv(std.abw* self, std.abw* _Right)
+	{
+		Int64VectorValConstruct((std.aca*)self, Int64VectorAllocConst((std.aca*)_Right));
+		if (Int64VectorBuy(self, Int64VectorSize(_Right)))
+		{
+			*Int64VectorLastRef((std.aca*)self) = Int64VectorCopyRange(self, *Int64VectorFirstRef((std.aca*)_Right), *Int64VectorLastRef((std.aca*)_Right), *Int64VectorFirstRef((std.aca*)self));
+		}
+		return self;
+	}
+
+	internal static std.abw* dbm(std.abw* self, std.abw* _Right)
+	{
+		Int64VectorValConstruct((std.aca*)self, Int64VectorAllocConst((std.aca*)_Right));
+		Int64VectorMoveFrom(self, _Right, default(std.mc));
+		return self;
+	}
+
+	/// <summary>
+	/// Push into a full vector: builds value at _Whereptr's offset in a larger block, moves the old
+	/// elements around it and installs the block. A throw destroys what was built and frees the
+	/// block, leaving the vector as it was.
+	/// </summary>
+	internal static std.abw* cfy(std.abv* self, std.abw* _Whereptr, std.abw* value)
+	{
+		uint oldSize = NestedVectorSize(self);
+		if (oldSize == chc(self))
+		{
+			chg();
+		}
+		uint newCapacity = NestedVectorCalculateGrowth(self, oldSize + 1u);
+		std.abz* al = NestedVectorAlloc((std.aby*)self);
+		std.abw* first = *NestedVectorFirstRef((std.aby*)self);
+		std.abw* last = *NestedVectorLastRef((std.aby*)self);
+		std.abw* newVec = NestedVectorAllocate(al, newCapacity);
+		std.abw* newPtr = (std.abw*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
+		std.abw* builtLast = (std.abw*)((byte*)newPtr + 12);
+		std.abw* builtFirst = builtLast;
+		try
+		{
+			ConstructInt64Vector(al, newPtr, value);
+			builtFirst = newPtr;
+			if (_Whereptr == last)
+			{
+				NestedVectorUninitializedMove(self, first, last, newVec);
+			}
+			else
+			{
+				NestedVectorUninitializedMove(self, first, _Whereptr, newVec);
+				builtFirst = newVec;
+				NestedVectorUninitializedMove(self, _Whereptr, last, builtLast);
+			}
+		}
+		catch
+		{
+			NestedVectorDestroyRange(self, builtFirst, builtLast);
+			NestedVectorDeallocate(al, newVec, newCapacity);
+			throw;
+		}
+		NestedVectorChangeArray(self, newVec, oldSize + 1u, newCapacity);
+		return newPtr;
+	}
+
+	internal static long* cgd(std.abw* self, long* _Whereptr, long* value)
+	{
+		return Int64VectorEmplaceReallocate(self, _Whereptr, value, &ConstructInt64);
+	}
+
+	internal static long* cgg(std.abw* self, long* _Whereptr, long* value)
+	{
+		return Int64VectorEmplaceReallocate(self, _Whereptr, value, &ConstructInt64Move);
+	}
+
+	internal static long* Int64VectorEmplaceReallocate(std.abw* self, long* _Whereptr, long* value, delegate*<std.acb*, long*, long*, void> construct)
+	{
+		uint oldSize = Int64VectorSize(self);
+		if (oldSize == chl(self))
+		{
+			chg();
+		}
+		uint newCapacity = Int64VectorCalculateGrowth(self, oldSize + 1u);
+		std.acb* al = Int64VectorAlloc((std.aca*)self);
+		long* first = *Int64VectorFirstRef((std.aca*)self);
+		long* last = *Int64VectorLastRef((std.aca*)self);
+		long* newVec = Int64Allocate(al, newCapacity);
+		long* newPtr = newVec + (_Whereptr - first);
+		long* builtLast = newPtr + 1;
+		long* builtFirst = builtLast;
+		try
+		{
+			construct(al, newPtr, value);
+			builtFirst = newPtr;
+			if (_Whereptr == last)
+			{
+				Int64VectorUninitializedMove(self, first, last, newVec);
+			}
+			else
+			{
+				Int64VectorUninitializedMove(self, first, _Whereptr, newVec);
+				builtFirst = newVec;
+				Int64VectorUninitializedMove(self, _Whereptr, last, builtLast);
+			}
+		}
+		catch
+		{
+			Int64VectorDestroyRange(self, builtFirst, builtLast);
+			Int64VectorDeallocate(al, newVec, newCapacity);
+			throw;
+		}
+		Int64VectorChangeArray(self, newVec, oldSize + 1u, newCapacity);
+		return newPtr;
+	}
+
+	internal static std.ol* cgl(std.abx* self, std.ol* _Whereptr, std.ol* value)
+	{
+		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWString);
+	}
+
+	internal static std.ol* cnp(std.abx* self, std.ol* _Whereptr, std.ol* value)
+	{
+		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWStringMove);
+	}
+
+	internal static std.ol* WStringVectorEmplaceReallocate(std.abx* self, std.ol* _Whereptr, std.ol* value, delegate*<std.acd*, std.ol*, std.ol*, void> construct)
+	{
+		uint oldSize = WStringVectorSize(self);
+		if (oldSize == chu(self))
+		{
+			chg();
+		}
+		uint newCapacity = WStringVectorCalculateGrowth(self, oldSize + 1u);
+		std.acd* al = WStringVectorAlloc((std.acc*)self);
+		std.ol* first = *WStringVectorFirstRef((std.acc*)self);
+		std.ol* last = *WStringVectorLastRef((std.acc*)self);
+		std.ol* newVec = WStringAllocate(al, newCapacity);
+		std.ol* newPtr = (std.ol*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
+		std.ol* builtLast = (std.ol*)((byte*)newPtr + 24);
+		std.ol* builtFirst = builtLast;
+		try
+		{
+			construct(al, newPtr, value);
+			builtFirst = newPtr;
+			if (_Whereptr == last)
+			{
+				WStringVectorUninitializedMove(self, first, last, newVec);
+			}
+			else
+			{
+				WStringVectorUninitializedMove(self, first, _Whereptr, newVec);
+				builtFirst = newVec;
+				WStringVectorUninitializedMove(self, _Whereptr, last, builtLast);
+			}
+		}
+		catch
+		{
+			WStringVectorDestroyRange(self, builtFirst, builtLast);
+			WStringVectorDeallocate(al, newVec, newCapacity);
+			throw;
+		}
+		WStringVectorChangeArray(self, newVec, oldSize + 1u, newCapacity);
+		return newPtr;
+	}
+
+	internal static std.nt* cto(std.oj* self, std.nt* _Whereptr, std.nt* value)
+	{
+		uint oldSize = StringVectorSize(self);
+		if (oldSize == ctx(self))
+		{
+			chg();
+		}
+		uint newCapacity = StringVectorCalculateGrowth(self, oldSize + 1u);
+		std.rg* al = StringVectorAlloc((std.rf*)self);
+		std.nt* first = *StringVectorFirstRef((std.rf*)self);
+		std.nt* last = *StringVectorLastRef((std.rf*)self);
+		std.nt* newVec = StringAllocate(al, newCapacity);
+		std.nt* newPtr = (std.nt*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
+		std.nt* builtLast = (std.nt*)((byte*)newPtr + 24);
+		std.nt* builtFirst = builtLast;
+		try
+		{
+			ConstructStringCopy(al, newPtr, value);
+			builtFirst = newPtr;
+			if (_Whereptr == last)
+			{
+				StringVectorUninitializedMove(self, first, last, newVec);
+			}
+			else
+			{
+				StringVectorUninitializedMove(self, first, _Whereptr, newVec);
+				builtFirst = newVec;
+				StringVectorUninitializedMove(self, _Whereptr, last, builtLast);
+			}
+		}
+		catch
+		{
+			StringVectorDestroyRange(self, builtFirst, builtLast);
+			StringVectorDeallocate(al, newVec, newCapacity);
+			throw;
+		}
+		StringVectorChangeArray(self, newVec, oldSize + 1u, newCapacity);
+		return newPtr;
+	}
+
+	internal static IOFilesInfo* cnj(std.adb* self, IOFilesInfo* _Whereptr, IOFilesInfo* value)
+	{
+		uint oldSize = FilesInfoVectorSize(self);
+		if (oldSize == cmx(self))
+		{
+			cmu();
+		}
+		uint newCapacity = FilesInfoVectorCalculateGrowth(self, oldSize + 1u);
+		std.adg* al = FilesInfoVectorAlloc((std.adh*)self);
+		IOFilesInfo* first = *FilesInfoVectorFirstRef((std.adh*)self);
+		IOFilesInfo* last = *FilesInfoVectorLastRef((std.adh*)self);
+		IOFilesInfo* newVec = FilesInfoAllocate(al, newCapacity);
+		IOFilesInfo* newPtr = (IOFilesInfo*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
+		IOFilesInfo* builtLast = (IOFilesInfo*)((byte*)newPtr + 8);
+		IOFilesInfo* builtFirst = builtLast;
+		try
+		{
+			cni(al, newPtr, value);
+			builtFirst = newPtr;
+			if (_Whereptr == last)
+			{
+				FilesInfoVectorUninitializedMove(self, first, last, newVec);
+			}
+			else
+			{
+				FilesInfoVectorUninitializedMove(self, first, _Whereptr, newVec);
+				builtFirst = newVec;
+				FilesInfoVectorUninitializedMove(self, _Whereptr, last, builtLast);
+			}
+		}
+		catch
+		{
+			FilesInfoVectorDestroyRange(self, builtFirst, builtLast);
+			FilesInfoDeallocate(al, newVec, newCapacity);
+			throw;
+		}
+		FilesInfoVectorChangeArray(self, newVec, oldSize + 1u, newCapacity);
+		return newPtr;
+	}
+}
