@@ -13,8 +13,10 @@ if [ ! -f "$ROOT/.complete" ]; then
 	# The mirror is the host's own: the first non-security URI of its apt sources.
 	mirror=$(cat /etc/apt/sources.list.d/*.sources 2>/dev/null | awk '$1 == "URIs:" && $2 !~ /security/ { print $2; exit }')
 	[ -n "$mirror" ] || mirror=$(cat /etc/apt/sources.list 2>/dev/null | awk '$1 == "deb" && $3 !~ /security/ { print $2; exit }')
-	mountpoint -q "$ROOT/proc" && umount "$ROOT/proc"
-	rm -rf "$ROOT"
+	for mounted in "$ROOT/project" "$ROOT/proc"; do
+		if mountpoint -q "$mounted"; then umount "$mounted"; fi
+	done
+	rm -rf --one-file-system "$ROOT"
 	debootstrap --variant=minbase --arch="$arch" bookworm "$ROOT" "$mirror"
 	cp /etc/resolv.conf "$ROOT/etc/resolv.conf"
 	mount -t proc proc "$ROOT/proc"
