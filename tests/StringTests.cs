@@ -147,6 +147,7 @@ public unsafe class StringTests
 		std.ol* target = NewWide("");
 		ModuleFunctions.WStringAssign(target, source, 6u, 100u);
 		Assert.Equal("world", Wide(target));
+		Assert.Equal(5u, ModuleFunctions.WStringSize(target));
 		ModuleFunctions.WStringAssign(target, source, 11u, 1u);
 		Assert.Equal("", Wide(target));
 		ModuleFunctions.WStringAssign(source, source, 6u, 3u);
