@@ -7,11 +7,6 @@ using ListFiles = libts.service.ios.ListFiles;
 
 public unsafe class ContainerTests
 {
-	private static uint Capacity(void* vector, int elementSize)
-	{
-		return (uint)((*(byte**)((byte*)vector + 8) - *(byte**)vector) / elementSize);
-	}
-
 	private static long[] Longs(std.abw* vector)
 	{
 		long[] values = new long[ModuleFunctions.Int64VectorSize(vector)];
