@@ -4981,10 +4981,10 @@ internal unsafe partial class ModuleFunctions
 						}
 						catch (OutOfMemoryException)
 						{
-							// If the larger growth fails for lack of memory, a smaller increase is
-							// tried once. A second failure is swallowed by the outer catch and -1
-							// is returned.
-							IntPtr grown = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4 + 8)));
+							// If the larger growth fails for lack of memory, a smaller increase of
+							// 4 slots (16 bytes) is tried once. A second failure is swallowed by the
+							// outer catch and -1 is returned.
+							IntPtr grown = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4 + 16)));
 							end = (void**)((byte*)grown.ToPointer() + ((byte*)end - (byte*)begin));
 							begin = (void**)grown.ToPointer();
 							*__pexit_list_size = *__pexit_list_size + 4;
