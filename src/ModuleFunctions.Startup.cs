@@ -55,7 +55,7 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	static ModuleFunctions()
 	{
-		b.LanguageSupport languageSupport;
+		CrtImplementationDetails.LanguageSupport languageSupport;
 		LanguageSupportConstruct(&languageSupport);
 		try
 		{
@@ -70,16 +70,16 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// The start sequence. Each stage sets its load error message first, so a failure names it.
 	/// </summary>
-	internal static void cvu(b.LanguageSupport* self)
+	internal static void cvu(CrtImplementationDetails.LanguageSupport* self)
 	{
-		SetLoadErrorMessage((ajp*)self, "The C++ module failed to load during vtable initialization.\n");
+		SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during vtable initialization.\n");
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
 		bjw |= isDefaultDomain;
-		vtableProgress = b.Progress.Started;
-		vtableProgress = b.Progress.Finished;
+		vtableProgress = CrtImplementationDetails.Progress.Started;
+		vtableProgress = CrtImplementationDetails.Progress.Finished;
 		if (isDefaultDomain)
 		{
-			SetLoadErrorMessage((ajp*)self, "The C++ module failed to load during native initialization.\n");
+			SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during native initialization.\n");
 			__security_init_cookie();
 			bkf = true;
 			if (!__scrt_is_safe_for_managed_code() || __scrt_current_native_startup_state == __scrt_native_startup_state.initializing)
@@ -88,26 +88,26 @@ internal unsafe partial class ModuleFunctions
 			}
 			if (__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
 			{
-				nativeProgress = b.Progress.Started;
+				nativeProgress = CrtImplementationDetails.Progress.Started;
 				__scrt_current_native_startup_state = __scrt_native_startup_state.initializing;
 				__scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
 				bkc = true;
-				nativeProgress = b.Progress.Finished;
+				nativeProgress = CrtImplementationDetails.Progress.Finished;
 			}
-			SetLoadErrorMessage((ajp*)self, "The C++ module failed to load during process initialization.\n");
-			perProcessProgress = b.Progress.Started;
+			SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during process initialization.\n");
+			perProcessProgress = CrtImplementationDetails.Progress.Started;
 			_initatexit_m();
-			perProcessProgress = b.Progress.Finished;
+			perProcessProgress = CrtImplementationDetails.Progress.Finished;
 			bjy = true;
 		}
 		else if (ShouldInitializeNative())
 		{
 			InitializeDefaultDomainChecked(self);
 		}
-		SetLoadErrorMessage((ajp*)self, "The C++ module failed to load during appdomain initialization.\n");
-		perDomainProgress = b.Progress.Started;
+		SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during appdomain initialization.\n");
+		perDomainProgress = CrtImplementationDetails.Progress.Started;
 		_initatexit_app_domain();
-		perDomainProgress = b.Progress.Finished;
+		perDomainProgress = CrtImplementationDetails.Progress.Finished;
 		domainInitialized = 1;
 		RegisterUninitializeHandlers(self);
 	}

@@ -20,7 +20,7 @@ internal unsafe partial class ModuleFunctions
 	/// NotStarted.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static b.Progress nativeProgress;
+	internal static CrtImplementationDetails.Progress nativeProgress;
 
 	/// <summary>
 	/// Set to 1 by Interlocked.Exchange in DomainUnloadHandler, so the app-domain exit callbacks
@@ -30,7 +30,7 @@ internal unsafe partial class ModuleFunctions
 	internal static int uninitializing;
 
 	[FixedAddressValueType]
-	internal static b.Progress vtableProgress;
+	internal static CrtImplementationDetails.Progress vtableProgress;
 
 	/// <summary>
 	/// Nonzero once this app domain finished initialization. DomainUnloadHandler does nothing while
@@ -40,13 +40,13 @@ internal unsafe partial class ModuleFunctions
 	internal static int domainInitialized;
 
 	[FixedAddressValueType]
-	internal static b.Progress perProcessProgress;
+	internal static CrtImplementationDetails.Progress perProcessProgress;
 
 	[FixedAddressValueType]
 	internal static bool isDefaultDomain;
 
 	[FixedAddressValueType]
-	internal static b.Progress perDomainProgress;
+	internal static CrtImplementationDetails.Progress perDomainProgress;
 
 	/// <summary>
 	/// One past the last used slot of the app-domain exit list. Like __onexitbegin_app_domain, it
@@ -4548,22 +4548,22 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ThrowNestedLoadException(Exception innerException, Exception nestedException)
 	{
-		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage)
 	{
-		throw new b.ModuleLoadException(errorMessage);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
-		throw new b.ModuleLoadException(errorMessage, innerException);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
 	}
 
 	internal static void RegisterModuleUninitializer(EventHandler handler)
 	{
-		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+		CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 
 	[SecuritySafeCritical]
@@ -4621,38 +4621,38 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ResetPerDomainProgress()
 	{
-		perDomainProgress = b.Progress.NotStarted;
+		perDomainProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetPerProcessProgress()
 	{
-		perProcessProgress = b.Progress.NotStarted;
+		perProcessProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetNativeProgress()
 	{
-		nativeProgress = b.Progress.NotStarted;
+		nativeProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetVtableProgress()
 	{
-		vtableProgress = b.Progress.NotStarted;
+		vtableProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	[SecuritySafeCritical]
-	internal static void InitializeDefaultDomainChecked(b.LanguageSupport* self)
+	internal static void InitializeDefaultDomainChecked(CrtImplementationDetails.LanguageSupport* self)
 	{
 		// The message is set before the step that may fail, so a failure reports which stage was
 		// running.
-		SetLoadErrorMessage((ajp*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		cvg();
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static void RegisterUninitializeHandlers(b.LanguageSupport* self)
+	internal static void RegisterUninitializeHandlers(CrtImplementationDetails.LanguageSupport* self)
 	{
-		SetLoadErrorMessage((ajp*)self, "The C++ module failed to load during registration for the unload events.\n");
+		SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(new EventHandler(DomainUnloadHandler));
 	}
 
@@ -4702,7 +4702,7 @@ internal unsafe partial class ModuleFunctions
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static void CleanupAfterFailure(b.LanguageSupport* self, Exception innerException)
+	internal static void CleanupAfterFailure(CrtImplementationDetails.LanguageSupport* self, Exception innerException)
 	{
 		// Undoes the increment from LanguageSupportInitialize. If the cleanup itself throws, both
 		// exceptions are reported together.
@@ -4726,28 +4726,28 @@ internal unsafe partial class ModuleFunctions
 	}
 
 	[SecurityCritical]
-	internal static b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* self)
+	internal static CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* self)
 	{
-		AllocLoadErrorMessage((ajp*)self);
+		AllocLoadErrorMessage((gcroot*)self);
 		return self;
 	}
 
 	[SecurityCritical]
-	internal static void LanguageSupportDestroy(b.LanguageSupport* self)
+	internal static void LanguageSupportDestroy(CrtImplementationDetails.LanguageSupport* self)
 	{
-		FreeLoadErrorMessage((ajp*)self);
+		FreeLoadErrorMessage((gcroot*)self);
 	}
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static void LanguageSupportInitialize(b.LanguageSupport* self)
+	internal static void LanguageSupportInitialize(CrtImplementationDetails.LanguageSupport* self)
 	{
 		bool incremented = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetLoadErrorMessage((ajp*)self, "The C++ module failed to load.\n");
+			SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load.\n");
 			// The increment happens in the finally of an empty try, a constrained region, so it
 			// cannot be cut short by an asynchronous abort between the increment and setting the
 			// flag.
@@ -4770,7 +4770,7 @@ internal unsafe partial class ModuleFunctions
 			{
 				CleanupAfterFailure(self, exception);
 			}
-			ThrowModuleLoadException(GetLoadErrorMessage((ajp*)self), exception);
+			ThrowModuleLoadException(GetLoadErrorMessage((gcroot*)self), exception);
 		}
 		catch
 		{
@@ -4778,12 +4778,12 @@ internal unsafe partial class ModuleFunctions
 			{
 				CleanupAfterFailure(self, null);
 			}
-			ThrowModuleLoadException(GetLoadErrorMessage((ajp*)self), (Exception)null);
+			ThrowModuleLoadException(GetLoadErrorMessage((gcroot*)self), (Exception)null);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static string GetLoadErrorMessage(ajp* self)
+	internal static string GetLoadErrorMessage(gcroot* self)
 	{
 		// The first 4-byte word of self holds a GCHandle as an int, which only fits in a 32-bit
 		// process. The handle must come from AllocLoadErrorMessage and not be freed yet.
@@ -4794,7 +4794,7 @@ internal unsafe partial class ModuleFunctions
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static ajp* SetLoadErrorMessage(ajp* self, string message)
+	internal static gcroot* SetLoadErrorMessage(gcroot* self, string message)
 	{
 		IntPtr value = new IntPtr(*(int*)self);
 		GCHandle gcHandle = (GCHandle)value;
@@ -4804,7 +4804,7 @@ internal unsafe partial class ModuleFunctions
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static void FreeLoadErrorMessage(ajp* self)
+	internal static void FreeLoadErrorMessage(gcroot* self)
 	{
 		IntPtr value = new IntPtr(*(int*)self);
 		GCHandle gcHandle = (GCHandle)value;
@@ -4815,7 +4815,7 @@ internal unsafe partial class ModuleFunctions
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal static ajp* AllocLoadErrorMessage(ajp* self)
+	internal static gcroot* AllocLoadErrorMessage(gcroot* self)
 	{
 		// Allocates an empty handle whose target SetLoadErrorMessage fills in later.
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
@@ -5052,7 +5052,7 @@ internal unsafe partial class ModuleFunctions
 	[DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		return typeof(b.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	[SecurityCritical]

@@ -101,7 +101,7 @@ internal struct _s__ThrowInfo
 
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
-internal struct ajp
+internal struct gcroot
 {
 }
 

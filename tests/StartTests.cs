@@ -54,8 +54,8 @@ public unsafe class StartTests
 	public void FirstUseStartsTheModule()
 	{
 		Assert.Equal(1, ModuleFunctions.domainInitialized);
-		Assert.Equal(b.Progress.Finished, ModuleFunctions.perProcessProgress);
-		Assert.Equal(b.Progress.Finished, ModuleFunctions.perDomainProgress);
+		Assert.Equal(CrtImplementationDetails.Progress.Finished, ModuleFunctions.perProcessProgress);
+		Assert.Equal(CrtImplementationDetails.Progress.Finished, ModuleFunctions.perDomainProgress);
 		calls.Clear();
 		Assert.Equal(0, RegisterAppDomainExit(&First));
 		ModuleFunctions._app_exit_callback();
@@ -124,15 +124,15 @@ public unsafe class StartTests
 	{
 		RegisterAppDomainExit(&Throws);
 		Interlocked.Increment(ref ModuleFunctions.bjz);
-		b.LanguageSupport support;
+		CrtImplementationDetails.LanguageSupport support;
 		ModuleFunctions.LanguageSupportConstruct(&support);
 		Exception inner = new InvalidOperationException("stage");
-		b.ModuleLoadExceptionHandlerException error = null;
+		CrtImplementationDetails.ModuleLoadExceptionHandlerException error = null;
 		try
 		{
 			ModuleFunctions.CleanupAfterFailure(&support, inner);
 		}
-		catch (b.ModuleLoadExceptionHandlerException exception)
+		catch (CrtImplementationDetails.ModuleLoadExceptionHandlerException exception)
 		{
 			error = exception;
 		}
@@ -173,7 +173,7 @@ public unsafe class StartTests
 
 		// Start again, as the module's start does, for the tests that follow and the real exit.
 		ModuleFunctions.ResetUninitializing();
-		b.LanguageSupport support;
+		CrtImplementationDetails.LanguageSupport support;
 		ModuleFunctions.LanguageSupportConstruct(&support);
 		try
 		{
