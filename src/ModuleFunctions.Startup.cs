@@ -6,42 +6,42 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// The default domain has been entered. Process-wide in a mixed module; a plain static here.
 	/// </summary>
-	internal static bool bjw;
+	internal static bool enteredDefaultDomain;
 
 	/// <summary>
 	/// Per-process initialization is done.
 	/// </summary>
-	internal static bool bjy;
+	internal static bool perProcessInitialized;
 
 	/// <summary>
 	/// Native initialization is done.
 	/// </summary>
-	internal static bool bkf;
+	internal static bool nativeInitialized;
 
 	/// <summary>
 	/// Native initialization was done by this module's start, so its shut-down runs _cexit.
 	/// </summary>
-	internal static bool bkc;
+	internal static bool nativeInitializedByStart;
 
 	/// <summary>
 	/// Count of app domains that initialized the module.
 	/// </summary>
-	internal static int bjz;
+	internal static int initializedDomainCount;
 
 	/// <summary>
 	/// Start of the process exit list, stored encoded with EncodePointer.
 	/// </summary>
-	internal static void** bkp;
+	internal static void** __onexitbegin_m;
 
 	/// <summary>
 	/// One past the last used slot of the process exit list, stored encoded with EncodePointer.
 	/// </summary>
-	internal static void** bkt;
+	internal static void** __onexitend_m;
 
 	/// <summary>
 	/// Capacity of the process exit list in 4-byte slots.
 	/// </summary>
-	internal static uint bkq;
+	internal static uint __exit_list_size;
 
 	internal static __scrt_native_startup_state __scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
 
@@ -70,18 +70,18 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// The start sequence. Each stage sets its load error message first, so a failure names it.
 	/// </summary>
-	internal static void cvu(CrtImplementationDetails.LanguageSupport* self)
+	internal static void LanguageSupportInitializeCore(CrtImplementationDetails.LanguageSupport* self)
 	{
 		SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during vtable initialization.\n");
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
-		bjw |= isDefaultDomain;
+		enteredDefaultDomain |= isDefaultDomain;
 		vtableProgress = CrtImplementationDetails.Progress.Started;
 		vtableProgress = CrtImplementationDetails.Progress.Finished;
 		if (isDefaultDomain)
 		{
 			SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during native initialization.\n");
 			__security_init_cookie();
-			bkf = true;
+			nativeInitialized = true;
 			if (!__scrt_is_safe_for_managed_code() || __scrt_current_native_startup_state == __scrt_native_startup_state.initializing)
 			{
 				abort();
@@ -91,14 +91,14 @@ internal unsafe partial class ModuleFunctions
 				nativeProgress = CrtImplementationDetails.Progress.Started;
 				__scrt_current_native_startup_state = __scrt_native_startup_state.initializing;
 				__scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
-				bkc = true;
+				nativeInitializedByStart = true;
 				nativeProgress = CrtImplementationDetails.Progress.Finished;
 			}
 			SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load during process initialization.\n");
 			perProcessProgress = CrtImplementationDetails.Progress.Started;
 			_initatexit_m();
 			perProcessProgress = CrtImplementationDetails.Progress.Finished;
-			bjy = true;
+			perProcessInitialized = true;
 		}
 		else if (ShouldInitializeNative())
 		{
@@ -112,12 +112,12 @@ internal unsafe partial class ModuleFunctions
 		RegisterUninitializeHandlers(self);
 	}
 
-	internal static bool cvc()
+	internal static bool HasPerProcessInitialization()
 	{
 		return true;
 	}
 
-	internal static bool cvd()
+	internal static bool HasNativeInitialization()
 	{
 		return true;
 	}
@@ -126,7 +126,7 @@ internal unsafe partial class ModuleFunctions
 	/// Runs KeepAliveCallback for the default domain. No hosting API here can enter the default
 	/// domain from another one, so it runs in the current domain.
 	/// </summary>
-	internal static void cvg()
+	internal static void RunKeepAliveInDefaultDomain()
 	{
 		KeepAliveCallback(null);
 	}
@@ -134,9 +134,9 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// The default domain's shut-down.
 	/// </summary>
-	internal static void cvx()
+	internal static void UninitializeDefaultDomain()
 	{
-		if (bjw)
+		if (enteredDefaultDomain)
 		{
 			NativeExitCallback(null);
 		}
@@ -144,7 +144,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void _exit_callback()
 	{
-		RunExitList(ref bkp, ref bkt, ref bkq);
+		RunExitList(ref __onexitbegin_m, ref __onexitend_m, ref __exit_list_size);
 	}
 
 	internal static void _app_exit_callback()
@@ -195,7 +195,7 @@ internal unsafe partial class ModuleFunctions
 		UninitializeLock();
 	}
 
-	internal static void cwj(object value)
+	internal static void SetLockHandleTarget(object value)
 	{
 		if (lockHandle == null)
 		{
@@ -206,13 +206,13 @@ internal unsafe partial class ModuleFunctions
 		handle.Target = value;
 	}
 
-	internal static object cwk()
+	internal static object GetLockObject()
 	{
 		ValueType handle = GetLockHandle();
 		return (handle != null) ? ((GCHandle)handle).Target : null;
 	}
 
-	internal static void cwl()
+	internal static void FreeLockHandle()
 	{
 		((GCHandle)GetLockHandle()).Free();
 		lockHandle = null;

@@ -4595,13 +4595,13 @@ internal unsafe partial class ModuleFunctions
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool ShouldInitializeNative()
 	{
-		return (cvc() && !bjy) || (cvd() && !bkf && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
+		return (HasPerProcessInitialization() && !perProcessInitialized) || (HasNativeInitialization() && !nativeInitialized && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool GetDefaultDomainFlag()
 	{
-		return bjw;
+		return enteredDefaultDomain;
 	}
 
 	internal static void ResetDomainInitialized()
@@ -4645,7 +4645,7 @@ internal unsafe partial class ModuleFunctions
 		// The message is set before the step that may fail, so a failure reports which stage was
 		// running.
 		SetLoadErrorMessage((gcroot*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		cvg();
+		RunKeepAliveInDefaultDomain();
 	}
 
 	[DebuggerStepThrough]
@@ -4668,14 +4668,14 @@ internal unsafe partial class ModuleFunctions
 		// Exit callbacks run first. Then, if _cexit is due, the native start-up state goes back to
 		// uninitialized so a later load can start again.
 		_exit_callback();
-		bjy = false;
-		if (bkc)
+		perProcessInitialized = false;
+		if (nativeInitializedByStart)
 		{
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-			bkc = false;
+			nativeInitializedByStart = false;
 		}
-		bkf = false;
+		nativeInitialized = false;
 		return 0;
 	}
 
@@ -4690,11 +4690,11 @@ internal unsafe partial class ModuleFunctions
 		{
 			// The shared counter is read before the callbacks run. Only the call that brought it
 			// to zero does the final process-wide cleanup after them.
-			bool lastReference = Interlocked.Decrement(ref bjz) == 0;
+			bool lastReference = Interlocked.Decrement(ref initializedDomainCount) == 0;
 			RunAppExitCallbacks();
 			if (lastReference)
 			{
-				cvx();
+				UninitializeDefaultDomain();
 			}
 		}
 	}
@@ -4708,11 +4708,11 @@ internal unsafe partial class ModuleFunctions
 		// exceptions are reported together.
 		try
 		{
-			bool lastReference = Interlocked.Decrement(ref bjz) == 0;
+			bool lastReference = Interlocked.Decrement(ref initializedDomainCount) == 0;
 			RunAppExitCallbacks();
 			if (lastReference)
 			{
-				cvx();
+				UninitializeDefaultDomain();
 			}
 		}
 		catch (Exception nestedException)
@@ -4757,12 +4757,12 @@ internal unsafe partial class ModuleFunctions
 			}
 			finally
 			{
-				Interlocked.Increment(ref bjz);
+				Interlocked.Increment(ref initializedDomainCount);
 				incremented = true;
 			}
 			// If initialization throws, cleanup runs only when the counter was really incremented,
 			// then the load fails with the last stage message set.
-			cvu(self);
+			LanguageSupportInitializeCore(self);
 		}
 		catch (Exception exception)
 		{
@@ -4841,7 +4841,7 @@ internal unsafe partial class ModuleFunctions
 	internal static void SetLockObject(object value)
 	{
 		lockHandle = null;
-		cwj(value);
+		SetLockHandleTarget(value);
 	}
 
 	[SecurityCritical]
@@ -4849,7 +4849,7 @@ internal unsafe partial class ModuleFunctions
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockInitialized()
 	{
-		return cwk() != null;
+		return GetLockObject() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -4874,7 +4874,7 @@ internal unsafe partial class ModuleFunctions
 		// negative.
 		if (lockRefCount == 0)
 		{
-			cwl();
+			FreeLockHandle();
 		}
 	}
 
@@ -4882,14 +4882,14 @@ internal unsafe partial class ModuleFunctions
 	[SecurityCritical]
 	internal static void EnterLock()
 	{
-		Monitor.Enter(cwk());
+		Monitor.Enter(GetLockObject());
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ExitLock()
 	{
-		Monitor.Exit(cwk());
+		Monitor.Exit(GetLockObject());
 	}
 
 	[SecurityCritical]
@@ -5024,9 +5024,9 @@ internal unsafe partial class ModuleFunctions
 			// 128 bytes hold 32 four-byte function pointers, matching the size of 32 set next.
 			// Begin and end both start encoded and equal, which means empty.
 			IntPtr block = Marshal.AllocHGlobal(128);
-			bkp = (void**)EncodePointer(block.ToPointer());
-			bkt = bkp;
-			bkq = 32u;
+			__onexitbegin_m = (void**)EncodePointer(block.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32u;
 			result = 1;
 		}
 		return result;

@@ -42,9 +42,9 @@ public unsafe class StartTests
 
 	private static int RegisterProcessExit(delegate*<void> function)
 	{
-		fixed (uint* size = &ModuleFunctions.bkq)
-		fixed (void*** end = &ModuleFunctions.bkt)
-		fixed (void*** begin = &ModuleFunctions.bkp)
+		fixed (uint* size = &ModuleFunctions.__exit_list_size)
+		fixed (void*** end = &ModuleFunctions.__onexitend_m)
+		fixed (void*** begin = &ModuleFunctions.__onexitbegin_m)
 		{
 			return ModuleFunctions._atexit_helper(function, size, end, begin);
 		}
@@ -99,10 +99,10 @@ public unsafe class StartTests
 	public void LockCountsReferencesAndGoesAwayOnlyAtZero()
 	{
 		int references = ModuleFunctions.lockRefCount;
-		object lockObject = ModuleFunctions.cwk();
+		object lockObject = ModuleFunctions.GetLockObject();
 		Assert.True(ModuleFunctions.InitializeLock());
 		ModuleFunctions.UninitializeLock();
-		Assert.Same(lockObject, ModuleFunctions.cwk());
+		Assert.Same(lockObject, ModuleFunctions.GetLockObject());
 		for (int i = 0; i < references; i++)
 		{
 			ModuleFunctions.UninitializeLock();
@@ -123,7 +123,7 @@ public unsafe class StartTests
 	public void FailedCleanUpAfterAFailedLoadReportsBothExceptions()
 	{
 		RegisterAppDomainExit(&Throws);
-		Interlocked.Increment(ref ModuleFunctions.bjz);
+		Interlocked.Increment(ref ModuleFunctions.initializedDomainCount);
 		CrtImplementationDetails.LanguageSupport support;
 		ModuleFunctions.LanguageSupportConstruct(&support);
 		Exception inner = new InvalidOperationException("stage");
@@ -144,7 +144,7 @@ public unsafe class StartTests
 		Assert.Same(inner, error.InnerException);
 		Assert.Equal("clean-up", error.NestedException.Message);
 		Assert.Contains("clean-up", error.ToString());
-		Assert.Equal(1, ModuleFunctions.bjz);
+		Assert.Equal(1, ModuleFunctions.initializedDomainCount);
 		calls.Clear();
 		RegisterAppDomainExit(&First);
 		ModuleFunctions._app_exit_callback();
@@ -158,7 +158,7 @@ public unsafe class StartTests
 		calls.Clear();
 		RegisterAppDomainExit(&First);
 		RegisterProcessExit(&Second);
-		Interlocked.Increment(ref ModuleFunctions.bjz);
+		Interlocked.Increment(ref ModuleFunctions.initializedDomainCount);
 		ModuleFunctions.DomainUnloadHandler(null, EventArgs.Empty);
 		ModuleFunctions.DomainUnloadHandler(null, EventArgs.Empty);
 		Assert.Equal(new[] { 1 }, calls);
@@ -166,8 +166,8 @@ public unsafe class StartTests
 		ModuleFunctions._initatexit_app_domain();
 		ModuleFunctions.DomainUnloadHandler(null, EventArgs.Empty);
 		Assert.Equal(new[] { 1, 2 }, calls);
-		Assert.Equal(0, ModuleFunctions.bjz);
-		Assert.False(ModuleFunctions.bjy);
+		Assert.Equal(0, ModuleFunctions.initializedDomainCount);
+		Assert.False(ModuleFunctions.perProcessInitialized);
 		Assert.Equal(__scrt_native_startup_state.uninitialized, ModuleFunctions.__scrt_current_native_startup_state);
 		Assert.False(ModuleFunctions.IsLockInitialized());
 
@@ -183,7 +183,7 @@ public unsafe class StartTests
 		{
 			ModuleFunctions.LanguageSupportDestroy(&support);
 		}
-		Assert.Equal(1, ModuleFunctions.bjz);
+		Assert.Equal(1, ModuleFunctions.initializedDomainCount);
 		Assert.Equal(__scrt_native_startup_state.initialized, ModuleFunctions.__scrt_current_native_startup_state);
 	}
 }
