@@ -7,7 +7,7 @@ internal unsafe partial class ModuleFunctions
 	/// Frees a block from AllocateMemory. _Bytes must be the size that was asked for, since blocks
 	/// of 4096 bytes or more were aligned and are found again through their back pointer.
 	/// </summary>
-	internal static void box(void* _Ptr, uint _Bytes)
+	internal static void DeallocateMemory(void* _Ptr, uint _Bytes)
 	{
 		if (_Bytes >= 4096u)
 		{
@@ -24,7 +24,7 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Empty and small: size 0, capacity 7 wide characters in the inline buffer.
 	/// </summary>
-	internal static void bph(std.qm* self)
+	internal static void WStringValTidyInit(std.qm* self)
 	{
 		*(uint*)((byte*)self + 16) = 0u;
 		*(uint*)((byte*)self + 20) = 7u;
@@ -34,36 +34,36 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Empty and small: size 0, capacity 15 narrow characters in the inline buffer.
 	/// </summary>
-	internal static void bpi(std.qn* self)
+	internal static void StringValTidyInit(std.qn* self)
 	{
 		*(uint*)((byte*)self + 16) = 0u;
 		*(uint*)((byte*)self + 20) = 15u;
 		*(sbyte*)self = 0;
 	}
 
-	internal static void btp(std.ol* self)
+	internal static void WStringTidyInit(std.ol* self)
 	{
-		bph(WStringVal((std.qe*)self));
+		WStringValTidyInit(WStringVal((std.qe*)self));
 	}
 
-	internal static void bvr(std.nt* self)
+	internal static void StringTidyInit(std.nt* self)
 	{
-		bpi(StringVal((std.qf*)self));
+		StringValTidyInit(StringVal((std.qf*)self));
 	}
 
-	internal static std.ol* btq(std.ol* self, char* _Ptr, uint _Count)
+	internal static std.ol* WStringAssign(std.ol* self, char* _Ptr, uint _Count)
 	{
 		StringStore((byte*)WStringVal((std.qe*)self), 2u, WCharMaxSize(WStringAlloc((std.qe*)self)), 0u, (byte*)_Ptr, _Count);
 		return self;
 	}
 
-	internal static std.nt* cah(std.nt* self, sbyte* _Ptr, uint _Count)
+	internal static std.nt* StringAssign(std.nt* self, sbyte* _Ptr, uint _Count)
 	{
 		StringStore((byte*)StringVal((std.qf*)self), 1u, CharMaxSize(StringAlloc((std.qf*)self)), 0u, (byte*)_Ptr, _Count);
 		return self;
 	}
 
-	internal static std.ol* cov(std.ol* self, char* _Ptr, uint _Count)
+	internal static std.ol* WStringAppend(std.ol* self, char* _Ptr, uint _Count)
 	{
 		StringStore((byte*)WStringVal((std.qe*)self), 2u, WCharMaxSize(WStringAlloc((std.qe*)self)), WStringSize(self), (byte*)_Ptr, _Count);
 		return self;
@@ -106,7 +106,7 @@ internal unsafe partial class ModuleFunctions
 			memcpy(block + _Keep * _Unit, _Ptr, _Count * _Unit);
 			if (large)
 			{
-				box(text, (capacity + 1u) * _Unit);
+				DeallocateMemory(text, (capacity + 1u) * _Unit);
 			}
 			*(byte**)val = block;
 			*(uint*)(val + 20) = newCapacity;
@@ -116,13 +116,13 @@ internal unsafe partial class ModuleFunctions
 		memset(text + (_Keep + _Count) * _Unit, 0, _Unit);
 	}
 
-	internal static uint cpb(std.qm* val, uint _Off, uint _Count)
+	internal static uint WStringValClampSuffixSize(std.qm* val, uint _Off, uint _Count)
 	{
 		uint tail = *(uint*)((byte*)val + 16) - _Off;
 		return (_Count < tail) ? _Count : tail;
 	}
 
-	internal static void cpd()
+	internal static void StringPositionError()
 	{
 		RaiseStdError("invalid string position");
 	}
@@ -130,7 +130,7 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Index of the first _Ch at or after _Off, or uint.MaxValue when there is none.
 	/// </summary>
-	internal static uint cpe(char* _Text, uint _Length, uint _Off, char _Ch)
+	internal static uint WCharTraitsFind(char* _Text, uint _Length, uint _Off, char _Ch)
 	{
 		for (uint index = _Off; index < _Length; index++)
 		{
@@ -142,48 +142,48 @@ internal unsafe partial class ModuleFunctions
 		return uint.MaxValue;
 	}
 
-	internal static void bmg(std.ol* self)
+	internal static void WStringDestruct(std.ol* self)
 	{
 		std.qm* val = WStringVal((std.qe*)self);
 		if (WStringIsLarge(val))
 		{
 			WCharDeallocate(WStringAlloc((std.qe*)self), *(char**)val, *(uint*)((byte*)val + 20) + 1u);
 		}
-		bph(val);
+		WStringValTidyInit(val);
 		WStringDestroy((std.qe*)self);
 	}
 
-	internal static void bmh(std.nt* self)
+	internal static void StringDestruct(std.nt* self)
 	{
 		std.qn* val = StringVal((std.qf*)self);
 		if (StringIsLarge(val))
 		{
 			CharDeallocate(StringAlloc((std.qf*)self), *(sbyte**)val, *(uint*)((byte*)val + 20) + 1u);
 		}
-		bpi(val);
+		StringValTidyInit(val);
 		StringDestroy((std.qf*)self);
 	}
 
-	internal static std.ol* daf(std.ol* self, std.ol* _Right)
+	internal static std.ol* WStringCopyConstruct(std.ol* self, std.ol* _Right)
 	{
 		WStringCopyConstructAlloc((std.qe*)self, WStringAllocConst((std.qe*)_Right));
 		return WStringAssign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static std.nt* bmi(std.nt* self, std.nt* _Right)
+	internal static std.nt* StringCopyConstruct(std.nt* self, std.nt* _Right)
 	{
 		StringConstructWithAlloc((std.qf*)self, StringAllocConst((std.qf*)_Right));
-		return cah(self, StringCStr(_Right), StringSize(_Right));
+		return StringAssign(self, StringCStr(_Right), StringSize(_Right));
 	}
 
-	internal static std.ol* bnf(std.ol* self, std.ol* _Right)
+	internal static std.ol* WStringMoveConstruct(std.ol* self, std.ol* _Right)
 	{
 		WStringConstructWithAlloc((std.qe*)self, WStringAlloc((std.qe*)_Right));
 		WStringTakeContents(self, _Right, default(std.mc));
 		return self;
 	}
 
-	internal static std.nt* czv(std.nt* self, std.nt* _Right)
+	internal static std.nt* StringMoveConstruct(std.nt* self, std.nt* _Right)
 	{
 		StringConstructWithAlloc((std.qf*)self, StringAlloc((std.qf*)_Right));
 		StringTakeContents(self, _Right, default(std.mc));
@@ -194,7 +194,7 @@ internal unsafe partial class ModuleFunctions
 	/// Adopts the container of _Right's proxy (the proxy's first word); without a proxy nothing
 	/// is adopted.
 	/// </summary>
-	internal static void blh(std._Iterator_base12* self, std._Iterator_base12* _Right)
+	internal static void IteratorAssign(std._Iterator_base12* self, std._Iterator_base12* _Right)
 	{
 		std._Container_proxy* proxy = *(std._Container_proxy**)_Right;
 		if (proxy != null)
@@ -203,7 +203,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static void bkw(std.exception* self)
+	internal static void ExceptionDestroy(std.exception* self)
 	{
 		__std_exception_destroy((__std_exception_data*)((byte*)self + 4));
 	}

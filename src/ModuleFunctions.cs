@@ -713,7 +713,7 @@ internal unsafe partial class ModuleFunctions
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
-		blh(self, _Right);
+		IteratorAssign(self, _Right);
 		return self;
 	}
 
@@ -764,12 +764,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void RuntimeErrorDestroy(std.runtime_error* self)
 	{
-		bkw((std.exception*)self);
+		ExceptionDestroy((std.exception*)self);
 	}
 
 	internal static void BadCastDestroy(std.bad_cast* self)
 	{
-		bkw((std.exception*)self);
+		ExceptionDestroy((std.exception*)self);
 	}
 
 	internal static void SystemErrorBaseDestroy(std._System_error* self)
@@ -998,9 +998,9 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void CharDeallocate(std.ra* self, sbyte* _Ptr, uint _Count)
 	{
-		// Size passed to box must match what was allocated, because large blocks carry alignment
-		// padding that is found from the size.
-		box(_Ptr, _Count);
+		// Size passed to DeallocateMemory must match what was allocated, because large blocks carry
+		// alignment padding that is found from the size.
+		DeallocateMemory(_Ptr, _Count);
 	}
 
 	internal static char* WCharTraitsCopy(char* _First1, char* _First2, uint _Count)
@@ -1059,7 +1059,7 @@ internal unsafe partial class ModuleFunctions
 	internal static void ColumnDeallocate(std.qt* self, CColumn* _Ptr, uint _Count)
 	{
 		// Bytes, not elements, are handed back: 10 columns free 480 bytes.
-		box(_Ptr, _Count * 48u);
+		DeallocateMemory(_Ptr, _Count * 48u);
 	}
 
 	internal static std.qm* WStringPairValConst(std.qi* self)
@@ -1127,7 +1127,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void WCharDeallocate(std.rk* self, char* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 2u);
+		DeallocateMemory(_Ptr, _Count * 2u);
 	}
 
 	internal static void WCharTraitsAssign(char* _Left, char* _Right)
@@ -1354,7 +1354,7 @@ internal unsafe partial class ModuleFunctions
 	internal static std.qj* StringPairInitWithAlloc(std.qj* self, std._One_then_variadic_args_t unused, std.ra* _Val1)
 	{
 		ForwardCharAllocator(_Val1);
-		bpi((std.qn*)self);
+		StringValTidyInit((std.qn*)self);
 		return self;
 	}
 
@@ -1366,7 +1366,7 @@ internal unsafe partial class ModuleFunctions
 	internal static std.qi* WStringPairInitWithAlloc(std.qi* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
 	{
 		ForwardWCharAllocator(_Val1);
-		bph((std.qm*)self);
+		WStringValTidyInit((std.qm*)self);
 		return self;
 	}
 
@@ -1717,7 +1717,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.ol* WStringAssign(std.ol* self, char* _Ptr)
 	{
-		return btq(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
+		return WStringAssign(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
 	}
 
 	internal static char* WStringPtr(std.qm* self)
@@ -1743,7 +1743,7 @@ internal unsafe partial class ModuleFunctions
 	internal static std.qi* WStringPairDefaultInit(std.qi* self, std._Zero_then_variadic_args_t unused)
 	{
 		WCharAllocatorInit((std.rk*)self);
-		bph((std.qm*)self);
+		WStringValTidyInit((std.qm*)self);
 		return self;
 	}
 
@@ -1818,7 +1818,7 @@ internal unsafe partial class ModuleFunctions
 	internal static std.qj* StringPairDefaultInit(std.qj* self, std._Zero_then_variadic_args_t unused)
 	{
 		CharAllocatorInit((std.ra*)self);
-		bpi((std.qn*)self);
+		StringValTidyInit((std.qn*)self);
 		return self;
 	}
 
@@ -2041,7 +2041,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.nt* StringAssign(std.nt* self, sbyte* _Ptr)
 	{
-		return cah(self, _Ptr, ConvertSize(CharTraitsLength(_Ptr)));
+		return StringAssign(self, _Ptr, ConvertSize(CharTraitsLength(_Ptr)));
 	}
 
 	internal static void StringTakeContents(std.nt* self, std.nt* _Right, std.mc unused)
@@ -2050,7 +2050,7 @@ internal unsafe partial class ModuleFunctions
 		byte* target = (byte*)AddressOfStringVal(StringVal((std.qf*)self));
 		byte* source = (byte*)AddressOfStringVal(rightVal);
 		memcpy(target, source, 24u);
-		bvr(_Right);
+		StringTidyInit(_Right);
 	}
 
 	internal static std.abd* TreeCompressedPair(std.abc* self)
@@ -2166,7 +2166,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void TreeNodeDeallocate(std.abf* self, std.aay* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 44u);
+		DeallocateMemory(_Ptr, _Count * 44u);
 	}
 
 	internal static std.aaz* ForwardTreeValue(std.aaz* _Val)
@@ -2257,12 +2257,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void AppEntryDestroy(std.aav* self)
 	{
-		bmg((std.ol*)((byte*)self + 4));
+		WStringDestruct((std.ol*)((byte*)self + 4));
 	}
 
 	internal static void TreeNodeDeallocateRaw(std.abf* unused, std.aay* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 44u);
+		DeallocateMemory(_Ptr, _Count * 44u);
 	}
 
 	internal static void PropagateCharAllocator(std.ra* _Left, std.ra* _Right, std.mc unused)
@@ -2734,7 +2734,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void NestedVectorDeallocate(std.abz* self, std.abw* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 12u);
+		DeallocateMemory(_Ptr, _Count * 12u);
 	}
 
 	internal static uint Int64VectorCapacity(std.abw* self)
@@ -2745,7 +2745,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void Int64VectorDeallocate(std.acb* self, long* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 8u);
+		DeallocateMemory(_Ptr, _Count * 8u);
 	}
 
 	internal static void WStringVectorDestroyRange(std.abx* self, std.ol* _First, std.ol* _Last)
@@ -2760,7 +2760,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void WStringVectorDeallocate(std.acd* self, std.ol* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 24u);
+		DeallocateMemory(_Ptr, _Count * 24u);
 	}
 
 	internal static void WStringTakeContents(std.ol* self, std.ol* _Right, std.mc unused)
@@ -2769,7 +2769,7 @@ internal unsafe partial class ModuleFunctions
 		byte* target = (byte*)AddressOfWStringVal(WStringVal((std.qe*)self));
 		byte* source = (byte*)AddressOfWStringVal(rightVal);
 		memcpy(target, source, 24u);
-		btp(_Right);
+		WStringTidyInit(_Right);
 	}
 
 	internal static std.acf* NestedVectorPairData(std.ace* self)
@@ -2894,7 +2894,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ConstructWString(std.acd* unused, std.ol* _Ptr, std.ol* source)
 	{
-		daf((std.ol*)@new(24u, _Ptr), ForwardWString(source));
+		WStringCopyConstruct((std.ol*)@new(24u, _Ptr), ForwardWString(source));
 	}
 
 	internal static std.ace* NestedVectorPairInit(std.ace* self, std._Zero_then_variadic_args_t unused)
@@ -3377,7 +3377,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void* WStringScalarDelete(std.ol* self, uint flags)
 	{
-		bmg(self);
+		WStringDestruct(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete(self, 24u);
@@ -3864,7 +3864,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void FilesInfoDeallocate(std.adg* self, IOFilesInfo* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 8u);
+		DeallocateMemory(_Ptr, _Count * 8u);
 	}
 
 	internal static void ListFilesVectorDestroyRange(std.ada* self, ListFiles* _First, ListFiles* _Last)
@@ -3879,7 +3879,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ListFilesDeallocate(std.adn* self, ListFiles* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 32u);
+		DeallocateMemory(_Ptr, _Count * 32u);
 	}
 
 	internal static std.adl* FilesInfoVectorPairDataConst(std.adk* self)
@@ -3946,7 +3946,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ConstructWStringMove(std.acd* unused, std.ol* _Ptr, std.ol* source)
 	{
-		bnf((std.ol*)@new(24u, _Ptr), ForwardWStringMove(source));
+		WStringMoveConstruct((std.ol*)@new(24u, _Ptr), ForwardWStringMove(source));
 	}
 
 	internal static std.adk* FilesInfoVectorPairInit(std.adk* self, std._Zero_then_variadic_args_t unused)
@@ -4104,12 +4104,12 @@ internal unsafe partial class ModuleFunctions
 	internal static uint WStringFindChar(std.ol* self, [MarshalAs(UnmanagedType.U2)] char _Ch, uint _Off)
 	{
 		std.qm* val = WStringValConst((std.qe*)self);
-		return cpe(WStringPtrConst(val), *(uint*)((byte*)val + 16), _Off, _Ch);
+		return WCharTraitsFind(WStringPtrConst(val), *(uint*)((byte*)val + 16), _Off, _Ch);
 	}
 
 	internal static std.ol* WStringAppend(std.ol* self, char* _Ptr)
 	{
-		return cov(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
+		return WStringAppend(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
 	}
 
 	internal static void WStringPropagateAllocator(std.qe* self, std.rk* _Al)
@@ -4124,15 +4124,16 @@ internal unsafe partial class ModuleFunctions
 	}
 
 	/// <summary>
-	/// Throws through cpd if _Roff is past the end of _Right. _Count is then limited by cpb before
-	/// copying from offset _Roff, measured in characters, so the byte offset is _Roff * 2.
+	/// Throws through StringPositionError if _Roff is past the end of _Right. _Count is then limited
+	/// by WStringValClampSuffixSize before copying from offset _Roff, measured in characters, so the
+	/// byte offset is _Roff * 2.
 	/// </summary>
 	internal static std.ol* WStringAssign(std.ol* self, std.ol* _Right, uint _Roff, uint _Count)
 	{
 		std.qm* rightVal = WStringValConst((std.qe*)_Right);
 		WStringCheckOffset(rightVal, _Roff);
-		_Count = cpb(rightVal, _Roff, _Count);
-		return btq(self, (char*)((byte*)WStringPtrConst(rightVal) + (int)(_Roff * 2u)), _Count);
+		_Count = WStringValClampSuffixSize(rightVal, _Roff, _Count);
+		return WStringAssign(self, (char*)((byte*)WStringPtrConst(rightVal) + (int)(_Roff * 2u)), _Count);
 	}
 
 	internal static void WStringCheckOffset(std.qm* self, uint _Off)
@@ -4140,7 +4141,7 @@ internal unsafe partial class ModuleFunctions
 		// An offset equal to the size is allowed and means an empty tail.
 		if (*(uint*)((byte*)self + 16) < _Off)
 		{
-			cpd();
+			StringPositionError();
 		}
 	}
 
@@ -4181,7 +4182,7 @@ internal unsafe partial class ModuleFunctions
 	internal static std.qi* WStringPairInitCopyAlloc(std.qi* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
 	{
 		ForwardWCharAllocatorMove(_Val1);
-		bph((std.qm*)self);
+		WStringValTidyInit((std.qm*)self);
 		return self;
 	}
 
@@ -4341,7 +4342,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void StringVectorDeallocate(std.rg* self, std.nt* _Ptr, uint _Count)
 	{
-		box(_Ptr, _Count * 24u);
+		DeallocateMemory(_Ptr, _Count * 24u);
 	}
 
 	internal static std.ro* StringVectorPairDataConst(std.rn* self)
@@ -4366,7 +4367,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ConstructStringCopy(std.rg* unused, std.nt* _Ptr, std.nt* source)
 	{
-		bmi((std.nt*)@new(24u, _Ptr), ForwardStringConst(source));
+		StringCopyConstruct((std.nt*)@new(24u, _Ptr), ForwardStringConst(source));
 	}
 
 	internal static std.rn* StringVectorPairInit(std.rn* self, std._Zero_then_variadic_args_t unused)
@@ -4488,7 +4489,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void* StringScalarDelete(std.nt* self, uint flags)
 	{
-		bmh(self);
+		StringDestruct(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete(self, 24u);
@@ -4528,7 +4529,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ConstructStringMove(std.rg* unused, std.nt* _Ptr, std.nt* source)
 	{
-		czv((std.nt*)@new(24u, _Ptr), ForwardStringMove(source));
+		StringMoveConstruct((std.nt*)@new(24u, _Ptr), ForwardStringMove(source));
 	}
 
 	internal static sbyte* StringCharAt(std.nt* self, uint _Off)

@@ -143,7 +143,7 @@ public unsafe class ContainerTests
 			Assert.Equal(expected[i], new string(ModuleFunctions.StringCStr(ModuleFunctions.StringVectorAt(&vector, i))));
 		}
 		ModuleFunctions.StringVectorDestroy(&vector);
-		ModuleFunctions.bmh(&text);
+		ModuleFunctions.StringDestruct(&text);
 	}
 
 	[Fact]
@@ -256,7 +256,7 @@ public unsafe class ContainerTests
 		Assert.Equal(0u, (uint)large % 32u);
 		uint distance = (uint)large - ((uint*)large)[-1];
 		Assert.InRange(distance, 4u, 35u);
-		ModuleFunctions.box(small, 100u);
-		ModuleFunctions.box(large, 4096u);
+		ModuleFunctions.DeallocateMemory(small, 100u);
+		ModuleFunctions.DeallocateMemory(large, 4096u);
 	}
 }

@@ -114,7 +114,7 @@ public unsafe class StringTests
 		}
 		Assert.Equal("xy", Wide(text));
 		Assert.Equal(15u, Capacity(text));
-		ModuleFunctions.bmg(text);
+		ModuleFunctions.WStringDestruct(text);
 		Assert.Equal(0u, ModuleFunctions.WStringSize(text));
 		Assert.Equal(7u, Capacity(text));
 		Assert.Equal(15u, Capacity(NewWide("abcdefgh")));
@@ -160,17 +160,17 @@ public unsafe class StringTests
 		std.ol* source = NewWide("a long wide string");
 		char* buffer = ModuleFunctions.WStringCStr(source);
 		std.ol copy;
-		ModuleFunctions.daf(&copy, source);
+		ModuleFunctions.WStringCopyConstruct(&copy, source);
 		Assert.Equal("a long wide string", Wide(&copy));
 		Assert.True(ModuleFunctions.WStringCStr(&copy) != buffer);
 		std.ol moved;
-		ModuleFunctions.bnf(&moved, source);
+		ModuleFunctions.WStringMoveConstruct(&moved, source);
 		Assert.True(ModuleFunctions.WStringCStr(&moved) == buffer);
 		Assert.Equal("", Wide(source));
 		Assert.Equal(7u, Capacity(source));
-		ModuleFunctions.bmg(&copy);
-		ModuleFunctions.bmg(&moved);
-		ModuleFunctions.bmg(source);
+		ModuleFunctions.WStringDestruct(&copy);
+		ModuleFunctions.WStringDestruct(&moved);
+		ModuleFunctions.WStringDestruct(source);
 	}
 
 	[Fact]
@@ -185,19 +185,19 @@ public unsafe class StringTests
 		Assert.Equal((sbyte)'f', *ModuleFunctions.StringCharAt(text, 15u));
 		Assert.Equal(0, *ModuleFunctions.StringCharAt(text, 16u));
 		std.nt copy;
-		ModuleFunctions.bmi(&copy, text);
+		ModuleFunctions.StringCopyConstruct(&copy, text);
 		Assert.Equal("0123456789abcdef", new string(ModuleFunctions.StringCStr(&copy)));
 		Assert.True(ModuleFunctions.StringCStr(&copy) != ModuleFunctions.StringCStr(text));
 		sbyte* buffer = ModuleFunctions.StringCStr(text);
 		std.nt moved;
-		ModuleFunctions.czv(&moved, text);
+		ModuleFunctions.StringMoveConstruct(&moved, text);
 		Assert.True(ModuleFunctions.StringCStr(&moved) == buffer);
 		Assert.Equal(0u, ModuleFunctions.StringSize(text));
 		Assert.Equal(15u, Capacity(text));
-		ModuleFunctions.bmh(&moved);
+		ModuleFunctions.StringDestruct(&moved);
 		Assert.Equal(0u, ModuleFunctions.StringSize(&moved));
 		Assert.Equal(15u, Capacity(&moved));
-		ModuleFunctions.bmh(&copy);
-		ModuleFunctions.bmh(text);
+		ModuleFunctions.StringDestruct(&copy);
+		ModuleFunctions.StringDestruct(text);
 	}
 }
