@@ -13,82 +13,82 @@ internal unsafe partial class ModuleFunctions
 		return *MinRef(&maxInt, &_AllocMax);
 	}
 
-	internal static uint bpe(std.oi* self)
+	internal static uint ColumnVectorMaxSize(std.oi* self)
 	{
 		return MaxElements(ColumnMaxSize(ColumnVectorAllocConst((std.qr*)self)));
 	}
 
-	internal static uint chc(std.abv* self)
+	internal static uint NestedVectorMaxSize(std.abv* self)
 	{
 		return MaxElements(NestedVectorMaxSize(NestedVectorAllocConst((std.aby*)self)));
 	}
 
-	internal static uint chl(std.abw* self)
+	internal static uint Int64VectorMaxSize(std.abw* self)
 	{
 		return MaxElements(Int64MaxSize(Int64VectorAllocConst((std.aca*)self)));
 	}
 
-	internal static uint chu(std.abx* self)
+	internal static uint WStringVectorMaxSize(std.abx* self)
 	{
 		return MaxElements(WStringMaxSize(WStringVectorAllocConst((std.acc*)self)));
 	}
 
-	internal static uint ctx(std.oj* self)
+	internal static uint StringVectorMaxSize(std.oj* self)
 	{
 		return MaxElements(StringMaxSize(StringVectorAllocConst((std.rf*)self)));
 	}
 
-	internal static uint cmx(std.adb* self)
+	internal static uint FilesInfoVectorMaxSize(std.adb* self)
 	{
 		return MaxElements(FilesInfoMaxSize(FilesInfoVectorAllocConst((std.adh*)self)));
 	}
 
-	internal static void bpd()
+	internal static void ColumnVectorLengthError()
 	{
 		RaiseStdError("vector<T> too long");
 	}
 
-	internal static void chg()
+	internal static void Int64VectorLengthError()
 	{
 		RaiseStdError("vector<T> too long");
 	}
 
-	internal static void cmu()
+	internal static void FilesInfoVectorLengthError()
 	{
 		RaiseStdError("vector<T> too long");
 	}
 
-	internal static void boy(CColumn* _First, CColumn* _Last, std.qt* _Al)
+	internal static void DestroyColumnRange(CColumn* _First, CColumn* _Last, std.qt* _Al)
 	{
 		DestroyColumnRange(_First, _Last, _Al, default(std.mt));
 	}
 
-	internal static void cgp(std.abw* _First, std.abw* _Last, std.abz* _Al)
+	internal static void DestroyInt64VectorRange(std.abw* _First, std.abw* _Last, std.abz* _Al)
 	{
 		DestroyInt64VectorRange(_First, _Last, _Al, default(std.mt));
 	}
 
-	internal static void cgq(long* _First, long* _Last, std.acb* _Al)
+	internal static void DestroyInt64Range(long* _First, long* _Last, std.acb* _Al)
 	{
 		DestroyInt64Range(_First, _Last, _Al, default(std.mc));
 	}
 
-	internal static void cgt(std.ol* _First, std.ol* _Last, std.acd* _Al)
+	internal static void DestroyWStringRange(std.ol* _First, std.ol* _Last, std.acd* _Al)
 	{
 		DestroyWStringRange(_First, _Last, _Al, default(std.mt));
 	}
 
-	internal static void ctq(std.nt* _First, std.nt* _Last, std.rg* _Al)
+	internal static void DestroyStringRange(std.nt* _First, std.nt* _Last, std.rg* _Al)
 	{
 		DestroyStringRange(_First, _Last, _Al, default(std.mt));
 	}
 
-	internal static void cns(IOFilesInfo* _First, IOFilesInfo* _Last, std.adg* _Al)
+	internal static void DestroyFilesInfoRange(IOFilesInfo* _First, IOFilesInfo* _Last, std.adg* _Al)
 	{
 		DestroyFilesInfoRange(_First, _Last, _Al, default(std.mc));
 	}
 
-	internal static void cnt(ListFiles* _First, ListFiles* _Last, std.adn* _Al)
+	internal static void DestroyListFilesRange(ListFiles* _First, ListFiles* _Last, std.adn* _Al)
 	{
 		DestroyListFilesRange(_First, _Last, _Al, default(std.mc));
 	}
@@ -97,7 +97,7 @@ internal unsafe partial class ModuleFunctions
 	/// Builds copies of [_First, _Last) at _Dest and returns the end of what was built. A throw
 	/// destroys the elements built so far.
 	/// </summary>
-	internal static CColumn* bqc(CColumn* _First, CColumn* _Last, CColumn* _Dest, std.qt* _Al)
+	internal static CColumn* UninitializedMoveColumns(CColumn* _First, CColumn* _Last, CColumn* _Dest, std.qt* _Al)
 	{
 		std.sf backout;
 		ColumnBackoutInit(&backout, _Dest, _Al);
@@ -115,7 +115,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.abw* cij(std.abw* _First, std.abw* _Last, std.abw* _Dest, std.abz* _Al)
+	internal static std.abw* UninitializedMoveInt64Vectors(std.abw* _First, std.abw* _Last, std.abw* _Dest, std.abz* _Al)
 	{
 		std.aco backout;
 		Int64VectorBackoutInit(&backout, _Dest, _Al);
@@ -133,7 +133,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.ol* cir(std.ol* _First, std.ol* _Last, std.ol* _Dest, std.acd* _Al)
+	internal static std.ol* UninitializedMoveWStrings(std.ol* _First, std.ol* _Last, std.ol* _Dest, std.acd* _Al)
 	{
 		std.acn backout;
 		WStringBackoutInit(&backout, _Dest, _Al);
@@ -151,7 +151,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.nt* cud(std.nt* _First, std.nt* _Last, std.nt* _Dest, std.rg* _Al)
+	internal static std.nt* UninitializedMoveStrings(std.nt* _First, std.nt* _Last, std.nt* _Dest, std.rg* _Al)
 	{
 		std.ahq backout;
 		StringBackoutInit(&backout, _Dest, _Al);
@@ -169,31 +169,31 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static long* cim(long* _First, long* _Last, long* _Dest, std.acb* _Al)
+	internal static long* UninitializedMoveInt64s(long* _First, long* _Last, long* _Dest, std.acb* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
 		return Int64UninitializedMoveRange(_First, _Last, _Dest, _Al, *Int64PtrCategoryMove(&tags, &_First, &_Last), default(std.mc));
 	}
 
-	internal static long* cjk(long* _First, long* _Last, long* _Dest, std.acb* _Al)
+	internal static long* UninitializedCopyInt64s(long* _First, long* _Last, long* _Dest, std.acb* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
 		return Int64UninitializedCopy(_First, _Last, _Dest, _Al, *Int64PtrCategory(&tags, &_First, &_Last), default(std.mc));
 	}
 
-	internal static IOFilesInfo* coj(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
+	internal static IOFilesInfo* UninitializedMoveFilesInfos(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
 		return FilesInfoUninitializedMoveTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategoryMove(&tags, &_First, &_Last), default(std.mc));
 	}
 
-	internal static IOFilesInfo* cof(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
+	internal static IOFilesInfo* UninitializedCopyFilesInfos(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
 		return FilesInfoUninitializedCopyTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategory(&tags, &_First, &_Last), default(std.mc));
 	}
 
-	internal static void cni(std.adg* unused, IOFilesInfo* _Ptr, IOFilesInfo* value)
+	internal static void ConstructFilesInfo(std.adg* unused, IOFilesInfo* _Ptr, IOFilesInfo* value)
 	{
 		*(IOFilesInfo*)@new(8u, _Ptr) = *ForwardFilesInfo(value);
 	}
@@ -201,7 +201,7 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Copy constructor: buys the size of _Right and copies its elements.
 	/// </summary>
-	internal static std.abw* cdv(std.abw* self, std.abw* _Right)
+	internal static std.abw* Int64VectorCopyConstruct(std.abw* self, std.abw* _Right)
 	{
 		Int64VectorValConstruct((std.aca*)self, Int64VectorAllocConst((std.aca*)_Right));
 		if (Int64VectorBuy(self, Int64VectorSize(_Right)))
@@ -211,7 +211,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.abw* dbm(std.abw* self, std.abw* _Right)
+	internal static std.abw* Int64VectorMoveConstruct(std.abw* self, std.abw* _Right)
 	{
 		Int64VectorValConstruct((std.aca*)self, Int64VectorAllocConst((std.aca*)_Right));
 		Int64VectorMoveFrom(self, _Right, default(std.mc));
@@ -223,12 +223,12 @@ internal unsafe partial class ModuleFunctions
 	/// elements around it and installs the block. A throw destroys what was built and frees the
 	/// block, leaving the vector as it was.
 	/// </summary>
-	internal static std.abw* cfy(std.abv* self, std.abw* _Whereptr, std.abw* value)
+	internal static std.abw* NestedVectorEmplaceReallocate(std.abv* self, std.abw* _Whereptr, std.abw* value)
 	{
 		uint oldSize = NestedVectorSize(self);
-		if (oldSize == chc(self))
+		if (oldSize == NestedVectorMaxSize(self))
 		{
-			chg();
+			Int64VectorLengthError();
 		}
 		uint newCapacity = NestedVectorCalculateGrowth(self, oldSize + 1u);
 		std.abz* al = NestedVectorAlloc((std.aby*)self);
@@ -263,12 +263,12 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static long* cgd(std.abw* self, long* _Whereptr, long* value)
+	internal static long* Int64VectorEmplaceReallocateCopy(std.abw* self, long* _Whereptr, long* value)
 	{
 		return Int64VectorEmplaceReallocate(self, _Whereptr, value, &ConstructInt64);
 	}
 
-	internal static long* cgg(std.abw* self, long* _Whereptr, long* value)
+	internal static long* Int64VectorEmplaceReallocateMove(std.abw* self, long* _Whereptr, long* value)
 	{
 		return Int64VectorEmplaceReallocate(self, _Whereptr, value, &ConstructInt64Move);
 	}
@@ -276,9 +276,9 @@ internal unsafe partial class ModuleFunctions
 	internal static long* Int64VectorEmplaceReallocate(std.abw* self, long* _Whereptr, long* value, delegate*<std.acb*, long*, long*, void> construct)
 	{
 		uint oldSize = Int64VectorSize(self);
-		if (oldSize == chl(self))
+		if (oldSize == Int64VectorMaxSize(self))
 		{
-			chg();
+			Int64VectorLengthError();
 		}
 		uint newCapacity = Int64VectorCalculateGrowth(self, oldSize + 1u);
 		std.acb* al = Int64VectorAlloc((std.aca*)self);
@@ -313,12 +313,12 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static std.ol* cgl(std.abx* self, std.ol* _Whereptr, std.ol* value)
+	internal static std.ol* WStringVectorEmplaceReallocateCopy(std.abx* self, std.ol* _Whereptr, std.ol* value)
 	{
 		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWString);
 	}
 
-	internal static std.ol* cnp(std.abx* self, std.ol* _Whereptr, std.ol* value)
+	internal static std.ol* WStringVectorEmplaceReallocateMove(std.abx* self, std.ol* _Whereptr, std.ol* value)
 	{
 		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWStringMove);
 	}
@@ -326,9 +326,9 @@ internal unsafe partial class ModuleFunctions
 	internal static std.ol* WStringVectorEmplaceReallocate(std.abx* self, std.ol* _Whereptr, std.ol* value, delegate*<std.acd*, std.ol*, std.ol*, void> construct)
 	{
 		uint oldSize = WStringVectorSize(self);
-		if (oldSize == chu(self))
+		if (oldSize == WStringVectorMaxSize(self))
 		{
-			chg();
+			Int64VectorLengthError();
 		}
 		uint newCapacity = WStringVectorCalculateGrowth(self, oldSize + 1u);
 		std.acd* al = WStringVectorAlloc((std.acc*)self);
@@ -363,12 +363,12 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static std.nt* cto(std.oj* self, std.nt* _Whereptr, std.nt* value)
+	internal static std.nt* StringVectorEmplaceReallocate(std.oj* self, std.nt* _Whereptr, std.nt* value)
 	{
 		uint oldSize = StringVectorSize(self);
-		if (oldSize == ctx(self))
+		if (oldSize == StringVectorMaxSize(self))
 		{
-			chg();
+			Int64VectorLengthError();
 		}
 		uint newCapacity = StringVectorCalculateGrowth(self, oldSize + 1u);
 		std.rg* al = StringVectorAlloc((std.rf*)self);
@@ -403,12 +403,12 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static IOFilesInfo* cnj(std.adb* self, IOFilesInfo* _Whereptr, IOFilesInfo* value)
+	internal static IOFilesInfo* FilesInfoVectorEmplaceReallocate(std.adb* self, IOFilesInfo* _Whereptr, IOFilesInfo* value)
 	{
 		uint oldSize = FilesInfoVectorSize(self);
-		if (oldSize == cmx(self))
+		if (oldSize == FilesInfoVectorMaxSize(self))
 		{
-			cmu();
+			FilesInfoVectorLengthError();
 		}
 		uint newCapacity = FilesInfoVectorCalculateGrowth(self, oldSize + 1u);
 		std.adg* al = FilesInfoVectorAlloc((std.adh*)self);
@@ -420,7 +420,7 @@ internal unsafe partial class ModuleFunctions
 		IOFilesInfo* builtFirst = builtLast;
 		try
 		{
-			cni(al, newPtr, value);
+			ConstructFilesInfo(al, newPtr, value);
 			builtFirst = newPtr;
 			if (_Whereptr == last)
 			{

@@ -1045,7 +1045,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ColumnVectorDestroyRange(std.oi* self, CColumn* _First, CColumn* _Last)
 	{
-		boy(_First, _Last, ColumnVectorAlloc((std.qr*)self));
+		DestroyColumnRange(_First, _Last, ColumnVectorAlloc((std.qr*)self));
 	}
 
 	/// <summary>
@@ -1286,7 +1286,8 @@ internal unsafe partial class ModuleFunctions
 
 	/// <summary>
 	/// Returns false for zero without allocating and leaves all three pointers null. Asking for
-	/// more than the maximum element count throws through bpd before any allocation.
+	/// more than the maximum element count throws through ColumnVectorLengthError before any
+	/// allocation.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool ColumnVectorBuy(std.oi* self, uint _Newcapacity)
@@ -1298,9 +1299,9 @@ internal unsafe partial class ModuleFunctions
 		{
 			return false;
 		}
-		if (_Newcapacity > bpe(self))
+		if (_Newcapacity > ColumnVectorMaxSize(self))
 		{
-			bpd();
+			ColumnVectorLengthError();
 		}
 		*ColumnVectorFirstRef((std.qr*)self) = ColumnAllocate(ColumnVectorAlloc((std.qr*)self), _Newcapacity);
 		*ColumnVectorLastRef((std.qr*)self) = *ColumnVectorFirstRef((std.qr*)self);
@@ -1432,7 +1433,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static CColumn* ColumnUninitializedMove(std.oi* self, CColumn* _First, CColumn* _Last, CColumn* _Dest)
 	{
-		return bqc(_First, _Last, _Dest, ColumnVectorAlloc((std.qr*)self));
+		return UninitializedMoveColumns(_First, _Last, _Dest, ColumnVectorAlloc((std.qr*)self));
 	}
 
 	/// <summary>
@@ -1515,7 +1516,7 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	internal static void ColumnBackoutDestroy(std.sf* self)
 	{
-		boy(*(CColumn**)self, *(CColumn**)((byte*)self + 4), *(std.qt**)((byte*)self + 8));
+		DestroyColumnRange(*(CColumn**)self, *(CColumn**)((byte*)self + 4), *(std.qt**)((byte*)self + 8));
 	}
 
 	/// <summary>
@@ -2352,7 +2353,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			cfy(self, *NestedVectorLastRef((std.aby*)self), ForwardInt64Vector(value));
+			NestedVectorEmplaceReallocate(self, *NestedVectorLastRef((std.aby*)self), ForwardInt64Vector(value));
 		}
 	}
 
@@ -2399,7 +2400,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			cgd(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64(value));
+			Int64VectorEmplaceReallocateCopy(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64(value));
 		}
 	}
 
@@ -2427,7 +2428,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			cgg(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64Move(value));
+			Int64VectorEmplaceReallocateMove(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64Move(value));
 		}
 	}
 
@@ -2463,7 +2464,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			cgl(self, *WStringVectorLastRef((std.acc*)self), ForwardWString(value));
+			WStringVectorEmplaceReallocateCopy(self, *WStringVectorLastRef((std.acc*)self), ForwardWString(value));
 		}
 	}
 
@@ -2579,7 +2580,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void NestedVectorDestroyRange(std.abv* self, std.abw* _First, std.abw* _Last)
 	{
-		cgp(_First, _Last, NestedVectorAlloc((std.aby*)self));
+		DestroyInt64VectorRange(_First, _Last, NestedVectorAlloc((std.aby*)self));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -2609,7 +2610,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void Int64VectorDestroyRange(std.abw* self, long* _First, long* _Last)
 	{
-		cgq(_First, _Last, Int64VectorAlloc((std.aca*)self));
+		DestroyInt64Range(_First, _Last, Int64VectorAlloc((std.aca*)self));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -2750,7 +2751,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void WStringVectorDestroyRange(std.abx* self, std.ol* _First, std.ol* _Last)
 	{
-		cgt(_First, _Last, WStringVectorAlloc((std.acc*)self));
+		DestroyWStringRange(_First, _Last, WStringVectorAlloc((std.acc*)self));
 	}
 
 	internal static uint WStringVectorCapacity(std.abx* self)
@@ -2844,7 +2845,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ConstructInt64Vector(std.abz* unused, std.abw* _Ptr, std.abw* source)
 	{
-		cdv((std.abw*)@new(12u, _Ptr), ForwardInt64Vector(source));
+		Int64VectorCopyConstruct((std.abw*)@new(12u, _Ptr), ForwardInt64Vector(source));
 	}
 
 	internal static long* ForwardInt64Ref(long* _Arg)
@@ -2976,7 +2977,7 @@ internal unsafe partial class ModuleFunctions
 	internal static uint NestedVectorCalculateGrowth(std.abv* self, uint _Newsize)
 	{
 		uint oldCapacity = NestedVectorCapacity(self);
-		if (oldCapacity > chc(self) - oldCapacity / 2u)
+		if (oldCapacity > NestedVectorMaxSize(self) - oldCapacity / 2u)
 		{
 			return _Newsize;
 		}
@@ -2986,7 +2987,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.abw* NestedVectorUninitializedMove(std.abv* self, std.abw* _First, std.abw* _Last, std.abw* _Dest)
 	{
-		return cij(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
+		return UninitializedMoveInt64Vectors(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
 	}
 
 	internal static uint NestedVectorSize(std.abv* self)
@@ -3023,7 +3024,7 @@ internal unsafe partial class ModuleFunctions
 	internal static uint Int64VectorCalculateGrowth(std.abw* self, uint _Newsize)
 	{
 		uint oldCapacity = Int64VectorCapacity(self);
-		if (oldCapacity > chl(self) - oldCapacity / 2u)
+		if (oldCapacity > Int64VectorMaxSize(self) - oldCapacity / 2u)
 		{
 			return _Newsize;
 		}
@@ -3033,7 +3034,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static long* Int64VectorUninitializedMove(std.abw* self, long* _First, long* _Last, long* _Dest)
 	{
-		return cim(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+		return UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
 	}
 
 	internal static uint Int64VectorSize(std.abw* self)
@@ -3067,7 +3068,7 @@ internal unsafe partial class ModuleFunctions
 	internal static uint WStringVectorCalculateGrowth(std.abx* self, uint _Newsize)
 	{
 		uint oldCapacity = WStringVectorCapacity(self);
-		if (oldCapacity > chu(self) - oldCapacity / 2u)
+		if (oldCapacity > WStringVectorMaxSize(self) - oldCapacity / 2u)
 		{
 			return _Newsize;
 		}
@@ -3077,7 +3078,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.ol* WStringVectorUninitializedMove(std.abx* self, std.ol* _First, std.ol* _Last, std.ol* _Dest)
 	{
-		return cir(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
+		return UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
 	}
 
 	internal static uint WStringVectorSize(std.abx* self)
@@ -3137,7 +3138,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void NestedVectorMoveRange(std.abv* self, std.abw* _First, std.abw* _Last, std.abw* _Dest, std.mc unused)
 	{
-		cij(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
+		UninitializedMoveInt64Vectors(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -3150,9 +3151,9 @@ internal unsafe partial class ModuleFunctions
 		{
 			return false;
 		}
-		if (_Newcapacity > chl(self))
+		if (_Newcapacity > Int64VectorMaxSize(self))
 		{
-			chg();
+			Int64VectorLengthError();
 		}
 		*Int64VectorFirstRef((std.aca*)self) = Int64Allocate(Int64VectorAlloc((std.aca*)self), _Newcapacity);
 		*Int64VectorLastRef((std.aca*)self) = *Int64VectorFirstRef((std.aca*)self);
@@ -3162,12 +3163,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void Int64VectorMoveRange(std.abw* self, long* _First, long* _Last, long* _Dest, std.mc unused)
 	{
-		cim(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+		UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
 	}
 
 	internal static void WStringVectorMoveRange(std.abx* self, std.ol* _First, std.ol* _Last, std.ol* _Dest, std.mc unused)
 	{
-		cir(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
+		UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
 	}
 
 	internal static std.abz* NestedVectorPairAllocConst(std.ace* self)
@@ -3244,7 +3245,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static long* Int64VectorCopyRange(std.abw* self, long* _First, long* _Last, long* _Dest)
 	{
-		return cjk(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+		return UninitializedCopyInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
 	}
 
 	internal static uint Int64ByteSize(uint _Count)
@@ -3393,7 +3394,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void WStringBackoutDestroy(std.acn* self)
 	{
-		cgt(*(std.ol**)self, *(std.ol**)((byte*)self + 4), *(std.acd**)((byte*)self + 8));
+		DestroyWStringRange(*(std.ol**)self, *(std.ol**)((byte*)self + 4), *(std.acd**)((byte*)self + 8));
 	}
 
 	internal static std.acn* WStringBackoutInit(std.acn* self, std.ol* _Dest, std.acd* _Al_)
@@ -3412,7 +3413,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void Int64VectorBackoutDestroy(std.aco* self)
 	{
-		cgp(*(std.abw**)self, *(std.abw**)((byte*)self + 4), *(std.abz**)((byte*)self + 8));
+		DestroyInt64VectorRange(*(std.abw**)self, *(std.abw**)((byte*)self + 4), *(std.abz**)((byte*)self + 8));
 	}
 
 	internal static std.aco* Int64VectorBackoutInit(std.aco* self, std.abw* _Dest, std.abz* _Al_)
@@ -3470,7 +3471,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ConstructInt64VectorMove(std.abz* unused, std.abw* _Ptr, std.abw* source)
 	{
-		dbm((std.abw*)@new(12u, _Ptr), ForwardInt64VectorMove(source));
+		Int64VectorMoveConstruct((std.abw*)@new(12u, _Ptr), ForwardInt64VectorMove(source));
 	}
 
 	/// <summary>
@@ -3527,13 +3528,13 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			cnj(self, *FilesInfoVectorLastRef((std.adh*)self), ForwardFilesInfo(value));
+			FilesInfoVectorEmplaceReallocate(self, *FilesInfoVectorLastRef((std.adh*)self), ForwardFilesInfo(value));
 		}
 	}
 
 	internal static void FilesInfoVectorEmplaceInPlace(std.adb* self, IOFilesInfo* value)
 	{
-		cni(FilesInfoVectorAlloc((std.adh*)self), UnfancyFilesInfo(*FilesInfoVectorLastRef((std.adh*)self)), ForwardFilesInfo(value));
+		ConstructFilesInfo(FilesInfoVectorAlloc((std.adh*)self), UnfancyFilesInfo(*FilesInfoVectorLastRef((std.adh*)self)), ForwardFilesInfo(value));
 		FilesInfoVectorOrphanRange(self, *FilesInfoVectorLastRef((std.adh*)self), *FilesInfoVectorLastRef((std.adh*)self));
 		IOFilesInfo** lastRef = FilesInfoVectorLastRef((std.adh*)self);
 		*lastRef = (IOFilesInfo*)((byte*)*lastRef + 8);
@@ -3597,7 +3598,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			cnp(self, *WStringVectorLastRef((std.acc*)self), ForwardWStringMove(value));
+			WStringVectorEmplaceReallocateMove(self, *WStringVectorLastRef((std.acc*)self), ForwardWStringMove(value));
 		}
 	}
 
@@ -3735,9 +3736,9 @@ internal unsafe partial class ModuleFunctions
 		{
 			return false;
 		}
-		if (_Newcapacity > cmx(self))
+		if (_Newcapacity > FilesInfoVectorMaxSize(self))
 		{
-			cmu();
+			FilesInfoVectorLengthError();
 		}
 		*FilesInfoVectorFirstRef((std.adh*)self) = FilesInfoAllocate(FilesInfoVectorAlloc((std.adh*)self), _Newcapacity);
 		*FilesInfoVectorLastRef((std.adh*)self) = *FilesInfoVectorFirstRef((std.adh*)self);
@@ -3848,7 +3849,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void FilesInfoVectorDestroyRange(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last)
 	{
-		cns(_First, _Last, FilesInfoVectorAlloc((std.adh*)self));
+		DestroyFilesInfoRange(_First, _Last, FilesInfoVectorAlloc((std.adh*)self));
 	}
 
 	internal static uint FilesInfoVectorCapacity(std.adb* self)
@@ -3869,7 +3870,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void ListFilesVectorDestroyRange(std.ada* self, ListFiles* _First, ListFiles* _Last)
 	{
-		cnt(_First, _Last, ListFilesVectorAlloc((std.adi*)self));
+		DestroyListFilesRange(_First, _Last, ListFilesVectorAlloc((std.adi*)self));
 	}
 
 	internal static uint ListFilesVectorCapacity(std.ada* self)
@@ -3931,7 +3932,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static IOFilesInfo* FilesInfoVectorUninitializedCopy(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
 	{
-		return cof(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+		return UninitializedCopyFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
 	}
 
 	internal static std.adj* AddressOfListFilesData(std.adj* _Val)
@@ -3995,7 +3996,7 @@ internal unsafe partial class ModuleFunctions
 	internal static uint FilesInfoVectorCalculateGrowth(std.adb* self, uint _Newsize)
 	{
 		uint oldCapacity = FilesInfoVectorCapacity(self);
-		if (oldCapacity > cmx(self) - oldCapacity / 2u)
+		if (oldCapacity > FilesInfoVectorMaxSize(self) - oldCapacity / 2u)
 		{
 			return _Newsize;
 		}
@@ -4005,7 +4006,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static IOFilesInfo* FilesInfoVectorUninitializedMove(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
 	{
-		return coj(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+		return UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
 	}
 
 	internal static std.adg* FilesInfoAllocatorInit(std.adg* self)
@@ -4020,7 +4021,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void FilesInfoVectorMoveRange(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.mc unused)
 	{
-		coj(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+		UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
 	}
 
 	internal static std.adg* ForwardFilesInfoAllocator(std.adg* _Arg)
@@ -4222,7 +4223,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			cto(self, *StringVectorLastRef((std.rf*)self), ForwardStringConst(value));
+			StringVectorEmplaceReallocate(self, *StringVectorLastRef((std.rf*)self), ForwardStringConst(value));
 		}
 	}
 
@@ -4332,7 +4333,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void StringVectorDestroyRange(std.oj* self, std.nt* _First, std.nt* _Last)
 	{
-		ctq(_First, _Last, StringVectorAlloc((std.rf*)self));
+		DestroyStringRange(_First, _Last, StringVectorAlloc((std.rf*)self));
 	}
 
 	internal static uint StringVectorCapacity(std.oj* self)
@@ -4401,7 +4402,7 @@ internal unsafe partial class ModuleFunctions
 	internal static uint StringVectorCalculateGrowth(std.oj* self, uint _Newsize)
 	{
 		uint oldCapacity = StringVectorCapacity(self);
-		if (oldCapacity > ctx(self) - oldCapacity / 2u)
+		if (oldCapacity > StringVectorMaxSize(self) - oldCapacity / 2u)
 		{
 			return _Newsize;
 		}
@@ -4411,7 +4412,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.nt* StringVectorUninitializedMove(std.oj* self, std.nt* _First, std.nt* _Last, std.nt* _Dest)
 	{
-		return cud(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
+		return UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
 	}
 
 	/// <summary>
@@ -4439,7 +4440,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void StringVectorMoveRange(std.oj* self, std.nt* _First, std.nt* _Last, std.nt* _Dest, std.mc unused)
 	{
-		cud(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
+		UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
 	}
 
 	internal static std.rg* StringVectorPairAllocConst(std.rn* self)
@@ -4505,7 +4506,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void StringBackoutDestroy(std.ahq* self)
 	{
-		ctq(*(std.nt**)self, *(std.nt**)((byte*)self + 4), *(std.rg**)((byte*)self + 8));
+		DestroyStringRange(*(std.nt**)self, *(std.nt**)((byte*)self + 4), *(std.rg**)((byte*)self + 8));
 	}
 
 	internal static std.ahq* StringBackoutInit(std.ahq* self, std.nt* _Dest, std.rg* _Al_)

@@ -50,12 +50,12 @@ public unsafe class ContainerTests
 			ModuleFunctions.Int64VectorPushBack(&source, &value);
 		}
 		std.abw copy;
-		ModuleFunctions.cdv(&copy, &source);
+		ModuleFunctions.Int64VectorCopyConstruct(&copy, &source);
 		Assert.Equal(new long[] { 1, 2, 3 }, Longs(&copy));
 		Assert.True(*(long**)&copy != *(long**)&source);
 		long* buffer = *(long**)&source;
 		std.abw moved;
-		ModuleFunctions.dbm(&moved, &source);
+		ModuleFunctions.Int64VectorMoveConstruct(&moved, &source);
 		Assert.True(*(long**)&moved == buffer);
 		Assert.Equal(new long[] { 1, 2, 3 }, Longs(&moved));
 		Assert.True(*(long**)&source == null && *(long**)((byte*)&source + 4) == null && *(long**)((byte*)&source + 8) == null);
