@@ -26,7 +26,7 @@ internal unsafe partial class ModuleFunctions
 	/// set and whose bit (1 &lt;&lt; slot) is set in the filter at +8.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bxj(DeviceBackupCallback* self, sbyte* deviceFileName)
+	internal static bool DeviceBackupIsAppFile(DeviceBackupCallback* self, sbyte* deviceFileName)
 	{
 		if (deviceFileName == null)
 		{
@@ -49,7 +49,7 @@ internal unsafe partial class ModuleFunctions
 	/// version 10 the manifest database is Manifest.mbdb rather than Manifest.db.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bxk(DeviceBackupCallback* self, sbyte* localFileName)
+	internal static bool DeviceBackupIsIndexFile(DeviceBackupCallback* self, sbyte* localFileName)
 	{
 		if (localFileName == null)
 		{
@@ -73,7 +73,7 @@ internal unsafe partial class ModuleFunctions
 		return lastPart == "Info.plist" || lastPart == "Status.plist" || lastPart == "Manifest.plist" || lastPart == manifest;
 	}
 
-	internal static std.aba* car(std.aba* self, std.abb* _Parg)
+	internal static std.aba* TreeConstruct(std.aba* self, std.abb* _Parg)
 	{
 		std._Zero_then_variadic_args_t zero = default(std._Zero_then_variadic_args_t);
 		TreeCompressedPairInit((std.abc*)self, default(std._One_then_variadic_args_t), _Parg, &zero);
@@ -84,7 +84,7 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// The head node: its three links point at itself, colour black (1) at +12 and isnil 1 at +13.
 	/// </summary>
-	internal static std.aay* cbc(std.aba* self)
+	internal static std.aay* TreeBuyHeadNode(std.aba* self)
 	{
 		std.abf* al = TreeNodeAllocator(self);
 		std.aay* node = TreeNodeAllocate(al, 1u);
@@ -96,7 +96,7 @@ internal unsafe partial class ModuleFunctions
 		return node;
 	}
 
-	internal static void cbr(std.abf* _Al, std.aay* _Ptr)
+	internal static void FreeTreeNodeStorage(std.abf* _Al, std.aay* _Ptr)
 	{
 		DestroyNodePtr(_Al, AddressOfNodePtr((std.aay**)((byte*)_Ptr + 8)));
 		DestroyNodePtr(_Al, AddressOfNodePtr((std.aay**)((byte*)_Ptr + 4)));
@@ -104,12 +104,12 @@ internal unsafe partial class ModuleFunctions
 		TreeNodeDeallocate(_Al, _Ptr, 1u);
 	}
 
-	internal static std.abe* cat(std.abe* self)
+	internal static std.abe* TreeIteratorDefault(std.abe* self)
 	{
 		return TreeIteratorBaseInit(self);
 	}
 
-	internal static void bzu(std.aaw* self)
+	internal static void TreeDestroy(std.aaw* self)
 	{
 		TreeEraseSubtree(self, *TreeRoot(TreeValue((std.aba*)self)));
 		TreeFreeHead((std.aba*)self);

@@ -1853,7 +1853,7 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	internal static void DeviceBackupShouldBackupFile(DeviceBackupCallback* self, sbyte* deviceFileName, sbyte* localFileName, int* shouldBackupFile)
 	{
-		*shouldBackupFile = (bxj(self, deviceFileName) || bxk(self, localFileName)) ? 1 : 0;
+		*shouldBackupFile = (DeviceBackupIsAppFile(self, deviceFileName) || DeviceBackupIsIndexFile(self, localFileName)) ? 1 : 0;
 	}
 
 	/// <summary>
@@ -1934,7 +1934,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void AppMapDestroy(std.aat* self)
 	{
-		bzu((std.aaw*)self);
+		TreeDestroy((std.aaw*)self);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -2021,7 +2021,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.aaw* AppMapConstruct(std.aaw* self, std.abb* _Parg)
 	{
-		car((std.aba*)self, _Parg);
+		TreeConstruct((std.aba*)self, _Parg);
 		return self;
 	}
 
@@ -2072,7 +2072,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.aas* AppMapConstIteratorDefault(std.aas* self)
 	{
-		cat((std.abe*)self);
+		TreeIteratorDefault((std.abe*)self);
 		return self;
 	}
 
@@ -2091,7 +2091,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void TreeFreeNode(std.aba* self, std.aay* _Pnode)
 	{
-		cbr(TreeNodeAllocator(self), _Pnode);
+		FreeTreeNodeStorage(TreeNodeAllocator(self), _Pnode);
 	}
 
 	internal static std.abe* TreeIteratorBaseInit(std.abe* self, std.aay* _Pnode, std.aaz* _Plist)
@@ -2108,7 +2108,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void TreeSetHead(std.aba* self)
 	{
-		*(std.aay**)TreeValue(self) = cbc(self);
+		*(std.aay**)TreeValue(self) = TreeBuyHeadNode(self);
 	}
 
 	/// <summary>
@@ -2155,7 +2155,7 @@ internal unsafe partial class ModuleFunctions
 			std.abf* allocator = TreeNodeAllocator((std.aba*)self);
 			// The value is destroyed before its node is returned to the allocator.
 			DestroyAppEntry(allocator, AppEntryAddressOf((std.aav*)((byte*)_Rootnode + 16)));
-			cbr(allocator, _Rootnode);
+			FreeTreeNodeStorage(allocator, _Rootnode);
 			_Rootnode = node;
 		}
 	}
