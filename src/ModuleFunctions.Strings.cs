@@ -24,7 +24,7 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Empty and small: size 0, capacity 7 wide characters in the inline buffer.
 	/// </summary>
-	internal static void WStringValTidyInit(std.qm* self)
+	internal static void WStringValTidyInit(std.WStringVal* self)
 	{
 		*(uint*)((byte*)self + 16) = 0u;
 		*(uint*)((byte*)self + 20) = 7u;
@@ -34,38 +34,38 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Empty and small: size 0, capacity 15 narrow characters in the inline buffer.
 	/// </summary>
-	internal static void StringValTidyInit(std.qn* self)
+	internal static void StringValTidyInit(std.StringVal* self)
 	{
 		*(uint*)((byte*)self + 16) = 0u;
 		*(uint*)((byte*)self + 20) = 15u;
 		*(sbyte*)self = 0;
 	}
 
-	internal static void WStringTidyInit(std.ol* self)
+	internal static void WStringTidyInit(std.WString* self)
 	{
-		WStringValTidyInit(WStringVal((std.qe*)self));
+		WStringValTidyInit(WStringVal((std.WStringBase*)self));
 	}
 
-	internal static void StringTidyInit(std.nt* self)
+	internal static void StringTidyInit(std.String* self)
 	{
-		StringValTidyInit(StringVal((std.qf*)self));
+		StringValTidyInit(StringVal((std.StringBase*)self));
 	}
 
-	internal static std.ol* WStringAssign(std.ol* self, char* _Ptr, uint _Count)
+	internal static std.WString* WStringAssign(std.WString* self, char* _Ptr, uint _Count)
 	{
-		StringStore((byte*)WStringVal((std.qe*)self), 2u, WCharMaxSize(WStringAlloc((std.qe*)self)), 0u, (byte*)_Ptr, _Count);
+		StringStore((byte*)WStringVal((std.WStringBase*)self), 2u, WCharMaxSize(WStringAlloc((std.WStringBase*)self)), 0u, (byte*)_Ptr, _Count);
 		return self;
 	}
 
-	internal static std.nt* StringAssign(std.nt* self, sbyte* _Ptr, uint _Count)
+	internal static std.String* StringAssign(std.String* self, sbyte* _Ptr, uint _Count)
 	{
-		StringStore((byte*)StringVal((std.qf*)self), 1u, CharMaxSize(StringAlloc((std.qf*)self)), 0u, (byte*)_Ptr, _Count);
+		StringStore((byte*)StringVal((std.StringBase*)self), 1u, CharMaxSize(StringAlloc((std.StringBase*)self)), 0u, (byte*)_Ptr, _Count);
 		return self;
 	}
 
-	internal static std.ol* WStringAppend(std.ol* self, char* _Ptr, uint _Count)
+	internal static std.WString* WStringAppend(std.WString* self, char* _Ptr, uint _Count)
 	{
-		StringStore((byte*)WStringVal((std.qe*)self), 2u, WCharMaxSize(WStringAlloc((std.qe*)self)), WStringSize(self), (byte*)_Ptr, _Count);
+		StringStore((byte*)WStringVal((std.WStringBase*)self), 2u, WCharMaxSize(WStringAlloc((std.WStringBase*)self)), WStringSize(self), (byte*)_Ptr, _Count);
 		return self;
 	}
 
@@ -116,7 +116,7 @@ internal unsafe partial class ModuleFunctions
 		memset(text + (_Keep + _Count) * _Unit, 0, _Unit);
 	}
 
-	internal static uint WStringValClampSuffixSize(std.qm* val, uint _Off, uint _Count)
+	internal static uint WStringValClampSuffixSize(std.WStringVal* val, uint _Off, uint _Count)
 	{
 		uint tail = *(uint*)((byte*)val + 16) - _Off;
 		return (_Count < tail) ? _Count : tail;
@@ -142,50 +142,50 @@ internal unsafe partial class ModuleFunctions
 		return uint.MaxValue;
 	}
 
-	internal static void WStringDestruct(std.ol* self)
+	internal static void WStringDestruct(std.WString* self)
 	{
-		std.qm* val = WStringVal((std.qe*)self);
+		std.WStringVal* val = WStringVal((std.WStringBase*)self);
 		if (WStringIsLarge(val))
 		{
-			WCharDeallocate(WStringAlloc((std.qe*)self), *(char**)val, *(uint*)((byte*)val + 20) + 1u);
+			WCharDeallocate(WStringAlloc((std.WStringBase*)self), *(char**)val, *(uint*)((byte*)val + 20) + 1u);
 		}
 		WStringValTidyInit(val);
-		WStringDestroy((std.qe*)self);
+		WStringDestroy((std.WStringBase*)self);
 	}
 
-	internal static void StringDestruct(std.nt* self)
+	internal static void StringDestruct(std.String* self)
 	{
-		std.qn* val = StringVal((std.qf*)self);
+		std.StringVal* val = StringVal((std.StringBase*)self);
 		if (StringIsLarge(val))
 		{
-			CharDeallocate(StringAlloc((std.qf*)self), *(sbyte**)val, *(uint*)((byte*)val + 20) + 1u);
+			CharDeallocate(StringAlloc((std.StringBase*)self), *(sbyte**)val, *(uint*)((byte*)val + 20) + 1u);
 		}
 		StringValTidyInit(val);
-		StringDestroy((std.qf*)self);
+		StringDestroy((std.StringBase*)self);
 	}
 
-	internal static std.ol* WStringCopyConstruct(std.ol* self, std.ol* _Right)
+	internal static std.WString* WStringCopyConstruct(std.WString* self, std.WString* _Right)
 	{
-		WStringCopyConstructAlloc((std.qe*)self, WStringAllocConst((std.qe*)_Right));
+		WStringCopyConstructAlloc((std.WStringBase*)self, WStringAllocConst((std.WStringBase*)_Right));
 		return WStringAssign(self, _Right, 0u, uint.MaxValue);
 	}
 
-	internal static std.nt* StringCopyConstruct(std.nt* self, std.nt* _Right)
+	internal static std.String* StringCopyConstruct(std.String* self, std.String* _Right)
 	{
-		StringConstructWithAlloc((std.qf*)self, StringAllocConst((std.qf*)_Right));
+		StringConstructWithAlloc((std.StringBase*)self, StringAllocConst((std.StringBase*)_Right));
 		return StringAssign(self, StringCStr(_Right), StringSize(_Right));
 	}
 
-	internal static std.ol* WStringMoveConstruct(std.ol* self, std.ol* _Right)
+	internal static std.WString* WStringMoveConstruct(std.WString* self, std.WString* _Right)
 	{
-		WStringConstructWithAlloc((std.qe*)self, WStringAlloc((std.qe*)_Right));
+		WStringConstructWithAlloc((std.WStringBase*)self, WStringAlloc((std.WStringBase*)_Right));
 		WStringTakeContents(self, _Right, default(std.mc));
 		return self;
 	}
 
-	internal static std.nt* StringMoveConstruct(std.nt* self, std.nt* _Right)
+	internal static std.String* StringMoveConstruct(std.String* self, std.String* _Right)
 	{
-		StringConstructWithAlloc((std.qf*)self, StringAlloc((std.qf*)_Right));
+		StringConstructWithAlloc((std.StringBase*)self, StringAlloc((std.StringBase*)_Right));
 		StringTakeContents(self, _Right, default(std.mc));
 		return self;
 	}

@@ -73,12 +73,12 @@ internal unsafe partial class ModuleFunctions
 		DestroyInt64Range(_First, _Last, _Al, default(std.mc));
 	}
 
-	internal static void DestroyWStringRange(std.ol* _First, std.ol* _Last, std.acd* _Al)
+	internal static void DestroyWStringRange(std.WString* _First, std.WString* _Last, std.acd* _Al)
 	{
 		DestroyWStringRange(_First, _Last, _Al, default(std.mt));
 	}
 
-	internal static void DestroyStringRange(std.nt* _First, std.nt* _Last, std.rg* _Al)
+	internal static void DestroyStringRange(std.String* _First, std.String* _Last, std.rg* _Al)
 	{
 		DestroyStringRange(_First, _Last, _Al, default(std.mt));
 	}
@@ -133,13 +133,13 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.ol* UninitializedMoveWStrings(std.ol* _First, std.ol* _Last, std.ol* _Dest, std.acd* _Al)
+	internal static std.WString* UninitializedMoveWStrings(std.WString* _First, std.WString* _Last, std.WString* _Dest, std.acd* _Al)
 	{
 		std.acn backout;
 		WStringBackoutInit(&backout, _Dest, _Al);
 		try
 		{
-			for (; _First != _Last; _First = (std.ol*)((byte*)_First + 24))
+			for (; _First != _Last; _First = (std.WString*)((byte*)_First + 24))
 			{
 				WStringBackoutEmplace(&backout, _First);
 			}
@@ -151,13 +151,13 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.nt* UninitializedMoveStrings(std.nt* _First, std.nt* _Last, std.nt* _Dest, std.rg* _Al)
+	internal static std.String* UninitializedMoveStrings(std.String* _First, std.String* _Last, std.String* _Dest, std.rg* _Al)
 	{
 		std.ahq backout;
 		StringBackoutInit(&backout, _Dest, _Al);
 		try
 		{
-			for (; _First != _Last; _First = (std.nt*)((byte*)_First + 24))
+			for (; _First != _Last; _First = (std.String*)((byte*)_First + 24))
 			{
 				StringBackoutEmplace(&backout, _First);
 			}
@@ -313,17 +313,17 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static std.ol* WStringVectorEmplaceReallocateCopy(std.abx* self, std.ol* _Whereptr, std.ol* value)
+	internal static std.WString* WStringVectorEmplaceReallocateCopy(std.abx* self, std.WString* _Whereptr, std.WString* value)
 	{
 		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWString);
 	}
 
-	internal static std.ol* WStringVectorEmplaceReallocateMove(std.abx* self, std.ol* _Whereptr, std.ol* value)
+	internal static std.WString* WStringVectorEmplaceReallocateMove(std.abx* self, std.WString* _Whereptr, std.WString* value)
 	{
 		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWStringMove);
 	}
 
-	internal static std.ol* WStringVectorEmplaceReallocate(std.abx* self, std.ol* _Whereptr, std.ol* value, delegate*<std.acd*, std.ol*, std.ol*, void> construct)
+	internal static std.WString* WStringVectorEmplaceReallocate(std.abx* self, std.WString* _Whereptr, std.WString* value, delegate*<std.acd*, std.WString*, std.WString*, void> construct)
 	{
 		uint oldSize = WStringVectorSize(self);
 		if (oldSize == WStringVectorMaxSize(self))
@@ -332,12 +332,12 @@ internal unsafe partial class ModuleFunctions
 		}
 		uint newCapacity = WStringVectorCalculateGrowth(self, oldSize + 1u);
 		std.acd* al = WStringVectorAlloc((std.acc*)self);
-		std.ol* first = *WStringVectorFirstRef((std.acc*)self);
-		std.ol* last = *WStringVectorLastRef((std.acc*)self);
-		std.ol* newVec = WStringAllocate(al, newCapacity);
-		std.ol* newPtr = (std.ol*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
-		std.ol* builtLast = (std.ol*)((byte*)newPtr + 24);
-		std.ol* builtFirst = builtLast;
+		std.WString* first = *WStringVectorFirstRef((std.acc*)self);
+		std.WString* last = *WStringVectorLastRef((std.acc*)self);
+		std.WString* newVec = WStringAllocate(al, newCapacity);
+		std.WString* newPtr = (std.WString*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
+		std.WString* builtLast = (std.WString*)((byte*)newPtr + 24);
+		std.WString* builtFirst = builtLast;
 		try
 		{
 			construct(al, newPtr, value);
@@ -363,7 +363,7 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static std.nt* StringVectorEmplaceReallocate(std.oj* self, std.nt* _Whereptr, std.nt* value)
+	internal static std.String* StringVectorEmplaceReallocate(std.oj* self, std.String* _Whereptr, std.String* value)
 	{
 		uint oldSize = StringVectorSize(self);
 		if (oldSize == StringVectorMaxSize(self))
@@ -372,12 +372,12 @@ internal unsafe partial class ModuleFunctions
 		}
 		uint newCapacity = StringVectorCalculateGrowth(self, oldSize + 1u);
 		std.rg* al = StringVectorAlloc((std.rf*)self);
-		std.nt* first = *StringVectorFirstRef((std.rf*)self);
-		std.nt* last = *StringVectorLastRef((std.rf*)self);
-		std.nt* newVec = StringAllocate(al, newCapacity);
-		std.nt* newPtr = (std.nt*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
-		std.nt* builtLast = (std.nt*)((byte*)newPtr + 24);
-		std.nt* builtFirst = builtLast;
+		std.String* first = *StringVectorFirstRef((std.rf*)self);
+		std.String* last = *StringVectorLastRef((std.rf*)self);
+		std.String* newVec = StringAllocate(al, newCapacity);
+		std.String* newPtr = (std.String*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
+		std.String* builtLast = (std.String*)((byte*)newPtr + 24);
+		std.String* builtFirst = builtLast;
 		try
 		{
 			ConstructStringCopy(al, newPtr, value);

@@ -280,7 +280,7 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern std.nt* WideToNarrow(std.nt* p0, std.ol* p1, uint p2);
+	internal static extern std.String* WideToNarrow(std.String* p0, std.WString* p1, uint p2);
 
 	[DllImport("libtsnative", EntryPoint = "GetProcessHeap", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -823,34 +823,34 @@ internal unsafe partial class ModuleFunctions
 		ColumnVectorTidy(self);
 	}
 
-	internal static void WStringDestroy(std.qe* self)
+	internal static void WStringDestroy(std.WStringBase* self)
 	{
-		WStringPairDestroy((std.qi*)self);
+		WStringPairDestroy((std.WStringPair*)self);
 	}
 
-	internal static void StringDestroy(std.qf* self)
+	internal static void StringDestroy(std.StringBase* self)
 	{
-		StringPairDestroy((std.qj*)self);
+		StringPairDestroy((std.StringPair*)self);
 	}
 
-	internal static void WStringPairDestroy(std.qi* self)
+	internal static void WStringPairDestroy(std.WStringPair* self)
 	{
-		WStringValDestroy((std.qm*)self);
+		WStringValDestroy((std.WStringVal*)self);
 	}
 
-	internal static void StringPairDestroy(std.qj* self)
+	internal static void StringPairDestroy(std.StringPair* self)
 	{
-		StringValDestroy((std.qn*)self);
+		StringValDestroy((std.StringVal*)self);
 	}
 
-	internal static void WStringValDestroy(std.qm* self)
+	internal static void WStringValDestroy(std.WStringVal* self)
 	{
-		WStringBxtyDestroy((std.qm._Bxty*)self);
+		WStringBxtyDestroy((std.WStringVal._Bxty*)self);
 	}
 
-	internal static void StringValDestroy(std.qn* self)
+	internal static void StringValDestroy(std.StringVal* self)
 	{
-		StringBxtyDestroy((std.qn._Bxty*)self);
+		StringBxtyDestroy((std.StringVal._Bxty*)self);
 	}
 
 	/// <summary>
@@ -911,7 +911,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static void WStringBxtyDestroy(std.qm._Bxty* self)
+	internal static void WStringBxtyDestroy(std.WStringVal._Bxty* self)
 	{
 	}
 
@@ -919,7 +919,7 @@ internal unsafe partial class ModuleFunctions
 	/// Small-buffer rule: while the capacity word at +20 is below 8, the characters are stored
 	/// inline at the start of the object. From 8 on, the first word is a heap pointer.
 	/// </summary>
-	internal static char* WStringPtrConst(std.qm* self)
+	internal static char* WStringPtrConst(std.WStringVal* self)
 	{
 		char* result = (char*)self;
 		if (WStringIsLarge(self))
@@ -929,24 +929,24 @@ internal unsafe partial class ModuleFunctions
 		return result;
 	}
 
-	internal static std.qm* WStringValConst(std.qe* self)
+	internal static std.WStringVal* WStringValConst(std.WStringBase* self)
 	{
-		return WStringPairValConst((std.qi*)self);
+		return WStringPairValConst((std.WStringPair*)self);
 	}
 
-	internal static void StringBxtyDestroy(std.qn._Bxty* self)
+	internal static void StringBxtyDestroy(std.StringVal._Bxty* self)
 	{
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool StringIsLarge(std.qn* self)
+	internal static bool StringIsLarge(std.StringVal* self)
 	{
 		// Narrow strings keep up to 15 chars plus terminator inline (16 bytes). A capacity of 16
 		// or more means the first word points to the heap.
 		return 16u <= *(uint*)((byte*)self + 20);
 	}
 
-	internal static sbyte* StringPtrConst(std.qn* self)
+	internal static sbyte* StringPtrConst(std.StringVal* self)
 	{
 		sbyte* result = (sbyte*)self;
 		if (StringIsLarge(self))
@@ -961,27 +961,27 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.qn* StringValConst(std.qf* self)
+	internal static std.StringVal* StringValConst(std.StringBase* self)
 	{
-		return StringPairValConst((std.qj*)self);
+		return StringPairValConst((std.StringPair*)self);
 	}
 
-	internal static std.qn* StringVal(std.qf* self)
+	internal static std.StringVal* StringVal(std.StringBase* self)
 	{
-		return StringPairVal((std.qj*)self);
+		return StringPairVal((std.StringPair*)self);
 	}
 
-	internal static std.ra* StringAllocConst(std.qf* self)
+	internal static std.ra* StringAllocConst(std.StringBase* self)
 	{
-		return StringPairAllocConst((std.qj*)self);
+		return StringPairAllocConst((std.StringPair*)self);
 	}
 
-	internal static std.ra* StringAlloc(std.qf* self)
+	internal static std.ra* StringAlloc(std.StringBase* self)
 	{
-		return StringPairAlloc((std.qj*)self);
+		return StringPairAlloc((std.StringPair*)self);
 	}
 
-	internal static void StringOrphanAll(std.qf* self)
+	internal static void StringOrphanAll(std.StringBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)StringVal(self));
 	}
@@ -1062,13 +1062,13 @@ internal unsafe partial class ModuleFunctions
 		DeallocateMemory(_Ptr, _Count * 48u);
 	}
 
-	internal static std.qm* WStringPairValConst(std.qi* self)
+	internal static std.WStringVal* WStringPairValConst(std.WStringPair* self)
 	{
-		return (std.qm*)self;
+		return (std.WStringVal*)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool WStringIsLarge(std.qm* self)
+	internal static bool WStringIsLarge(std.WStringVal* self)
 	{
 		// 8 UTF-16 units fill the 16-byte inline buffer, so capacity 8 or more means the data is
 		// on the heap.
@@ -1080,42 +1080,42 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.qm* WStringVal(std.qe* self)
+	internal static std.WStringVal* WStringVal(std.WStringBase* self)
 	{
-		return WStringPairVal((std.qi*)self);
+		return WStringPairVal((std.WStringPair*)self);
 	}
 
-	internal static std.rk* WStringAllocConst(std.qe* self)
+	internal static std.rk* WStringAllocConst(std.WStringBase* self)
 	{
-		return WStringPairAllocConst((std.qi*)self);
+		return WStringPairAllocConst((std.WStringPair*)self);
 	}
 
-	internal static std.rk* WStringAlloc(std.qe* self)
+	internal static std.rk* WStringAlloc(std.WStringBase* self)
 	{
-		return WStringPairAlloc((std.qi*)self);
+		return WStringPairAlloc((std.WStringPair*)self);
 	}
 
-	internal static void WStringOrphanAll(std.qe* self)
+	internal static void WStringOrphanAll(std.WStringBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)WStringVal(self));
 	}
 
-	internal static std.qn* StringPairValConst(std.qj* self)
+	internal static std.StringVal* StringPairValConst(std.StringPair* self)
 	{
-		return (std.qn*)self;
+		return (std.StringVal*)self;
 	}
 
-	internal static std.qn* StringPairVal(std.qj* self)
+	internal static std.StringVal* StringPairVal(std.StringPair* self)
 	{
-		return (std.qn*)self;
+		return (std.StringVal*)self;
 	}
 
-	internal static std.ra* StringPairAllocConst(std.qj* self)
+	internal static std.ra* StringPairAllocConst(std.StringPair* self)
 	{
 		return (std.ra*)self;
 	}
 
-	internal static std.ra* StringPairAlloc(std.qj* self)
+	internal static std.ra* StringPairAlloc(std.StringPair* self)
 	{
 		return (std.ra*)self;
 	}
@@ -1140,17 +1140,17 @@ internal unsafe partial class ModuleFunctions
 		return (std.qs*)self;
 	}
 
-	internal static std.qm* WStringPairVal(std.qi* self)
+	internal static std.WStringVal* WStringPairVal(std.WStringPair* self)
 	{
-		return (std.qm*)self;
+		return (std.WStringVal*)self;
 	}
 
-	internal static std.rk* WStringPairAllocConst(std.qi* self)
+	internal static std.rk* WStringPairAllocConst(std.WStringPair* self)
 	{
 		return (std.rk*)self;
 	}
 
-	internal static std.rk* WStringPairAlloc(std.qi* self)
+	internal static std.rk* WStringPairAlloc(std.WStringPair* self)
 	{
 		return (std.rk*)self;
 	}
@@ -1181,10 +1181,10 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static std.qf* StringConstructWithAlloc(std.qf* self, std.ra* _Al)
+	internal static std.StringBase* StringConstructWithAlloc(std.StringBase* self, std.ra* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		StringPairInitWithAlloc((std.qj*)self, tag, ForwardCharAllocator(_Al));
+		StringPairInitWithAlloc((std.StringPair*)self, tag, ForwardCharAllocator(_Al));
 		return self;
 	}
 
@@ -1202,10 +1202,10 @@ internal unsafe partial class ModuleFunctions
 	{
 	}
 
-	internal static std.qe* WStringConstructWithAlloc(std.qe* self, std.rk* _Al)
+	internal static std.WStringBase* WStringConstructWithAlloc(std.WStringBase* self, std.rk* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		WStringPairInitWithAlloc((std.qi*)self, tag, ForwardWCharAllocator(_Al));
+		WStringPairInitWithAlloc((std.WStringPair*)self, tag, ForwardWCharAllocator(_Al));
 		return self;
 	}
 
@@ -1309,12 +1309,12 @@ internal unsafe partial class ModuleFunctions
 		return true;
 	}
 
-	internal static std.qm._Bxty* WStringBxtyInit(std.qm._Bxty* self)
+	internal static std.WStringVal._Bxty* WStringBxtyInit(std.WStringVal._Bxty* self)
 	{
 		return self;
 	}
 
-	internal static std.qn._Bxty* StringBxtyInit(std.qn._Bxty* self)
+	internal static std.StringVal._Bxty* StringBxtyInit(std.StringVal._Bxty* self)
 	{
 		return self;
 	}
@@ -1352,10 +1352,10 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.qj* StringPairInitWithAlloc(std.qj* self, std._One_then_variadic_args_t unused, std.ra* _Val1)
+	internal static std.StringPair* StringPairInitWithAlloc(std.StringPair* self, std._One_then_variadic_args_t unused, std.ra* _Val1)
 	{
 		ForwardCharAllocator(_Val1);
-		StringValTidyInit((std.qn*)self);
+		StringValTidyInit((std.StringVal*)self);
 		return self;
 	}
 
@@ -1364,10 +1364,10 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.qi* WStringPairInitWithAlloc(std.qi* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
+	internal static std.WStringPair* WStringPairInitWithAlloc(std.WStringPair* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
 	{
 		ForwardWCharAllocator(_Val1);
-		WStringValTidyInit((std.qm*)self);
+		WStringValTidyInit((std.WStringVal*)self);
 		return self;
 	}
 
@@ -1690,38 +1690,38 @@ internal unsafe partial class ModuleFunctions
 		return _Len;
 	}
 
-	internal static char* WStringCStr(std.ol* self)
+	internal static char* WStringCStr(std.WString* self)
 	{
-		return WStringPtrConst(WStringValConst((std.qe*)self));
+		return WStringPtrConst(WStringValConst((std.WStringBase*)self));
 	}
 
 	/// <summary>
 	/// Size lives at +16 and capacity at +20 in both narrow and wide strings. Size excludes the
 	/// terminator.
 	/// </summary>
-	internal static uint StringSize(std.nt* self)
+	internal static uint StringSize(std.String* self)
 	{
-		return *(uint*)((byte*)StringValConst((std.qf*)self) + 16);
+		return *(uint*)((byte*)StringValConst((std.StringBase*)self) + 16);
 	}
 
-	internal static sbyte* StringCStr(std.nt* self)
+	internal static sbyte* StringCStr(std.String* self)
 	{
-		return StringPtrConst(StringValConst((std.qf*)self));
+		return StringPtrConst(StringValConst((std.StringBase*)self));
 	}
 
-	internal static std.qe* WStringDefaultConstruct(std.qe* self)
+	internal static std.WStringBase* WStringDefaultConstruct(std.WStringBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		WStringPairDefaultInit((std.qi*)self, tag);
+		WStringPairDefaultInit((std.WStringPair*)self, tag);
 		return self;
 	}
 
-	internal static std.ol* WStringAssign(std.ol* self, char* _Ptr)
+	internal static std.WString* WStringAssign(std.WString* self, char* _Ptr)
 	{
 		return WStringAssign(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
 	}
 
-	internal static char* WStringPtr(std.qm* self)
+	internal static char* WStringPtr(std.WStringVal* self)
 	{
 		char* result = (char*)self;
 		if (WStringIsLarge(self))
@@ -1741,10 +1741,10 @@ internal unsafe partial class ModuleFunctions
 		return wcslen(_First);
 	}
 
-	internal static std.qi* WStringPairDefaultInit(std.qi* self, std._Zero_then_variadic_args_t unused)
+	internal static std.WStringPair* WStringPairDefaultInit(std.WStringPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		WCharAllocatorInit((std.rk*)self);
-		WStringValTidyInit((std.qm*)self);
+		WStringValTidyInit((std.WStringVal*)self);
 		return self;
 	}
 
@@ -1774,14 +1774,14 @@ internal unsafe partial class ModuleFunctions
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool WStringEmpty(std.ol* self)
+	internal static bool WStringEmpty(std.WString* self)
 	{
 		return WStringSize(self) == 0u;
 	}
 
-	internal static uint WStringSize(std.ol* self)
+	internal static uint WStringSize(std.WString* self)
 	{
-		return *(uint*)((byte*)WStringValConst((std.qe*)self) + 16);
+		return *(uint*)((byte*)WStringValConst((std.WStringBase*)self) + 16);
 	}
 
 	internal static void BookmarkImportOnProgress(CBookmarkImportCallbackImpl* self, char* lpDeviceId, uint dwError)
@@ -1800,26 +1800,26 @@ internal unsafe partial class ModuleFunctions
 	{
 	}
 
-	internal static uint WStringLength(std.ol* self)
+	internal static uint WStringLength(std.WString* self)
 	{
-		return *(uint*)((byte*)WStringValConst((std.qe*)self) + 16);
+		return *(uint*)((byte*)WStringValConst((std.WStringBase*)self) + 16);
 	}
 
 	internal static void ContactDeleteOnComplete(TS.Implement.CContactDeleteCallbackImpl* self, char* lpDeviceId, uint dwError)
 	{
 	}
 
-	internal static std.qf* StringDefaultConstruct(std.qf* self)
+	internal static std.StringBase* StringDefaultConstruct(std.StringBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		StringPairDefaultInit((std.qj*)self, tag);
+		StringPairDefaultInit((std.StringPair*)self, tag);
 		return self;
 	}
 
-	internal static std.qj* StringPairDefaultInit(std.qj* self, std._Zero_then_variadic_args_t unused)
+	internal static std.StringPair* StringPairDefaultInit(std.StringPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		CharAllocatorInit((std.ra*)self);
-		StringValTidyInit((std.qn*)self);
+		StringValTidyInit((std.StringVal*)self);
 		return self;
 	}
 
@@ -2025,7 +2025,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static sbyte* StringPtr(std.qn* self)
+	internal static sbyte* StringPtr(std.StringVal* self)
 	{
 		sbyte* result = (sbyte*)self;
 		if (StringIsLarge(self))
@@ -2035,20 +2035,20 @@ internal unsafe partial class ModuleFunctions
 		return result;
 	}
 
-	internal static void StringPropagateAllocator(std.qf* self, std.ra* _Al)
+	internal static void StringPropagateAllocator(std.StringBase* self, std.ra* _Al)
 	{
 		PropagateCharAllocator(StringAlloc(self), _Al);
 	}
 
-	internal static std.nt* StringAssign(std.nt* self, sbyte* _Ptr)
+	internal static std.String* StringAssign(std.String* self, sbyte* _Ptr)
 	{
 		return StringAssign(self, _Ptr, ConvertSize(CharTraitsLength(_Ptr)));
 	}
 
-	internal static void StringTakeContents(std.nt* self, std.nt* _Right, std.mc unused)
+	internal static void StringTakeContents(std.String* self, std.String* _Right, std.mc unused)
 	{
-		std.qn* rightVal = StringVal((std.qf*)_Right);
-		byte* target = (byte*)AddressOfStringVal(StringVal((std.qf*)self));
+		std.StringVal* rightVal = StringVal((std.StringBase*)_Right);
+		byte* target = (byte*)AddressOfStringVal(StringVal((std.StringBase*)self));
 		byte* source = (byte*)AddressOfStringVal(rightVal);
 		memcpy(target, source, 24u);
 		StringTidyInit(_Right);
@@ -2175,12 +2175,12 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static std.nt* ForwardStringRef(std.nt* _Val)
+	internal static std.String* ForwardStringRef(std.String* _Val)
 	{
 		return _Val;
 	}
 
-	internal static std.nt* ForwardString(std.nt* _Arg)
+	internal static std.String* ForwardString(std.String* _Arg)
 	{
 		return _Arg;
 	}
@@ -2201,7 +2201,7 @@ internal unsafe partial class ModuleFunctions
 		PropagateCharAllocator(_Left, _Right, tag);
 	}
 
-	internal static std.qn* AddressOfStringVal(std.qn* _Val)
+	internal static std.StringVal* AddressOfStringVal(std.StringVal* _Val)
 	{
 		return _Val;
 	}
@@ -2258,7 +2258,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void AppEntryDestroy(std.aav* self)
 	{
-		WStringDestruct((std.ol*)((byte*)self + 4));
+		WStringDestruct((std.WString*)((byte*)self + 4));
 	}
 
 	internal static void TreeNodeDeallocateRaw(std.abf* unused, std.aay* _Ptr, uint _Count)
@@ -2451,12 +2451,12 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void WStringVectorPushBack(std.abx* self, std.ol* _Val)
+	internal static void WStringVectorPushBack(std.abx* self, std.WString* _Val)
 	{
 		WStringVectorEmplaceBack(self, ForwardWStringRef(_Val));
 	}
 
-	internal static void WStringVectorEmplaceBack(std.abx* self, std.ol* value)
+	internal static void WStringVectorEmplaceBack(std.abx* self, std.WString* value)
 	{
 		if (WStringVectorHasUnusedCapacity(self))
 		{
@@ -2471,12 +2471,12 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// A 24-byte wide string is copied into the spare slot, then last moves one element.
 	/// </summary>
-	internal static void WStringVectorEmplaceInPlace(std.abx* self, std.ol* value)
+	internal static void WStringVectorEmplaceInPlace(std.abx* self, std.WString* value)
 	{
 		ConstructWString(WStringVectorAlloc((std.acc*)self), UnfancyWString(*WStringVectorLastRef((std.acc*)self)), ForwardWString(value));
 		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
-		std.ol** lastRef = WStringVectorLastRef((std.acc*)self);
-		*lastRef = (std.ol*)((byte*)*lastRef + 24);
+		std.WString** lastRef = WStringVectorLastRef((std.acc*)self);
+		*lastRef = (std.WString*)((byte*)*lastRef + 24);
 	}
 
 	internal static void WStringVectorDestroy(std.abx* self)
@@ -2544,9 +2544,9 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.ol** WStringVectorLastRef(std.acc* self)
+	internal static std.WString** WStringVectorLastRef(std.acc* self)
 	{
-		return (std.ol**)((byte*)WStringVectorData(self) + 4);
+		return (std.WString**)((byte*)WStringVectorData(self) + 4);
 	}
 
 	internal static std.acd* WStringVectorAlloc(std.acc* self)
@@ -2619,7 +2619,7 @@ internal unsafe partial class ModuleFunctions
 		return *Int64VectorEndRefConst((std.aca*)self) != *Int64VectorLastRefConst((std.aca*)self);
 	}
 
-	internal static void WStringVectorOrphanRange(std.abx* self, std.ol* first, std.ol* last)
+	internal static void WStringVectorOrphanRange(std.abx* self, std.WString* first, std.WString* last)
 	{
 	}
 
@@ -2697,24 +2697,24 @@ internal unsafe partial class ModuleFunctions
 		return (std.acd*)self;
 	}
 
-	internal static std.ol** WStringVectorEndRefConst(std.acc* self)
+	internal static std.WString** WStringVectorEndRefConst(std.acc* self)
 	{
-		return (std.ol**)((byte*)WStringVectorDataConst(self) + 8);
+		return (std.WString**)((byte*)WStringVectorDataConst(self) + 8);
 	}
 
-	internal static std.ol** WStringVectorEndRef(std.acc* self)
+	internal static std.WString** WStringVectorEndRef(std.acc* self)
 	{
-		return (std.ol**)((byte*)WStringVectorData(self) + 8);
+		return (std.WString**)((byte*)WStringVectorData(self) + 8);
 	}
 
-	internal static std.ol** WStringVectorLastRefConst(std.acc* self)
+	internal static std.WString** WStringVectorLastRefConst(std.acc* self)
 	{
-		return (std.ol**)((byte*)WStringVectorDataConst(self) + 4);
+		return (std.WString**)((byte*)WStringVectorDataConst(self) + 4);
 	}
 
-	internal static std.ol** WStringVectorFirstRef(std.acc* self)
+	internal static std.WString** WStringVectorFirstRef(std.acc* self)
 	{
-		return (std.ol**)WStringVectorData(self);
+		return (std.WString**)WStringVectorData(self);
 	}
 
 	internal static std.acj* WStringVectorData(std.acc* self)
@@ -2749,7 +2749,7 @@ internal unsafe partial class ModuleFunctions
 		DeallocateMemory(_Ptr, _Count * 8u);
 	}
 
-	internal static void WStringVectorDestroyRange(std.abx* self, std.ol* _First, std.ol* _Last)
+	internal static void WStringVectorDestroyRange(std.abx* self, std.WString* _First, std.WString* _Last)
 	{
 		DestroyWStringRange(_First, _Last, WStringVectorAlloc((std.acc*)self));
 	}
@@ -2759,15 +2759,15 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*WStringVectorEndRefConst((std.acc*)self) - (byte*)*WStringVectorFirstRefConst((std.acc*)self)) / 24);
 	}
 
-	internal static void WStringVectorDeallocate(std.acd* self, std.ol* _Ptr, uint _Count)
+	internal static void WStringVectorDeallocate(std.acd* self, std.WString* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 24u);
 	}
 
-	internal static void WStringTakeContents(std.ol* self, std.ol* _Right, std.mc unused)
+	internal static void WStringTakeContents(std.WString* self, std.WString* _Right, std.mc unused)
 	{
-		std.qm* rightVal = WStringVal((std.qe*)_Right);
-		byte* target = (byte*)AddressOfWStringVal(WStringVal((std.qe*)self));
+		std.WStringVal* rightVal = WStringVal((std.WStringBase*)_Right);
+		byte* target = (byte*)AddressOfWStringVal(WStringVal((std.WStringBase*)self));
 		byte* source = (byte*)AddressOfWStringVal(rightVal);
 		memcpy(target, source, 24u);
 		WStringTidyInit(_Right);
@@ -2808,9 +2808,9 @@ internal unsafe partial class ModuleFunctions
 		return (std.acj*)self;
 	}
 
-	internal static std.ol** WStringVectorFirstRefConst(std.acc* self)
+	internal static std.WString** WStringVectorFirstRefConst(std.acc* self)
 	{
-		return (std.ol**)WStringVectorDataConst(self);
+		return (std.WString**)WStringVectorDataConst(self);
 	}
 
 	internal static std.acj* WStringVectorDataConst(std.acc* self)
@@ -2878,24 +2878,24 @@ internal unsafe partial class ModuleFunctions
 		*(long*)@new(8u, _Ptr) = *ForwardInt64Move(source);
 	}
 
-	internal static std.ol* ForwardWStringRef(std.ol* _Arg)
+	internal static std.WString* ForwardWStringRef(std.WString* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.ol* ForwardWString(std.ol* _Arg)
+	internal static std.WString* ForwardWString(std.WString* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.ol* UnfancyWString(std.ol* _Ptr)
+	internal static std.WString* UnfancyWString(std.WString* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	internal static void ConstructWString(std.acd* unused, std.ol* _Ptr, std.ol* source)
+	internal static void ConstructWString(std.acd* unused, std.WString* _Ptr, std.WString* source)
 	{
-		WStringCopyConstruct((std.ol*)@new(24u, _Ptr), ForwardWString(source));
+		WStringCopyConstruct((std.WString*)@new(24u, _Ptr), ForwardWString(source));
 	}
 
 	internal static std.ace* NestedVectorPairInit(std.ace* self, std._Zero_then_variadic_args_t unused)
@@ -2919,7 +2919,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.qm* AddressOfWStringVal(std.qm* _Val)
+	internal static std.WStringVal* AddressOfWStringVal(std.WStringVal* _Val)
 	{
 		return _Val;
 	}
@@ -3052,7 +3052,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void WStringVectorChangeArray(std.abx* self, std.ol* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal static void WStringVectorChangeArray(std.abx* self, std.WString* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
 		WStringVectorOrphanAll((std.acc*)self);
 		if (*WStringVectorFirstRef((std.acc*)self) != null)
@@ -3061,8 +3061,8 @@ internal unsafe partial class ModuleFunctions
 			WStringVectorDeallocate(WStringVectorAlloc((std.acc*)self), *WStringVectorFirstRef((std.acc*)self), WStringVectorCapacity(self));
 		}
 		*WStringVectorFirstRef((std.acc*)self) = _Newvec;
-		*WStringVectorLastRef((std.acc*)self) = (std.ol*)((byte*)_Newvec + (int)_Newsize * 24);
-		*WStringVectorEndRef((std.acc*)self) = (std.ol*)((byte*)_Newvec + (int)_Newcapacity * 24);
+		*WStringVectorLastRef((std.acc*)self) = (std.WString*)((byte*)_Newvec + (int)_Newsize * 24);
+		*WStringVectorEndRef((std.acc*)self) = (std.WString*)((byte*)_Newvec + (int)_Newcapacity * 24);
 	}
 
 	internal static uint WStringVectorCalculateGrowth(std.abx* self, uint _Newsize)
@@ -3076,7 +3076,7 @@ internal unsafe partial class ModuleFunctions
 		return (geometric < _Newsize) ? _Newsize : geometric;
 	}
 
-	internal static std.ol* WStringVectorUninitializedMove(std.abx* self, std.ol* _First, std.ol* _Last, std.ol* _Dest)
+	internal static std.WString* WStringVectorUninitializedMove(std.abx* self, std.WString* _First, std.WString* _Last, std.WString* _Dest)
 	{
 		return UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
 	}
@@ -3086,9 +3086,9 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*WStringVectorLastRefConst((std.acc*)self) - (byte*)*WStringVectorFirstRefConst((std.acc*)self)) / 24);
 	}
 
-	internal static std.ol* WStringAllocate(std.acd* self, uint _Count)
+	internal static std.WString* WStringAllocate(std.acd* self, uint _Count)
 	{
-		return (std.ol*)AllocateMemory(WStringByteSize(_Count));
+		return (std.WString*)AllocateMemory(WStringByteSize(_Count));
 	}
 
 	internal static std.acd* WStringAllocatorInit(std.acd* self)
@@ -3166,7 +3166,7 @@ internal unsafe partial class ModuleFunctions
 		UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
 	}
 
-	internal static void WStringVectorMoveRange(std.abx* self, std.ol* _First, std.ol* _Last, std.ol* _Dest, std.mc unused)
+	internal static void WStringVectorMoveRange(std.abx* self, std.WString* _First, std.WString* _Last, std.WString* _Dest, std.mc unused)
 	{
 		UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
 	}
@@ -3202,12 +3202,12 @@ internal unsafe partial class ModuleFunctions
 	{
 	}
 
-	internal static void DestroyWStringRange(std.ol* _First, std.ol* _Last, std.acd* _Al, std.mt unused)
+	internal static void DestroyWStringRange(std.WString* _First, std.WString* _Last, std.acd* _Al, std.mt unused)
 	{
 		while (_First != _Last)
 		{
 			DestroyWString(_Al, UnfancyWString(_First));
-			_First = (std.ol*)((byte*)_First + 24);
+			_First = (std.WString*)((byte*)_First + 24);
 		}
 	}
 
@@ -3258,7 +3258,7 @@ internal unsafe partial class ModuleFunctions
 		return byteCount;
 	}
 
-	internal static int WStringDistance(std.ol** _First, std.ol** _Last)
+	internal static int WStringDistance(std.WString** _First, std.WString** _Last)
 	{
 		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
 		return WStringDistanceTagged(_First, _Last, tag);
@@ -3279,7 +3279,7 @@ internal unsafe partial class ModuleFunctions
 		Int64VectorScalarDelete(_Ptr, 0u);
 	}
 
-	internal static void DestroyWString(std.acd* unused, std.ol* _Ptr)
+	internal static void DestroyWString(std.acd* unused, std.WString* _Ptr)
 	{
 		WStringScalarDelete(_Ptr, 0u);
 	}
@@ -3346,22 +3346,22 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.ol* UnfancyWStringConst(std.ol* _Ptr)
+	internal static std.WString* UnfancyWStringConst(std.WString* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	internal static int WStringDistanceTagged(std.ol** _First, std.ol** _Last, std.random_access_iterator_tag unused)
+	internal static int WStringDistanceTagged(std.WString** _First, std.WString** _Last, std.random_access_iterator_tag unused)
 	{
 		return (int)(((byte*)*_Last - (byte*)*_First) / 24);
 	}
 
-	internal static std.ol* GetUnwrappedWString(std.ol* _Src, int unused)
+	internal static std.WString* GetUnwrappedWString(std.WString* _Src, int unused)
 	{
 		return _Src;
 	}
 
-	internal static void SeekWString(std.ol** _It, std.ol* _UIt)
+	internal static void SeekWString(std.WString** _It, std.WString* _UIt)
 	{
 		*_It = _UIt;
 	}
@@ -3376,7 +3376,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void* WStringScalarDelete(std.ol* self, uint flags)
+	internal static void* WStringScalarDelete(std.WString* self, uint flags)
 	{
 		WStringDestruct(self);
 		if ((flags & 1u) != 0u)
@@ -3386,21 +3386,21 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.ol* WStringBackoutRelease(std.acn* self)
+	internal static std.WString* WStringBackoutRelease(std.acn* self)
 	{
-		*(std.ol**)self = *(std.ol**)((byte*)self + 4);
-		return *(std.ol**)((byte*)self + 4);
+		*(std.WString**)self = *(std.WString**)((byte*)self + 4);
+		return *(std.WString**)((byte*)self + 4);
 	}
 
 	internal static void WStringBackoutDestroy(std.acn* self)
 	{
-		DestroyWStringRange(*(std.ol**)self, *(std.ol**)((byte*)self + 4), *(std.acd**)((byte*)self + 8));
+		DestroyWStringRange(*(std.WString**)self, *(std.WString**)((byte*)self + 4), *(std.acd**)((byte*)self + 8));
 	}
 
-	internal static std.acn* WStringBackoutInit(std.acn* self, std.ol* _Dest, std.acd* _Al_)
+	internal static std.acn* WStringBackoutInit(std.acn* self, std.WString* _Dest, std.acd* _Al_)
 	{
-		*(std.ol**)self = _Dest;
-		*(std.ol**)((byte*)self + 4) = _Dest;
+		*(std.WString**)self = _Dest;
+		*(std.WString**)((byte*)self + 4) = _Dest;
 		*(std.acd**)((byte*)self + 8) = _Al_;
 		return self;
 	}
@@ -3458,10 +3458,10 @@ internal unsafe partial class ModuleFunctions
 		return CopyMemmoveInt64(_First, _Last, _Dest);
 	}
 
-	internal static void WStringBackoutEmplace(std.acn* self, std.ol* value)
+	internal static void WStringBackoutEmplace(std.acn* self, std.WString* value)
 	{
-		ConstructWString(*(std.acd**)((byte*)self + 8), UnfancyWString(*(std.ol**)((byte*)self + 4)), ForwardWString(value));
-		*(std.ol**)((byte*)self + 4) = (std.ol*)((byte*)*(std.ol**)((byte*)self + 4) + 24);
+		ConstructWString(*(std.acd**)((byte*)self + 8), UnfancyWString(*(std.WString**)((byte*)self + 4)), ForwardWString(value));
+		*(std.WString**)((byte*)self + 4) = (std.WString*)((byte*)*(std.WString**)((byte*)self + 4) + 24);
 	}
 
 	internal static std.abw* ForwardInt64VectorMove(std.abw* _Arg)
@@ -3580,17 +3580,17 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.ol* WStringVectorAt(std.abx* self, uint _Pos)
+	internal static std.WString* WStringVectorAt(std.abx* self, uint _Pos)
 	{
-		return (std.ol*)((byte*)*WStringVectorFirstRef((std.acc*)self) + (int)(_Pos * 24u));
+		return (std.WString*)((byte*)*WStringVectorFirstRef((std.acc*)self) + (int)(_Pos * 24u));
 	}
 
-	internal static void WStringVectorPushBackMove(std.abx* self, std.ol* _Val)
+	internal static void WStringVectorPushBackMove(std.abx* self, std.WString* _Val)
 	{
 		WStringVectorEmplaceBackMove(self, _Val);
 	}
 
-	internal static void WStringVectorEmplaceBackMove(std.abx* self, std.ol* value)
+	internal static void WStringVectorEmplaceBackMove(std.abx* self, std.WString* value)
 	{
 		if (WStringVectorHasUnusedCapacity(self))
 		{
@@ -3602,12 +3602,12 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static void WStringVectorEmplaceInPlaceMove(std.abx* self, std.ol* value)
+	internal static void WStringVectorEmplaceInPlaceMove(std.abx* self, std.WString* value)
 	{
 		ConstructWStringMove(WStringVectorAlloc((std.acc*)self), UnfancyWString(*WStringVectorLastRef((std.acc*)self)), ForwardWStringMove(value));
 		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
-		std.ol** lastRef = WStringVectorLastRef((std.acc*)self);
-		*lastRef = (std.ol*)((byte*)*lastRef + 24);
+		std.WString** lastRef = WStringVectorLastRef((std.acc*)self);
+		*lastRef = (std.WString*)((byte*)*lastRef + 24);
 	}
 
 	internal static std.adg* FilesInfoAllocatorCopy(std.adg* self, std.adg* _Al)
@@ -3940,14 +3940,14 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static std.ol* ForwardWStringMove(std.ol* _Arg)
+	internal static std.WString* ForwardWStringMove(std.WString* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static void ConstructWStringMove(std.acd* unused, std.ol* _Ptr, std.ol* source)
+	internal static void ConstructWStringMove(std.acd* unused, std.WString* _Ptr, std.WString* source)
 	{
-		WStringMoveConstruct((std.ol*)@new(24u, _Ptr), ForwardWStringMove(source));
+		WStringMoveConstruct((std.WString*)@new(24u, _Ptr), ForwardWStringMove(source));
 	}
 
 	internal static std.adk* FilesInfoVectorPairInit(std.adk* self, std._Zero_then_variadic_args_t unused)
@@ -4102,25 +4102,25 @@ internal unsafe partial class ModuleFunctions
 		return (IOFilesInfo*)(dest + byteCount);
 	}
 
-	internal static uint WStringFindChar(std.ol* self, [MarshalAs(UnmanagedType.U2)] char _Ch, uint _Off)
+	internal static uint WStringFindChar(std.WString* self, [MarshalAs(UnmanagedType.U2)] char _Ch, uint _Off)
 	{
-		std.qm* val = WStringValConst((std.qe*)self);
+		std.WStringVal* val = WStringValConst((std.WStringBase*)self);
 		return WCharTraitsFind(WStringPtrConst(val), *(uint*)((byte*)val + 16), _Off, _Ch);
 	}
 
-	internal static std.ol* WStringAppend(std.ol* self, char* _Ptr)
+	internal static std.WString* WStringAppend(std.WString* self, char* _Ptr)
 	{
 		return WStringAppend(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
 	}
 
-	internal static void WStringPropagateAllocator(std.qe* self, std.rk* _Al)
+	internal static void WStringPropagateAllocator(std.WStringBase* self, std.rk* _Al)
 	{
 		PropagateWCharAllocator(WStringAlloc(self), _Al);
 	}
 
-	internal static std.rk* WStringGetAllocator(std.ol* self, std.rk* result)
+	internal static std.rk* WStringGetAllocator(std.WString* self, std.rk* result)
 	{
-		WStringAllocConst((std.qe*)self);
+		WStringAllocConst((std.WStringBase*)self);
 		return result;
 	}
 
@@ -4129,15 +4129,15 @@ internal unsafe partial class ModuleFunctions
 	/// by WStringValClampSuffixSize before copying from offset _Roff, measured in characters, so the
 	/// byte offset is _Roff * 2.
 	/// </summary>
-	internal static std.ol* WStringAssign(std.ol* self, std.ol* _Right, uint _Roff, uint _Count)
+	internal static std.WString* WStringAssign(std.WString* self, std.WString* _Right, uint _Roff, uint _Count)
 	{
-		std.qm* rightVal = WStringValConst((std.qe*)_Right);
+		std.WStringVal* rightVal = WStringValConst((std.WStringBase*)_Right);
 		WStringCheckOffset(rightVal, _Roff);
 		_Count = WStringValClampSuffixSize(rightVal, _Roff, _Count);
 		return WStringAssign(self, (char*)((byte*)WStringPtrConst(rightVal) + (int)(_Roff * 2u)), _Count);
 	}
 
-	internal static void WStringCheckOffset(std.qm* self, uint _Off)
+	internal static void WStringCheckOffset(std.WStringVal* self, uint _Off)
 	{
 		// An offset equal to the size is allowed and means an empty tail.
 		if (*(uint*)((byte*)self + 16) < _Off)
@@ -4146,7 +4146,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.ol* ForwardWStringLvalue(std.ol* _Val)
+	internal static std.WString* ForwardWStringLvalue(std.WString* _Val)
 	{
 		return _Val;
 	}
@@ -4157,10 +4157,10 @@ internal unsafe partial class ModuleFunctions
 		PropagateWCharAllocator(_Left, _Right, tag);
 	}
 
-	internal static std.qe* WStringCopyConstructAlloc(std.qe* self, std.rk* _Al)
+	internal static std.WStringBase* WStringCopyConstructAlloc(std.WStringBase* self, std.rk* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		WStringPairInitCopyAlloc((std.qi*)self, tag, ForwardWCharAllocatorMove(_Al));
+		WStringPairInitCopyAlloc((std.WStringPair*)self, tag, ForwardWCharAllocatorMove(_Al));
 		return self;
 	}
 
@@ -4180,10 +4180,10 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.qi* WStringPairInitCopyAlloc(std.qi* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
+	internal static std.WStringPair* WStringPairInitCopyAlloc(std.WStringPair* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
 	{
 		ForwardWCharAllocatorMove(_Val1);
-		WStringValTidyInit((std.qm*)self);
+		WStringValTidyInit((std.WStringVal*)self);
 		return self;
 	}
 
@@ -4199,10 +4199,10 @@ internal unsafe partial class ModuleFunctions
 		return _S;
 	}
 
-	internal static std.nt* StringVectorAt(std.oj* self, uint _Pos)
+	internal static std.String* StringVectorAt(std.oj* self, uint _Pos)
 	{
 		// No bounds check: _Pos must be below StringVectorSize.
-		return (std.nt*)((byte*)*StringVectorFirstRef((std.rf*)self) + (int)(_Pos * 24u));
+		return (std.String*)((byte*)*StringVectorFirstRef((std.rf*)self) + (int)(_Pos * 24u));
 	}
 
 	internal static uint StringVectorSize(std.oj* self)
@@ -4210,12 +4210,12 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*StringVectorLastRefConst((std.rf*)self) - (byte*)*StringVectorFirstRefConst((std.rf*)self)) / 24);
 	}
 
-	internal static void StringVectorPushBack(std.oj* self, std.nt* _Val)
+	internal static void StringVectorPushBack(std.oj* self, std.String* _Val)
 	{
 		StringVectorEmplaceBack(self, _Val);
 	}
 
-	internal static void StringVectorEmplaceBack(std.oj* self, std.nt* value)
+	internal static void StringVectorEmplaceBack(std.oj* self, std.String* value)
 	{
 		if (StringVectorHasUnusedCapacity(self))
 		{
@@ -4227,12 +4227,12 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static void StringVectorEmplaceInPlace(std.oj* self, std.nt* value)
+	internal static void StringVectorEmplaceInPlace(std.oj* self, std.String* value)
 	{
 		ConstructStringCopy(StringVectorAlloc((std.rf*)self), UnfancyString(*StringVectorLastRef((std.rf*)self)), ForwardStringConst(value));
 		StringVectorOrphanRange(self, *StringVectorLastRef((std.rf*)self), *StringVectorLastRef((std.rf*)self));
-		std.nt** lastRef = StringVectorLastRef((std.rf*)self);
-		*lastRef = (std.nt*)((byte*)*lastRef + 24);
+		std.String** lastRef = StringVectorLastRef((std.rf*)self);
+		*lastRef = (std.String*)((byte*)*lastRef + 24);
 	}
 
 	internal static void StringVectorDestroy(std.oj* self)
@@ -4246,24 +4246,24 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.nt** StringVectorLastRefConst(std.rf* self)
+	internal static std.String** StringVectorLastRefConst(std.rf* self)
 	{
-		return (std.nt**)((byte*)StringVectorDataConst(self) + 4);
+		return (std.String**)((byte*)StringVectorDataConst(self) + 4);
 	}
 
-	internal static std.nt** StringVectorLastRef(std.rf* self)
+	internal static std.String** StringVectorLastRef(std.rf* self)
 	{
-		return (std.nt**)((byte*)StringVectorData(self) + 4);
+		return (std.String**)((byte*)StringVectorData(self) + 4);
 	}
 
-	internal static std.nt** StringVectorFirstRefConst(std.rf* self)
+	internal static std.String** StringVectorFirstRefConst(std.rf* self)
 	{
-		return (std.nt**)StringVectorDataConst(self);
+		return (std.String**)StringVectorDataConst(self);
 	}
 
-	internal static std.nt** StringVectorFirstRef(std.rf* self)
+	internal static std.String** StringVectorFirstRef(std.rf* self)
 	{
-		return (std.nt**)StringVectorData(self);
+		return (std.String**)StringVectorData(self);
 	}
 
 	internal static std.rg* StringVectorAlloc(std.rf* self)
@@ -4278,7 +4278,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void StringVectorOrphanRange(std.oj* self, std.nt* first, std.nt* last)
+	internal static void StringVectorOrphanRange(std.oj* self, std.String* first, std.String* last)
 	{
 	}
 
@@ -4306,14 +4306,14 @@ internal unsafe partial class ModuleFunctions
 		return (std.rg*)self;
 	}
 
-	internal static std.nt** StringVectorEndRefConst(std.rf* self)
+	internal static std.String** StringVectorEndRefConst(std.rf* self)
 	{
-		return (std.nt**)((byte*)StringVectorDataConst(self) + 8);
+		return (std.String**)((byte*)StringVectorDataConst(self) + 8);
 	}
 
-	internal static std.nt** StringVectorEndRef(std.rf* self)
+	internal static std.String** StringVectorEndRef(std.rf* self)
 	{
-		return (std.nt**)((byte*)StringVectorData(self) + 8);
+		return (std.String**)((byte*)StringVectorData(self) + 8);
 	}
 
 	internal static std.ro* StringVectorDataConst(std.rf* self)
@@ -4331,7 +4331,7 @@ internal unsafe partial class ModuleFunctions
 		ContainerOrphanAll((std._Container_base0*)StringVectorData(self));
 	}
 
-	internal static void StringVectorDestroyRange(std.oj* self, std.nt* _First, std.nt* _Last)
+	internal static void StringVectorDestroyRange(std.oj* self, std.String* _First, std.String* _Last)
 	{
 		DestroyStringRange(_First, _Last, StringVectorAlloc((std.rf*)self));
 	}
@@ -4341,7 +4341,7 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*StringVectorEndRefConst((std.rf*)self) - (byte*)*StringVectorFirstRefConst((std.rf*)self)) / 24);
 	}
 
-	internal static void StringVectorDeallocate(std.rg* self, std.nt* _Ptr, uint _Count)
+	internal static void StringVectorDeallocate(std.rg* self, std.String* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 24u);
 	}
@@ -4356,19 +4356,19 @@ internal unsafe partial class ModuleFunctions
 		return (std.ro*)self;
 	}
 
-	internal static std.nt* ForwardStringConst(std.nt* _Arg)
+	internal static std.String* ForwardStringConst(std.String* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.nt* UnfancyString(std.nt* _Ptr)
+	internal static std.String* UnfancyString(std.String* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	internal static void ConstructStringCopy(std.rg* unused, std.nt* _Ptr, std.nt* source)
+	internal static void ConstructStringCopy(std.rg* unused, std.String* _Ptr, std.String* source)
 	{
-		StringCopyConstruct((std.nt*)@new(24u, _Ptr), ForwardStringConst(source));
+		StringCopyConstruct((std.String*)@new(24u, _Ptr), ForwardStringConst(source));
 	}
 
 	internal static std.rn* StringVectorPairInit(std.rn* self, std._Zero_then_variadic_args_t unused)
@@ -4386,7 +4386,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void StringVectorChangeArray(std.oj* self, std.nt* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal static void StringVectorChangeArray(std.oj* self, std.String* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
 		StringVectorOrphanAll((std.rf*)self);
 		if (*StringVectorFirstRef((std.rf*)self) != null)
@@ -4395,8 +4395,8 @@ internal unsafe partial class ModuleFunctions
 			StringVectorDeallocate(StringVectorAlloc((std.rf*)self), *StringVectorFirstRef((std.rf*)self), StringVectorCapacity(self));
 		}
 		*StringVectorFirstRef((std.rf*)self) = _Newvec;
-		*StringVectorLastRef((std.rf*)self) = (std.nt*)((byte*)_Newvec + (int)_Newsize * 24);
-		*StringVectorEndRef((std.rf*)self) = (std.nt*)((byte*)_Newvec + (int)_Newcapacity * 24);
+		*StringVectorLastRef((std.rf*)self) = (std.String*)((byte*)_Newvec + (int)_Newsize * 24);
+		*StringVectorEndRef((std.rf*)self) = (std.String*)((byte*)_Newvec + (int)_Newcapacity * 24);
 	}
 
 	internal static uint StringVectorCalculateGrowth(std.oj* self, uint _Newsize)
@@ -4410,7 +4410,7 @@ internal unsafe partial class ModuleFunctions
 		return (geometric < _Newsize) ? _Newsize : geometric;
 	}
 
-	internal static std.nt* StringVectorUninitializedMove(std.oj* self, std.nt* _First, std.nt* _Last, std.nt* _Dest)
+	internal static std.String* StringVectorUninitializedMove(std.oj* self, std.String* _First, std.String* _Last, std.String* _Dest)
 	{
 		return UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
 	}
@@ -4418,9 +4418,9 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Narrow string objects are 24 bytes as well, so the 24-byte size helper is reused.
 	/// </summary>
-	internal static std.nt* StringAllocate(std.rg* self, uint _Count)
+	internal static std.String* StringAllocate(std.rg* self, uint _Count)
 	{
-		return (std.nt*)AllocateMemory(WStringByteSize(_Count));
+		return (std.String*)AllocateMemory(WStringByteSize(_Count));
 	}
 
 	internal static std.rg* StringAllocatorInit(std.rg* self)
@@ -4438,7 +4438,7 @@ internal unsafe partial class ModuleFunctions
 		return StringVectorPairAllocConst((std.rn*)self);
 	}
 
-	internal static void StringVectorMoveRange(std.oj* self, std.nt* _First, std.nt* _Last, std.nt* _Dest, std.mc unused)
+	internal static void StringVectorMoveRange(std.oj* self, std.String* _First, std.String* _Last, std.String* _Dest, std.mc unused)
 	{
 		UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
 	}
@@ -4448,47 +4448,47 @@ internal unsafe partial class ModuleFunctions
 		return (std.rg*)self;
 	}
 
-	internal static void DestroyStringRange(std.nt* _First, std.nt* _Last, std.rg* _Al, std.mt unused)
+	internal static void DestroyStringRange(std.String* _First, std.String* _Last, std.rg* _Al, std.mt unused)
 	{
 		while (_First != _Last)
 		{
 			DestroyString(_Al, UnfancyString(_First));
-			_First = (std.nt*)((byte*)_First + 24);
+			_First = (std.String*)((byte*)_First + 24);
 		}
 	}
 
-	internal static int StringDistance(std.nt** _First, std.nt** _Last)
+	internal static int StringDistance(std.String** _First, std.String** _Last)
 	{
 		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
 		return StringDistanceTagged(_First, _Last, tag);
 	}
 
-	internal static void DestroyString(std.rg* unused, std.nt* _Ptr)
+	internal static void DestroyString(std.rg* unused, std.String* _Ptr)
 	{
 		StringScalarDelete(_Ptr, 0u);
 	}
 
-	internal static std.nt* UnfancyStringConst(std.nt* _Ptr)
+	internal static std.String* UnfancyStringConst(std.String* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	internal static int StringDistanceTagged(std.nt** _First, std.nt** _Last, std.random_access_iterator_tag unused)
+	internal static int StringDistanceTagged(std.String** _First, std.String** _Last, std.random_access_iterator_tag unused)
 	{
 		return (int)(((byte*)*_Last - (byte*)*_First) / 24);
 	}
 
-	internal static std.nt* GetUnwrappedString(std.nt* _Src, int unused)
+	internal static std.String* GetUnwrappedString(std.String* _Src, int unused)
 	{
 		return _Src;
 	}
 
-	internal static void SeekString(std.nt** _It, std.nt* _UIt)
+	internal static void SeekString(std.String** _It, std.String* _UIt)
 	{
 		*_It = _UIt;
 	}
 
-	internal static void* StringScalarDelete(std.nt* self, uint flags)
+	internal static void* StringScalarDelete(std.String* self, uint flags)
 	{
 		StringDestruct(self);
 		if ((flags & 1u) != 0u)
@@ -4498,44 +4498,44 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.nt* StringBackoutRelease(std.ahq* self)
+	internal static std.String* StringBackoutRelease(std.ahq* self)
 	{
-		*(std.nt**)self = *(std.nt**)((byte*)self + 4);
-		return *(std.nt**)((byte*)self + 4);
+		*(std.String**)self = *(std.String**)((byte*)self + 4);
+		return *(std.String**)((byte*)self + 4);
 	}
 
 	internal static void StringBackoutDestroy(std.ahq* self)
 	{
-		DestroyStringRange(*(std.nt**)self, *(std.nt**)((byte*)self + 4), *(std.rg**)((byte*)self + 8));
+		DestroyStringRange(*(std.String**)self, *(std.String**)((byte*)self + 4), *(std.rg**)((byte*)self + 8));
 	}
 
-	internal static std.ahq* StringBackoutInit(std.ahq* self, std.nt* _Dest, std.rg* _Al_)
+	internal static std.ahq* StringBackoutInit(std.ahq* self, std.String* _Dest, std.rg* _Al_)
 	{
-		*(std.nt**)self = _Dest;
-		*(std.nt**)((byte*)self + 4) = _Dest;
+		*(std.String**)self = _Dest;
+		*(std.String**)((byte*)self + 4) = _Dest;
 		*(std.rg**)((byte*)self + 8) = _Al_;
 		return self;
 	}
 
-	internal static void StringBackoutEmplace(std.ahq* self, std.nt* value)
+	internal static void StringBackoutEmplace(std.ahq* self, std.String* value)
 	{
-		ConstructStringMove(*(std.rg**)((byte*)self + 8), UnfancyString(*(std.nt**)((byte*)self + 4)), ForwardStringMove(value));
-		*(std.nt**)((byte*)self + 4) = (std.nt*)((byte*)*(std.nt**)((byte*)self + 4) + 24);
+		ConstructStringMove(*(std.rg**)((byte*)self + 8), UnfancyString(*(std.String**)((byte*)self + 4)), ForwardStringMove(value));
+		*(std.String**)((byte*)self + 4) = (std.String*)((byte*)*(std.String**)((byte*)self + 4) + 24);
 	}
 
-	internal static std.nt* ForwardStringMove(std.nt* _Arg)
+	internal static std.String* ForwardStringMove(std.String* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static void ConstructStringMove(std.rg* unused, std.nt* _Ptr, std.nt* source)
+	internal static void ConstructStringMove(std.rg* unused, std.String* _Ptr, std.String* source)
 	{
-		StringMoveConstruct((std.nt*)@new(24u, _Ptr), ForwardStringMove(source));
+		StringMoveConstruct((std.String*)@new(24u, _Ptr), ForwardStringMove(source));
 	}
 
-	internal static sbyte* StringCharAt(std.nt* self, uint _Off)
+	internal static sbyte* StringCharAt(std.String* self, uint _Off)
 	{
-		std.qn* val = StringValConst((std.qf*)self);
+		std.StringVal* val = StringValConst((std.StringBase*)self);
 		// No bounds check. _Off may equal the size to reach the terminator.
 		return (sbyte*)((byte*)StringPtrConst(val) + (int)_Off);
 	}

@@ -7,37 +7,37 @@ namespace std
 {
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct nt
+	internal struct String
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct ol
+	internal struct WString
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct qe
+	internal struct WStringBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct qf
+	internal struct StringBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct qi
+	internal struct WStringPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct qj
+	internal struct StringPair
 	{
 	}
 
@@ -499,7 +499,7 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct qm
+	internal struct WStringVal
 	{
 		[StructLayout(LayoutKind.Sequential, Size = 16)]
 		[NativeCppClass]
@@ -510,7 +510,7 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct qn
+	internal struct StringVal
 	{
 		[StructLayout(LayoutKind.Sequential, Size = 16)]
 		[NativeCppClass]

@@ -96,8 +96,8 @@ public unsafe class ContainerTests
 	{
 		std.abx vector;
 		ModuleFunctions.WStringVectorConstruct(&vector);
-		std.ol text;
-		ModuleFunctions.WStringDefaultConstruct((std.qe*)&text);
+		std.WString text;
+		ModuleFunctions.WStringDefaultConstruct((std.WStringBase*)&text);
 		string[] expected = { "a", "a long wide string", "c", "d" };
 		for (int i = 0; i < 3; i++)
 		{
@@ -120,7 +120,7 @@ public unsafe class ContainerTests
 		Assert.True(ModuleFunctions.WStringCStr(ModuleFunctions.WStringVectorAt(&vector, 3u)) == buffer);
 		Assert.True(ModuleFunctions.WStringEmpty(&text));
 		ModuleFunctions.WStringVectorDestroy(&vector);
-		Assert.True(*(std.ol**)&vector == null);
+		Assert.True(*(std.WString**)&vector == null);
 	}
 
 	[Fact]
@@ -128,8 +128,8 @@ public unsafe class ContainerTests
 	{
 		std.oj vector;
 		ModuleFunctions.StringVectorConstruct(&vector);
-		std.nt text;
-		ModuleFunctions.StringDefaultConstruct((std.qf*)&text);
+		std.String text;
+		ModuleFunctions.StringDefaultConstruct((std.StringBase*)&text);
 		string[] expected = { "one", "a narrow string past sixteen", "three", "four", "five" };
 		foreach (string value in expected)
 		{
@@ -228,10 +228,10 @@ public unsafe class ContainerTests
 		node[12] = 1;
 		node[13] = 0;
 		*(int*)(node + 16) = 42;
-		ModuleFunctions.WStringDefaultConstruct((std.qe*)(node + 20));
+		ModuleFunctions.WStringDefaultConstruct((std.WStringBase*)(node + 20));
 		fixed (char* name = "an app name on the heap")
 		{
-			ModuleFunctions.WStringAssign((std.ol*)(node + 20), name);
+			ModuleFunctions.WStringAssign((std.WString*)(node + 20), name);
 		}
 		*(byte**)head = node;
 		*(byte**)(head + 4) = node;

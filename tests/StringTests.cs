@@ -14,15 +14,15 @@ public unsafe class StringTests
 		return *(uint*)((byte*)text + 20);
 	}
 
-	private static string Wide(std.ol* text)
+	private static string Wide(std.WString* text)
 	{
 		return new string(ModuleFunctions.WStringCStr(text));
 	}
 
-	private static std.ol* NewWide(string text)
+	private static std.WString* NewWide(string text)
 	{
-		std.ol* result = (std.ol*)Marshal.AllocHGlobal(24);
-		ModuleFunctions.WStringDefaultConstruct((std.qe*)result);
+		std.WString* result = (std.WString*)Marshal.AllocHGlobal(24);
+		ModuleFunctions.WStringDefaultConstruct((std.WStringBase*)result);
 		fixed (char* chars = text)
 		{
 			ModuleFunctions.WStringAssign(result, chars);
@@ -30,10 +30,10 @@ public unsafe class StringTests
 		return result;
 	}
 
-	private static std.nt* NewNarrow(string text)
+	private static std.String* NewNarrow(string text)
 	{
-		std.nt* result = (std.nt*)Marshal.AllocHGlobal(24);
-		ModuleFunctions.StringDefaultConstruct((std.qf*)result);
+		std.String* result = (std.String*)Marshal.AllocHGlobal(24);
+		ModuleFunctions.StringDefaultConstruct((std.StringBase*)result);
 		ModuleFunctions.StringAssign(result, Ansi(text));
 		return result;
 	}
@@ -94,7 +94,7 @@ public unsafe class StringTests
 	[Fact]
 	public void WideStringAssignsAppendsFindsAndDestroys()
 	{
-		std.ol* text = NewWide("abcdefg");
+		std.WString* text = NewWide("abcdefg");
 		Assert.True(ModuleFunctions.WStringCStr(text) == (char*)text);
 		Assert.Equal(7u, Capacity(text));
 		fixed (char* more = "hi")
@@ -123,7 +123,7 @@ public unsafe class StringTests
 	[Fact]
 	public void WideStringGrowsByAtLeastHalf()
 	{
-		std.ol* text = NewWide("0123456789abcdef");
+		std.WString* text = NewWide("0123456789abcdef");
 		Assert.Equal(23u, Capacity(text));
 		fixed (char* one = "g")
 		{
@@ -143,8 +143,8 @@ public unsafe class StringTests
 	[Fact]
 	public void WideStringAssignFromAnotherClampsTheCountToTheTail()
 	{
-		std.ol* source = NewWide("hello world");
-		std.ol* target = NewWide("");
+		std.WString* source = NewWide("hello world");
+		std.WString* target = NewWide("");
 		ModuleFunctions.WStringAssign(target, source, 6u, 100u);
 		Assert.Equal("world", Wide(target));
 		Assert.Equal(5u, ModuleFunctions.WStringSize(target));
@@ -157,13 +157,13 @@ public unsafe class StringTests
 	[Fact]
 	public void WideStringCopyAndMoveConstructors()
 	{
-		std.ol* source = NewWide("a long wide string");
+		std.WString* source = NewWide("a long wide string");
 		char* buffer = ModuleFunctions.WStringCStr(source);
-		std.ol copy;
+		std.WString copy;
 		ModuleFunctions.WStringCopyConstruct(&copy, source);
 		Assert.Equal("a long wide string", Wide(&copy));
 		Assert.True(ModuleFunctions.WStringCStr(&copy) != buffer);
-		std.ol moved;
+		std.WString moved;
 		ModuleFunctions.WStringMoveConstruct(&moved, source);
 		Assert.True(ModuleFunctions.WStringCStr(&moved) == buffer);
 		Assert.Equal("", Wide(source));
@@ -176,7 +176,7 @@ public unsafe class StringTests
 	[Fact]
 	public void NarrowStringAssignsCopiesMovesAndDestroys()
 	{
-		std.nt* text = NewNarrow("0123456789abcde");
+		std.String* text = NewNarrow("0123456789abcde");
 		Assert.Equal(15u, Capacity(text));
 		Assert.True(ModuleFunctions.StringCStr(text) == (sbyte*)text);
 		ModuleFunctions.StringAssign(text, Ansi("0123456789abcdef"));
@@ -184,12 +184,12 @@ public unsafe class StringTests
 		Assert.Equal(16u, ModuleFunctions.StringSize(text));
 		Assert.Equal((sbyte)'f', *ModuleFunctions.StringCharAt(text, 15u));
 		Assert.Equal(0, *ModuleFunctions.StringCharAt(text, 16u));
-		std.nt copy;
+		std.String copy;
 		ModuleFunctions.StringCopyConstruct(&copy, text);
 		Assert.Equal("0123456789abcdef", new string(ModuleFunctions.StringCStr(&copy)));
 		Assert.True(ModuleFunctions.StringCStr(&copy) != ModuleFunctions.StringCStr(text));
 		sbyte* buffer = ModuleFunctions.StringCStr(text);
-		std.nt moved;
+		std.String moved;
 		ModuleFunctions.StringMoveConstruct(&moved, text);
 		Assert.True(ModuleFunctions.StringCStr(&moved) == buffer);
 		Assert.Equal(0u, ModuleFunctions.StringSize(text));
