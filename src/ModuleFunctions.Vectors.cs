@@ -13,34 +13,34 @@ internal unsafe partial class ModuleFunctions
 		return *MinRef(&maxInt, &_AllocMax);
 	}
 
-	internal static uint ColumnVectorMaxSize(std.oi* self)
+	internal static uint ColumnVectorMaxSize(std.ColumnVector* self)
 	{
-		return MaxElements(ColumnMaxSize(ColumnVectorAllocConst((std.qr*)self)));
+		return MaxElements(ColumnMaxSize(ColumnVectorAllocConst((std.ColumnVectorBase*)self)));
 	}
 
-	internal static uint NestedVectorMaxSize(std.abv* self)
+	internal static uint NestedVectorMaxSize(std.NestedVector* self)
 	{
-		return MaxElements(NestedVectorMaxSize(NestedVectorAllocConst((std.aby*)self)));
+		return MaxElements(NestedVectorMaxSize(NestedVectorAllocConst((std.NestedVectorBase*)self)));
 	}
 
-	internal static uint Int64VectorMaxSize(std.abw* self)
+	internal static uint Int64VectorMaxSize(std.Int64Vector* self)
 	{
-		return MaxElements(Int64MaxSize(Int64VectorAllocConst((std.aca*)self)));
+		return MaxElements(Int64MaxSize(Int64VectorAllocConst((std.Int64VectorBase*)self)));
 	}
 
-	internal static uint WStringVectorMaxSize(std.abx* self)
+	internal static uint WStringVectorMaxSize(std.WStringVector* self)
 	{
-		return MaxElements(WStringMaxSize(WStringVectorAllocConst((std.acc*)self)));
+		return MaxElements(WStringMaxSize(WStringVectorAllocConst((std.WStringVectorBase*)self)));
 	}
 
-	internal static uint StringVectorMaxSize(std.oj* self)
+	internal static uint StringVectorMaxSize(std.StringVector* self)
 	{
-		return MaxElements(StringMaxSize(StringVectorAllocConst((std.rf*)self)));
+		return MaxElements(StringMaxSize(StringVectorAllocConst((std.StringVectorBase*)self)));
 	}
 
-	internal static uint FilesInfoVectorMaxSize(std.adb* self)
+	internal static uint FilesInfoVectorMaxSize(std.FilesInfoVector* self)
 	{
-		return MaxElements(FilesInfoMaxSize(FilesInfoVectorAllocConst((std.adh*)self)));
+		return MaxElements(FilesInfoMaxSize(FilesInfoVectorAllocConst((std.FilesInfoVectorBase*)self)));
 	}
 
 	internal static void ColumnVectorLengthError()
@@ -63,7 +63,7 @@ internal unsafe partial class ModuleFunctions
 		DestroyColumnRange(_First, _Last, _Al, default(std.mt));
 	}
 
-	internal static void DestroyInt64VectorRange(std.abw* _First, std.abw* _Last, std.abz* _Al)
+	internal static void DestroyInt64VectorRange(std.Int64Vector* _First, std.Int64Vector* _Last, std.abz* _Al)
 	{
 		DestroyInt64VectorRange(_First, _Last, _Al, default(std.mt));
 	}
@@ -99,7 +99,7 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	internal static CColumn* UninitializedMoveColumns(CColumn* _First, CColumn* _Last, CColumn* _Dest, std.qt* _Al)
 	{
-		std.sf backout;
+		std.ColumnBackout backout;
 		ColumnBackoutInit(&backout, _Dest, _Al);
 		try
 		{
@@ -115,13 +115,13 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.abw* UninitializedMoveInt64Vectors(std.abw* _First, std.abw* _Last, std.abw* _Dest, std.abz* _Al)
+	internal static std.Int64Vector* UninitializedMoveInt64Vectors(std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64Vector* _Dest, std.abz* _Al)
 	{
-		std.aco backout;
+		std.Int64VectorBackout backout;
 		Int64VectorBackoutInit(&backout, _Dest, _Al);
 		try
 		{
-			for (; _First != _Last; _First = (std.abw*)((byte*)_First + 12))
+			for (; _First != _Last; _First = (std.Int64Vector*)((byte*)_First + 12))
 			{
 				Int64VectorBackoutEmplace(&backout, _First);
 			}
@@ -135,7 +135,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.WString* UninitializedMoveWStrings(std.WString* _First, std.WString* _Last, std.WString* _Dest, std.acd* _Al)
 	{
-		std.acn backout;
+		std.WStringBackout backout;
 		WStringBackoutInit(&backout, _Dest, _Al);
 		try
 		{
@@ -153,7 +153,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.String* UninitializedMoveStrings(std.String* _First, std.String* _Last, std.String* _Dest, std.rg* _Al)
 	{
-		std.ahq backout;
+		std.StringBackout backout;
 		StringBackoutInit(&backout, _Dest, _Al);
 		try
 		{
@@ -201,19 +201,19 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Copy constructor: buys the size of _Right and copies its elements.
 	/// </summary>
-	internal static std.abw* Int64VectorCopyConstruct(std.abw* self, std.abw* _Right)
+	internal static std.Int64Vector* Int64VectorCopyConstruct(std.Int64Vector* self, std.Int64Vector* _Right)
 	{
-		Int64VectorValConstruct((std.aca*)self, Int64VectorAllocConst((std.aca*)_Right));
+		Int64VectorValConstruct((std.Int64VectorBase*)self, Int64VectorAllocConst((std.Int64VectorBase*)_Right));
 		if (Int64VectorBuy(self, Int64VectorSize(_Right)))
 		{
-			*Int64VectorLastRef((std.aca*)self) = Int64VectorCopyRange(self, *Int64VectorFirstRef((std.aca*)_Right), *Int64VectorLastRef((std.aca*)_Right), *Int64VectorFirstRef((std.aca*)self));
+			*Int64VectorLastRef((std.Int64VectorBase*)self) = Int64VectorCopyRange(self, *Int64VectorFirstRef((std.Int64VectorBase*)_Right), *Int64VectorLastRef((std.Int64VectorBase*)_Right), *Int64VectorFirstRef((std.Int64VectorBase*)self));
 		}
 		return self;
 	}
 
-	internal static std.abw* Int64VectorMoveConstruct(std.abw* self, std.abw* _Right)
+	internal static std.Int64Vector* Int64VectorMoveConstruct(std.Int64Vector* self, std.Int64Vector* _Right)
 	{
-		Int64VectorValConstruct((std.aca*)self, Int64VectorAllocConst((std.aca*)_Right));
+		Int64VectorValConstruct((std.Int64VectorBase*)self, Int64VectorAllocConst((std.Int64VectorBase*)_Right));
 		Int64VectorMoveFrom(self, _Right, default(std.mc));
 		return self;
 	}
@@ -223,7 +223,7 @@ internal unsafe partial class ModuleFunctions
 	/// elements around it and installs the block. A throw destroys what was built and frees the
 	/// block, leaving the vector as it was.
 	/// </summary>
-	internal static std.abw* NestedVectorEmplaceReallocate(std.abv* self, std.abw* _Whereptr, std.abw* value)
+	internal static std.Int64Vector* NestedVectorEmplaceReallocate(std.NestedVector* self, std.Int64Vector* _Whereptr, std.Int64Vector* value)
 	{
 		uint oldSize = NestedVectorSize(self);
 		if (oldSize == NestedVectorMaxSize(self))
@@ -231,13 +231,13 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = NestedVectorCalculateGrowth(self, oldSize + 1u);
-		std.abz* al = NestedVectorAlloc((std.aby*)self);
-		std.abw* first = *NestedVectorFirstRef((std.aby*)self);
-		std.abw* last = *NestedVectorLastRef((std.aby*)self);
-		std.abw* newVec = NestedVectorAllocate(al, newCapacity);
-		std.abw* newPtr = (std.abw*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
-		std.abw* builtLast = (std.abw*)((byte*)newPtr + 12);
-		std.abw* builtFirst = builtLast;
+		std.abz* al = NestedVectorAlloc((std.NestedVectorBase*)self);
+		std.Int64Vector* first = *NestedVectorFirstRef((std.NestedVectorBase*)self);
+		std.Int64Vector* last = *NestedVectorLastRef((std.NestedVectorBase*)self);
+		std.Int64Vector* newVec = NestedVectorAllocate(al, newCapacity);
+		std.Int64Vector* newPtr = (std.Int64Vector*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
+		std.Int64Vector* builtLast = (std.Int64Vector*)((byte*)newPtr + 12);
+		std.Int64Vector* builtFirst = builtLast;
 		try
 		{
 			ConstructInt64Vector(al, newPtr, value);
@@ -263,17 +263,17 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static long* Int64VectorEmplaceReallocateCopy(std.abw* self, long* _Whereptr, long* value)
+	internal static long* Int64VectorEmplaceReallocateCopy(std.Int64Vector* self, long* _Whereptr, long* value)
 	{
 		return Int64VectorEmplaceReallocate(self, _Whereptr, value, &ConstructInt64);
 	}
 
-	internal static long* Int64VectorEmplaceReallocateMove(std.abw* self, long* _Whereptr, long* value)
+	internal static long* Int64VectorEmplaceReallocateMove(std.Int64Vector* self, long* _Whereptr, long* value)
 	{
 		return Int64VectorEmplaceReallocate(self, _Whereptr, value, &ConstructInt64Move);
 	}
 
-	internal static long* Int64VectorEmplaceReallocate(std.abw* self, long* _Whereptr, long* value, delegate*<std.acb*, long*, long*, void> construct)
+	internal static long* Int64VectorEmplaceReallocate(std.Int64Vector* self, long* _Whereptr, long* value, delegate*<std.acb*, long*, long*, void> construct)
 	{
 		uint oldSize = Int64VectorSize(self);
 		if (oldSize == Int64VectorMaxSize(self))
@@ -281,9 +281,9 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = Int64VectorCalculateGrowth(self, oldSize + 1u);
-		std.acb* al = Int64VectorAlloc((std.aca*)self);
-		long* first = *Int64VectorFirstRef((std.aca*)self);
-		long* last = *Int64VectorLastRef((std.aca*)self);
+		std.acb* al = Int64VectorAlloc((std.Int64VectorBase*)self);
+		long* first = *Int64VectorFirstRef((std.Int64VectorBase*)self);
+		long* last = *Int64VectorLastRef((std.Int64VectorBase*)self);
 		long* newVec = Int64Allocate(al, newCapacity);
 		long* newPtr = newVec + (_Whereptr - first);
 		long* builtLast = newPtr + 1;
@@ -313,17 +313,17 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static std.WString* WStringVectorEmplaceReallocateCopy(std.abx* self, std.WString* _Whereptr, std.WString* value)
+	internal static std.WString* WStringVectorEmplaceReallocateCopy(std.WStringVector* self, std.WString* _Whereptr, std.WString* value)
 	{
 		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWString);
 	}
 
-	internal static std.WString* WStringVectorEmplaceReallocateMove(std.abx* self, std.WString* _Whereptr, std.WString* value)
+	internal static std.WString* WStringVectorEmplaceReallocateMove(std.WStringVector* self, std.WString* _Whereptr, std.WString* value)
 	{
 		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWStringMove);
 	}
 
-	internal static std.WString* WStringVectorEmplaceReallocate(std.abx* self, std.WString* _Whereptr, std.WString* value, delegate*<std.acd*, std.WString*, std.WString*, void> construct)
+	internal static std.WString* WStringVectorEmplaceReallocate(std.WStringVector* self, std.WString* _Whereptr, std.WString* value, delegate*<std.acd*, std.WString*, std.WString*, void> construct)
 	{
 		uint oldSize = WStringVectorSize(self);
 		if (oldSize == WStringVectorMaxSize(self))
@@ -331,9 +331,9 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = WStringVectorCalculateGrowth(self, oldSize + 1u);
-		std.acd* al = WStringVectorAlloc((std.acc*)self);
-		std.WString* first = *WStringVectorFirstRef((std.acc*)self);
-		std.WString* last = *WStringVectorLastRef((std.acc*)self);
+		std.acd* al = WStringVectorAlloc((std.WStringVectorBase*)self);
+		std.WString* first = *WStringVectorFirstRef((std.WStringVectorBase*)self);
+		std.WString* last = *WStringVectorLastRef((std.WStringVectorBase*)self);
 		std.WString* newVec = WStringAllocate(al, newCapacity);
 		std.WString* newPtr = (std.WString*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
 		std.WString* builtLast = (std.WString*)((byte*)newPtr + 24);
@@ -363,7 +363,7 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static std.String* StringVectorEmplaceReallocate(std.oj* self, std.String* _Whereptr, std.String* value)
+	internal static std.String* StringVectorEmplaceReallocate(std.StringVector* self, std.String* _Whereptr, std.String* value)
 	{
 		uint oldSize = StringVectorSize(self);
 		if (oldSize == StringVectorMaxSize(self))
@@ -371,9 +371,9 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = StringVectorCalculateGrowth(self, oldSize + 1u);
-		std.rg* al = StringVectorAlloc((std.rf*)self);
-		std.String* first = *StringVectorFirstRef((std.rf*)self);
-		std.String* last = *StringVectorLastRef((std.rf*)self);
+		std.rg* al = StringVectorAlloc((std.StringVectorBase*)self);
+		std.String* first = *StringVectorFirstRef((std.StringVectorBase*)self);
+		std.String* last = *StringVectorLastRef((std.StringVectorBase*)self);
 		std.String* newVec = StringAllocate(al, newCapacity);
 		std.String* newPtr = (std.String*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
 		std.String* builtLast = (std.String*)((byte*)newPtr + 24);
@@ -403,7 +403,7 @@ internal unsafe partial class ModuleFunctions
 		return newPtr;
 	}
 
-	internal static IOFilesInfo* FilesInfoVectorEmplaceReallocate(std.adb* self, IOFilesInfo* _Whereptr, IOFilesInfo* value)
+	internal static IOFilesInfo* FilesInfoVectorEmplaceReallocate(std.FilesInfoVector* self, IOFilesInfo* _Whereptr, IOFilesInfo* value)
 	{
 		uint oldSize = FilesInfoVectorSize(self);
 		if (oldSize == FilesInfoVectorMaxSize(self))
@@ -411,9 +411,9 @@ internal unsafe partial class ModuleFunctions
 			FilesInfoVectorLengthError();
 		}
 		uint newCapacity = FilesInfoVectorCalculateGrowth(self, oldSize + 1u);
-		std.adg* al = FilesInfoVectorAlloc((std.adh*)self);
-		IOFilesInfo* first = *FilesInfoVectorFirstRef((std.adh*)self);
-		IOFilesInfo* last = *FilesInfoVectorLastRef((std.adh*)self);
+		std.adg* al = FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self);
+		IOFilesInfo* first = *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self);
+		IOFilesInfo* last = *FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self);
 		IOFilesInfo* newVec = FilesInfoAllocate(al, newCapacity);
 		IOFilesInfo* newPtr = (IOFilesInfo*)((byte*)newVec + ((byte*)_Whereptr - (byte*)first));
 		IOFilesInfo* builtLast = (IOFilesInfo*)((byte*)newPtr + 8);

@@ -813,12 +813,12 @@ internal unsafe partial class ModuleFunctions
 	/// Element count of the CColumn vector. Elements are 48 bytes, so 96 bytes between first and
 	/// last gives 2.
 	/// </summary>
-	internal static uint ColumnVectorSize(std.oi* self)
+	internal static uint ColumnVectorSize(std.ColumnVector* self)
 	{
-		return (uint)(((byte*)*ColumnVectorLastRefConst((std.qr*)self) - (byte*)*ColumnVectorFirstRefConst((std.qr*)self)) / 48);
+		return (uint)(((byte*)*ColumnVectorLastRefConst((std.ColumnVectorBase*)self) - (byte*)*ColumnVectorFirstRefConst((std.ColumnVectorBase*)self)) / 48);
 	}
 
-	internal static void ColumnVectorDestroy(std.oi* self)
+	internal static void ColumnVectorDestroy(std.ColumnVector* self)
 	{
 		ColumnVectorTidy(self);
 	}
@@ -857,57 +857,57 @@ internal unsafe partial class ModuleFunctions
 	/// Vector layout on this 32-bit target: first at +0, last at +4, end-of-capacity at +8. Size is
 	/// last - first and capacity is end - first.
 	/// </summary>
-	internal static CColumn** ColumnVectorLastRefConst(std.qr* self)
+	internal static CColumn** ColumnVectorLastRefConst(std.ColumnVectorBase* self)
 	{
 		return (CColumn**)((byte*)ColumnVectorDataConst(self) + 4);
 	}
 
-	internal static CColumn** ColumnVectorLastRef(std.qr* self)
+	internal static CColumn** ColumnVectorLastRef(std.ColumnVectorBase* self)
 	{
 		return (CColumn**)((byte*)ColumnVectorData(self) + 4);
 	}
 
-	internal static CColumn** ColumnVectorFirstRefConst(std.qr* self)
+	internal static CColumn** ColumnVectorFirstRefConst(std.ColumnVectorBase* self)
 	{
 		return (CColumn**)ColumnVectorDataConst(self);
 	}
 
-	internal static CColumn** ColumnVectorFirstRef(std.qr* self)
+	internal static CColumn** ColumnVectorFirstRef(std.ColumnVectorBase* self)
 	{
 		return (CColumn**)ColumnVectorData(self);
 	}
 
-	internal static std.qs* ColumnVectorData(std.qr* self)
+	internal static std.ColumnVectorVal* ColumnVectorData(std.ColumnVectorBase* self)
 	{
-		return ColumnVectorPairData((std.re*)self);
+		return ColumnVectorPairData((std.ColumnVectorPair*)self);
 	}
 
-	internal static std.qt* ColumnVectorAllocConst(std.qr* self)
+	internal static std.qt* ColumnVectorAllocConst(std.ColumnVectorBase* self)
 	{
-		return ColumnVectorPairAllocConst((std.re*)self);
+		return ColumnVectorPairAllocConst((std.ColumnVectorPair*)self);
 	}
 
-	internal static std.qt* ColumnVectorAlloc(std.qr* self)
+	internal static std.qt* ColumnVectorAlloc(std.ColumnVectorBase* self)
 	{
-		return ColumnVectorPairAlloc((std.re*)self);
+		return ColumnVectorPairAlloc((std.ColumnVectorPair*)self);
 	}
 
 	/// <summary>
 	/// Order matters: elements are destroyed before the block is freed, and the pointers are nulled
 	/// last so a second Tidy finds first == null and does nothing.
 	/// </summary>
-	internal static void ColumnVectorTidy(std.oi* self)
+	internal static void ColumnVectorTidy(std.ColumnVector* self)
 	{
-		ColumnVectorOrphanAll((std.qr*)self);
-		if (*ColumnVectorFirstRef((std.qr*)self) != null)
+		ColumnVectorOrphanAll((std.ColumnVectorBase*)self);
+		if (*ColumnVectorFirstRef((std.ColumnVectorBase*)self) != null)
 		{
-			ColumnVectorDestroyRange(self, *ColumnVectorFirstRef((std.qr*)self), *ColumnVectorLastRef((std.qr*)self));
+			ColumnVectorDestroyRange(self, *ColumnVectorFirstRef((std.ColumnVectorBase*)self), *ColumnVectorLastRef((std.ColumnVectorBase*)self));
 			// Capacity is read from end before end is nulled, so the full allocation is returned,
 			// not just the used part.
-			ColumnDeallocate(ColumnVectorAlloc((std.qr*)self), *ColumnVectorFirstRef((std.qr*)self), ColumnVectorCapacity(self));
-			*ColumnVectorFirstRef((std.qr*)self) = null;
-			*ColumnVectorLastRef((std.qr*)self) = null;
-			*ColumnVectorEndRef((std.qr*)self) = null;
+			ColumnDeallocate(ColumnVectorAlloc((std.ColumnVectorBase*)self), *ColumnVectorFirstRef((std.ColumnVectorBase*)self), ColumnVectorCapacity(self));
+			*ColumnVectorFirstRef((std.ColumnVectorBase*)self) = null;
+			*ColumnVectorLastRef((std.ColumnVectorBase*)self) = null;
+			*ColumnVectorEndRef((std.ColumnVectorBase*)self) = null;
 		}
 	}
 
@@ -1008,52 +1008,52 @@ internal unsafe partial class ModuleFunctions
 		return wmemcpy(_First1, _First2, _Count);
 	}
 
-	internal static std.qs* ColumnVectorPairData(std.re* self)
+	internal static std.ColumnVectorVal* ColumnVectorPairData(std.ColumnVectorPair* self)
 	{
-		return (std.qs*)self;
+		return (std.ColumnVectorVal*)self;
 	}
 
-	internal static std.qt* ColumnVectorPairAllocConst(std.re* self)
-	{
-		return (std.qt*)self;
-	}
-
-	internal static std.qt* ColumnVectorPairAlloc(std.re* self)
+	internal static std.qt* ColumnVectorPairAllocConst(std.ColumnVectorPair* self)
 	{
 		return (std.qt*)self;
 	}
 
-	internal static CColumn** ColumnVectorEndRefConst(std.qr* self)
+	internal static std.qt* ColumnVectorPairAlloc(std.ColumnVectorPair* self)
+	{
+		return (std.qt*)self;
+	}
+
+	internal static CColumn** ColumnVectorEndRefConst(std.ColumnVectorBase* self)
 	{
 		return (CColumn**)((byte*)ColumnVectorDataConst(self) + 8);
 	}
 
-	internal static CColumn** ColumnVectorEndRef(std.qr* self)
+	internal static CColumn** ColumnVectorEndRef(std.ColumnVectorBase* self)
 	{
 		return (CColumn**)((byte*)ColumnVectorData(self) + 8);
 	}
 
-	internal static std.qs* ColumnVectorDataConst(std.qr* self)
+	internal static std.ColumnVectorVal* ColumnVectorDataConst(std.ColumnVectorBase* self)
 	{
-		return ColumnVectorPairDataConst((std.re*)self);
+		return ColumnVectorPairDataConst((std.ColumnVectorPair*)self);
 	}
 
-	internal static void ColumnVectorOrphanAll(std.qr* self)
+	internal static void ColumnVectorOrphanAll(std.ColumnVectorBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)ColumnVectorData(self));
 	}
 
-	internal static void ColumnVectorDestroyRange(std.oi* self, CColumn* _First, CColumn* _Last)
+	internal static void ColumnVectorDestroyRange(std.ColumnVector* self, CColumn* _First, CColumn* _Last)
 	{
-		DestroyColumnRange(_First, _Last, ColumnVectorAlloc((std.qr*)self));
+		DestroyColumnRange(_First, _Last, ColumnVectorAlloc((std.ColumnVectorBase*)self));
 	}
 
 	/// <summary>
 	/// Capacity in elements. For example, end - first of 480 bytes gives 10 columns.
 	/// </summary>
-	internal static uint ColumnVectorCapacity(std.oi* self)
+	internal static uint ColumnVectorCapacity(std.ColumnVector* self)
 	{
-		return (uint)(((byte*)*ColumnVectorEndRefConst((std.qr*)self) - (byte*)*ColumnVectorFirstRefConst((std.qr*)self)) / 48);
+		return (uint)(((byte*)*ColumnVectorEndRefConst((std.ColumnVectorBase*)self) - (byte*)*ColumnVectorFirstRefConst((std.ColumnVectorBase*)self)) / 48);
 	}
 
 	internal static void ColumnDeallocate(std.qt* self, CColumn* _Ptr, uint _Count)
@@ -1135,9 +1135,9 @@ internal unsafe partial class ModuleFunctions
 		*(ushort*)_Left = *(ushort*)_Right;
 	}
 
-	internal static std.qs* ColumnVectorPairDataConst(std.re* self)
+	internal static std.ColumnVectorVal* ColumnVectorPairDataConst(std.ColumnVectorPair* self)
 	{
-		return (std.qs*)self;
+		return (std.ColumnVectorVal*)self;
 	}
 
 	internal static std.WStringVal* WStringPairVal(std.WStringPair* self)
@@ -1260,7 +1260,7 @@ internal unsafe partial class ModuleFunctions
 		return byteCount;
 	}
 
-	internal static std.qs* ColumnVectorValClear(std.qs* self)
+	internal static std.ColumnVectorVal* ColumnVectorValClear(std.ColumnVectorVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -1290,11 +1290,11 @@ internal unsafe partial class ModuleFunctions
 	/// allocation.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ColumnVectorBuy(std.oi* self, uint _Newcapacity)
+	internal static bool ColumnVectorBuy(std.ColumnVector* self, uint _Newcapacity)
 	{
-		*ColumnVectorFirstRef((std.qr*)self) = null;
-		*ColumnVectorLastRef((std.qr*)self) = null;
-		*ColumnVectorEndRef((std.qr*)self) = null;
+		*ColumnVectorFirstRef((std.ColumnVectorBase*)self) = null;
+		*ColumnVectorLastRef((std.ColumnVectorBase*)self) = null;
+		*ColumnVectorEndRef((std.ColumnVectorBase*)self) = null;
 		if (_Newcapacity == 0u)
 		{
 			return false;
@@ -1303,9 +1303,9 @@ internal unsafe partial class ModuleFunctions
 		{
 			ColumnVectorLengthError();
 		}
-		*ColumnVectorFirstRef((std.qr*)self) = ColumnAllocate(ColumnVectorAlloc((std.qr*)self), _Newcapacity);
-		*ColumnVectorLastRef((std.qr*)self) = *ColumnVectorFirstRef((std.qr*)self);
-		*ColumnVectorEndRef((std.qr*)self) = (CColumn*)((byte*)*ColumnVectorFirstRef((std.qr*)self) + (int)_Newcapacity * 48);
+		*ColumnVectorFirstRef((std.ColumnVectorBase*)self) = ColumnAllocate(ColumnVectorAlloc((std.ColumnVectorBase*)self), _Newcapacity);
+		*ColumnVectorLastRef((std.ColumnVectorBase*)self) = *ColumnVectorFirstRef((std.ColumnVectorBase*)self);
+		*ColumnVectorEndRef((std.ColumnVectorBase*)self) = (CColumn*)((byte*)*ColumnVectorFirstRef((std.ColumnVectorBase*)self) + (int)_Newcapacity * 48);
 		return true;
 	}
 
@@ -1424,16 +1424,16 @@ internal unsafe partial class ModuleFunctions
 		return ColumnDistanceTagged(_First, _Last, tag);
 	}
 
-	internal static std.qr* ColumnVectorValConstruct(std.qr* self, std.qt* _Al)
+	internal static std.ColumnVectorBase* ColumnVectorValConstruct(std.ColumnVectorBase* self, std.qt* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		ColumnVectorPairInitWithAlloc((std.re*)self, tag, ForwardColumnAllocator(_Al));
+		ColumnVectorPairInitWithAlloc((std.ColumnVectorPair*)self, tag, ForwardColumnAllocator(_Al));
 		return self;
 	}
 
-	internal static CColumn* ColumnUninitializedMove(std.oi* self, CColumn* _First, CColumn* _Last, CColumn* _Dest)
+	internal static CColumn* ColumnUninitializedMove(std.ColumnVector* self, CColumn* _First, CColumn* _Last, CColumn* _Dest)
 	{
-		return UninitializedMoveColumns(_First, _Last, _Dest, ColumnVectorAlloc((std.qr*)self));
+		return UninitializedMoveColumns(_First, _Last, _Dest, ColumnVectorAlloc((std.ColumnVectorBase*)self));
 	}
 
 	/// <summary>
@@ -1479,10 +1479,10 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.re* ColumnVectorPairInitWithAlloc(std.re* self, std._One_then_variadic_args_t unused, std.qt* _Val1)
+	internal static std.ColumnVectorPair* ColumnVectorPairInitWithAlloc(std.ColumnVectorPair* self, std._One_then_variadic_args_t unused, std.qt* _Val1)
 	{
 		ForwardColumnAllocator(_Val1);
-		ColumnVectorValClear((std.qs*)self);
+		ColumnVectorValClear((std.ColumnVectorVal*)self);
 		return self;
 	}
 
@@ -1504,7 +1504,7 @@ internal unsafe partial class ModuleFunctions
 	/// Release: setting first equal to the current end makes the later destroy an empty range, so
 	/// constructed elements survive.
 	/// </summary>
-	internal static CColumn* ColumnBackoutRelease(std.sf* self)
+	internal static CColumn* ColumnBackoutRelease(std.ColumnBackout* self)
 	{
 		*(CColumn**)self = *(CColumn**)((byte*)self + 4);
 		return *(CColumn**)((byte*)self + 4);
@@ -1514,7 +1514,7 @@ internal unsafe partial class ModuleFunctions
 	/// On unwind, destroys everything built so far (first to current), so a throwing copy leaves no
 	/// half-built range behind.
 	/// </summary>
-	internal static void ColumnBackoutDestroy(std.sf* self)
+	internal static void ColumnBackoutDestroy(std.ColumnBackout* self)
 	{
 		DestroyColumnRange(*(CColumn**)self, *(CColumn**)((byte*)self + 4), *(std.qt**)((byte*)self + 8));
 	}
@@ -1523,7 +1523,7 @@ internal unsafe partial class ModuleFunctions
 	/// Layout: first at +0, current at +4, allocator at +8. Both pointers start at _Dest, meaning
 	/// nothing is built yet.
 	/// </summary>
-	internal static std.sf* ColumnBackoutInit(std.sf* self, CColumn* _Dest, std.qt* _Al_)
+	internal static std.ColumnBackout* ColumnBackoutInit(std.ColumnBackout* self, CColumn* _Dest, std.qt* _Al_)
 	{
 		*(CColumn**)self = _Dest;
 		*(CColumn**)((byte*)self + 4) = _Dest;
@@ -1535,7 +1535,7 @@ internal unsafe partial class ModuleFunctions
 	/// Constructs at the current slot and only then advances by 48, so a throw leaves current on
 	/// the last fully built element.
 	/// </summary>
-	internal static void ColumnBackoutEmplace(std.sf* self, CColumn* value)
+	internal static void ColumnBackoutEmplace(std.ColumnBackout* self, CColumn* value)
 	{
 		ConstructColumn(*(std.qt**)((byte*)self + 8), UnfancyColumn(*(CColumn**)((byte*)self + 4)), ForwardColumn(value));
 		*(CColumn**)((byte*)self + 4) = (CColumn*)((byte*)*(CColumn**)((byte*)self + 4) + 48);
@@ -2333,19 +2333,19 @@ internal unsafe partial class ModuleFunctions
 	/// Destroys the inner vectors but keeps the buffer: last goes back to first and capacity is
 	/// unchanged.
 	/// </summary>
-	internal static void NestedVectorClear(std.abv* self)
+	internal static void NestedVectorClear(std.NestedVector* self)
 	{
-		NestedVectorOrphanAll((std.aby*)self);
-		NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
-		*NestedVectorLastRef((std.aby*)self) = *NestedVectorFirstRef((std.aby*)self);
+		NestedVectorOrphanAll((std.NestedVectorBase*)self);
+		NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.NestedVectorBase*)self), *NestedVectorLastRef((std.NestedVectorBase*)self));
+		*NestedVectorLastRef((std.NestedVectorBase*)self) = *NestedVectorFirstRef((std.NestedVectorBase*)self);
 	}
 
-	internal static void NestedVectorPushBack(std.abv* self, std.abw* _Val)
+	internal static void NestedVectorPushBack(std.NestedVector* self, std.Int64Vector* _Val)
 	{
 		NestedVectorEmplaceBack(self, _Val);
 	}
 
-	internal static void NestedVectorEmplaceBack(std.abv* self, std.abw* value)
+	internal static void NestedVectorEmplaceBack(std.NestedVector* self, std.Int64Vector* value)
 	{
 		if (NestedVectorHasUnusedCapacity(self))
 		{
@@ -2353,7 +2353,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			NestedVectorEmplaceReallocate(self, *NestedVectorLastRef((std.aby*)self), ForwardInt64Vector(value));
+			NestedVectorEmplaceReallocate(self, *NestedVectorLastRef((std.NestedVectorBase*)self), ForwardInt64Vector(value));
 		}
 	}
 
@@ -2361,38 +2361,38 @@ internal unsafe partial class ModuleFunctions
 	/// Builds the new element in the spare slot before moving last by 12 bytes, so size never
 	/// covers an unbuilt element.
 	/// </summary>
-	internal static void NestedVectorEmplaceInPlace(std.abv* self, std.abw* value)
+	internal static void NestedVectorEmplaceInPlace(std.NestedVector* self, std.Int64Vector* value)
 	{
-		ConstructInt64Vector(NestedVectorAlloc((std.aby*)self), UnfancyInt64Vector(*NestedVectorLastRef((std.aby*)self)), ForwardInt64Vector(value));
-		NestedVectorOrphanRange(self, *NestedVectorLastRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
-		std.abw** lastRef = NestedVectorLastRef((std.aby*)self);
-		*lastRef = (std.abw*)((byte*)*lastRef + 12);
+		ConstructInt64Vector(NestedVectorAlloc((std.NestedVectorBase*)self), UnfancyInt64Vector(*NestedVectorLastRef((std.NestedVectorBase*)self)), ForwardInt64Vector(value));
+		NestedVectorOrphanRange(self, *NestedVectorLastRef((std.NestedVectorBase*)self), *NestedVectorLastRef((std.NestedVectorBase*)self));
+		std.Int64Vector** lastRef = NestedVectorLastRef((std.NestedVectorBase*)self);
+		*lastRef = (std.Int64Vector*)((byte*)*lastRef + 12);
 	}
 
-	internal static void NestedVectorDestroy(std.abv* self)
+	internal static void NestedVectorDestroy(std.NestedVector* self)
 	{
 		NestedVectorTidy(self);
 	}
 
-	internal static std.abv* NestedVectorConstruct(std.abv* self)
+	internal static std.NestedVector* NestedVectorConstruct(std.NestedVector* self)
 	{
-		NestedVectorValInit((std.aby*)self);
+		NestedVectorValInit((std.NestedVectorBase*)self);
 		return self;
 	}
 
-	internal static void Int64VectorClear(std.abw* self)
+	internal static void Int64VectorClear(std.Int64Vector* self)
 	{
-		Int64VectorOrphanAll((std.aca*)self);
-		Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
-		*Int64VectorLastRef((std.aca*)self) = *Int64VectorFirstRef((std.aca*)self);
+		Int64VectorOrphanAll((std.Int64VectorBase*)self);
+		Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.Int64VectorBase*)self), *Int64VectorLastRef((std.Int64VectorBase*)self));
+		*Int64VectorLastRef((std.Int64VectorBase*)self) = *Int64VectorFirstRef((std.Int64VectorBase*)self);
 	}
 
-	internal static void Int64VectorPushBack(std.abw* self, long* _Val)
+	internal static void Int64VectorPushBack(std.Int64Vector* self, long* _Val)
 	{
 		Int64VectorEmplaceBack(self, ForwardInt64Ref(_Val));
 	}
 
-	internal static void Int64VectorEmplaceBack(std.abw* self, long* value)
+	internal static void Int64VectorEmplaceBack(std.Int64Vector* self, long* value)
 	{
 		if (Int64VectorHasUnusedCapacity(self))
 		{
@@ -2400,27 +2400,27 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			Int64VectorEmplaceReallocateCopy(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64(value));
+			Int64VectorEmplaceReallocateCopy(self, *Int64VectorLastRef((std.Int64VectorBase*)self), ForwardInt64(value));
 		}
 	}
 
 	/// <summary>
 	/// Advances last by 8 bytes only after the value is stored.
 	/// </summary>
-	internal static void Int64VectorEmplaceInPlace(std.abw* self, long* value)
+	internal static void Int64VectorEmplaceInPlace(std.Int64Vector* self, long* value)
 	{
-		ConstructInt64(Int64VectorAlloc((std.aca*)self), UnfancyInt64(*Int64VectorLastRef((std.aca*)self)), ForwardInt64(value));
-		Int64VectorOrphanRange(self, *Int64VectorLastRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
-		long** lastRef = Int64VectorLastRef((std.aca*)self);
+		ConstructInt64(Int64VectorAlloc((std.Int64VectorBase*)self), UnfancyInt64(*Int64VectorLastRef((std.Int64VectorBase*)self)), ForwardInt64(value));
+		Int64VectorOrphanRange(self, *Int64VectorLastRef((std.Int64VectorBase*)self), *Int64VectorLastRef((std.Int64VectorBase*)self));
+		long** lastRef = Int64VectorLastRef((std.Int64VectorBase*)self);
 		*lastRef = (long*)((byte*)*lastRef + 8);
 	}
 
-	internal static void Int64VectorPushBackMove(std.abw* self, long* _Val)
+	internal static void Int64VectorPushBackMove(std.Int64Vector* self, long* _Val)
 	{
 		Int64VectorEmplaceBackMove(self, _Val);
 	}
 
-	internal static void Int64VectorEmplaceBackMove(std.abw* self, long* value)
+	internal static void Int64VectorEmplaceBackMove(std.Int64Vector* self, long* value)
 	{
 		if (Int64VectorHasUnusedCapacity(self))
 		{
@@ -2428,35 +2428,35 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			Int64VectorEmplaceReallocateMove(self, *Int64VectorLastRef((std.aca*)self), ForwardInt64Move(value));
+			Int64VectorEmplaceReallocateMove(self, *Int64VectorLastRef((std.Int64VectorBase*)self), ForwardInt64Move(value));
 		}
 	}
 
-	internal static void Int64VectorEmplaceInPlaceMove(std.abw* self, long* value)
+	internal static void Int64VectorEmplaceInPlaceMove(std.Int64Vector* self, long* value)
 	{
-		ConstructInt64Move(Int64VectorAlloc((std.aca*)self), UnfancyInt64(*Int64VectorLastRef((std.aca*)self)), ForwardInt64Move(value));
-		Int64VectorOrphanRange(self, *Int64VectorLastRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
-		long** lastRef = Int64VectorLastRef((std.aca*)self);
+		ConstructInt64Move(Int64VectorAlloc((std.Int64VectorBase*)self), UnfancyInt64(*Int64VectorLastRef((std.Int64VectorBase*)self)), ForwardInt64Move(value));
+		Int64VectorOrphanRange(self, *Int64VectorLastRef((std.Int64VectorBase*)self), *Int64VectorLastRef((std.Int64VectorBase*)self));
+		long** lastRef = Int64VectorLastRef((std.Int64VectorBase*)self);
 		*lastRef = (long*)((byte*)*lastRef + 8);
 	}
 
-	internal static void Int64VectorDestroy(std.abw* self)
+	internal static void Int64VectorDestroy(std.Int64Vector* self)
 	{
 		Int64VectorTidy(self);
 	}
 
-	internal static std.abw* Int64VectorConstruct(std.abw* self)
+	internal static std.Int64Vector* Int64VectorConstruct(std.Int64Vector* self)
 	{
-		Int64VectorValInit((std.aca*)self);
+		Int64VectorValInit((std.Int64VectorBase*)self);
 		return self;
 	}
 
-	internal static void WStringVectorPushBack(std.abx* self, std.WString* _Val)
+	internal static void WStringVectorPushBack(std.WStringVector* self, std.WString* _Val)
 	{
 		WStringVectorEmplaceBack(self, ForwardWStringRef(_Val));
 	}
 
-	internal static void WStringVectorEmplaceBack(std.abx* self, std.WString* value)
+	internal static void WStringVectorEmplaceBack(std.WStringVector* self, std.WString* value)
 	{
 		if (WStringVectorHasUnusedCapacity(self))
 		{
@@ -2464,284 +2464,284 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			WStringVectorEmplaceReallocateCopy(self, *WStringVectorLastRef((std.acc*)self), ForwardWString(value));
+			WStringVectorEmplaceReallocateCopy(self, *WStringVectorLastRef((std.WStringVectorBase*)self), ForwardWString(value));
 		}
 	}
 
 	/// <summary>
 	/// A 24-byte wide string is copied into the spare slot, then last moves one element.
 	/// </summary>
-	internal static void WStringVectorEmplaceInPlace(std.abx* self, std.WString* value)
+	internal static void WStringVectorEmplaceInPlace(std.WStringVector* self, std.WString* value)
 	{
-		ConstructWString(WStringVectorAlloc((std.acc*)self), UnfancyWString(*WStringVectorLastRef((std.acc*)self)), ForwardWString(value));
-		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
-		std.WString** lastRef = WStringVectorLastRef((std.acc*)self);
+		ConstructWString(WStringVectorAlloc((std.WStringVectorBase*)self), UnfancyWString(*WStringVectorLastRef((std.WStringVectorBase*)self)), ForwardWString(value));
+		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.WStringVectorBase*)self), *WStringVectorLastRef((std.WStringVectorBase*)self));
+		std.WString** lastRef = WStringVectorLastRef((std.WStringVectorBase*)self);
 		*lastRef = (std.WString*)((byte*)*lastRef + 24);
 	}
 
-	internal static void WStringVectorDestroy(std.abx* self)
+	internal static void WStringVectorDestroy(std.WStringVector* self)
 	{
 		WStringVectorTidy(self);
 	}
 
-	internal static std.abx* WStringVectorConstruct(std.abx* self)
+	internal static std.WStringVector* WStringVectorConstruct(std.WStringVector* self)
 	{
-		WStringVectorValInit((std.acc*)self);
+		WStringVectorValInit((std.WStringVectorBase*)self);
 		return self;
 	}
 
-	internal static std.abw** NestedVectorLastRef(std.aby* self)
+	internal static std.Int64Vector** NestedVectorLastRef(std.NestedVectorBase* self)
 	{
-		return (std.abw**)((byte*)NestedVectorData(self) + 4);
+		return (std.Int64Vector**)((byte*)NestedVectorData(self) + 4);
 	}
 
-	internal static std.abw** NestedVectorFirstRef(std.aby* self)
+	internal static std.Int64Vector** NestedVectorFirstRef(std.NestedVectorBase* self)
 	{
-		return (std.abw**)NestedVectorData(self);
+		return (std.Int64Vector**)NestedVectorData(self);
 	}
 
-	internal static std.abz* NestedVectorAlloc(std.aby* self)
+	internal static std.abz* NestedVectorAlloc(std.NestedVectorBase* self)
 	{
-		return NestedVectorPairAlloc((std.ace*)self);
+		return NestedVectorPairAlloc((std.NestedVectorPair*)self);
 	}
 
-	internal static void NestedVectorOrphanAll(std.aby* self)
+	internal static void NestedVectorOrphanAll(std.NestedVectorBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)NestedVectorData(self));
 	}
 
-	internal static std.aby* NestedVectorValInit(std.aby* self)
+	internal static std.NestedVectorBase* NestedVectorValInit(std.NestedVectorBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		NestedVectorPairInit((std.ace*)self, tag);
+		NestedVectorPairInit((std.NestedVectorPair*)self, tag);
 		return self;
 	}
 
-	internal static long** Int64VectorLastRef(std.aca* self)
+	internal static long** Int64VectorLastRef(std.Int64VectorBase* self)
 	{
 		return (long**)((byte*)Int64VectorData(self) + 4);
 	}
 
-	internal static long** Int64VectorFirstRef(std.aca* self)
+	internal static long** Int64VectorFirstRef(std.Int64VectorBase* self)
 	{
 		return (long**)Int64VectorData(self);
 	}
 
-	internal static std.acb* Int64VectorAlloc(std.aca* self)
+	internal static std.acb* Int64VectorAlloc(std.Int64VectorBase* self)
 	{
-		return Int64VectorPairAlloc((std.acg*)self);
+		return Int64VectorPairAlloc((std.Int64VectorPair*)self);
 	}
 
-	internal static void Int64VectorOrphanAll(std.aca* self)
+	internal static void Int64VectorOrphanAll(std.Int64VectorBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)Int64VectorData(self));
 	}
 
-	internal static std.aca* Int64VectorValInit(std.aca* self)
+	internal static std.Int64VectorBase* Int64VectorValInit(std.Int64VectorBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		Int64VectorPairInit((std.acg*)self, tag);
+		Int64VectorPairInit((std.Int64VectorPair*)self, tag);
 		return self;
 	}
 
-	internal static std.WString** WStringVectorLastRef(std.acc* self)
+	internal static std.WString** WStringVectorLastRef(std.WStringVectorBase* self)
 	{
 		return (std.WString**)((byte*)WStringVectorData(self) + 4);
 	}
 
-	internal static std.acd* WStringVectorAlloc(std.acc* self)
+	internal static std.acd* WStringVectorAlloc(std.WStringVectorBase* self)
 	{
-		return WStringVectorPairAlloc((std.aci*)self);
+		return WStringVectorPairAlloc((std.WStringVectorPair*)self);
 	}
 
-	internal static std.acc* WStringVectorValInit(std.acc* self)
+	internal static std.WStringVectorBase* WStringVectorValInit(std.WStringVectorBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		WStringVectorPairInit((std.aci*)self, tag);
+		WStringVectorPairInit((std.WStringVectorPair*)self, tag);
 		return self;
 	}
 
-	internal static void NestedVectorOrphanRange(std.abv* self, std.abw* first, std.abw* last)
+	internal static void NestedVectorOrphanRange(std.NestedVector* self, std.Int64Vector* first, std.Int64Vector* last)
 	{
 	}
 
-	internal static void NestedVectorTidy(std.abv* self)
+	internal static void NestedVectorTidy(std.NestedVector* self)
 	{
-		NestedVectorOrphanAll((std.aby*)self);
-		if (*NestedVectorFirstRef((std.aby*)self) != null)
+		NestedVectorOrphanAll((std.NestedVectorBase*)self);
+		if (*NestedVectorFirstRef((std.NestedVectorBase*)self) != null)
 		{
-			NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
-			NestedVectorDeallocate(NestedVectorAlloc((std.aby*)self), *NestedVectorFirstRef((std.aby*)self), NestedVectorCapacity(self));
-			*NestedVectorFirstRef((std.aby*)self) = null;
-			*NestedVectorLastRef((std.aby*)self) = null;
-			*NestedVectorEndRef((std.aby*)self) = null;
+			NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.NestedVectorBase*)self), *NestedVectorLastRef((std.NestedVectorBase*)self));
+			NestedVectorDeallocate(NestedVectorAlloc((std.NestedVectorBase*)self), *NestedVectorFirstRef((std.NestedVectorBase*)self), NestedVectorCapacity(self));
+			*NestedVectorFirstRef((std.NestedVectorBase*)self) = null;
+			*NestedVectorLastRef((std.NestedVectorBase*)self) = null;
+			*NestedVectorEndRef((std.NestedVectorBase*)self) = null;
 		}
 	}
 
-	internal static void NestedVectorDestroyRange(std.abv* self, std.abw* _First, std.abw* _Last)
+	internal static void NestedVectorDestroyRange(std.NestedVector* self, std.Int64Vector* _First, std.Int64Vector* _Last)
 	{
-		DestroyInt64VectorRange(_First, _Last, NestedVectorAlloc((std.aby*)self));
+		DestroyInt64VectorRange(_First, _Last, NestedVectorAlloc((std.NestedVectorBase*)self));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool NestedVectorHasUnusedCapacity(std.abv* self)
+	internal static bool NestedVectorHasUnusedCapacity(std.NestedVector* self)
 	{
 		// Unused capacity exists when end and last differ. Pushing falls back to the reallocating
 		// path otherwise.
-		return *NestedVectorEndRefConst((std.aby*)self) != *NestedVectorLastRefConst((std.aby*)self);
+		return *NestedVectorEndRefConst((std.NestedVectorBase*)self) != *NestedVectorLastRefConst((std.NestedVectorBase*)self);
 	}
 
-	internal static void Int64VectorOrphanRange(std.abw* self, long* first, long* last)
+	internal static void Int64VectorOrphanRange(std.Int64Vector* self, long* first, long* last)
 	{
 	}
 
-	internal static void Int64VectorTidy(std.abw* self)
+	internal static void Int64VectorTidy(std.Int64Vector* self)
 	{
-		Int64VectorOrphanAll((std.aca*)self);
-		if (*Int64VectorFirstRef((std.aca*)self) != null)
+		Int64VectorOrphanAll((std.Int64VectorBase*)self);
+		if (*Int64VectorFirstRef((std.Int64VectorBase*)self) != null)
 		{
-			Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
-			Int64VectorDeallocate(Int64VectorAlloc((std.aca*)self), *Int64VectorFirstRef((std.aca*)self), Int64VectorCapacity(self));
-			*Int64VectorFirstRef((std.aca*)self) = null;
-			*Int64VectorLastRef((std.aca*)self) = null;
-			*Int64VectorEndRef((std.aca*)self) = null;
+			Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.Int64VectorBase*)self), *Int64VectorLastRef((std.Int64VectorBase*)self));
+			Int64VectorDeallocate(Int64VectorAlloc((std.Int64VectorBase*)self), *Int64VectorFirstRef((std.Int64VectorBase*)self), Int64VectorCapacity(self));
+			*Int64VectorFirstRef((std.Int64VectorBase*)self) = null;
+			*Int64VectorLastRef((std.Int64VectorBase*)self) = null;
+			*Int64VectorEndRef((std.Int64VectorBase*)self) = null;
 		}
 	}
 
-	internal static void Int64VectorDestroyRange(std.abw* self, long* _First, long* _Last)
+	internal static void Int64VectorDestroyRange(std.Int64Vector* self, long* _First, long* _Last)
 	{
-		DestroyInt64Range(_First, _Last, Int64VectorAlloc((std.aca*)self));
+		DestroyInt64Range(_First, _Last, Int64VectorAlloc((std.Int64VectorBase*)self));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool Int64VectorHasUnusedCapacity(std.abw* self)
+	internal static bool Int64VectorHasUnusedCapacity(std.Int64Vector* self)
 	{
-		return *Int64VectorEndRefConst((std.aca*)self) != *Int64VectorLastRefConst((std.aca*)self);
+		return *Int64VectorEndRefConst((std.Int64VectorBase*)self) != *Int64VectorLastRefConst((std.Int64VectorBase*)self);
 	}
 
-	internal static void WStringVectorOrphanRange(std.abx* self, std.WString* first, std.WString* last)
+	internal static void WStringVectorOrphanRange(std.WStringVector* self, std.WString* first, std.WString* last)
 	{
 	}
 
-	internal static void WStringVectorTidy(std.abx* self)
+	internal static void WStringVectorTidy(std.WStringVector* self)
 	{
-		WStringVectorOrphanAll((std.acc*)self);
-		if (*WStringVectorFirstRef((std.acc*)self) != null)
+		WStringVectorOrphanAll((std.WStringVectorBase*)self);
+		if (*WStringVectorFirstRef((std.WStringVectorBase*)self) != null)
 		{
-			WStringVectorDestroyRange(self, *WStringVectorFirstRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
-			WStringVectorDeallocate(WStringVectorAlloc((std.acc*)self), *WStringVectorFirstRef((std.acc*)self), WStringVectorCapacity(self));
-			*WStringVectorFirstRef((std.acc*)self) = null;
-			*WStringVectorLastRef((std.acc*)self) = null;
-			*WStringVectorEndRef((std.acc*)self) = null;
+			WStringVectorDestroyRange(self, *WStringVectorFirstRef((std.WStringVectorBase*)self), *WStringVectorLastRef((std.WStringVectorBase*)self));
+			WStringVectorDeallocate(WStringVectorAlloc((std.WStringVectorBase*)self), *WStringVectorFirstRef((std.WStringVectorBase*)self), WStringVectorCapacity(self));
+			*WStringVectorFirstRef((std.WStringVectorBase*)self) = null;
+			*WStringVectorLastRef((std.WStringVectorBase*)self) = null;
+			*WStringVectorEndRef((std.WStringVectorBase*)self) = null;
 		}
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool WStringVectorHasUnusedCapacity(std.abx* self)
+	internal static bool WStringVectorHasUnusedCapacity(std.WStringVector* self)
 	{
-		return *WStringVectorEndRefConst((std.acc*)self) != *WStringVectorLastRefConst((std.acc*)self);
+		return *WStringVectorEndRefConst((std.WStringVectorBase*)self) != *WStringVectorLastRefConst((std.WStringVectorBase*)self);
 	}
 
-	internal static std.abz* NestedVectorPairAlloc(std.ace* self)
+	internal static std.abz* NestedVectorPairAlloc(std.NestedVectorPair* self)
 	{
 		return (std.abz*)self;
 	}
 
-	internal static std.abw** NestedVectorEndRefConst(std.aby* self)
+	internal static std.Int64Vector** NestedVectorEndRefConst(std.NestedVectorBase* self)
 	{
-		return (std.abw**)((byte*)NestedVectorDataConst(self) + 8);
+		return (std.Int64Vector**)((byte*)NestedVectorDataConst(self) + 8);
 	}
 
-	internal static std.abw** NestedVectorEndRef(std.aby* self)
+	internal static std.Int64Vector** NestedVectorEndRef(std.NestedVectorBase* self)
 	{
-		return (std.abw**)((byte*)NestedVectorData(self) + 8);
+		return (std.Int64Vector**)((byte*)NestedVectorData(self) + 8);
 	}
 
-	internal static std.abw** NestedVectorLastRefConst(std.aby* self)
+	internal static std.Int64Vector** NestedVectorLastRefConst(std.NestedVectorBase* self)
 	{
-		return (std.abw**)((byte*)NestedVectorDataConst(self) + 4);
+		return (std.Int64Vector**)((byte*)NestedVectorDataConst(self) + 4);
 	}
 
-	internal static std.acf* NestedVectorData(std.aby* self)
+	internal static std.NestedVectorVal* NestedVectorData(std.NestedVectorBase* self)
 	{
-		return NestedVectorPairData((std.ace*)self);
+		return NestedVectorPairData((std.NestedVectorPair*)self);
 	}
 
-	internal static std.acb* Int64VectorPairAlloc(std.acg* self)
+	internal static std.acb* Int64VectorPairAlloc(std.Int64VectorPair* self)
 	{
 		return (std.acb*)self;
 	}
 
-	internal static long** Int64VectorEndRefConst(std.aca* self)
+	internal static long** Int64VectorEndRefConst(std.Int64VectorBase* self)
 	{
 		return (long**)((byte*)Int64VectorDataConst(self) + 8);
 	}
 
-	internal static long** Int64VectorEndRef(std.aca* self)
+	internal static long** Int64VectorEndRef(std.Int64VectorBase* self)
 	{
 		return (long**)((byte*)Int64VectorData(self) + 8);
 	}
 
-	internal static long** Int64VectorLastRefConst(std.aca* self)
+	internal static long** Int64VectorLastRefConst(std.Int64VectorBase* self)
 	{
 		return (long**)((byte*)Int64VectorDataConst(self) + 4);
 	}
 
-	internal static std.ach* Int64VectorData(std.aca* self)
+	internal static std.Int64VectorVal* Int64VectorData(std.Int64VectorBase* self)
 	{
-		return Int64VectorPairData((std.acg*)self);
+		return Int64VectorPairData((std.Int64VectorPair*)self);
 	}
 
-	internal static std.acd* WStringVectorPairAlloc(std.aci* self)
+	internal static std.acd* WStringVectorPairAlloc(std.WStringVectorPair* self)
 	{
 		return (std.acd*)self;
 	}
 
-	internal static std.WString** WStringVectorEndRefConst(std.acc* self)
+	internal static std.WString** WStringVectorEndRefConst(std.WStringVectorBase* self)
 	{
 		return (std.WString**)((byte*)WStringVectorDataConst(self) + 8);
 	}
 
-	internal static std.WString** WStringVectorEndRef(std.acc* self)
+	internal static std.WString** WStringVectorEndRef(std.WStringVectorBase* self)
 	{
 		return (std.WString**)((byte*)WStringVectorData(self) + 8);
 	}
 
-	internal static std.WString** WStringVectorLastRefConst(std.acc* self)
+	internal static std.WString** WStringVectorLastRefConst(std.WStringVectorBase* self)
 	{
 		return (std.WString**)((byte*)WStringVectorDataConst(self) + 4);
 	}
 
-	internal static std.WString** WStringVectorFirstRef(std.acc* self)
+	internal static std.WString** WStringVectorFirstRef(std.WStringVectorBase* self)
 	{
 		return (std.WString**)WStringVectorData(self);
 	}
 
-	internal static std.acj* WStringVectorData(std.acc* self)
+	internal static std.WStringVectorVal* WStringVectorData(std.WStringVectorBase* self)
 	{
-		return WStringVectorPairData((std.aci*)self);
+		return WStringVectorPairData((std.WStringVectorPair*)self);
 	}
 
-	internal static void WStringVectorOrphanAll(std.acc* self)
+	internal static void WStringVectorOrphanAll(std.WStringVectorBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)WStringVectorData(self));
 	}
 
-	internal static uint NestedVectorCapacity(std.abv* self)
+	internal static uint NestedVectorCapacity(std.NestedVector* self)
 	{
 		// Inner vectors are 12 bytes (three pointers), so 120 bytes of capacity means 10 elements.
-		return (uint)(((byte*)*NestedVectorEndRefConst((std.aby*)self) - (byte*)*NestedVectorFirstRefConst((std.aby*)self)) / 12);
+		return (uint)(((byte*)*NestedVectorEndRefConst((std.NestedVectorBase*)self) - (byte*)*NestedVectorFirstRefConst((std.NestedVectorBase*)self)) / 12);
 	}
 
-	internal static void NestedVectorDeallocate(std.abz* self, std.abw* _Ptr, uint _Count)
+	internal static void NestedVectorDeallocate(std.abz* self, std.Int64Vector* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 12u);
 	}
 
-	internal static uint Int64VectorCapacity(std.abw* self)
+	internal static uint Int64VectorCapacity(std.Int64Vector* self)
 	{
 		// Shift by 3 divides by the 8-byte element size.
-		return (uint)(((byte*)*Int64VectorEndRefConst((std.aca*)self) - (byte*)*Int64VectorFirstRefConst((std.aca*)self)) >> 3);
+		return (uint)(((byte*)*Int64VectorEndRefConst((std.Int64VectorBase*)self) - (byte*)*Int64VectorFirstRefConst((std.Int64VectorBase*)self)) >> 3);
 	}
 
 	internal static void Int64VectorDeallocate(std.acb* self, long* _Ptr, uint _Count)
@@ -2749,14 +2749,14 @@ internal unsafe partial class ModuleFunctions
 		DeallocateMemory(_Ptr, _Count * 8u);
 	}
 
-	internal static void WStringVectorDestroyRange(std.abx* self, std.WString* _First, std.WString* _Last)
+	internal static void WStringVectorDestroyRange(std.WStringVector* self, std.WString* _First, std.WString* _Last)
 	{
-		DestroyWStringRange(_First, _Last, WStringVectorAlloc((std.acc*)self));
+		DestroyWStringRange(_First, _Last, WStringVectorAlloc((std.WStringVectorBase*)self));
 	}
 
-	internal static uint WStringVectorCapacity(std.abx* self)
+	internal static uint WStringVectorCapacity(std.WStringVector* self)
 	{
-		return (uint)(((byte*)*WStringVectorEndRefConst((std.acc*)self) - (byte*)*WStringVectorFirstRefConst((std.acc*)self)) / 24);
+		return (uint)(((byte*)*WStringVectorEndRefConst((std.WStringVectorBase*)self) - (byte*)*WStringVectorFirstRefConst((std.WStringVectorBase*)self)) / 24);
 	}
 
 	internal static void WStringVectorDeallocate(std.acd* self, std.WString* _Ptr, uint _Count)
@@ -2773,79 +2773,79 @@ internal unsafe partial class ModuleFunctions
 		WStringTidyInit(_Right);
 	}
 
-	internal static std.acf* NestedVectorPairData(std.ace* self)
+	internal static std.NestedVectorVal* NestedVectorPairData(std.NestedVectorPair* self)
 	{
-		return (std.acf*)self;
+		return (std.NestedVectorVal*)self;
 	}
 
-	internal static std.abw** NestedVectorFirstRefConst(std.aby* self)
+	internal static std.Int64Vector** NestedVectorFirstRefConst(std.NestedVectorBase* self)
 	{
-		return (std.abw**)NestedVectorDataConst(self);
+		return (std.Int64Vector**)NestedVectorDataConst(self);
 	}
 
-	internal static std.acf* NestedVectorDataConst(std.aby* self)
+	internal static std.NestedVectorVal* NestedVectorDataConst(std.NestedVectorBase* self)
 	{
-		return NestedVectorPairDataConst((std.ace*)self);
+		return NestedVectorPairDataConst((std.NestedVectorPair*)self);
 	}
 
-	internal static std.ach* Int64VectorPairData(std.acg* self)
+	internal static std.Int64VectorVal* Int64VectorPairData(std.Int64VectorPair* self)
 	{
-		return (std.ach*)self;
+		return (std.Int64VectorVal*)self;
 	}
 
-	internal static long** Int64VectorFirstRefConst(std.aca* self)
+	internal static long** Int64VectorFirstRefConst(std.Int64VectorBase* self)
 	{
 		return (long**)Int64VectorDataConst(self);
 	}
 
-	internal static std.ach* Int64VectorDataConst(std.aca* self)
+	internal static std.Int64VectorVal* Int64VectorDataConst(std.Int64VectorBase* self)
 	{
-		return Int64VectorPairDataConst((std.acg*)self);
+		return Int64VectorPairDataConst((std.Int64VectorPair*)self);
 	}
 
-	internal static std.acj* WStringVectorPairData(std.aci* self)
+	internal static std.WStringVectorVal* WStringVectorPairData(std.WStringVectorPair* self)
 	{
-		return (std.acj*)self;
+		return (std.WStringVectorVal*)self;
 	}
 
-	internal static std.WString** WStringVectorFirstRefConst(std.acc* self)
+	internal static std.WString** WStringVectorFirstRefConst(std.WStringVectorBase* self)
 	{
 		return (std.WString**)WStringVectorDataConst(self);
 	}
 
-	internal static std.acj* WStringVectorDataConst(std.acc* self)
+	internal static std.WStringVectorVal* WStringVectorDataConst(std.WStringVectorBase* self)
 	{
-		return WStringVectorPairDataConst((std.aci*)self);
+		return WStringVectorPairDataConst((std.WStringVectorPair*)self);
 	}
 
-	internal static std.acf* NestedVectorPairDataConst(std.ace* self)
+	internal static std.NestedVectorVal* NestedVectorPairDataConst(std.NestedVectorPair* self)
 	{
-		return (std.acf*)self;
+		return (std.NestedVectorVal*)self;
 	}
 
-	internal static std.ach* Int64VectorPairDataConst(std.acg* self)
+	internal static std.Int64VectorVal* Int64VectorPairDataConst(std.Int64VectorPair* self)
 	{
-		return (std.ach*)self;
+		return (std.Int64VectorVal*)self;
 	}
 
-	internal static std.acj* WStringVectorPairDataConst(std.aci* self)
+	internal static std.WStringVectorVal* WStringVectorPairDataConst(std.WStringVectorPair* self)
 	{
-		return (std.acj*)self;
+		return (std.WStringVectorVal*)self;
 	}
 
-	internal static std.abw* ForwardInt64Vector(std.abw* _Arg)
+	internal static std.Int64Vector* ForwardInt64Vector(std.Int64Vector* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.abw* UnfancyInt64Vector(std.abw* _Ptr)
+	internal static std.Int64Vector* UnfancyInt64Vector(std.Int64Vector* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	internal static void ConstructInt64Vector(std.abz* unused, std.abw* _Ptr, std.abw* source)
+	internal static void ConstructInt64Vector(std.abz* unused, std.Int64Vector* _Ptr, std.Int64Vector* source)
 	{
-		Int64VectorCopyConstruct((std.abw*)@new(12u, _Ptr), ForwardInt64Vector(source));
+		Int64VectorCopyConstruct((std.Int64Vector*)@new(12u, _Ptr), ForwardInt64Vector(source));
 	}
 
 	internal static long* ForwardInt64Ref(long* _Arg)
@@ -2898,24 +2898,24 @@ internal unsafe partial class ModuleFunctions
 		WStringCopyConstruct((std.WString*)@new(24u, _Ptr), ForwardWString(source));
 	}
 
-	internal static std.ace* NestedVectorPairInit(std.ace* self, std._Zero_then_variadic_args_t unused)
+	internal static std.NestedVectorPair* NestedVectorPairInit(std.NestedVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		NestedAllocatorInit((std.abz*)self);
-		NestedVectorValClear((std.acf*)self);
+		NestedVectorValClear((std.NestedVectorVal*)self);
 		return self;
 	}
 
-	internal static std.acg* Int64VectorPairInit(std.acg* self, std._Zero_then_variadic_args_t unused)
+	internal static std.Int64VectorPair* Int64VectorPairInit(std.Int64VectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		Int64AllocatorInit((std.acb*)self);
-		Int64VectorValClear((std.ach*)self);
+		Int64VectorValClear((std.Int64VectorVal*)self);
 		return self;
 	}
 
-	internal static std.aci* WStringVectorPairInit(std.aci* self, std._Zero_then_variadic_args_t unused)
+	internal static std.WStringVectorPair* WStringVectorPairInit(std.WStringVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		WStringAllocatorInit((std.acd*)self);
-		WStringVectorValClear((std.acj*)self);
+		WStringVectorValClear((std.WStringVectorVal*)self);
 		return self;
 	}
 
@@ -2929,7 +2929,7 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.acf* NestedVectorValClear(std.acf* self)
+	internal static std.NestedVectorVal* NestedVectorValClear(std.NestedVectorVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -2937,7 +2937,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.ach* Int64VectorValClear(std.ach* self)
+	internal static std.Int64VectorVal* Int64VectorValClear(std.Int64VectorVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -2945,7 +2945,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.acj* WStringVectorValClear(std.acj* self)
+	internal static std.WStringVectorVal* WStringVectorValClear(std.WStringVectorVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -2957,24 +2957,24 @@ internal unsafe partial class ModuleFunctions
 	/// Frees the old buffer first, then installs the new one. _Newsize must not exceed
 	/// _Newcapacity, and the new buffer must already hold _Newsize built elements.
 	/// </summary>
-	internal static void NestedVectorChangeArray(std.abv* self, std.abw* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal static void NestedVectorChangeArray(std.NestedVector* self, std.Int64Vector* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
-		NestedVectorOrphanAll((std.aby*)self);
-		if (*NestedVectorFirstRef((std.aby*)self) != null)
+		NestedVectorOrphanAll((std.NestedVectorBase*)self);
+		if (*NestedVectorFirstRef((std.NestedVectorBase*)self) != null)
 		{
-			NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.aby*)self), *NestedVectorLastRef((std.aby*)self));
-			NestedVectorDeallocate(NestedVectorAlloc((std.aby*)self), *NestedVectorFirstRef((std.aby*)self), NestedVectorCapacity(self));
+			NestedVectorDestroyRange(self, *NestedVectorFirstRef((std.NestedVectorBase*)self), *NestedVectorLastRef((std.NestedVectorBase*)self));
+			NestedVectorDeallocate(NestedVectorAlloc((std.NestedVectorBase*)self), *NestedVectorFirstRef((std.NestedVectorBase*)self), NestedVectorCapacity(self));
 		}
-		*NestedVectorFirstRef((std.aby*)self) = _Newvec;
-		*NestedVectorLastRef((std.aby*)self) = (std.abw*)((byte*)_Newvec + (int)_Newsize * 12);
-		*NestedVectorEndRef((std.aby*)self) = (std.abw*)((byte*)_Newvec + (int)_Newcapacity * 12);
+		*NestedVectorFirstRef((std.NestedVectorBase*)self) = _Newvec;
+		*NestedVectorLastRef((std.NestedVectorBase*)self) = (std.Int64Vector*)((byte*)_Newvec + (int)_Newsize * 12);
+		*NestedVectorEndRef((std.NestedVectorBase*)self) = (std.Int64Vector*)((byte*)_Newvec + (int)_Newcapacity * 12);
 	}
 
 	/// <summary>
 	/// Grows by half: capacity 10 and a need of 11 give 15, while a need of 20 gives 20. Near the
 	/// maximum, where another half would exceed the limit, exactly _Newsize is returned.
 	/// </summary>
-	internal static uint NestedVectorCalculateGrowth(std.abv* self, uint _Newsize)
+	internal static uint NestedVectorCalculateGrowth(std.NestedVector* self, uint _Newsize)
 	{
 		uint oldCapacity = NestedVectorCapacity(self);
 		if (oldCapacity > NestedVectorMaxSize(self) - oldCapacity / 2u)
@@ -2985,22 +2985,22 @@ internal unsafe partial class ModuleFunctions
 		return (geometric < _Newsize) ? _Newsize : geometric;
 	}
 
-	internal static std.abw* NestedVectorUninitializedMove(std.abv* self, std.abw* _First, std.abw* _Last, std.abw* _Dest)
+	internal static std.Int64Vector* NestedVectorUninitializedMove(std.NestedVector* self, std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64Vector* _Dest)
 	{
-		return UninitializedMoveInt64Vectors(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
+		return UninitializedMoveInt64Vectors(_First, _Last, _Dest, NestedVectorAlloc((std.NestedVectorBase*)self));
 	}
 
-	internal static uint NestedVectorSize(std.abv* self)
+	internal static uint NestedVectorSize(std.NestedVector* self)
 	{
-		return (uint)(((byte*)*NestedVectorLastRefConst((std.aby*)self) - (byte*)*NestedVectorFirstRefConst((std.aby*)self)) / 12);
+		return (uint)(((byte*)*NestedVectorLastRefConst((std.NestedVectorBase*)self) - (byte*)*NestedVectorFirstRefConst((std.NestedVectorBase*)self)) / 12);
 	}
 
 	/// <summary>
 	/// Inner-vector elements are 12 bytes, so the 12-byte size helper is used despite its name.
 	/// </summary>
-	internal static std.abw* NestedVectorAllocate(std.abz* self, uint _Count)
+	internal static std.Int64Vector* NestedVectorAllocate(std.abz* self, uint _Count)
 	{
-		return (std.abw*)AllocateMemory(Int64VectorByteSize(_Count));
+		return (std.Int64Vector*)AllocateMemory(Int64VectorByteSize(_Count));
 	}
 
 	internal static std.abz* NestedAllocatorInit(std.abz* self)
@@ -3008,20 +3008,20 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void Int64VectorChangeArray(std.abw* self, long* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal static void Int64VectorChangeArray(std.Int64Vector* self, long* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
-		Int64VectorOrphanAll((std.aca*)self);
-		if (*Int64VectorFirstRef((std.aca*)self) != null)
+		Int64VectorOrphanAll((std.Int64VectorBase*)self);
+		if (*Int64VectorFirstRef((std.Int64VectorBase*)self) != null)
 		{
-			Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.aca*)self), *Int64VectorLastRef((std.aca*)self));
-			Int64VectorDeallocate(Int64VectorAlloc((std.aca*)self), *Int64VectorFirstRef((std.aca*)self), Int64VectorCapacity(self));
+			Int64VectorDestroyRange(self, *Int64VectorFirstRef((std.Int64VectorBase*)self), *Int64VectorLastRef((std.Int64VectorBase*)self));
+			Int64VectorDeallocate(Int64VectorAlloc((std.Int64VectorBase*)self), *Int64VectorFirstRef((std.Int64VectorBase*)self), Int64VectorCapacity(self));
 		}
-		*Int64VectorFirstRef((std.aca*)self) = _Newvec;
-		*Int64VectorLastRef((std.aca*)self) = (long*)((byte*)_Newvec + (int)_Newsize * 8);
-		*Int64VectorEndRef((std.aca*)self) = (long*)((byte*)_Newvec + (int)_Newcapacity * 8);
+		*Int64VectorFirstRef((std.Int64VectorBase*)self) = _Newvec;
+		*Int64VectorLastRef((std.Int64VectorBase*)self) = (long*)((byte*)_Newvec + (int)_Newsize * 8);
+		*Int64VectorEndRef((std.Int64VectorBase*)self) = (long*)((byte*)_Newvec + (int)_Newcapacity * 8);
 	}
 
-	internal static uint Int64VectorCalculateGrowth(std.abw* self, uint _Newsize)
+	internal static uint Int64VectorCalculateGrowth(std.Int64Vector* self, uint _Newsize)
 	{
 		uint oldCapacity = Int64VectorCapacity(self);
 		if (oldCapacity > Int64VectorMaxSize(self) - oldCapacity / 2u)
@@ -3032,14 +3032,14 @@ internal unsafe partial class ModuleFunctions
 		return (geometric < _Newsize) ? _Newsize : geometric;
 	}
 
-	internal static long* Int64VectorUninitializedMove(std.abw* self, long* _First, long* _Last, long* _Dest)
+	internal static long* Int64VectorUninitializedMove(std.Int64Vector* self, long* _First, long* _Last, long* _Dest)
 	{
-		return UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+		return UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.Int64VectorBase*)self));
 	}
 
-	internal static uint Int64VectorSize(std.abw* self)
+	internal static uint Int64VectorSize(std.Int64Vector* self)
 	{
-		return (uint)(((byte*)*Int64VectorLastRefConst((std.aca*)self) - (byte*)*Int64VectorFirstRefConst((std.aca*)self)) >> 3);
+		return (uint)(((byte*)*Int64VectorLastRefConst((std.Int64VectorBase*)self) - (byte*)*Int64VectorFirstRefConst((std.Int64VectorBase*)self)) >> 3);
 	}
 
 	internal static long* Int64Allocate(std.acb* self, uint _Count)
@@ -3052,20 +3052,20 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void WStringVectorChangeArray(std.abx* self, std.WString* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal static void WStringVectorChangeArray(std.WStringVector* self, std.WString* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
-		WStringVectorOrphanAll((std.acc*)self);
-		if (*WStringVectorFirstRef((std.acc*)self) != null)
+		WStringVectorOrphanAll((std.WStringVectorBase*)self);
+		if (*WStringVectorFirstRef((std.WStringVectorBase*)self) != null)
 		{
-			WStringVectorDestroyRange(self, *WStringVectorFirstRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
-			WStringVectorDeallocate(WStringVectorAlloc((std.acc*)self), *WStringVectorFirstRef((std.acc*)self), WStringVectorCapacity(self));
+			WStringVectorDestroyRange(self, *WStringVectorFirstRef((std.WStringVectorBase*)self), *WStringVectorLastRef((std.WStringVectorBase*)self));
+			WStringVectorDeallocate(WStringVectorAlloc((std.WStringVectorBase*)self), *WStringVectorFirstRef((std.WStringVectorBase*)self), WStringVectorCapacity(self));
 		}
-		*WStringVectorFirstRef((std.acc*)self) = _Newvec;
-		*WStringVectorLastRef((std.acc*)self) = (std.WString*)((byte*)_Newvec + (int)_Newsize * 24);
-		*WStringVectorEndRef((std.acc*)self) = (std.WString*)((byte*)_Newvec + (int)_Newcapacity * 24);
+		*WStringVectorFirstRef((std.WStringVectorBase*)self) = _Newvec;
+		*WStringVectorLastRef((std.WStringVectorBase*)self) = (std.WString*)((byte*)_Newvec + (int)_Newsize * 24);
+		*WStringVectorEndRef((std.WStringVectorBase*)self) = (std.WString*)((byte*)_Newvec + (int)_Newcapacity * 24);
 	}
 
-	internal static uint WStringVectorCalculateGrowth(std.abx* self, uint _Newsize)
+	internal static uint WStringVectorCalculateGrowth(std.WStringVector* self, uint _Newsize)
 	{
 		uint oldCapacity = WStringVectorCapacity(self);
 		if (oldCapacity > WStringVectorMaxSize(self) - oldCapacity / 2u)
@@ -3076,14 +3076,14 @@ internal unsafe partial class ModuleFunctions
 		return (geometric < _Newsize) ? _Newsize : geometric;
 	}
 
-	internal static std.WString* WStringVectorUninitializedMove(std.abx* self, std.WString* _First, std.WString* _Last, std.WString* _Dest)
+	internal static std.WString* WStringVectorUninitializedMove(std.WStringVector* self, std.WString* _First, std.WString* _Last, std.WString* _Dest)
 	{
-		return UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
+		return UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.WStringVectorBase*)self));
 	}
 
-	internal static uint WStringVectorSize(std.abx* self)
+	internal static uint WStringVectorSize(std.WStringVector* self)
 	{
-		return (uint)(((byte*)*WStringVectorLastRefConst((std.acc*)self) - (byte*)*WStringVectorFirstRefConst((std.acc*)self)) / 24);
+		return (uint)(((byte*)*WStringVectorLastRefConst((std.WStringVectorBase*)self) - (byte*)*WStringVectorFirstRefConst((std.WStringVectorBase*)self)) / 24);
 	}
 
 	internal static std.WString* WStringAllocate(std.acd* self, uint _Count)
@@ -3104,9 +3104,9 @@ internal unsafe partial class ModuleFunctions
 		return 357913941u;
 	}
 
-	internal static std.abz* NestedVectorAllocConst(std.aby* self)
+	internal static std.abz* NestedVectorAllocConst(std.NestedVectorBase* self)
 	{
-		return NestedVectorPairAllocConst((std.ace*)self);
+		return NestedVectorPairAllocConst((std.NestedVectorPair*)self);
 	}
 
 	internal static std.acb* Int64AllocatorCopy(std.acb* self, std.acb* _Al)
@@ -3120,9 +3120,9 @@ internal unsafe partial class ModuleFunctions
 		return 536870911u;
 	}
 
-	internal static std.acb* Int64VectorAllocConst(std.aca* self)
+	internal static std.acb* Int64VectorAllocConst(std.Int64VectorBase* self)
 	{
-		return Int64VectorPairAllocConst((std.acg*)self);
+		return Int64VectorPairAllocConst((std.Int64VectorPair*)self);
 	}
 
 	internal static uint WStringMaxSize(std.acd* unused)
@@ -3131,22 +3131,22 @@ internal unsafe partial class ModuleFunctions
 		return 178956970u;
 	}
 
-	internal static std.acd* WStringVectorAllocConst(std.acc* self)
+	internal static std.acd* WStringVectorAllocConst(std.WStringVectorBase* self)
 	{
-		return WStringVectorPairAllocConst((std.aci*)self);
+		return WStringVectorPairAllocConst((std.WStringVectorPair*)self);
 	}
 
-	internal static void NestedVectorMoveRange(std.abv* self, std.abw* _First, std.abw* _Last, std.abw* _Dest, std.mc unused)
+	internal static void NestedVectorMoveRange(std.NestedVector* self, std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64Vector* _Dest, std.mc unused)
 	{
-		UninitializedMoveInt64Vectors(_First, _Last, _Dest, NestedVectorAlloc((std.aby*)self));
+		UninitializedMoveInt64Vectors(_First, _Last, _Dest, NestedVectorAlloc((std.NestedVectorBase*)self));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool Int64VectorBuy(std.abw* self, uint _Newcapacity)
+	internal static bool Int64VectorBuy(std.Int64Vector* self, uint _Newcapacity)
 	{
-		*Int64VectorFirstRef((std.aca*)self) = null;
-		*Int64VectorLastRef((std.aca*)self) = null;
-		*Int64VectorEndRef((std.aca*)self) = null;
+		*Int64VectorFirstRef((std.Int64VectorBase*)self) = null;
+		*Int64VectorLastRef((std.Int64VectorBase*)self) = null;
+		*Int64VectorEndRef((std.Int64VectorBase*)self) = null;
 		if (_Newcapacity == 0u)
 		{
 			return false;
@@ -3155,43 +3155,43 @@ internal unsafe partial class ModuleFunctions
 		{
 			Int64VectorLengthError();
 		}
-		*Int64VectorFirstRef((std.aca*)self) = Int64Allocate(Int64VectorAlloc((std.aca*)self), _Newcapacity);
-		*Int64VectorLastRef((std.aca*)self) = *Int64VectorFirstRef((std.aca*)self);
-		*Int64VectorEndRef((std.aca*)self) = (long*)((byte*)*Int64VectorFirstRef((std.aca*)self) + (int)_Newcapacity * 8);
+		*Int64VectorFirstRef((std.Int64VectorBase*)self) = Int64Allocate(Int64VectorAlloc((std.Int64VectorBase*)self), _Newcapacity);
+		*Int64VectorLastRef((std.Int64VectorBase*)self) = *Int64VectorFirstRef((std.Int64VectorBase*)self);
+		*Int64VectorEndRef((std.Int64VectorBase*)self) = (long*)((byte*)*Int64VectorFirstRef((std.Int64VectorBase*)self) + (int)_Newcapacity * 8);
 		return true;
 	}
 
-	internal static void Int64VectorMoveRange(std.abw* self, long* _First, long* _Last, long* _Dest, std.mc unused)
+	internal static void Int64VectorMoveRange(std.Int64Vector* self, long* _First, long* _Last, long* _Dest, std.mc unused)
 	{
-		UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+		UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.Int64VectorBase*)self));
 	}
 
-	internal static void WStringVectorMoveRange(std.abx* self, std.WString* _First, std.WString* _Last, std.WString* _Dest, std.mc unused)
+	internal static void WStringVectorMoveRange(std.WStringVector* self, std.WString* _First, std.WString* _Last, std.WString* _Dest, std.mc unused)
 	{
-		UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.acc*)self));
+		UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.WStringVectorBase*)self));
 	}
 
-	internal static std.abz* NestedVectorPairAllocConst(std.ace* self)
+	internal static std.abz* NestedVectorPairAllocConst(std.NestedVectorPair* self)
 	{
 		return (std.abz*)self;
 	}
 
-	internal static std.acb* Int64VectorPairAllocConst(std.acg* self)
+	internal static std.acb* Int64VectorPairAllocConst(std.Int64VectorPair* self)
 	{
 		return (std.acb*)self;
 	}
 
-	internal static std.acd* WStringVectorPairAllocConst(std.aci* self)
+	internal static std.acd* WStringVectorPairAllocConst(std.WStringVectorPair* self)
 	{
 		return (std.acd*)self;
 	}
 
-	internal static void DestroyInt64VectorRange(std.abw* _First, std.abw* _Last, std.abz* _Al, std.mt unused)
+	internal static void DestroyInt64VectorRange(std.Int64Vector* _First, std.Int64Vector* _Last, std.abz* _Al, std.mt unused)
 	{
 		while (_First != _Last)
 		{
 			DestroyInt64Vector(_Al, UnfancyInt64Vector(_First));
-			_First = (std.abw*)((byte*)_First + 12);
+			_First = (std.Int64Vector*)((byte*)_First + 12);
 		}
 	}
 
@@ -3211,7 +3211,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static int Int64VectorDistance(std.abw** _First, std.abw** _Last)
+	internal static int Int64VectorDistance(std.Int64Vector** _First, std.Int64Vector** _Last)
 	{
 		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
 		return Int64VectorDistanceTagged(_First, _Last, tag);
@@ -3236,16 +3236,16 @@ internal unsafe partial class ModuleFunctions
 		return Int64DistanceTagged(_First, _Last, tag);
 	}
 
-	internal static std.aca* Int64VectorValConstruct(std.aca* self, std.acb* _Al)
+	internal static std.Int64VectorBase* Int64VectorValConstruct(std.Int64VectorBase* self, std.acb* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		Int64VectorPairInitWithAlloc((std.acg*)self, tag, ForwardInt64Allocator(_Al));
+		Int64VectorPairInitWithAlloc((std.Int64VectorPair*)self, tag, ForwardInt64Allocator(_Al));
 		return self;
 	}
 
-	internal static long* Int64VectorCopyRange(std.abw* self, long* _First, long* _Last, long* _Dest)
+	internal static long* Int64VectorCopyRange(std.Int64Vector* self, long* _First, long* _Last, long* _Dest)
 	{
-		return UninitializedCopyInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.aca*)self));
+		return UninitializedCopyInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.Int64VectorBase*)self));
 	}
 
 	internal static uint Int64ByteSize(uint _Count)
@@ -3274,7 +3274,7 @@ internal unsafe partial class ModuleFunctions
 		return byteCount;
 	}
 
-	internal static void DestroyInt64Vector(std.abz* unused, std.abw* _Ptr)
+	internal static void DestroyInt64Vector(std.abz* unused, std.Int64Vector* _Ptr)
 	{
 		Int64VectorScalarDelete(_Ptr, 0u);
 	}
@@ -3284,22 +3284,22 @@ internal unsafe partial class ModuleFunctions
 		WStringScalarDelete(_Ptr, 0u);
 	}
 
-	internal static std.abw* UnfancyInt64VectorConst(std.abw* _Ptr)
+	internal static std.Int64Vector* UnfancyInt64VectorConst(std.Int64Vector* _Ptr)
 	{
 		return _Ptr;
 	}
 
-	internal static int Int64VectorDistanceTagged(std.abw** _First, std.abw** _Last, std.random_access_iterator_tag unused)
+	internal static int Int64VectorDistanceTagged(std.Int64Vector** _First, std.Int64Vector** _Last, std.random_access_iterator_tag unused)
 	{
 		return (int)(((byte*)*_Last - (byte*)*_First) / 12);
 	}
 
-	internal static std.abw* GetUnwrappedInt64Vector(std.abw* _Src, int unused)
+	internal static std.Int64Vector* GetUnwrappedInt64Vector(std.Int64Vector* _Src, int unused)
 	{
 		return _Src;
 	}
 
-	internal static void SeekInt64Vector(std.abw** _It, std.abw* _UIt)
+	internal static void SeekInt64Vector(std.Int64Vector** _It, std.Int64Vector* _UIt)
 	{
 		*_It = _UIt;
 	}
@@ -3339,10 +3339,10 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.acg* Int64VectorPairInitWithAlloc(std.acg* self, std._One_then_variadic_args_t unused, std.acb* _Val1)
+	internal static std.Int64VectorPair* Int64VectorPairInitWithAlloc(std.Int64VectorPair* self, std._One_then_variadic_args_t unused, std.acb* _Val1)
 	{
 		ForwardInt64Allocator(_Val1);
-		Int64VectorValClear((std.ach*)self);
+		Int64VectorValClear((std.Int64VectorVal*)self);
 		return self;
 	}
 
@@ -3366,7 +3366,7 @@ internal unsafe partial class ModuleFunctions
 		*_It = _UIt;
 	}
 
-	internal static void* Int64VectorScalarDelete(std.abw* self, uint flags)
+	internal static void* Int64VectorScalarDelete(std.Int64Vector* self, uint flags)
 	{
 		Int64VectorDestroy(self);
 		if ((flags & 1u) != 0u)
@@ -3386,18 +3386,18 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.WString* WStringBackoutRelease(std.acn* self)
+	internal static std.WString* WStringBackoutRelease(std.WStringBackout* self)
 	{
 		*(std.WString**)self = *(std.WString**)((byte*)self + 4);
 		return *(std.WString**)((byte*)self + 4);
 	}
 
-	internal static void WStringBackoutDestroy(std.acn* self)
+	internal static void WStringBackoutDestroy(std.WStringBackout* self)
 	{
 		DestroyWStringRange(*(std.WString**)self, *(std.WString**)((byte*)self + 4), *(std.acd**)((byte*)self + 8));
 	}
 
-	internal static std.acn* WStringBackoutInit(std.acn* self, std.WString* _Dest, std.acd* _Al_)
+	internal static std.WStringBackout* WStringBackoutInit(std.WStringBackout* self, std.WString* _Dest, std.acd* _Al_)
 	{
 		*(std.WString**)self = _Dest;
 		*(std.WString**)((byte*)self + 4) = _Dest;
@@ -3405,34 +3405,34 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.abw* Int64VectorBackoutRelease(std.aco* self)
+	internal static std.Int64Vector* Int64VectorBackoutRelease(std.Int64VectorBackout* self)
 	{
-		*(std.abw**)self = *(std.abw**)((byte*)self + 4);
-		return *(std.abw**)((byte*)self + 4);
+		*(std.Int64Vector**)self = *(std.Int64Vector**)((byte*)self + 4);
+		return *(std.Int64Vector**)((byte*)self + 4);
 	}
 
-	internal static void Int64VectorBackoutDestroy(std.aco* self)
+	internal static void Int64VectorBackoutDestroy(std.Int64VectorBackout* self)
 	{
-		DestroyInt64VectorRange(*(std.abw**)self, *(std.abw**)((byte*)self + 4), *(std.abz**)((byte*)self + 8));
+		DestroyInt64VectorRange(*(std.Int64Vector**)self, *(std.Int64Vector**)((byte*)self + 4), *(std.abz**)((byte*)self + 8));
 	}
 
-	internal static std.aco* Int64VectorBackoutInit(std.aco* self, std.abw* _Dest, std.abz* _Al_)
+	internal static std.Int64VectorBackout* Int64VectorBackoutInit(std.Int64VectorBackout* self, std.Int64Vector* _Dest, std.abz* _Al_)
 	{
-		*(std.abw**)self = _Dest;
-		*(std.abw**)((byte*)self + 4) = _Dest;
+		*(std.Int64Vector**)self = _Dest;
+		*(std.Int64Vector**)((byte*)self + 4) = _Dest;
 		*(std.abz**)((byte*)self + 8) = _Al_;
 		return self;
 	}
 
-	internal static std.abw* ForwardInt64VectorConst(std.abw* _Arg)
+	internal static std.Int64Vector* ForwardInt64VectorConst(std.Int64Vector* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static void Int64VectorBackoutEmplace(std.aco* self, std.abw* value)
+	internal static void Int64VectorBackoutEmplace(std.Int64VectorBackout* self, std.Int64Vector* value)
 	{
-		ConstructInt64VectorMove(*(std.abz**)((byte*)self + 8), UnfancyInt64Vector(*(std.abw**)((byte*)self + 4)), ForwardInt64VectorMove(value));
-		*(std.abw**)((byte*)self + 4) = (std.abw*)((byte*)*(std.abw**)((byte*)self + 4) + 12);
+		ConstructInt64VectorMove(*(std.abz**)((byte*)self + 8), UnfancyInt64Vector(*(std.Int64Vector**)((byte*)self + 4)), ForwardInt64VectorMove(value));
+		*(std.Int64Vector**)((byte*)self + 4) = (std.Int64Vector*)((byte*)*(std.Int64Vector**)((byte*)self + 4) + 12);
 	}
 
 	/// <summary>
@@ -3458,38 +3458,38 @@ internal unsafe partial class ModuleFunctions
 		return CopyMemmoveInt64(_First, _Last, _Dest);
 	}
 
-	internal static void WStringBackoutEmplace(std.acn* self, std.WString* value)
+	internal static void WStringBackoutEmplace(std.WStringBackout* self, std.WString* value)
 	{
 		ConstructWString(*(std.acd**)((byte*)self + 8), UnfancyWString(*(std.WString**)((byte*)self + 4)), ForwardWString(value));
 		*(std.WString**)((byte*)self + 4) = (std.WString*)((byte*)*(std.WString**)((byte*)self + 4) + 24);
 	}
 
-	internal static std.abw* ForwardInt64VectorMove(std.abw* _Arg)
+	internal static std.Int64Vector* ForwardInt64VectorMove(std.Int64Vector* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static void ConstructInt64VectorMove(std.abz* unused, std.abw* _Ptr, std.abw* source)
+	internal static void ConstructInt64VectorMove(std.abz* unused, std.Int64Vector* _Ptr, std.Int64Vector* source)
 	{
-		Int64VectorMoveConstruct((std.abw*)@new(12u, _Ptr), ForwardInt64VectorMove(source));
+		Int64VectorMoveConstruct((std.Int64Vector*)@new(12u, _Ptr), ForwardInt64VectorMove(source));
 	}
 
 	/// <summary>
 	/// Takes the buffer of _Right and leaves it empty but valid, with all three pointers null, so
 	/// its later destruction frees nothing.
 	/// </summary>
-	internal static void Int64VectorMoveFrom(std.abw* self, std.abw* _Right, std.mc unused)
+	internal static void Int64VectorMoveFrom(std.Int64Vector* self, std.Int64Vector* _Right, std.mc unused)
 	{
-		Int64VectorSwapProxy((std.aca*)self, (std.aca*)_Right);
-		*Int64VectorFirstRef((std.aca*)self) = *Int64VectorFirstRef((std.aca*)_Right);
-		*Int64VectorLastRef((std.aca*)self) = *Int64VectorLastRef((std.aca*)_Right);
-		*Int64VectorEndRef((std.aca*)self) = *Int64VectorEndRef((std.aca*)_Right);
-		*Int64VectorFirstRef((std.aca*)_Right) = null;
-		*Int64VectorLastRef((std.aca*)_Right) = null;
-		*Int64VectorEndRef((std.aca*)_Right) = null;
+		Int64VectorSwapProxy((std.Int64VectorBase*)self, (std.Int64VectorBase*)_Right);
+		*Int64VectorFirstRef((std.Int64VectorBase*)self) = *Int64VectorFirstRef((std.Int64VectorBase*)_Right);
+		*Int64VectorLastRef((std.Int64VectorBase*)self) = *Int64VectorLastRef((std.Int64VectorBase*)_Right);
+		*Int64VectorEndRef((std.Int64VectorBase*)self) = *Int64VectorEndRef((std.Int64VectorBase*)_Right);
+		*Int64VectorFirstRef((std.Int64VectorBase*)_Right) = null;
+		*Int64VectorLastRef((std.Int64VectorBase*)_Right) = null;
+		*Int64VectorEndRef((std.Int64VectorBase*)_Right) = null;
 	}
 
-	internal static void Int64VectorSwapProxy(std.aca* self, std.aca* _Right)
+	internal static void Int64VectorSwapProxy(std.Int64VectorBase* self, std.Int64VectorBase* _Right)
 	{
 		ContainerSwapProxy((std._Container_base0*)Int64VectorData(self), (std._Container_base0*)Int64VectorData(_Right));
 	}
@@ -3515,12 +3515,12 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static void FilesInfoVectorPushBack(std.adb* self, IOFilesInfo* _Val)
+	internal static void FilesInfoVectorPushBack(std.FilesInfoVector* self, IOFilesInfo* _Val)
 	{
 		FilesInfoVectorEmplaceBack(self, _Val);
 	}
 
-	internal static void FilesInfoVectorEmplaceBack(std.adb* self, IOFilesInfo* value)
+	internal static void FilesInfoVectorEmplaceBack(std.FilesInfoVector* self, IOFilesInfo* value)
 	{
 		if (FilesInfoVectorHasUnusedCapacity(self))
 		{
@@ -3528,69 +3528,69 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			FilesInfoVectorEmplaceReallocate(self, *FilesInfoVectorLastRef((std.adh*)self), ForwardFilesInfo(value));
+			FilesInfoVectorEmplaceReallocate(self, *FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self), ForwardFilesInfo(value));
 		}
 	}
 
-	internal static void FilesInfoVectorEmplaceInPlace(std.adb* self, IOFilesInfo* value)
+	internal static void FilesInfoVectorEmplaceInPlace(std.FilesInfoVector* self, IOFilesInfo* value)
 	{
-		ConstructFilesInfo(FilesInfoVectorAlloc((std.adh*)self), UnfancyFilesInfo(*FilesInfoVectorLastRef((std.adh*)self)), ForwardFilesInfo(value));
-		FilesInfoVectorOrphanRange(self, *FilesInfoVectorLastRef((std.adh*)self), *FilesInfoVectorLastRef((std.adh*)self));
-		IOFilesInfo** lastRef = FilesInfoVectorLastRef((std.adh*)self);
+		ConstructFilesInfo(FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self), UnfancyFilesInfo(*FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self)), ForwardFilesInfo(value));
+		FilesInfoVectorOrphanRange(self, *FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self), *FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self));
+		IOFilesInfo** lastRef = FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self);
 		*lastRef = (IOFilesInfo*)((byte*)*lastRef + 8);
 	}
 
-	internal static void FilesInfoVectorDestroy(std.adb* self)
+	internal static void FilesInfoVectorDestroy(std.FilesInfoVector* self)
 	{
 		FilesInfoVectorTidy(self);
 	}
 
-	internal static std.adb* FilesInfoVectorConstruct(std.adb* self)
+	internal static std.FilesInfoVector* FilesInfoVectorConstruct(std.FilesInfoVector* self)
 	{
-		FilesInfoVectorValInit((std.adh*)self);
+		FilesInfoVectorValInit((std.FilesInfoVectorBase*)self);
 		return self;
 	}
 
-	internal static uint ListFilesVectorSize(std.ada* self)
+	internal static uint ListFilesVectorSize(std.ListFilesVector* self)
 	{
 		// ListFiles entries are 32 bytes, hence the shift by 5.
-		return (uint)(((byte*)*ListFilesVectorLastRefConst((std.adi*)self) - (byte*)*ListFilesVectorFirstRefConst((std.adi*)self)) >> 5);
+		return (uint)(((byte*)*ListFilesVectorLastRefConst((std.ListFilesVectorBase*)self) - (byte*)*ListFilesVectorFirstRefConst((std.ListFilesVectorBase*)self)) >> 5);
 	}
 
-	internal static std.ade* ListFilesVectorEnd(std.ada* self, std.ade* result)
+	internal static std.ade* ListFilesVectorEnd(std.ListFilesVector* self, std.ade* result)
 	{
-		ListFilesIteratorInit(result, *ListFilesVectorLastRef((std.adi*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.adi*)self)));
+		ListFilesIteratorInit(result, *ListFilesVectorLastRef((std.ListFilesVectorBase*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.ListFilesVectorBase*)self)));
 		return result;
 	}
 
-	internal static std.ade* ListFilesVectorBegin(std.ada* self, std.ade* result)
+	internal static std.ade* ListFilesVectorBegin(std.ListFilesVector* self, std.ade* result)
 	{
-		ListFilesIteratorInit(result, *ListFilesVectorFirstRef((std.adi*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.adi*)self)));
+		ListFilesIteratorInit(result, *ListFilesVectorFirstRef((std.ListFilesVectorBase*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.ListFilesVectorBase*)self)));
 		return result;
 	}
 
-	internal static void ListFilesVectorDestroy(std.ada* self)
+	internal static void ListFilesVectorDestroy(std.ListFilesVector* self)
 	{
 		ListFilesVectorTidy(self);
 	}
 
-	internal static std.ada* ListFilesVectorConstruct(std.ada* self)
+	internal static std.ListFilesVector* ListFilesVectorConstruct(std.ListFilesVector* self)
 	{
-		ListFilesVectorValInit((std.adi*)self);
+		ListFilesVectorValInit((std.ListFilesVectorBase*)self);
 		return self;
 	}
 
-	internal static std.WString* WStringVectorAt(std.abx* self, uint _Pos)
+	internal static std.WString* WStringVectorAt(std.WStringVector* self, uint _Pos)
 	{
-		return (std.WString*)((byte*)*WStringVectorFirstRef((std.acc*)self) + (int)(_Pos * 24u));
+		return (std.WString*)((byte*)*WStringVectorFirstRef((std.WStringVectorBase*)self) + (int)(_Pos * 24u));
 	}
 
-	internal static void WStringVectorPushBackMove(std.abx* self, std.WString* _Val)
+	internal static void WStringVectorPushBackMove(std.WStringVector* self, std.WString* _Val)
 	{
 		WStringVectorEmplaceBackMove(self, _Val);
 	}
 
-	internal static void WStringVectorEmplaceBackMove(std.abx* self, std.WString* value)
+	internal static void WStringVectorEmplaceBackMove(std.WStringVector* self, std.WString* value)
 	{
 		if (WStringVectorHasUnusedCapacity(self))
 		{
@@ -3598,15 +3598,15 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			WStringVectorEmplaceReallocateMove(self, *WStringVectorLastRef((std.acc*)self), ForwardWStringMove(value));
+			WStringVectorEmplaceReallocateMove(self, *WStringVectorLastRef((std.WStringVectorBase*)self), ForwardWStringMove(value));
 		}
 	}
 
-	internal static void WStringVectorEmplaceInPlaceMove(std.abx* self, std.WString* value)
+	internal static void WStringVectorEmplaceInPlaceMove(std.WStringVector* self, std.WString* value)
 	{
-		ConstructWStringMove(WStringVectorAlloc((std.acc*)self), UnfancyWString(*WStringVectorLastRef((std.acc*)self)), ForwardWStringMove(value));
-		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.acc*)self), *WStringVectorLastRef((std.acc*)self));
-		std.WString** lastRef = WStringVectorLastRef((std.acc*)self);
+		ConstructWStringMove(WStringVectorAlloc((std.WStringVectorBase*)self), UnfancyWString(*WStringVectorLastRef((std.WStringVectorBase*)self)), ForwardWStringMove(value));
+		WStringVectorOrphanRange(self, *WStringVectorLastRef((std.WStringVectorBase*)self), *WStringVectorLastRef((std.WStringVectorBase*)self));
+		std.WString** lastRef = WStringVectorLastRef((std.WStringVectorBase*)self);
 		*lastRef = (std.WString*)((byte*)*lastRef + 24);
 	}
 
@@ -3615,40 +3615,40 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static IOFilesInfo** FilesInfoVectorLastRefConst(std.adh* self)
+	internal static IOFilesInfo** FilesInfoVectorLastRefConst(std.FilesInfoVectorBase* self)
 	{
 		return (IOFilesInfo**)((byte*)FilesInfoVectorDataConst(self) + 4);
 	}
 
-	internal static IOFilesInfo** FilesInfoVectorLastRef(std.adh* self)
+	internal static IOFilesInfo** FilesInfoVectorLastRef(std.FilesInfoVectorBase* self)
 	{
 		return (IOFilesInfo**)((byte*)FilesInfoVectorData(self) + 4);
 	}
 
-	internal static IOFilesInfo** FilesInfoVectorFirstRefConst(std.adh* self)
+	internal static IOFilesInfo** FilesInfoVectorFirstRefConst(std.FilesInfoVectorBase* self)
 	{
 		return (IOFilesInfo**)FilesInfoVectorDataConst(self);
 	}
 
-	internal static IOFilesInfo** FilesInfoVectorFirstRef(std.adh* self)
+	internal static IOFilesInfo** FilesInfoVectorFirstRef(std.FilesInfoVectorBase* self)
 	{
 		return (IOFilesInfo**)FilesInfoVectorData(self);
 	}
 
-	internal static std.adg* FilesInfoVectorAllocConst(std.adh* self)
+	internal static std.adg* FilesInfoVectorAllocConst(std.FilesInfoVectorBase* self)
 	{
-		return FilesInfoVectorPairAllocConst((std.adk*)self);
+		return FilesInfoVectorPairAllocConst((std.FilesInfoVectorPair*)self);
 	}
 
-	internal static std.adg* FilesInfoVectorAlloc(std.adh* self)
+	internal static std.adg* FilesInfoVectorAlloc(std.FilesInfoVectorBase* self)
 	{
-		return FilesInfoVectorPairAlloc((std.adk*)self);
+		return FilesInfoVectorPairAlloc((std.FilesInfoVectorPair*)self);
 	}
 
-	internal static std.adh* FilesInfoVectorValInit(std.adh* self)
+	internal static std.FilesInfoVectorBase* FilesInfoVectorValInit(std.FilesInfoVectorBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		FilesInfoVectorPairInit((std.adk*)self, tag);
+		FilesInfoVectorPairInit((std.FilesInfoVectorPair*)self, tag);
 		return self;
 	}
 
@@ -3677,61 +3677,61 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static ListFiles** ListFilesVectorLastRefConst(std.adi* self)
+	internal static ListFiles** ListFilesVectorLastRefConst(std.ListFilesVectorBase* self)
 	{
 		return (ListFiles**)((byte*)ListFilesVectorDataConst(self) + 4);
 	}
 
-	internal static ListFiles** ListFilesVectorLastRef(std.adi* self)
+	internal static ListFiles** ListFilesVectorLastRef(std.ListFilesVectorBase* self)
 	{
 		return (ListFiles**)((byte*)ListFilesVectorData(self) + 4);
 	}
 
-	internal static ListFiles** ListFilesVectorFirstRefConst(std.adi* self)
+	internal static ListFiles** ListFilesVectorFirstRefConst(std.ListFilesVectorBase* self)
 	{
 		return (ListFiles**)ListFilesVectorDataConst(self);
 	}
 
-	internal static ListFiles** ListFilesVectorFirstRef(std.adi* self)
+	internal static ListFiles** ListFilesVectorFirstRef(std.ListFilesVectorBase* self)
 	{
 		return (ListFiles**)ListFilesVectorData(self);
 	}
 
-	internal static std.adj* ListFilesVectorData(std.adi* self)
+	internal static std.ListFilesVectorVal* ListFilesVectorData(std.ListFilesVectorBase* self)
 	{
-		return ListFilesVectorPairData((std.adm*)self);
+		return ListFilesVectorPairData((std.ListFilesVectorPair*)self);
 	}
 
-	internal static std.adi* ListFilesVectorValInit(std.adi* self)
+	internal static std.ListFilesVectorBase* ListFilesVectorValInit(std.ListFilesVectorBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		ListFilesVectorPairInit((std.adm*)self, tag);
+		ListFilesVectorPairInit((std.ListFilesVectorPair*)self, tag);
 		return self;
 	}
 
-	internal static void FilesInfoVectorOrphanRange(std.adb* self, IOFilesInfo* first, IOFilesInfo* last)
+	internal static void FilesInfoVectorOrphanRange(std.FilesInfoVector* self, IOFilesInfo* first, IOFilesInfo* last)
 	{
 	}
 
-	internal static void FilesInfoVectorTidy(std.adb* self)
+	internal static void FilesInfoVectorTidy(std.FilesInfoVector* self)
 	{
-		FilesInfoVectorOrphanAll((std.adh*)self);
-		if (*FilesInfoVectorFirstRef((std.adh*)self) != null)
+		FilesInfoVectorOrphanAll((std.FilesInfoVectorBase*)self);
+		if (*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) != null)
 		{
-			FilesInfoVectorDestroyRange(self, *FilesInfoVectorFirstRef((std.adh*)self), *FilesInfoVectorLastRef((std.adh*)self));
-			FilesInfoDeallocate(FilesInfoVectorAlloc((std.adh*)self), *FilesInfoVectorFirstRef((std.adh*)self), FilesInfoVectorCapacity(self));
-			*FilesInfoVectorFirstRef((std.adh*)self) = null;
-			*FilesInfoVectorLastRef((std.adh*)self) = null;
-			*FilesInfoVectorEndRef((std.adh*)self) = null;
+			FilesInfoVectorDestroyRange(self, *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self), *FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self));
+			FilesInfoDeallocate(FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self), *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self), FilesInfoVectorCapacity(self));
+			*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) = null;
+			*FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self) = null;
+			*FilesInfoVectorEndRef((std.FilesInfoVectorBase*)self) = null;
 		}
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool FilesInfoVectorBuy(std.adb* self, uint _Newcapacity)
+	internal static bool FilesInfoVectorBuy(std.FilesInfoVector* self, uint _Newcapacity)
 	{
-		*FilesInfoVectorFirstRef((std.adh*)self) = null;
-		*FilesInfoVectorLastRef((std.adh*)self) = null;
-		*FilesInfoVectorEndRef((std.adh*)self) = null;
+		*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) = null;
+		*FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self) = null;
+		*FilesInfoVectorEndRef((std.FilesInfoVectorBase*)self) = null;
 		if (_Newcapacity == 0u)
 		{
 			return false;
@@ -3740,74 +3740,74 @@ internal unsafe partial class ModuleFunctions
 		{
 			FilesInfoVectorLengthError();
 		}
-		*FilesInfoVectorFirstRef((std.adh*)self) = FilesInfoAllocate(FilesInfoVectorAlloc((std.adh*)self), _Newcapacity);
-		*FilesInfoVectorLastRef((std.adh*)self) = *FilesInfoVectorFirstRef((std.adh*)self);
-		*FilesInfoVectorEndRef((std.adh*)self) = (IOFilesInfo*)((byte*)*FilesInfoVectorFirstRef((std.adh*)self) + (int)_Newcapacity * 8);
+		*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) = FilesInfoAllocate(FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self), _Newcapacity);
+		*FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self) = *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self);
+		*FilesInfoVectorEndRef((std.FilesInfoVectorBase*)self) = (IOFilesInfo*)((byte*)*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) + (int)_Newcapacity * 8);
 		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool FilesInfoVectorHasUnusedCapacity(std.adb* self)
+	internal static bool FilesInfoVectorHasUnusedCapacity(std.FilesInfoVector* self)
 	{
-		return *FilesInfoVectorEndRefConst((std.adh*)self) != *FilesInfoVectorLastRefConst((std.adh*)self);
+		return *FilesInfoVectorEndRefConst((std.FilesInfoVectorBase*)self) != *FilesInfoVectorLastRefConst((std.FilesInfoVectorBase*)self);
 	}
 
-	internal static uint FilesInfoVectorSize(std.adb* self)
+	internal static uint FilesInfoVectorSize(std.FilesInfoVector* self)
 	{
-		return (uint)(((byte*)*FilesInfoVectorLastRefConst((std.adh*)self) - (byte*)*FilesInfoVectorFirstRefConst((std.adh*)self)) >> 3);
+		return (uint)(((byte*)*FilesInfoVectorLastRefConst((std.FilesInfoVectorBase*)self) - (byte*)*FilesInfoVectorFirstRefConst((std.FilesInfoVectorBase*)self)) >> 3);
 	}
 
-	internal static void ListFilesVectorTidy(std.ada* self)
+	internal static void ListFilesVectorTidy(std.ListFilesVector* self)
 	{
-		ListFilesVectorOrphanAll((std.adi*)self);
-		if (*ListFilesVectorFirstRef((std.adi*)self) != null)
+		ListFilesVectorOrphanAll((std.ListFilesVectorBase*)self);
+		if (*ListFilesVectorFirstRef((std.ListFilesVectorBase*)self) != null)
 		{
-			ListFilesVectorDestroyRange(self, *ListFilesVectorFirstRef((std.adi*)self), *ListFilesVectorLastRef((std.adi*)self));
-			ListFilesDeallocate(ListFilesVectorAlloc((std.adi*)self), *ListFilesVectorFirstRef((std.adi*)self), ListFilesVectorCapacity(self));
-			*ListFilesVectorFirstRef((std.adi*)self) = null;
-			*ListFilesVectorLastRef((std.adi*)self) = null;
-			*ListFilesVectorEndRef((std.adi*)self) = null;
+			ListFilesVectorDestroyRange(self, *ListFilesVectorFirstRef((std.ListFilesVectorBase*)self), *ListFilesVectorLastRef((std.ListFilesVectorBase*)self));
+			ListFilesDeallocate(ListFilesVectorAlloc((std.ListFilesVectorBase*)self), *ListFilesVectorFirstRef((std.ListFilesVectorBase*)self), ListFilesVectorCapacity(self));
+			*ListFilesVectorFirstRef((std.ListFilesVectorBase*)self) = null;
+			*ListFilesVectorLastRef((std.ListFilesVectorBase*)self) = null;
+			*ListFilesVectorEndRef((std.ListFilesVectorBase*)self) = null;
 		}
 	}
 
-	internal static std.adg* FilesInfoVectorPairAllocConst(std.adk* self)
+	internal static std.adg* FilesInfoVectorPairAllocConst(std.FilesInfoVectorPair* self)
 	{
 		return (std.adg*)self;
 	}
 
-	internal static std.adg* FilesInfoVectorPairAlloc(std.adk* self)
+	internal static std.adg* FilesInfoVectorPairAlloc(std.FilesInfoVectorPair* self)
 	{
 		return (std.adg*)self;
 	}
 
-	internal static IOFilesInfo** FilesInfoVectorEndRefConst(std.adh* self)
+	internal static IOFilesInfo** FilesInfoVectorEndRefConst(std.FilesInfoVectorBase* self)
 	{
 		return (IOFilesInfo**)((byte*)FilesInfoVectorDataConst(self) + 8);
 	}
 
-	internal static IOFilesInfo** FilesInfoVectorEndRef(std.adh* self)
+	internal static IOFilesInfo** FilesInfoVectorEndRef(std.FilesInfoVectorBase* self)
 	{
 		return (IOFilesInfo**)((byte*)FilesInfoVectorData(self) + 8);
 	}
 
-	internal static std.adl* FilesInfoVectorDataConst(std.adh* self)
+	internal static std.FilesInfoVectorVal* FilesInfoVectorDataConst(std.FilesInfoVectorBase* self)
 	{
-		return FilesInfoVectorPairDataConst((std.adk*)self);
+		return FilesInfoVectorPairDataConst((std.FilesInfoVectorPair*)self);
 	}
 
-	internal static std.adl* FilesInfoVectorData(std.adh* self)
+	internal static std.FilesInfoVectorVal* FilesInfoVectorData(std.FilesInfoVectorBase* self)
 	{
-		return FilesInfoVectorPairData((std.adk*)self);
+		return FilesInfoVectorPairData((std.FilesInfoVectorPair*)self);
 	}
 
-	internal static void FilesInfoVectorOrphanAll(std.adh* self)
+	internal static void FilesInfoVectorOrphanAll(std.FilesInfoVectorBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)FilesInfoVectorData(self));
 	}
 
-	internal static std.adj* ListFilesVectorPairData(std.adm* self)
+	internal static std.ListFilesVectorVal* ListFilesVectorPairData(std.ListFilesVectorPair* self)
 	{
-		return (std.adj*)self;
+		return (std.ListFilesVectorVal*)self;
 	}
 
 	internal static void ListFilesIteratorCompat(std.adc* self, std.adc* _Right)
@@ -3827,34 +3827,34 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static ListFiles** ListFilesVectorEndRef(std.adi* self)
+	internal static ListFiles** ListFilesVectorEndRef(std.ListFilesVectorBase* self)
 	{
 		return (ListFiles**)((byte*)ListFilesVectorData(self) + 8);
 	}
 
-	internal static std.adj* ListFilesVectorDataConst(std.adi* self)
+	internal static std.ListFilesVectorVal* ListFilesVectorDataConst(std.ListFilesVectorBase* self)
 	{
-		return ListFilesVectorPairDataConst((std.adm*)self);
+		return ListFilesVectorPairDataConst((std.ListFilesVectorPair*)self);
 	}
 
-	internal static std.adn* ListFilesVectorAlloc(std.adi* self)
+	internal static std.adn* ListFilesVectorAlloc(std.ListFilesVectorBase* self)
 	{
-		return ListFilesVectorPairAlloc((std.adm*)self);
+		return ListFilesVectorPairAlloc((std.ListFilesVectorPair*)self);
 	}
 
-	internal static void ListFilesVectorOrphanAll(std.adi* self)
+	internal static void ListFilesVectorOrphanAll(std.ListFilesVectorBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)ListFilesVectorData(self));
 	}
 
-	internal static void FilesInfoVectorDestroyRange(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last)
+	internal static void FilesInfoVectorDestroyRange(std.FilesInfoVector* self, IOFilesInfo* _First, IOFilesInfo* _Last)
 	{
-		DestroyFilesInfoRange(_First, _Last, FilesInfoVectorAlloc((std.adh*)self));
+		DestroyFilesInfoRange(_First, _Last, FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self));
 	}
 
-	internal static uint FilesInfoVectorCapacity(std.adb* self)
+	internal static uint FilesInfoVectorCapacity(std.FilesInfoVector* self)
 	{
-		return (uint)(((byte*)*FilesInfoVectorEndRefConst((std.adh*)self) - (byte*)*FilesInfoVectorFirstRefConst((std.adh*)self)) >> 3);
+		return (uint)(((byte*)*FilesInfoVectorEndRefConst((std.FilesInfoVectorBase*)self) - (byte*)*FilesInfoVectorFirstRefConst((std.FilesInfoVectorBase*)self)) >> 3);
 	}
 
 	internal static IOFilesInfo* FilesInfoAllocate(std.adg* self, uint _Count)
@@ -3868,14 +3868,14 @@ internal unsafe partial class ModuleFunctions
 		DeallocateMemory(_Ptr, _Count * 8u);
 	}
 
-	internal static void ListFilesVectorDestroyRange(std.ada* self, ListFiles* _First, ListFiles* _Last)
+	internal static void ListFilesVectorDestroyRange(std.ListFilesVector* self, ListFiles* _First, ListFiles* _Last)
 	{
-		DestroyListFilesRange(_First, _Last, ListFilesVectorAlloc((std.adi*)self));
+		DestroyListFilesRange(_First, _Last, ListFilesVectorAlloc((std.ListFilesVectorBase*)self));
 	}
 
-	internal static uint ListFilesVectorCapacity(std.ada* self)
+	internal static uint ListFilesVectorCapacity(std.ListFilesVector* self)
 	{
-		return (uint)(((byte*)*ListFilesVectorEndRefConst((std.adi*)self) - (byte*)*ListFilesVectorFirstRefConst((std.adi*)self)) >> 5);
+		return (uint)(((byte*)*ListFilesVectorEndRefConst((std.ListFilesVectorBase*)self) - (byte*)*ListFilesVectorFirstRefConst((std.ListFilesVectorBase*)self)) >> 5);
 	}
 
 	internal static void ListFilesDeallocate(std.adn* self, ListFiles* _Ptr, uint _Count)
@@ -3883,14 +3883,14 @@ internal unsafe partial class ModuleFunctions
 		DeallocateMemory(_Ptr, _Count * 32u);
 	}
 
-	internal static std.adl* FilesInfoVectorPairDataConst(std.adk* self)
+	internal static std.FilesInfoVectorVal* FilesInfoVectorPairDataConst(std.FilesInfoVectorPair* self)
 	{
-		return (std.adl*)self;
+		return (std.FilesInfoVectorVal*)self;
 	}
 
-	internal static std.adl* FilesInfoVectorPairData(std.adk* self)
+	internal static std.FilesInfoVectorVal* FilesInfoVectorPairData(std.FilesInfoVectorPair* self)
 	{
-		return (std.adl*)self;
+		return (std.FilesInfoVectorVal*)self;
 	}
 
 	internal static uint FilesInfoMaxSize(std.adg* unused)
@@ -3898,17 +3898,17 @@ internal unsafe partial class ModuleFunctions
 		return 536870911u;
 	}
 
-	internal static std.adj* ListFilesVectorPairDataConst(std.adm* self)
+	internal static std.ListFilesVectorVal* ListFilesVectorPairDataConst(std.ListFilesVectorPair* self)
 	{
-		return (std.adj*)self;
+		return (std.ListFilesVectorVal*)self;
 	}
 
-	internal static std.adn* ListFilesVectorPairAlloc(std.adm* self)
+	internal static std.adn* ListFilesVectorPairAlloc(std.ListFilesVectorPair* self)
 	{
 		return (std.adn*)self;
 	}
 
-	internal static ListFiles** ListFilesVectorEndRefConst(std.adi* self)
+	internal static ListFiles** ListFilesVectorEndRefConst(std.ListFilesVectorBase* self)
 	{
 		return (ListFiles**)((byte*)ListFilesVectorDataConst(self) + 8);
 	}
@@ -3923,19 +3923,19 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static std.adh* FilesInfoVectorValConstruct(std.adh* self, std.adg* _Al)
+	internal static std.FilesInfoVectorBase* FilesInfoVectorValConstruct(std.FilesInfoVectorBase* self, std.adg* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		FilesInfoVectorPairInitWithAlloc((std.adk*)self, tag, ForwardFilesInfoAllocator(_Al));
+		FilesInfoVectorPairInitWithAlloc((std.FilesInfoVectorPair*)self, tag, ForwardFilesInfoAllocator(_Al));
 		return self;
 	}
 
-	internal static IOFilesInfo* FilesInfoVectorUninitializedCopy(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
+	internal static IOFilesInfo* FilesInfoVectorUninitializedCopy(std.FilesInfoVector* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
 	{
-		return UninitializedCopyFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+		return UninitializedCopyFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self));
 	}
 
-	internal static std.adj* AddressOfListFilesData(std.adj* _Val)
+	internal static std.ListFilesVectorVal* AddressOfListFilesData(std.ListFilesVectorVal* _Val)
 	{
 		return _Val;
 	}
@@ -3950,21 +3950,21 @@ internal unsafe partial class ModuleFunctions
 		WStringMoveConstruct((std.WString*)@new(24u, _Ptr), ForwardWStringMove(source));
 	}
 
-	internal static std.adk* FilesInfoVectorPairInit(std.adk* self, std._Zero_then_variadic_args_t unused)
+	internal static std.FilesInfoVectorPair* FilesInfoVectorPairInit(std.FilesInfoVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		FilesInfoAllocatorInit((std.adg*)self);
-		FilesInfoVectorValClear((std.adl*)self);
+		FilesInfoVectorValClear((std.FilesInfoVectorVal*)self);
 		return self;
 	}
 
-	internal static std.adm* ListFilesVectorPairInit(std.adm* self, std._Zero_then_variadic_args_t unused)
+	internal static std.ListFilesVectorPair* ListFilesVectorPairInit(std.ListFilesVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		ListFilesAllocatorInit((std.adn*)self);
-		ListFilesVectorValClear((std.adj*)self);
+		ListFilesVectorValClear((std.ListFilesVectorVal*)self);
 		return self;
 	}
 
-	internal static std.adl* FilesInfoVectorValClear(std.adl* self)
+	internal static std.FilesInfoVectorVal* FilesInfoVectorValClear(std.FilesInfoVectorVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -3972,7 +3972,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.adj* ListFilesVectorValClear(std.adj* self)
+	internal static std.ListFilesVectorVal* ListFilesVectorValClear(std.ListFilesVectorVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -3980,20 +3980,20 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void FilesInfoVectorChangeArray(std.adb* self, IOFilesInfo* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal static void FilesInfoVectorChangeArray(std.FilesInfoVector* self, IOFilesInfo* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
-		FilesInfoVectorOrphanAll((std.adh*)self);
-		if (*FilesInfoVectorFirstRef((std.adh*)self) != null)
+		FilesInfoVectorOrphanAll((std.FilesInfoVectorBase*)self);
+		if (*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) != null)
 		{
-			FilesInfoVectorDestroyRange(self, *FilesInfoVectorFirstRef((std.adh*)self), *FilesInfoVectorLastRef((std.adh*)self));
-			FilesInfoDeallocate(FilesInfoVectorAlloc((std.adh*)self), *FilesInfoVectorFirstRef((std.adh*)self), FilesInfoVectorCapacity(self));
+			FilesInfoVectorDestroyRange(self, *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self), *FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self));
+			FilesInfoDeallocate(FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self), *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self), FilesInfoVectorCapacity(self));
 		}
-		*FilesInfoVectorFirstRef((std.adh*)self) = _Newvec;
-		*FilesInfoVectorLastRef((std.adh*)self) = (IOFilesInfo*)((byte*)_Newvec + (int)_Newsize * 8);
-		*FilesInfoVectorEndRef((std.adh*)self) = (IOFilesInfo*)((byte*)_Newvec + (int)_Newcapacity * 8);
+		*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) = _Newvec;
+		*FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self) = (IOFilesInfo*)((byte*)_Newvec + (int)_Newsize * 8);
+		*FilesInfoVectorEndRef((std.FilesInfoVectorBase*)self) = (IOFilesInfo*)((byte*)_Newvec + (int)_Newcapacity * 8);
 	}
 
-	internal static uint FilesInfoVectorCalculateGrowth(std.adb* self, uint _Newsize)
+	internal static uint FilesInfoVectorCalculateGrowth(std.FilesInfoVector* self, uint _Newsize)
 	{
 		uint oldCapacity = FilesInfoVectorCapacity(self);
 		if (oldCapacity > FilesInfoVectorMaxSize(self) - oldCapacity / 2u)
@@ -4004,9 +4004,9 @@ internal unsafe partial class ModuleFunctions
 		return (geometric < _Newsize) ? _Newsize : geometric;
 	}
 
-	internal static IOFilesInfo* FilesInfoVectorUninitializedMove(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
+	internal static IOFilesInfo* FilesInfoVectorUninitializedMove(std.FilesInfoVector* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest)
 	{
-		return UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+		return UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self));
 	}
 
 	internal static std.adg* FilesInfoAllocatorInit(std.adg* self)
@@ -4019,9 +4019,9 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void FilesInfoVectorMoveRange(std.adb* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.mc unused)
+	internal static void FilesInfoVectorMoveRange(std.FilesInfoVector* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.mc unused)
 	{
-		UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.adh*)self));
+		UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self));
 	}
 
 	internal static std.adg* ForwardFilesInfoAllocator(std.adg* _Arg)
@@ -4029,10 +4029,10 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.adk* FilesInfoVectorPairInitWithAlloc(std.adk* self, std._One_then_variadic_args_t unused, std.adg* _Val1)
+	internal static std.FilesInfoVectorPair* FilesInfoVectorPairInitWithAlloc(std.FilesInfoVectorPair* self, std._One_then_variadic_args_t unused, std.adg* _Val1)
 	{
 		ForwardFilesInfoAllocator(_Val1);
-		FilesInfoVectorValClear((std.adl*)self);
+		FilesInfoVectorValClear((std.FilesInfoVectorVal*)self);
 		return self;
 	}
 
@@ -4199,23 +4199,23 @@ internal unsafe partial class ModuleFunctions
 		return _S;
 	}
 
-	internal static std.String* StringVectorAt(std.oj* self, uint _Pos)
+	internal static std.String* StringVectorAt(std.StringVector* self, uint _Pos)
 	{
 		// No bounds check: _Pos must be below StringVectorSize.
-		return (std.String*)((byte*)*StringVectorFirstRef((std.rf*)self) + (int)(_Pos * 24u));
+		return (std.String*)((byte*)*StringVectorFirstRef((std.StringVectorBase*)self) + (int)(_Pos * 24u));
 	}
 
-	internal static uint StringVectorSize(std.oj* self)
+	internal static uint StringVectorSize(std.StringVector* self)
 	{
-		return (uint)(((byte*)*StringVectorLastRefConst((std.rf*)self) - (byte*)*StringVectorFirstRefConst((std.rf*)self)) / 24);
+		return (uint)(((byte*)*StringVectorLastRefConst((std.StringVectorBase*)self) - (byte*)*StringVectorFirstRefConst((std.StringVectorBase*)self)) / 24);
 	}
 
-	internal static void StringVectorPushBack(std.oj* self, std.String* _Val)
+	internal static void StringVectorPushBack(std.StringVector* self, std.String* _Val)
 	{
 		StringVectorEmplaceBack(self, _Val);
 	}
 
-	internal static void StringVectorEmplaceBack(std.oj* self, std.String* value)
+	internal static void StringVectorEmplaceBack(std.StringVector* self, std.String* value)
 	{
 		if (StringVectorHasUnusedCapacity(self))
 		{
@@ -4223,122 +4223,122 @@ internal unsafe partial class ModuleFunctions
 		}
 		else
 		{
-			StringVectorEmplaceReallocate(self, *StringVectorLastRef((std.rf*)self), ForwardStringConst(value));
+			StringVectorEmplaceReallocate(self, *StringVectorLastRef((std.StringVectorBase*)self), ForwardStringConst(value));
 		}
 	}
 
-	internal static void StringVectorEmplaceInPlace(std.oj* self, std.String* value)
+	internal static void StringVectorEmplaceInPlace(std.StringVector* self, std.String* value)
 	{
-		ConstructStringCopy(StringVectorAlloc((std.rf*)self), UnfancyString(*StringVectorLastRef((std.rf*)self)), ForwardStringConst(value));
-		StringVectorOrphanRange(self, *StringVectorLastRef((std.rf*)self), *StringVectorLastRef((std.rf*)self));
-		std.String** lastRef = StringVectorLastRef((std.rf*)self);
+		ConstructStringCopy(StringVectorAlloc((std.StringVectorBase*)self), UnfancyString(*StringVectorLastRef((std.StringVectorBase*)self)), ForwardStringConst(value));
+		StringVectorOrphanRange(self, *StringVectorLastRef((std.StringVectorBase*)self), *StringVectorLastRef((std.StringVectorBase*)self));
+		std.String** lastRef = StringVectorLastRef((std.StringVectorBase*)self);
 		*lastRef = (std.String*)((byte*)*lastRef + 24);
 	}
 
-	internal static void StringVectorDestroy(std.oj* self)
+	internal static void StringVectorDestroy(std.StringVector* self)
 	{
 		StringVectorTidy(self);
 	}
 
-	internal static std.oj* StringVectorConstruct(std.oj* self)
+	internal static std.StringVector* StringVectorConstruct(std.StringVector* self)
 	{
-		StringVectorValInit((std.rf*)self);
+		StringVectorValInit((std.StringVectorBase*)self);
 		return self;
 	}
 
-	internal static std.String** StringVectorLastRefConst(std.rf* self)
+	internal static std.String** StringVectorLastRefConst(std.StringVectorBase* self)
 	{
 		return (std.String**)((byte*)StringVectorDataConst(self) + 4);
 	}
 
-	internal static std.String** StringVectorLastRef(std.rf* self)
+	internal static std.String** StringVectorLastRef(std.StringVectorBase* self)
 	{
 		return (std.String**)((byte*)StringVectorData(self) + 4);
 	}
 
-	internal static std.String** StringVectorFirstRefConst(std.rf* self)
+	internal static std.String** StringVectorFirstRefConst(std.StringVectorBase* self)
 	{
 		return (std.String**)StringVectorDataConst(self);
 	}
 
-	internal static std.String** StringVectorFirstRef(std.rf* self)
+	internal static std.String** StringVectorFirstRef(std.StringVectorBase* self)
 	{
 		return (std.String**)StringVectorData(self);
 	}
 
-	internal static std.rg* StringVectorAlloc(std.rf* self)
+	internal static std.rg* StringVectorAlloc(std.StringVectorBase* self)
 	{
-		return StringVectorPairAlloc((std.rn*)self);
+		return StringVectorPairAlloc((std.StringVectorPair*)self);
 	}
 
-	internal static std.rf* StringVectorValInit(std.rf* self)
+	internal static std.StringVectorBase* StringVectorValInit(std.StringVectorBase* self)
 	{
 		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		StringVectorPairInit((std.rn*)self, tag);
+		StringVectorPairInit((std.StringVectorPair*)self, tag);
 		return self;
 	}
 
-	internal static void StringVectorOrphanRange(std.oj* self, std.String* first, std.String* last)
+	internal static void StringVectorOrphanRange(std.StringVector* self, std.String* first, std.String* last)
 	{
 	}
 
-	internal static void StringVectorTidy(std.oj* self)
+	internal static void StringVectorTidy(std.StringVector* self)
 	{
-		StringVectorOrphanAll((std.rf*)self);
-		if (*StringVectorFirstRef((std.rf*)self) != null)
+		StringVectorOrphanAll((std.StringVectorBase*)self);
+		if (*StringVectorFirstRef((std.StringVectorBase*)self) != null)
 		{
-			StringVectorDestroyRange(self, *StringVectorFirstRef((std.rf*)self), *StringVectorLastRef((std.rf*)self));
-			StringVectorDeallocate(StringVectorAlloc((std.rf*)self), *StringVectorFirstRef((std.rf*)self), StringVectorCapacity(self));
-			*StringVectorFirstRef((std.rf*)self) = null;
-			*StringVectorLastRef((std.rf*)self) = null;
-			*StringVectorEndRef((std.rf*)self) = null;
+			StringVectorDestroyRange(self, *StringVectorFirstRef((std.StringVectorBase*)self), *StringVectorLastRef((std.StringVectorBase*)self));
+			StringVectorDeallocate(StringVectorAlloc((std.StringVectorBase*)self), *StringVectorFirstRef((std.StringVectorBase*)self), StringVectorCapacity(self));
+			*StringVectorFirstRef((std.StringVectorBase*)self) = null;
+			*StringVectorLastRef((std.StringVectorBase*)self) = null;
+			*StringVectorEndRef((std.StringVectorBase*)self) = null;
 		}
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool StringVectorHasUnusedCapacity(std.oj* self)
+	internal static bool StringVectorHasUnusedCapacity(std.StringVector* self)
 	{
-		return *StringVectorEndRefConst((std.rf*)self) != *StringVectorLastRefConst((std.rf*)self);
+		return *StringVectorEndRefConst((std.StringVectorBase*)self) != *StringVectorLastRefConst((std.StringVectorBase*)self);
 	}
 
-	internal static std.rg* StringVectorPairAlloc(std.rn* self)
+	internal static std.rg* StringVectorPairAlloc(std.StringVectorPair* self)
 	{
 		return (std.rg*)self;
 	}
 
-	internal static std.String** StringVectorEndRefConst(std.rf* self)
+	internal static std.String** StringVectorEndRefConst(std.StringVectorBase* self)
 	{
 		return (std.String**)((byte*)StringVectorDataConst(self) + 8);
 	}
 
-	internal static std.String** StringVectorEndRef(std.rf* self)
+	internal static std.String** StringVectorEndRef(std.StringVectorBase* self)
 	{
 		return (std.String**)((byte*)StringVectorData(self) + 8);
 	}
 
-	internal static std.ro* StringVectorDataConst(std.rf* self)
+	internal static std.StringVectorVal* StringVectorDataConst(std.StringVectorBase* self)
 	{
-		return StringVectorPairDataConst((std.rn*)self);
+		return StringVectorPairDataConst((std.StringVectorPair*)self);
 	}
 
-	internal static std.ro* StringVectorData(std.rf* self)
+	internal static std.StringVectorVal* StringVectorData(std.StringVectorBase* self)
 	{
-		return StringVectorPairData((std.rn*)self);
+		return StringVectorPairData((std.StringVectorPair*)self);
 	}
 
-	internal static void StringVectorOrphanAll(std.rf* self)
+	internal static void StringVectorOrphanAll(std.StringVectorBase* self)
 	{
 		ContainerOrphanAll((std._Container_base0*)StringVectorData(self));
 	}
 
-	internal static void StringVectorDestroyRange(std.oj* self, std.String* _First, std.String* _Last)
+	internal static void StringVectorDestroyRange(std.StringVector* self, std.String* _First, std.String* _Last)
 	{
-		DestroyStringRange(_First, _Last, StringVectorAlloc((std.rf*)self));
+		DestroyStringRange(_First, _Last, StringVectorAlloc((std.StringVectorBase*)self));
 	}
 
-	internal static uint StringVectorCapacity(std.oj* self)
+	internal static uint StringVectorCapacity(std.StringVector* self)
 	{
-		return (uint)(((byte*)*StringVectorEndRefConst((std.rf*)self) - (byte*)*StringVectorFirstRefConst((std.rf*)self)) / 24);
+		return (uint)(((byte*)*StringVectorEndRefConst((std.StringVectorBase*)self) - (byte*)*StringVectorFirstRefConst((std.StringVectorBase*)self)) / 24);
 	}
 
 	internal static void StringVectorDeallocate(std.rg* self, std.String* _Ptr, uint _Count)
@@ -4346,14 +4346,14 @@ internal unsafe partial class ModuleFunctions
 		DeallocateMemory(_Ptr, _Count * 24u);
 	}
 
-	internal static std.ro* StringVectorPairDataConst(std.rn* self)
+	internal static std.StringVectorVal* StringVectorPairDataConst(std.StringVectorPair* self)
 	{
-		return (std.ro*)self;
+		return (std.StringVectorVal*)self;
 	}
 
-	internal static std.ro* StringVectorPairData(std.rn* self)
+	internal static std.StringVectorVal* StringVectorPairData(std.StringVectorPair* self)
 	{
-		return (std.ro*)self;
+		return (std.StringVectorVal*)self;
 	}
 
 	internal static std.String* ForwardStringConst(std.String* _Arg)
@@ -4371,14 +4371,14 @@ internal unsafe partial class ModuleFunctions
 		StringCopyConstruct((std.String*)@new(24u, _Ptr), ForwardStringConst(source));
 	}
 
-	internal static std.rn* StringVectorPairInit(std.rn* self, std._Zero_then_variadic_args_t unused)
+	internal static std.StringVectorPair* StringVectorPairInit(std.StringVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		StringAllocatorInit((std.rg*)self);
-		StringVectorValClear((std.ro*)self);
+		StringVectorValClear((std.StringVectorVal*)self);
 		return self;
 	}
 
-	internal static std.ro* StringVectorValClear(std.ro* self)
+	internal static std.StringVectorVal* StringVectorValClear(std.StringVectorVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -4386,20 +4386,20 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void StringVectorChangeArray(std.oj* self, std.String* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal static void StringVectorChangeArray(std.StringVector* self, std.String* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
-		StringVectorOrphanAll((std.rf*)self);
-		if (*StringVectorFirstRef((std.rf*)self) != null)
+		StringVectorOrphanAll((std.StringVectorBase*)self);
+		if (*StringVectorFirstRef((std.StringVectorBase*)self) != null)
 		{
-			StringVectorDestroyRange(self, *StringVectorFirstRef((std.rf*)self), *StringVectorLastRef((std.rf*)self));
-			StringVectorDeallocate(StringVectorAlloc((std.rf*)self), *StringVectorFirstRef((std.rf*)self), StringVectorCapacity(self));
+			StringVectorDestroyRange(self, *StringVectorFirstRef((std.StringVectorBase*)self), *StringVectorLastRef((std.StringVectorBase*)self));
+			StringVectorDeallocate(StringVectorAlloc((std.StringVectorBase*)self), *StringVectorFirstRef((std.StringVectorBase*)self), StringVectorCapacity(self));
 		}
-		*StringVectorFirstRef((std.rf*)self) = _Newvec;
-		*StringVectorLastRef((std.rf*)self) = (std.String*)((byte*)_Newvec + (int)_Newsize * 24);
-		*StringVectorEndRef((std.rf*)self) = (std.String*)((byte*)_Newvec + (int)_Newcapacity * 24);
+		*StringVectorFirstRef((std.StringVectorBase*)self) = _Newvec;
+		*StringVectorLastRef((std.StringVectorBase*)self) = (std.String*)((byte*)_Newvec + (int)_Newsize * 24);
+		*StringVectorEndRef((std.StringVectorBase*)self) = (std.String*)((byte*)_Newvec + (int)_Newcapacity * 24);
 	}
 
-	internal static uint StringVectorCalculateGrowth(std.oj* self, uint _Newsize)
+	internal static uint StringVectorCalculateGrowth(std.StringVector* self, uint _Newsize)
 	{
 		uint oldCapacity = StringVectorCapacity(self);
 		if (oldCapacity > StringVectorMaxSize(self) - oldCapacity / 2u)
@@ -4410,9 +4410,9 @@ internal unsafe partial class ModuleFunctions
 		return (geometric < _Newsize) ? _Newsize : geometric;
 	}
 
-	internal static std.String* StringVectorUninitializedMove(std.oj* self, std.String* _First, std.String* _Last, std.String* _Dest)
+	internal static std.String* StringVectorUninitializedMove(std.StringVector* self, std.String* _First, std.String* _Last, std.String* _Dest)
 	{
-		return UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
+		return UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.StringVectorBase*)self));
 	}
 
 	/// <summary>
@@ -4433,17 +4433,17 @@ internal unsafe partial class ModuleFunctions
 		return 178956970u;
 	}
 
-	internal static std.rg* StringVectorAllocConst(std.rf* self)
+	internal static std.rg* StringVectorAllocConst(std.StringVectorBase* self)
 	{
-		return StringVectorPairAllocConst((std.rn*)self);
+		return StringVectorPairAllocConst((std.StringVectorPair*)self);
 	}
 
-	internal static void StringVectorMoveRange(std.oj* self, std.String* _First, std.String* _Last, std.String* _Dest, std.mc unused)
+	internal static void StringVectorMoveRange(std.StringVector* self, std.String* _First, std.String* _Last, std.String* _Dest, std.mc unused)
 	{
-		UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.rf*)self));
+		UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.StringVectorBase*)self));
 	}
 
-	internal static std.rg* StringVectorPairAllocConst(std.rn* self)
+	internal static std.rg* StringVectorPairAllocConst(std.StringVectorPair* self)
 	{
 		return (std.rg*)self;
 	}
@@ -4498,18 +4498,18 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.String* StringBackoutRelease(std.ahq* self)
+	internal static std.String* StringBackoutRelease(std.StringBackout* self)
 	{
 		*(std.String**)self = *(std.String**)((byte*)self + 4);
 		return *(std.String**)((byte*)self + 4);
 	}
 
-	internal static void StringBackoutDestroy(std.ahq* self)
+	internal static void StringBackoutDestroy(std.StringBackout* self)
 	{
 		DestroyStringRange(*(std.String**)self, *(std.String**)((byte*)self + 4), *(std.rg**)((byte*)self + 8));
 	}
 
-	internal static std.ahq* StringBackoutInit(std.ahq* self, std.String* _Dest, std.rg* _Al_)
+	internal static std.StringBackout* StringBackoutInit(std.StringBackout* self, std.String* _Dest, std.rg* _Al_)
 	{
 		*(std.String**)self = _Dest;
 		*(std.String**)((byte*)self + 4) = _Dest;
@@ -4517,7 +4517,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void StringBackoutEmplace(std.ahq* self, std.String* value)
+	internal static void StringBackoutEmplace(std.StringBackout* self, std.String* value)
 	{
 		ConstructStringMove(*(std.rg**)((byte*)self + 8), UnfancyString(*(std.String**)((byte*)self + 4)), ForwardStringMove(value));
 		*(std.String**)((byte*)self + 4) = (std.String*)((byte*)*(std.String**)((byte*)self + 4) + 24);

@@ -43,193 +43,193 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct oi
+	internal struct ColumnVector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct qr
+	internal struct ColumnVectorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct qs
+	internal struct ColumnVectorVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct re
+	internal struct ColumnVectorPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct abv
+	internal struct NestedVector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct aby
+	internal struct NestedVectorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct ace
+	internal struct NestedVectorPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct acf
+	internal struct NestedVectorVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct abw
+	internal struct Int64Vector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct aca
+	internal struct Int64VectorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct acg
+	internal struct Int64VectorPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct ach
+	internal struct Int64VectorVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct abx
+	internal struct WStringVector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct acc
+	internal struct WStringVectorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct aci
+	internal struct WStringVectorPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct acj
+	internal struct WStringVectorVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct oj
+	internal struct StringVector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct rf
+	internal struct StringVectorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct rn
+	internal struct StringVectorPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct ro
+	internal struct StringVectorVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct adb
+	internal struct FilesInfoVector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct adh
+	internal struct FilesInfoVectorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct adk
+	internal struct FilesInfoVectorPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct adl
+	internal struct FilesInfoVectorVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct ada
+	internal struct ListFilesVector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct adi
+	internal struct ListFilesVectorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct adm
+	internal struct ListFilesVectorPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct adj
+	internal struct ListFilesVectorVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct sf
+	internal struct ColumnBackout
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct acn
+	internal struct WStringBackout
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct aco
+	internal struct Int64VectorBackout
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct ahq
+	internal struct StringBackout
 	{
 	}
 

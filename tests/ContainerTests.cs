@@ -7,7 +7,7 @@ using ListFiles = libts.service.ios.ListFiles;
 
 public unsafe class ContainerTests
 {
-	private static long[] Longs(std.abw* vector)
+	private static long[] Longs(std.Int64Vector* vector)
 	{
 		long[] values = new long[ModuleFunctions.Int64VectorSize(vector)];
 		Marshal.Copy((IntPtr)(*(long**)vector), values, 0, values.Length);
@@ -17,7 +17,7 @@ public unsafe class ContainerTests
 	[Fact]
 	public void Int64VectorPushesPastCapacityGrowingByHalf()
 	{
-		std.abw vector;
+		std.Int64Vector vector;
 		ModuleFunctions.Int64VectorConstruct(&vector);
 		for (long value = 0; value < 10; value++)
 		{
@@ -43,18 +43,18 @@ public unsafe class ContainerTests
 	[Fact]
 	public void Int64VectorCopyAndMoveConstructors()
 	{
-		std.abw source;
+		std.Int64Vector source;
 		ModuleFunctions.Int64VectorConstruct(&source);
 		for (long value = 1; value <= 3; value++)
 		{
 			ModuleFunctions.Int64VectorPushBack(&source, &value);
 		}
-		std.abw copy;
+		std.Int64Vector copy;
 		ModuleFunctions.Int64VectorCopyConstruct(&copy, &source);
 		Assert.Equal(new long[] { 1, 2, 3 }, Longs(&copy));
 		Assert.True(*(long**)&copy != *(long**)&source);
 		long* buffer = *(long**)&source;
-		std.abw moved;
+		std.Int64Vector moved;
 		ModuleFunctions.Int64VectorMoveConstruct(&moved, &source);
 		Assert.True(*(long**)&moved == buffer);
 		Assert.Equal(new long[] { 1, 2, 3 }, Longs(&moved));
@@ -67,9 +67,9 @@ public unsafe class ContainerTests
 	[Fact]
 	public void NestedVectorPushesCopiesOfInnerVectors()
 	{
-		std.abv outer;
+		std.NestedVector outer;
 		ModuleFunctions.NestedVectorConstruct(&outer);
-		std.abw inner;
+		std.Int64Vector inner;
 		ModuleFunctions.Int64VectorConstruct(&inner);
 		for (long value = 0; value < 4; value++)
 		{
@@ -78,12 +78,12 @@ public unsafe class ContainerTests
 		}
 		Assert.Equal(4u, ModuleFunctions.NestedVectorSize(&outer));
 		Assert.Equal(4u, ModuleFunctions.NestedVectorCapacity(&outer));
-		std.abw* elements = *(std.abw**)&outer;
+		std.Int64Vector* elements = *(std.Int64Vector**)&outer;
 		for (int i = 0; i < 4; i++)
 		{
-			Assert.Equal(i + 1, Longs((std.abw*)((byte*)elements + i * 12)).Length);
+			Assert.Equal(i + 1, Longs((std.Int64Vector*)((byte*)elements + i * 12)).Length);
 		}
-		Assert.Equal(new long[] { 0, 1, 2, 3 }, Longs((std.abw*)((byte*)elements + 36)));
+		Assert.Equal(new long[] { 0, 1, 2, 3 }, Longs((std.Int64Vector*)((byte*)elements + 36)));
 		ModuleFunctions.NestedVectorClear(&outer);
 		Assert.Equal(0u, ModuleFunctions.NestedVectorSize(&outer));
 		Assert.Equal(4u, ModuleFunctions.NestedVectorCapacity(&outer));
@@ -94,7 +94,7 @@ public unsafe class ContainerTests
 	[Fact]
 	public void WideStringVectorPushesCopiesAndMoves()
 	{
-		std.abx vector;
+		std.WStringVector vector;
 		ModuleFunctions.WStringVectorConstruct(&vector);
 		std.WString text;
 		ModuleFunctions.WStringDefaultConstruct((std.WStringBase*)&text);
@@ -126,7 +126,7 @@ public unsafe class ContainerTests
 	[Fact]
 	public void StringVectorPushesCopies()
 	{
-		std.oj vector;
+		std.StringVector vector;
 		ModuleFunctions.StringVectorConstruct(&vector);
 		std.String text;
 		ModuleFunctions.StringDefaultConstruct((std.StringBase*)&text);
@@ -149,7 +149,7 @@ public unsafe class ContainerTests
 	[Fact]
 	public void FilesInfoVectorPushesPastCapacity()
 	{
-		std.adb vector;
+		std.FilesInfoVector vector;
 		ModuleFunctions.FilesInfoVectorConstruct(&vector);
 		for (long value = 10; value < 15; value++)
 		{
@@ -165,7 +165,7 @@ public unsafe class ContainerTests
 	[Fact]
 	public void ListFilesVectorIteratesFromBeginToEnd()
 	{
-		std.ada vector;
+		std.ListFilesVector vector;
 		ModuleFunctions.ListFilesVectorConstruct(&vector);
 		ListFiles* block = (ListFiles*)ModuleFunctions.AllocateMemory(96u);
 		*(ListFiles**)&vector = block;
@@ -189,7 +189,7 @@ public unsafe class ContainerTests
 	[Fact]
 	public void ColumnVectorBuysMovesInAndTidies()
 	{
-		std.oi vector;
+		std.ColumnVector vector;
 		Assert.False(ModuleFunctions.ColumnVectorBuy(&vector, 0u));
 		Assert.True(ModuleFunctions.ColumnVectorBuy(&vector, 4u));
 		byte* columns = stackalloc byte[96];
