@@ -73,10 +73,10 @@ internal unsafe partial class ModuleFunctions
 		return lastPart == "Info.plist" || lastPart == "Status.plist" || lastPart == "Manifest.plist" || lastPart == manifest;
 	}
 
-	internal static std.aba* TreeConstruct(std.aba* self, std.abb* _Parg)
+	internal static std.AppTreeCompAlloc* TreeConstruct(std.AppTreeCompAlloc* self, std.abb* _Parg)
 	{
 		std._Zero_then_variadic_args_t zero = default(std._Zero_then_variadic_args_t);
-		TreeCompressedPairInit((std.abc*)self, default(std._One_then_variadic_args_t), _Parg, &zero);
+		TreeCompressedPairInit((std.AppTreePair*)self, default(std._One_then_variadic_args_t), _Parg, &zero);
 		TreeSetHead(self);
 		return self;
 	}
@@ -84,34 +84,34 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// The head node: its three links point at itself, colour black (1) at +12 and isnil 1 at +13.
 	/// </summary>
-	internal static std.aay* TreeBuyHeadNode(std.aba* self)
+	internal static std.AppTreeNode* TreeBuyHeadNode(std.AppTreeCompAlloc* self)
 	{
 		std.abf* al = TreeNodeAllocator(self);
-		std.aay* node = TreeNodeAllocate(al, 1u);
-		ConstructNodePtr(al, AddressOfNodePtr((std.aay**)node), &node);
-		ConstructNodePtr(al, AddressOfNodePtr((std.aay**)((byte*)node + 4)), &node);
-		ConstructNodePtr(al, AddressOfNodePtr((std.aay**)((byte*)node + 8)), &node);
+		std.AppTreeNode* node = TreeNodeAllocate(al, 1u);
+		ConstructNodePtr(al, AddressOfNodePtr((std.AppTreeNode**)node), &node);
+		ConstructNodePtr(al, AddressOfNodePtr((std.AppTreeNode**)((byte*)node + 4)), &node);
+		ConstructNodePtr(al, AddressOfNodePtr((std.AppTreeNode**)((byte*)node + 8)), &node);
 		*((byte*)node + 12) = 1;
 		*((byte*)node + 13) = 1;
 		return node;
 	}
 
-	internal static void FreeTreeNodeStorage(std.abf* _Al, std.aay* _Ptr)
+	internal static void FreeTreeNodeStorage(std.abf* _Al, std.AppTreeNode* _Ptr)
 	{
-		DestroyNodePtr(_Al, AddressOfNodePtr((std.aay**)((byte*)_Ptr + 8)));
-		DestroyNodePtr(_Al, AddressOfNodePtr((std.aay**)((byte*)_Ptr + 4)));
-		DestroyNodePtr(_Al, AddressOfNodePtr((std.aay**)_Ptr));
+		DestroyNodePtr(_Al, AddressOfNodePtr((std.AppTreeNode**)((byte*)_Ptr + 8)));
+		DestroyNodePtr(_Al, AddressOfNodePtr((std.AppTreeNode**)((byte*)_Ptr + 4)));
+		DestroyNodePtr(_Al, AddressOfNodePtr((std.AppTreeNode**)_Ptr));
 		TreeNodeDeallocate(_Al, _Ptr, 1u);
 	}
 
-	internal static std.abe* TreeIteratorDefault(std.abe* self)
+	internal static std.AppTreeIteratorBase* TreeIteratorDefault(std.AppTreeIteratorBase* self)
 	{
 		return TreeIteratorBaseInit(self);
 	}
 
-	internal static void TreeDestroy(std.aaw* self)
+	internal static void TreeDestroy(std.AppTree* self)
 	{
-		TreeEraseSubtree(self, *TreeRoot(TreeValue((std.aba*)self)));
-		TreeFreeHead((std.aba*)self);
+		TreeEraseSubtree(self, *TreeRoot(TreeValue((std.AppTreeCompAlloc*)self)));
+		TreeFreeHead((std.AppTreeCompAlloc*)self);
 	}
 }

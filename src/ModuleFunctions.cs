@@ -1932,96 +1932,96 @@ internal unsafe partial class ModuleFunctions
 		*(float*)((byte*)self + 52) = version;
 	}
 
-	internal static void AppMapDestroy(std.aat* self)
+	internal static void AppMapDestroy(std.AppMap* self)
 	{
-		TreeDestroy((std.aaw*)self);
+		TreeDestroy((std.AppTree*)self);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool AppMapIteratorNotEqual(std.aas* self, std.aas* _Right)
+	internal static bool AppMapIteratorNotEqual(std.AppMapConstIterator* self, std.AppMapConstIterator* _Right)
 	{
 		return !AppMapIteratorEqual(self, _Right);
 	}
 
-	internal static std.aav* AppMapIteratorDeref(std.aau* self)
+	internal static std.AppEntry* AppMapIteratorDeref(std.AppMapIterator* self)
 	{
 		return AppMapAddressOf(AppMapIteratorValue(self));
 	}
 
-	internal static std.aau* AppMapIteratorInit(std.aau* self)
+	internal static std.AppMapIterator* AppMapIteratorInit(std.AppMapIterator* self)
 	{
-		AppMapIteratorBaseInit((std.aas*)self);
+		AppMapIteratorBaseInit((std.AppMapConstIterator*)self);
 		return self;
 	}
 
-	internal static std.aau* AppMapEnd(std.aaw* self, std.aau* result)
+	internal static std.AppMapIterator* AppMapEnd(std.AppTree* self, std.AppMapIterator* result)
 	{
-		std.aaz* head = TreeValue((std.aba*)self);
-		AppMapIteratorInit(result, *(std.aay**)head, ForwardTreeValue(head));
+		std.AppTreeVal* head = TreeValue((std.AppTreeCompAlloc*)self);
+		AppMapIteratorInit(result, *(std.AppTreeNode**)head, ForwardTreeValue(head));
 		return result;
 	}
 
-	internal static std.aau* AppMapBegin(std.aaw* self, std.aau* result)
+	internal static std.AppMapIterator* AppMapBegin(std.AppTree* self, std.AppMapIterator* result)
 	{
-		std.aaz* head = TreeValue((std.aba*)self);
+		std.AppTreeVal* head = TreeValue((std.AppTreeCompAlloc*)self);
 		AppMapIteratorInit(result, *TreeLeftmost(head), ForwardTreeValue(head));
 		return result;
 	}
 
-	internal static std.aav* AppMapAddressOf(std.aav* _Val)
+	internal static std.AppEntry* AppMapAddressOf(std.AppEntry* _Val)
 	{
 		return AppEntryAddressOf(_Val);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool AppMapIteratorEqual(std.aas* self, std.aas* _Right)
+	internal static bool AppMapIteratorEqual(std.AppMapConstIterator* self, std.AppMapConstIterator* _Right)
 	{
-		return *(std.aay**)self == *(std.aay**)_Right;
+		return *(std.AppTreeNode**)self == *(std.AppTreeNode**)_Right;
 	}
 
-	internal static std.aas* AppMapIteratorBaseInit(std.aas* self)
+	internal static std.AppMapConstIterator* AppMapIteratorBaseInit(std.AppMapConstIterator* self)
 	{
-		TreeIteratorBaseInit((std.abe*)self);
+		TreeIteratorBaseInit((std.AppTreeIteratorBase*)self);
 		return self;
 	}
 
-	internal static std.aau* AppMapIteratorDefault(std.aau* self)
+	internal static std.AppMapIterator* AppMapIteratorDefault(std.AppMapIterator* self)
 	{
-		AppMapConstIteratorDefault((std.aas*)self);
+		AppMapConstIteratorDefault((std.AppMapConstIterator*)self);
 		return self;
 	}
 
-	internal static std.aav* AppMapIteratorValue(std.aau* self)
+	internal static std.AppEntry* AppMapIteratorValue(std.AppMapIterator* self)
 	{
-		return TreeNodeValue((std.aas*)self);
+		return TreeNodeValue((std.AppMapConstIterator*)self);
 	}
 
-	internal static std.aau* AppMapIteratorInit(std.aau* self, std.aay* _Pnode, std.aaz* _Plist)
+	internal static std.AppMapIterator* AppMapIteratorInit(std.AppMapIterator* self, std.AppTreeNode* _Pnode, std.AppTreeVal* _Plist)
 	{
-		AppMapIteratorBaseInit((std.aas*)self, _Pnode, _Plist);
+		AppMapIteratorBaseInit((std.AppMapConstIterator*)self, _Pnode, _Plist);
 		return self;
 	}
 
-	internal static std.aay** TreeLeftmost(std.aaz* self)
+	internal static std.AppTreeNode** TreeLeftmost(std.AppTreeVal* self)
 	{
 		// The tree head node's first word is its leftmost link, +4 the root and +8 the rightmost.
 		// In an empty tree all three point back to the head.
-		return (std.aay**)*(std.aay**)self;
+		return (std.AppTreeNode**)*(std.AppTreeNode**)self;
 	}
 
-	internal static std.aaz* TreeValue(std.aba* self)
+	internal static std.AppTreeVal* TreeValue(std.AppTreeCompAlloc* self)
 	{
-		return TreeValueOf(TreeCompressedPair((std.abc*)self));
+		return TreeValueOf(TreeCompressedPair((std.AppTreePair*)self));
 	}
 
-	internal static void TreeFreeHead(std.aba* self)
+	internal static void TreeFreeHead(std.AppTreeCompAlloc* self)
 	{
-		TreeFreeNode(self, *(std.aay**)TreeValue(self));
+		TreeFreeNode(self, *(std.AppTreeNode**)TreeValue(self));
 	}
 
-	internal static std.aaw* AppMapConstruct(std.aaw* self, std.abb* _Parg)
+	internal static std.AppTree* AppMapConstruct(std.AppTree* self, std.abb* _Parg)
 	{
-		TreeConstruct((std.aba*)self, _Parg);
+		TreeConstruct((std.AppTreeCompAlloc*)self, _Parg);
 		return self;
 	}
 
@@ -2054,71 +2054,71 @@ internal unsafe partial class ModuleFunctions
 		StringTidyInit(_Right);
 	}
 
-	internal static std.abd* TreeCompressedPair(std.abc* self)
+	internal static std.AppTreeInnerPair* TreeCompressedPair(std.AppTreePair* self)
 	{
-		return (std.abd*)self;
+		return (std.AppTreeInnerPair*)self;
 	}
 
-	internal static std.aaz* TreeValueOf(std.abd* self)
+	internal static std.AppTreeVal* TreeValueOf(std.AppTreeInnerPair* self)
 	{
-		return (std.aaz*)self;
+		return (std.AppTreeVal*)self;
 	}
 
-	internal static std.abe* TreeIteratorBaseInit(std.abe* self)
+	internal static std.AppTreeIteratorBase* TreeIteratorBaseInit(std.AppTreeIteratorBase* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal static std.aas* AppMapConstIteratorDefault(std.aas* self)
+	internal static std.AppMapConstIterator* AppMapConstIteratorDefault(std.AppMapConstIterator* self)
 	{
-		TreeIteratorDefault((std.abe*)self);
+		TreeIteratorDefault((std.AppTreeIteratorBase*)self);
 		return self;
 	}
 
-	internal static std.aav* TreeNodeValue(std.aas* self)
+	internal static std.AppEntry* TreeNodeValue(std.AppMapConstIterator* self)
 	{
 		// The stored value starts 16 bytes into each tree node, after the three links and the
 		// colour and nil bytes.
-		return (std.aav*)((byte*)*(std.aay**)self + 16);
+		return (std.AppEntry*)((byte*)*(std.AppTreeNode**)self + 16);
 	}
 
-	internal static std.aas* AppMapIteratorBaseInit(std.aas* self, std.aay* _Pnode, std.aaz* _Plist)
+	internal static std.AppMapConstIterator* AppMapIteratorBaseInit(std.AppMapConstIterator* self, std.AppTreeNode* _Pnode, std.AppTreeVal* _Plist)
 	{
-		TreeIteratorBaseInit((std.abe*)self, _Pnode, _Plist);
+		TreeIteratorBaseInit((std.AppTreeIteratorBase*)self, _Pnode, _Plist);
 		return self;
 	}
 
-	internal static void TreeFreeNode(std.aba* self, std.aay* _Pnode)
+	internal static void TreeFreeNode(std.AppTreeCompAlloc* self, std.AppTreeNode* _Pnode)
 	{
 		FreeTreeNodeStorage(TreeNodeAllocator(self), _Pnode);
 	}
 
-	internal static std.abe* TreeIteratorBaseInit(std.abe* self, std.aay* _Pnode, std.aaz* _Plist)
+	internal static std.AppTreeIteratorBase* TreeIteratorBaseInit(std.AppTreeIteratorBase* self, std.AppTreeNode* _Pnode, std.AppTreeVal* _Plist)
 	{
-		*(std.aay**)self = _Pnode;
+		*(std.AppTreeNode**)self = _Pnode;
 		IteratorAdoptNone((std._Iterator_base0*)self, _Plist);
 		return self;
 	}
 
-	internal static std.abf* TreeNodeAllocator(std.aba* self)
+	internal static std.abf* TreeNodeAllocator(std.AppTreeCompAlloc* self)
 	{
-		return TreeAllocatorOf(TreeCompressedPair((std.abc*)self));
+		return TreeAllocatorOf(TreeCompressedPair((std.AppTreePair*)self));
 	}
 
-	internal static void TreeSetHead(std.aba* self)
+	internal static void TreeSetHead(std.AppTreeCompAlloc* self)
 	{
-		*(std.aay**)TreeValue(self) = TreeBuyHeadNode(self);
+		*(std.AppTreeNode**)TreeValue(self) = TreeBuyHeadNode(self);
 	}
 
 	/// <summary>
 	/// After erasing, the root, leftmost and rightmost links all point at the head node, and the
 	/// count at +4 is reset to 0. Other code relies on this empty-tree shape.
 	/// </summary>
-	internal static void TreeClear(std.aaw* self)
+	internal static void TreeClear(std.AppTree* self)
 	{
-		std.aaz* head = TreeValue((std.aba*)self);
-		std.aay* headNode = *(std.aay**)head;
+		std.AppTreeVal* head = TreeValue((std.AppTreeCompAlloc*)self);
+		std.AppTreeNode* headNode = *(std.AppTreeNode**)head;
 		TreeEraseSubtree(self, *TreeRoot(head));
 		*TreeRoot(head) = headNode;
 		*TreeLeftmost(head) = headNode;
@@ -2126,51 +2126,51 @@ internal unsafe partial class ModuleFunctions
 		*(int*)((byte*)head + 4) = 0;
 	}
 
-	internal static std.abf* TreeAllocatorOf(std.abd* self)
+	internal static std.abf* TreeAllocatorOf(std.AppTreeInnerPair* self)
 	{
 		return (std.abf*)self;
 	}
 
-	internal static std.aay** TreeRightmost(std.aaz* self)
+	internal static std.AppTreeNode** TreeRightmost(std.AppTreeVal* self)
 	{
-		return (std.aay**)((byte*)*(std.aay**)self + 8);
+		return (std.AppTreeNode**)((byte*)*(std.AppTreeNode**)self + 8);
 	}
 
-	internal static std.aay** TreeRoot(std.aaz* self)
+	internal static std.AppTreeNode** TreeRoot(std.AppTreeVal* self)
 	{
-		return (std.aay**)((byte*)*(std.aay**)self + 4);
+		return (std.AppTreeNode**)((byte*)*(std.AppTreeNode**)self + 4);
 	}
 
 	/// <summary>
 	/// Recurses down the right child (+8) and loops down the left (+0), so stack depth follows only
 	/// the right spines. The byte at +13 is nonzero on the head/nil node and ends the walk.
 	/// </summary>
-	internal static void TreeEraseSubtree(std.aaw* self, std.aay* _Rootnode)
+	internal static void TreeEraseSubtree(std.AppTree* self, std.AppTreeNode* _Rootnode)
 	{
-		std.aay* node = _Rootnode;
+		std.AppTreeNode* node = _Rootnode;
 		while (*((sbyte*)node + 13) == 0)
 		{
-			TreeEraseSubtree(self, *(std.aay**)((byte*)node + 8));
-			node = *(std.aay**)node;
-			std.abf* allocator = TreeNodeAllocator((std.aba*)self);
+			TreeEraseSubtree(self, *(std.AppTreeNode**)((byte*)node + 8));
+			node = *(std.AppTreeNode**)node;
+			std.abf* allocator = TreeNodeAllocator((std.AppTreeCompAlloc*)self);
 			// The value is destroyed before its node is returned to the allocator.
-			DestroyAppEntry(allocator, AppEntryAddressOf((std.aav*)((byte*)_Rootnode + 16)));
+			DestroyAppEntry(allocator, AppEntryAddressOf((std.AppEntry*)((byte*)_Rootnode + 16)));
 			FreeTreeNodeStorage(allocator, _Rootnode);
 			_Rootnode = node;
 		}
 	}
 
-	internal static std.aay* TreeNodeAllocate(std.abf* self, uint _Count)
+	internal static std.AppTreeNode* TreeNodeAllocate(std.abf* self, uint _Count)
 	{
-		return (std.aay*)AllocateMemory(TreeNodeByteSize(_Count));
+		return (std.AppTreeNode*)AllocateMemory(TreeNodeByteSize(_Count));
 	}
 
-	internal static void TreeNodeDeallocate(std.abf* self, std.aay* _Ptr, uint _Count)
+	internal static void TreeNodeDeallocate(std.abf* self, std.AppTreeNode* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 44u);
 	}
 
-	internal static std.aaz* ForwardTreeValue(std.aaz* _Val)
+	internal static std.AppTreeVal* ForwardTreeValue(std.AppTreeVal* _Val)
 	{
 		return _Val;
 	}
@@ -2190,7 +2190,7 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.aav* AppEntryAddressOf(std.aav* _Val)
+	internal static std.AppEntry* AppEntryAddressOf(std.AppEntry* _Val)
 	{
 		return _Val;
 	}
@@ -2206,26 +2206,26 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static std.abc* TreeCompressedPairInit(std.abc* self, std._One_then_variadic_args_t unused, std.abb* _Val1, std._Zero_then_variadic_args_t* _Val2)
+	internal static std.AppTreePair* TreeCompressedPairInit(std.AppTreePair* self, std._One_then_variadic_args_t unused, std.abb* _Val1, std._Zero_then_variadic_args_t* _Val2)
 	{
 		ForwardTreeAllocator(_Val1);
-		TreeValueInit((std.abd*)self, *ForwardZeroArgs(_Val2));
+		TreeValueInit((std.AppTreeInnerPair*)self, *ForwardZeroArgs(_Val2));
 		return self;
 	}
 
-	internal static void DestroyAppEntry(std.abf* unused, std.aav* _Ptr)
+	internal static void DestroyAppEntry(std.abf* unused, std.AppEntry* _Ptr)
 	{
 		AppEntryScalarDelete(_Ptr, 0u);
 	}
 
-	internal static std.aay** AddressOfNodePtr(std.aay** _Val)
+	internal static std.AppTreeNode** AddressOfNodePtr(std.AppTreeNode** _Val)
 	{
 		return _Val;
 	}
 
-	internal static void ConstructNodePtr(std.abf* unused, std.aay** _Ptr, std.aay** source)
+	internal static void ConstructNodePtr(std.abf* unused, std.AppTreeNode** _Ptr, std.AppTreeNode** source)
 	{
-		*(std.aay**)@new(4u, _Ptr) = *ForwardNodePtr(source);
+		*(std.AppTreeNode**)@new(4u, _Ptr) = *ForwardNodePtr(source);
 	}
 
 	/// <summary>
@@ -2246,7 +2246,7 @@ internal unsafe partial class ModuleFunctions
 	/// Bit 0 of flags frees the 28-byte entry. The destructor only tears down the wide string at
 	/// offset 4.
 	/// </summary>
-	internal static void* AppEntryScalarDelete(std.aav* self, uint flags)
+	internal static void* AppEntryScalarDelete(std.AppEntry* self, uint flags)
 	{
 		AppEntryDestroy(self);
 		if ((flags & 1u) != 0u)
@@ -2256,12 +2256,12 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static void AppEntryDestroy(std.aav* self)
+	internal static void AppEntryDestroy(std.AppEntry* self)
 	{
 		WStringDestruct((std.WString*)((byte*)self + 4));
 	}
 
-	internal static void TreeNodeDeallocateRaw(std.abf* unused, std.aay* _Ptr, uint _Count)
+	internal static void TreeNodeDeallocateRaw(std.abf* unused, std.AppTreeNode* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 44u);
 	}
@@ -2271,7 +2271,7 @@ internal unsafe partial class ModuleFunctions
 		ForwardCharAllocatorRef(_Right);
 	}
 
-	internal static void DestroyNodePtr(std.abf* unused, std.aay** _Ptr)
+	internal static void DestroyNodePtr(std.abf* unused, std.AppTreeNode** _Ptr)
 	{
 	}
 
@@ -2285,10 +2285,10 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.abd* TreeValueInit(std.abd* self, std._Zero_then_variadic_args_t unused)
+	internal static std.AppTreeInnerPair* TreeValueInit(std.AppTreeInnerPair* self, std._Zero_then_variadic_args_t unused)
 	{
 		TreeNodeAllocatorInit((std.abf*)self);
-		TreeHeadInit((std.aaz*)self);
+		TreeHeadInit((std.AppTreeVal*)self);
 		return self;
 	}
 
@@ -2297,12 +2297,12 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.aay** ForwardNodePtr(std.aay** _Arg)
+	internal static std.AppTreeNode** ForwardNodePtr(std.AppTreeNode** _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.aaz* TreeHeadInit(std.aaz* self)
+	internal static std.AppTreeVal* TreeHeadInit(std.AppTreeVal* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -3500,14 +3500,14 @@ internal unsafe partial class ModuleFunctions
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ListFilesIteratorNotEqual(std.adc* self, std.adc* _Right)
+	internal static bool ListFilesIteratorNotEqual(std.ListFilesConstIterator* self, std.ListFilesConstIterator* _Right)
 	{
 		return !ListFilesIteratorEqual(self, _Right);
 	}
 
-	internal static ListFiles* ListFilesIteratorDeref(std.ade* self)
+	internal static ListFiles* ListFilesIteratorDeref(std.ListFilesIterator* self)
 	{
-		return UnfancyListFiles(ListFilesIteratorPtr((std.adc*)self));
+		return UnfancyListFiles(ListFilesIteratorPtr((std.ListFilesConstIterator*)self));
 	}
 
 	internal static ListFiles* UnfancyListFiles(ListFiles* _Ptr)
@@ -3557,13 +3557,13 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*ListFilesVectorLastRefConst((std.ListFilesVectorBase*)self) - (byte*)*ListFilesVectorFirstRefConst((std.ListFilesVectorBase*)self)) >> 5);
 	}
 
-	internal static std.ade* ListFilesVectorEnd(std.ListFilesVector* self, std.ade* result)
+	internal static std.ListFilesIterator* ListFilesVectorEnd(std.ListFilesVector* self, std.ListFilesIterator* result)
 	{
 		ListFilesIteratorInit(result, *ListFilesVectorLastRef((std.ListFilesVectorBase*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.ListFilesVectorBase*)self)));
 		return result;
 	}
 
-	internal static std.ade* ListFilesVectorBegin(std.ListFilesVector* self, std.ade* result)
+	internal static std.ListFilesIterator* ListFilesVectorBegin(std.ListFilesVector* self, std.ListFilesIterator* result)
 	{
 		ListFilesIteratorInit(result, *ListFilesVectorFirstRef((std.ListFilesVectorBase*)self), (std._Container_base0*)AddressOfListFilesData(ListFilesVectorData((std.ListFilesVectorBase*)self)));
 		return result;
@@ -3653,27 +3653,27 @@ internal unsafe partial class ModuleFunctions
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ListFilesIteratorEqual(std.adc* self, std.adc* _Right)
+	internal static bool ListFilesIteratorEqual(std.ListFilesConstIterator* self, std.ListFilesConstIterator* _Right)
 	{
 		ListFilesIteratorCompat(self, _Right);
 		// Iterators compare by element address only.
 		return *(ListFiles**)self == *(ListFiles**)_Right;
 	}
 
-	internal static ListFiles* ListFilesIteratorPtr(std.adc* self)
+	internal static ListFiles* ListFilesIteratorPtr(std.ListFilesConstIterator* self)
 	{
 		return *(ListFiles**)self;
 	}
 
-	internal static std.ade* ListFilesIteratorIncrement(std.ade* self)
+	internal static std.ListFilesIterator* ListFilesIteratorIncrement(std.ListFilesIterator* self)
 	{
-		ListFilesConstIteratorIncrement((std.adc*)self);
+		ListFilesConstIteratorIncrement((std.ListFilesConstIterator*)self);
 		return self;
 	}
 
-	internal static std.ade* ListFilesIteratorInit(std.ade* self, ListFiles* _Parg, std._Container_base0* _Pvector)
+	internal static std.ListFilesIterator* ListFilesIteratorInit(std.ListFilesIterator* self, ListFiles* _Parg, std._Container_base0* _Pvector)
 	{
-		ListFilesConstIteratorInit((std.adc*)self, _Parg, _Pvector);
+		ListFilesConstIteratorInit((std.ListFilesConstIterator*)self, _Parg, _Pvector);
 		return self;
 	}
 
@@ -3810,17 +3810,17 @@ internal unsafe partial class ModuleFunctions
 		return (std.ListFilesVectorVal*)self;
 	}
 
-	internal static void ListFilesIteratorCompat(std.adc* self, std.adc* _Right)
+	internal static void ListFilesIteratorCompat(std.ListFilesConstIterator* self, std.ListFilesConstIterator* _Right)
 	{
 	}
 
-	internal static std.adc* ListFilesConstIteratorIncrement(std.adc* self)
+	internal static std.ListFilesConstIterator* ListFilesConstIteratorIncrement(std.ListFilesConstIterator* self)
 	{
 		*(ListFiles**)self = (ListFiles*)((byte*)*(ListFiles**)self + 32);
 		return self;
 	}
 
-	internal static std.adc* ListFilesConstIteratorInit(std.adc* self, ListFiles* _Parg, std._Container_base0* _Pvector)
+	internal static std.ListFilesConstIterator* ListFilesConstIteratorInit(std.ListFilesConstIterator* self, ListFiles* _Parg, std._Container_base0* _Pvector)
 	{
 		*(ListFiles**)self = _Parg;
 		IteratorAdoptNone((std._Iterator_base0*)self, _Pvector);

@@ -235,79 +235,79 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct aat
+	internal struct AppMap
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct aaw
+	internal struct AppTree
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct aba
+	internal struct AppTreeCompAlloc
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct abc
+	internal struct AppTreePair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct abd
+	internal struct AppTreeInnerPair
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct aaz
+	internal struct AppTreeVal
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 44)]
 	[NativeCppClass]
-	internal struct aay
+	internal struct AppTreeNode
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 28)]
 	[NativeCppClass]
-	internal struct aav
+	internal struct AppEntry
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct aas
+	internal struct AppMapConstIterator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct aau
+	internal struct AppMapIterator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct abe
+	internal struct AppTreeIteratorBase
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct adc
+	internal struct ListFilesConstIterator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct ade
+	internal struct ListFilesIterator
 	{
 	}
 

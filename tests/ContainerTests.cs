@@ -171,12 +171,12 @@ public unsafe class ContainerTests
 		*(ListFiles**)&vector = block;
 		*(ListFiles**)((byte*)&vector + 4) = (ListFiles*)((byte*)block + 96);
 		*(ListFiles**)((byte*)&vector + 8) = (ListFiles*)((byte*)block + 96);
-		std.ade it;
-		std.ade end;
+		std.ListFilesIterator it;
+		std.ListFilesIterator end;
 		ModuleFunctions.ListFilesVectorBegin(&vector, &it);
 		ModuleFunctions.ListFilesVectorEnd(&vector, &end);
 		int count = 0;
-		for (; ModuleFunctions.ListFilesIteratorNotEqual((std.adc*)&it, (std.adc*)&end); ModuleFunctions.ListFilesIteratorIncrement(&it))
+		for (; ModuleFunctions.ListFilesIteratorNotEqual((std.ListFilesConstIterator*)&it, (std.ListFilesConstIterator*)&end); ModuleFunctions.ListFilesIteratorIncrement(&it))
 		{
 			Assert.True(ModuleFunctions.ListFilesIteratorDeref(&it) == (ListFiles*)((byte*)block + count * 32));
 			count++;
@@ -211,14 +211,14 @@ public unsafe class ContainerTests
 	[Fact]
 	public void AppMapStartsEmptyAndClearsBackToTheEmptyShape()
 	{
-		std.aaw map;
+		std.AppTree map;
 		std.abb allocator;
 		ModuleFunctions.AppMapConstruct(&map, &allocator);
-		std.aau begin;
-		std.aau end;
+		std.AppMapIterator begin;
+		std.AppMapIterator end;
 		ModuleFunctions.AppMapBegin(&map, &begin);
 		ModuleFunctions.AppMapEnd(&map, &end);
-		Assert.False(ModuleFunctions.AppMapIteratorNotEqual((std.aas*)&begin, (std.aas*)&end));
+		Assert.False(ModuleFunctions.AppMapIteratorNotEqual((std.AppMapConstIterator*)&begin, (std.AppMapConstIterator*)&end));
 
 		byte* head = *(byte**)&map;
 		byte* node = (byte*)ModuleFunctions.TreeNodeAllocate(null, 1u);
@@ -243,7 +243,7 @@ public unsafe class ContainerTests
 		ModuleFunctions.TreeClear(&map);
 		Assert.True(*(byte**)head == head && *(byte**)(head + 4) == head && *(byte**)(head + 8) == head);
 		Assert.Equal(0, *(int*)((byte*)&map + 4));
-		ModuleFunctions.AppMapDestroy((std.aat*)&map);
+		ModuleFunctions.AppMapDestroy((std.AppMap*)&map);
 	}
 
 	[Fact]
