@@ -73,7 +73,7 @@ internal unsafe partial class ModuleFunctions
 		return lastPart == "Info.plist" || lastPart == "Status.plist" || lastPart == "Manifest.plist" || lastPart == manifest;
 	}
 
-	internal static std.AppTreeCompAlloc* TreeConstruct(std.AppTreeCompAlloc* self, std.abb* _Parg)
+	internal static std.AppTreeCompAlloc* TreeConstruct(std.AppTreeCompAlloc* self, std.AppEntryAllocator* _Parg)
 	{
 		std._Zero_then_variadic_args_t zero = default(std._Zero_then_variadic_args_t);
 		TreeCompressedPairInit((std.AppTreePair*)self, default(std._One_then_variadic_args_t), _Parg, &zero);
@@ -86,7 +86,7 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	internal static std.AppTreeNode* TreeBuyHeadNode(std.AppTreeCompAlloc* self)
 	{
-		std.abf* al = TreeNodeAllocator(self);
+		std.AppTreeNodeAllocator* al = TreeNodeAllocator(self);
 		std.AppTreeNode* node = TreeNodeAllocate(al, 1u);
 		ConstructNodePtr(al, AddressOfNodePtr((std.AppTreeNode**)node), &node);
 		ConstructNodePtr(al, AddressOfNodePtr((std.AppTreeNode**)((byte*)node + 4)), &node);
@@ -96,7 +96,7 @@ internal unsafe partial class ModuleFunctions
 		return node;
 	}
 
-	internal static void FreeTreeNodeStorage(std.abf* _Al, std.AppTreeNode* _Ptr)
+	internal static void FreeTreeNodeStorage(std.AppTreeNodeAllocator* _Al, std.AppTreeNode* _Ptr)
 	{
 		DestroyNodePtr(_Al, AddressOfNodePtr((std.AppTreeNode**)((byte*)_Ptr + 8)));
 		DestroyNodePtr(_Al, AddressOfNodePtr((std.AppTreeNode**)((byte*)_Ptr + 4)));

@@ -179,14 +179,14 @@ internal unsafe partial class ModuleFunctions
 	internal static std.WString* WStringMoveConstruct(std.WString* self, std.WString* _Right)
 	{
 		WStringConstructWithAlloc((std.WStringBase*)self, WStringAlloc((std.WStringBase*)_Right));
-		WStringTakeContents(self, _Right, default(std.mc));
+		WStringTakeContents(self, _Right, default(std.true_type));
 		return self;
 	}
 
 	internal static std.String* StringMoveConstruct(std.String* self, std.String* _Right)
 	{
 		StringConstructWithAlloc((std.StringBase*)self, StringAlloc((std.StringBase*)_Right));
-		StringTakeContents(self, _Right, default(std.mc));
+		StringTakeContents(self, _Right, default(std.true_type));
 		return self;
 	}
 

@@ -58,46 +58,46 @@ internal unsafe partial class ModuleFunctions
 		RaiseStdError("vector<T> too long");
 	}
 
-	internal static void DestroyColumnRange(CColumn* _First, CColumn* _Last, std.qt* _Al)
+	internal static void DestroyColumnRange(CColumn* _First, CColumn* _Last, std.ColumnAllocator* _Al)
 	{
-		DestroyColumnRange(_First, _Last, _Al, default(std.mt));
+		DestroyColumnRange(_First, _Last, _Al, default(std.false_type));
 	}
 
-	internal static void DestroyInt64VectorRange(std.Int64Vector* _First, std.Int64Vector* _Last, std.abz* _Al)
+	internal static void DestroyInt64VectorRange(std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64VectorAllocator* _Al)
 	{
-		DestroyInt64VectorRange(_First, _Last, _Al, default(std.mt));
+		DestroyInt64VectorRange(_First, _Last, _Al, default(std.false_type));
 	}
 
-	internal static void DestroyInt64Range(long* _First, long* _Last, std.acb* _Al)
+	internal static void DestroyInt64Range(long* _First, long* _Last, std.Int64Allocator* _Al)
 	{
-		DestroyInt64Range(_First, _Last, _Al, default(std.mc));
+		DestroyInt64Range(_First, _Last, _Al, default(std.true_type));
 	}
 
-	internal static void DestroyWStringRange(std.WString* _First, std.WString* _Last, std.acd* _Al)
+	internal static void DestroyWStringRange(std.WString* _First, std.WString* _Last, std.WStringAllocator* _Al)
 	{
-		DestroyWStringRange(_First, _Last, _Al, default(std.mt));
+		DestroyWStringRange(_First, _Last, _Al, default(std.false_type));
 	}
 
-	internal static void DestroyStringRange(std.String* _First, std.String* _Last, std.rg* _Al)
+	internal static void DestroyStringRange(std.String* _First, std.String* _Last, std.StringAllocator* _Al)
 	{
-		DestroyStringRange(_First, _Last, _Al, default(std.mt));
+		DestroyStringRange(_First, _Last, _Al, default(std.false_type));
 	}
 
-	internal static void DestroyFilesInfoRange(IOFilesInfo* _First, IOFilesInfo* _Last, std.adg* _Al)
+	internal static void DestroyFilesInfoRange(IOFilesInfo* _First, IOFilesInfo* _Last, std.FilesInfoAllocator* _Al)
 	{
-		DestroyFilesInfoRange(_First, _Last, _Al, default(std.mc));
+		DestroyFilesInfoRange(_First, _Last, _Al, default(std.true_type));
 	}
 
-	internal static void DestroyListFilesRange(ListFiles* _First, ListFiles* _Last, std.adn* _Al)
+	internal static void DestroyListFilesRange(ListFiles* _First, ListFiles* _Last, std.ListFilesAllocator* _Al)
 	{
-		DestroyListFilesRange(_First, _Last, _Al, default(std.mc));
+		DestroyListFilesRange(_First, _Last, _Al, default(std.true_type));
 	}
 
 	/// <summary>
 	/// Builds copies of [_First, _Last) at _Dest and returns the end of what was built. A throw
 	/// destroys the elements built so far.
 	/// </summary>
-	internal static CColumn* UninitializedMoveColumns(CColumn* _First, CColumn* _Last, CColumn* _Dest, std.qt* _Al)
+	internal static CColumn* UninitializedMoveColumns(CColumn* _First, CColumn* _Last, CColumn* _Dest, std.ColumnAllocator* _Al)
 	{
 		std.ColumnBackout backout;
 		ColumnBackoutInit(&backout, _Dest, _Al);
@@ -115,7 +115,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.Int64Vector* UninitializedMoveInt64Vectors(std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64Vector* _Dest, std.abz* _Al)
+	internal static std.Int64Vector* UninitializedMoveInt64Vectors(std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64Vector* _Dest, std.Int64VectorAllocator* _Al)
 	{
 		std.Int64VectorBackout backout;
 		Int64VectorBackoutInit(&backout, _Dest, _Al);
@@ -133,7 +133,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.WString* UninitializedMoveWStrings(std.WString* _First, std.WString* _Last, std.WString* _Dest, std.acd* _Al)
+	internal static std.WString* UninitializedMoveWStrings(std.WString* _First, std.WString* _Last, std.WString* _Dest, std.WStringAllocator* _Al)
 	{
 		std.WStringBackout backout;
 		WStringBackoutInit(&backout, _Dest, _Al);
@@ -151,7 +151,7 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.String* UninitializedMoveStrings(std.String* _First, std.String* _Last, std.String* _Dest, std.rg* _Al)
+	internal static std.String* UninitializedMoveStrings(std.String* _First, std.String* _Last, std.String* _Dest, std.StringAllocator* _Al)
 	{
 		std.StringBackout backout;
 		StringBackoutInit(&backout, _Dest, _Al);
@@ -169,31 +169,31 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static long* UninitializedMoveInt64s(long* _First, long* _Last, long* _Dest, std.acb* _Al)
+	internal static long* UninitializedMoveInt64s(long* _First, long* _Last, long* _Dest, std.Int64Allocator* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
-		return Int64UninitializedMoveRange(_First, _Last, _Dest, _Al, *Int64PtrCategoryMove(&tags, &_First, &_Last), default(std.mc));
+		return Int64UninitializedMoveRange(_First, _Last, _Dest, _Al, *Int64PtrCategoryMove(&tags, &_First, &_Last), default(std.true_type));
 	}
 
-	internal static long* UninitializedCopyInt64s(long* _First, long* _Last, long* _Dest, std.acb* _Al)
+	internal static long* UninitializedCopyInt64s(long* _First, long* _Last, long* _Dest, std.Int64Allocator* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
-		return Int64UninitializedCopy(_First, _Last, _Dest, _Al, *Int64PtrCategory(&tags, &_First, &_Last), default(std.mc));
+		return Int64UninitializedCopy(_First, _Last, _Dest, _Al, *Int64PtrCategory(&tags, &_First, &_Last), default(std.true_type));
 	}
 
-	internal static IOFilesInfo* UninitializedMoveFilesInfos(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
+	internal static IOFilesInfo* UninitializedMoveFilesInfos(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.FilesInfoAllocator* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
-		return FilesInfoUninitializedMoveTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategoryMove(&tags, &_First, &_Last), default(std.mc));
+		return FilesInfoUninitializedMoveTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategoryMove(&tags, &_First, &_Last), default(std.true_type));
 	}
 
-	internal static IOFilesInfo* UninitializedCopyFilesInfos(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* _Al)
+	internal static IOFilesInfo* UninitializedCopyFilesInfos(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.FilesInfoAllocator* _Al)
 	{
 		std._Really_trivial_ptr_iterator_tag tags;
-		return FilesInfoUninitializedCopyTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategory(&tags, &_First, &_Last), default(std.mc));
+		return FilesInfoUninitializedCopyTagged(_First, _Last, _Dest, _Al, *FilesInfoPtrCategory(&tags, &_First, &_Last), default(std.true_type));
 	}
 
-	internal static void ConstructFilesInfo(std.adg* unused, IOFilesInfo* _Ptr, IOFilesInfo* value)
+	internal static void ConstructFilesInfo(std.FilesInfoAllocator* unused, IOFilesInfo* _Ptr, IOFilesInfo* value)
 	{
 		*(IOFilesInfo*)@new(8u, _Ptr) = *ForwardFilesInfo(value);
 	}
@@ -214,7 +214,7 @@ internal unsafe partial class ModuleFunctions
 	internal static std.Int64Vector* Int64VectorMoveConstruct(std.Int64Vector* self, std.Int64Vector* _Right)
 	{
 		Int64VectorValConstruct((std.Int64VectorBase*)self, Int64VectorAllocConst((std.Int64VectorBase*)_Right));
-		Int64VectorMoveFrom(self, _Right, default(std.mc));
+		Int64VectorMoveFrom(self, _Right, default(std.true_type));
 		return self;
 	}
 
@@ -231,7 +231,7 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = NestedVectorCalculateGrowth(self, oldSize + 1u);
-		std.abz* al = NestedVectorAlloc((std.NestedVectorBase*)self);
+		std.Int64VectorAllocator* al = NestedVectorAlloc((std.NestedVectorBase*)self);
 		std.Int64Vector* first = *NestedVectorFirstRef((std.NestedVectorBase*)self);
 		std.Int64Vector* last = *NestedVectorLastRef((std.NestedVectorBase*)self);
 		std.Int64Vector* newVec = NestedVectorAllocate(al, newCapacity);
@@ -273,7 +273,7 @@ internal unsafe partial class ModuleFunctions
 		return Int64VectorEmplaceReallocate(self, _Whereptr, value, &ConstructInt64Move);
 	}
 
-	internal static long* Int64VectorEmplaceReallocate(std.Int64Vector* self, long* _Whereptr, long* value, delegate*<std.acb*, long*, long*, void> construct)
+	internal static long* Int64VectorEmplaceReallocate(std.Int64Vector* self, long* _Whereptr, long* value, delegate*<std.Int64Allocator*, long*, long*, void> construct)
 	{
 		uint oldSize = Int64VectorSize(self);
 		if (oldSize == Int64VectorMaxSize(self))
@@ -281,7 +281,7 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = Int64VectorCalculateGrowth(self, oldSize + 1u);
-		std.acb* al = Int64VectorAlloc((std.Int64VectorBase*)self);
+		std.Int64Allocator* al = Int64VectorAlloc((std.Int64VectorBase*)self);
 		long* first = *Int64VectorFirstRef((std.Int64VectorBase*)self);
 		long* last = *Int64VectorLastRef((std.Int64VectorBase*)self);
 		long* newVec = Int64Allocate(al, newCapacity);
@@ -323,7 +323,7 @@ internal unsafe partial class ModuleFunctions
 		return WStringVectorEmplaceReallocate(self, _Whereptr, value, &ConstructWStringMove);
 	}
 
-	internal static std.WString* WStringVectorEmplaceReallocate(std.WStringVector* self, std.WString* _Whereptr, std.WString* value, delegate*<std.acd*, std.WString*, std.WString*, void> construct)
+	internal static std.WString* WStringVectorEmplaceReallocate(std.WStringVector* self, std.WString* _Whereptr, std.WString* value, delegate*<std.WStringAllocator*, std.WString*, std.WString*, void> construct)
 	{
 		uint oldSize = WStringVectorSize(self);
 		if (oldSize == WStringVectorMaxSize(self))
@@ -331,7 +331,7 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = WStringVectorCalculateGrowth(self, oldSize + 1u);
-		std.acd* al = WStringVectorAlloc((std.WStringVectorBase*)self);
+		std.WStringAllocator* al = WStringVectorAlloc((std.WStringVectorBase*)self);
 		std.WString* first = *WStringVectorFirstRef((std.WStringVectorBase*)self);
 		std.WString* last = *WStringVectorLastRef((std.WStringVectorBase*)self);
 		std.WString* newVec = WStringAllocate(al, newCapacity);
@@ -371,7 +371,7 @@ internal unsafe partial class ModuleFunctions
 			Int64VectorLengthError();
 		}
 		uint newCapacity = StringVectorCalculateGrowth(self, oldSize + 1u);
-		std.rg* al = StringVectorAlloc((std.StringVectorBase*)self);
+		std.StringAllocator* al = StringVectorAlloc((std.StringVectorBase*)self);
 		std.String* first = *StringVectorFirstRef((std.StringVectorBase*)self);
 		std.String* last = *StringVectorLastRef((std.StringVectorBase*)self);
 		std.String* newVec = StringAllocate(al, newCapacity);
@@ -411,7 +411,7 @@ internal unsafe partial class ModuleFunctions
 			FilesInfoVectorLengthError();
 		}
 		uint newCapacity = FilesInfoVectorCalculateGrowth(self, oldSize + 1u);
-		std.adg* al = FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self);
+		std.FilesInfoAllocator* al = FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self);
 		IOFilesInfo* first = *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self);
 		IOFilesInfo* last = *FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self);
 		IOFilesInfo* newVec = FilesInfoAllocate(al, newCapacity);

@@ -882,12 +882,12 @@ internal unsafe partial class ModuleFunctions
 		return ColumnVectorPairData((std.ColumnVectorPair*)self);
 	}
 
-	internal static std.qt* ColumnVectorAllocConst(std.ColumnVectorBase* self)
+	internal static std.ColumnAllocator* ColumnVectorAllocConst(std.ColumnVectorBase* self)
 	{
 		return ColumnVectorPairAllocConst((std.ColumnVectorPair*)self);
 	}
 
-	internal static std.qt* ColumnVectorAlloc(std.ColumnVectorBase* self)
+	internal static std.ColumnAllocator* ColumnVectorAlloc(std.ColumnVectorBase* self)
 	{
 		return ColumnVectorPairAlloc((std.ColumnVectorPair*)self);
 	}
@@ -956,7 +956,7 @@ internal unsafe partial class ModuleFunctions
 		return result;
 	}
 
-	internal static std.ra* CharAllocatorCopy(std.ra* self, std.ra* _Al)
+	internal static std.CharAllocator* CharAllocatorCopy(std.CharAllocator* self, std.CharAllocator* _Al)
 	{
 		return self;
 	}
@@ -971,12 +971,12 @@ internal unsafe partial class ModuleFunctions
 		return StringPairVal((std.StringPair*)self);
 	}
 
-	internal static std.ra* StringAllocConst(std.StringBase* self)
+	internal static std.CharAllocator* StringAllocConst(std.StringBase* self)
 	{
 		return StringPairAllocConst((std.StringPair*)self);
 	}
 
-	internal static std.ra* StringAlloc(std.StringBase* self)
+	internal static std.CharAllocator* StringAlloc(std.StringBase* self)
 	{
 		return StringPairAlloc((std.StringPair*)self);
 	}
@@ -991,12 +991,12 @@ internal unsafe partial class ModuleFunctions
 		return (*_Left < *_Right) ? _Right : _Left;
 	}
 
-	internal static sbyte* CharAllocate(std.ra* self, uint _Count)
+	internal static sbyte* CharAllocate(std.CharAllocator* self, uint _Count)
 	{
 		return (sbyte*)AllocateMemory(IdentityCount(_Count));
 	}
 
-	internal static void CharDeallocate(std.ra* self, sbyte* _Ptr, uint _Count)
+	internal static void CharDeallocate(std.CharAllocator* self, sbyte* _Ptr, uint _Count)
 	{
 		// Size passed to DeallocateMemory must match what was allocated, because large blocks carry
 		// alignment padding that is found from the size.
@@ -1013,14 +1013,14 @@ internal unsafe partial class ModuleFunctions
 		return (std.ColumnVectorVal*)self;
 	}
 
-	internal static std.qt* ColumnVectorPairAllocConst(std.ColumnVectorPair* self)
+	internal static std.ColumnAllocator* ColumnVectorPairAllocConst(std.ColumnVectorPair* self)
 	{
-		return (std.qt*)self;
+		return (std.ColumnAllocator*)self;
 	}
 
-	internal static std.qt* ColumnVectorPairAlloc(std.ColumnVectorPair* self)
+	internal static std.ColumnAllocator* ColumnVectorPairAlloc(std.ColumnVectorPair* self)
 	{
-		return (std.qt*)self;
+		return (std.ColumnAllocator*)self;
 	}
 
 	internal static CColumn** ColumnVectorEndRefConst(std.ColumnVectorBase* self)
@@ -1056,7 +1056,7 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*ColumnVectorEndRefConst((std.ColumnVectorBase*)self) - (byte*)*ColumnVectorFirstRefConst((std.ColumnVectorBase*)self)) / 48);
 	}
 
-	internal static void ColumnDeallocate(std.qt* self, CColumn* _Ptr, uint _Count)
+	internal static void ColumnDeallocate(std.ColumnAllocator* self, CColumn* _Ptr, uint _Count)
 	{
 		// Bytes, not elements, are handed back: 10 columns free 480 bytes.
 		DeallocateMemory(_Ptr, _Count * 48u);
@@ -1075,7 +1075,7 @@ internal unsafe partial class ModuleFunctions
 		return 8u <= *(uint*)((byte*)self + 20);
 	}
 
-	internal static std.rk* WCharAllocatorCopy(std.rk* self, std.rk* _Al)
+	internal static std.WCharAllocator* WCharAllocatorCopy(std.WCharAllocator* self, std.WCharAllocator* _Al)
 	{
 		return self;
 	}
@@ -1085,12 +1085,12 @@ internal unsafe partial class ModuleFunctions
 		return WStringPairVal((std.WStringPair*)self);
 	}
 
-	internal static std.rk* WStringAllocConst(std.WStringBase* self)
+	internal static std.WCharAllocator* WStringAllocConst(std.WStringBase* self)
 	{
 		return WStringPairAllocConst((std.WStringPair*)self);
 	}
 
-	internal static std.rk* WStringAlloc(std.WStringBase* self)
+	internal static std.WCharAllocator* WStringAlloc(std.WStringBase* self)
 	{
 		return WStringPairAlloc((std.WStringPair*)self);
 	}
@@ -1110,22 +1110,22 @@ internal unsafe partial class ModuleFunctions
 		return (std.StringVal*)self;
 	}
 
-	internal static std.ra* StringPairAllocConst(std.StringPair* self)
+	internal static std.CharAllocator* StringPairAllocConst(std.StringPair* self)
 	{
-		return (std.ra*)self;
+		return (std.CharAllocator*)self;
 	}
 
-	internal static std.ra* StringPairAlloc(std.StringPair* self)
+	internal static std.CharAllocator* StringPairAlloc(std.StringPair* self)
 	{
-		return (std.ra*)self;
+		return (std.CharAllocator*)self;
 	}
 
-	internal static uint CharMaxSize(std.ra* unused)
+	internal static uint CharMaxSize(std.CharAllocator* unused)
 	{
 		return uint.MaxValue;
 	}
 
-	internal static void WCharDeallocate(std.rk* self, char* _Ptr, uint _Count)
+	internal static void WCharDeallocate(std.WCharAllocator* self, char* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 2u);
 	}
@@ -1145,22 +1145,22 @@ internal unsafe partial class ModuleFunctions
 		return (std.WStringVal*)self;
 	}
 
-	internal static std.rk* WStringPairAllocConst(std.WStringPair* self)
+	internal static std.WCharAllocator* WStringPairAllocConst(std.WStringPair* self)
 	{
-		return (std.rk*)self;
+		return (std.WCharAllocator*)self;
 	}
 
-	internal static std.rk* WStringPairAlloc(std.WStringPair* self)
+	internal static std.WCharAllocator* WStringPairAlloc(std.WStringPair* self)
 	{
-		return (std.rk*)self;
+		return (std.WCharAllocator*)self;
 	}
 
-	internal static char* WCharAllocate(std.rk* self, uint _Count)
+	internal static char* WCharAllocate(std.WCharAllocator* self, uint _Count)
 	{
 		return (char*)AllocateMemory(WCharByteSize(_Count));
 	}
 
-	internal static uint WCharMaxSize(std.rk* unused)
+	internal static uint WCharMaxSize(std.WCharAllocator* unused)
 	{
 		// Largest count whose byte size (count * 2) still fits in a signed 32-bit length.
 		return 2147483647u;
@@ -1181,7 +1181,7 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static std.StringBase* StringConstructWithAlloc(std.StringBase* self, std.ra* _Al)
+	internal static std.StringBase* StringConstructWithAlloc(std.StringBase* self, std.CharAllocator* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
 		StringPairInitWithAlloc((std.StringPair*)self, tag, ForwardCharAllocator(_Al));
@@ -1198,11 +1198,11 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static void WCharPtrDestroy(std.rk* unused, char** _Ptr)
+	internal static void WCharPtrDestroy(std.WCharAllocator* unused, char** _Ptr)
 	{
 	}
 
-	internal static std.WStringBase* WStringConstructWithAlloc(std.WStringBase* self, std.rk* _Al)
+	internal static std.WStringBase* WStringConstructWithAlloc(std.WStringBase* self, std.WCharAllocator* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
 		WStringPairInitWithAlloc((std.WStringPair*)self, tag, ForwardWCharAllocator(_Al));
@@ -1214,11 +1214,11 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static void CharPtrDestroy(std.ra* unused, sbyte** _Ptr)
+	internal static void CharPtrDestroy(std.CharAllocator* unused, sbyte** _Ptr)
 	{
 	}
 
-	internal static void CharPtrConstruct(std.ra* unused, sbyte** _Ptr, sbyte** source)
+	internal static void CharPtrConstruct(std.CharAllocator* unused, sbyte** _Ptr, sbyte** source)
 	{
 		*(sbyte**)@new(4u, _Ptr) = *ForwardCharPtr(source);
 	}
@@ -1241,7 +1241,7 @@ internal unsafe partial class ModuleFunctions
 		return null;
 	}
 
-	internal static void WCharPtrConstruct(std.rk* unused, char** _Ptr, char** source)
+	internal static void WCharPtrConstruct(std.WCharAllocator* unused, char** _Ptr, char** source)
 	{
 		*(char**)@new(4u, _Ptr) = *ForwardWCharPtr(source);
 	}
@@ -1268,17 +1268,17 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static CColumn* ColumnAllocate(std.qt* self, uint _Count)
+	internal static CColumn* ColumnAllocate(std.ColumnAllocator* self, uint _Count)
 	{
 		return (CColumn*)AllocateMemory(ColumnByteSize(_Count));
 	}
 
-	internal static std.qt* ColumnAllocatorCopy(std.qt* self, std.qt* _Al)
+	internal static std.ColumnAllocator* ColumnAllocatorCopy(std.ColumnAllocator* self, std.ColumnAllocator* _Al)
 	{
 		return self;
 	}
 
-	internal static uint ColumnMaxSize(std.qt* unused)
+	internal static uint ColumnMaxSize(std.ColumnAllocator* unused)
 	{
 		// uint.MaxValue / 48, the most 48-byte columns whose byte size fits in 32 bits.
 		return 89478485u;
@@ -1347,24 +1347,24 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static std.ra* ForwardCharAllocator(std.ra* _Arg)
+	internal static std.CharAllocator* ForwardCharAllocator(std.CharAllocator* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.StringPair* StringPairInitWithAlloc(std.StringPair* self, std._One_then_variadic_args_t unused, std.ra* _Val1)
+	internal static std.StringPair* StringPairInitWithAlloc(std.StringPair* self, std._One_then_variadic_args_t unused, std.CharAllocator* _Val1)
 	{
 		ForwardCharAllocator(_Val1);
 		StringValTidyInit((std.StringVal*)self);
 		return self;
 	}
 
-	internal static std.rk* ForwardWCharAllocator(std.rk* _Arg)
+	internal static std.WCharAllocator* ForwardWCharAllocator(std.WCharAllocator* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.WStringPair* WStringPairInitWithAlloc(std.WStringPair* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
+	internal static std.WStringPair* WStringPairInitWithAlloc(std.WStringPair* self, std._One_then_variadic_args_t unused, std.WCharAllocator* _Val1)
 	{
 		ForwardWCharAllocator(_Val1);
 		WStringValTidyInit((std.WStringVal*)self);
@@ -1404,7 +1404,7 @@ internal unsafe partial class ModuleFunctions
 	/// Walks in 48-byte steps, so _Last must be reachable from _First by whole elements or the loop
 	/// never stops.
 	/// </summary>
-	internal static void DestroyColumnRange(CColumn* _First, CColumn* _Last, std.qt* _Al, std.mt unused)
+	internal static void DestroyColumnRange(CColumn* _First, CColumn* _Last, std.ColumnAllocator* _Al, std.false_type unused)
 	{
 		while (_First != _Last)
 		{
@@ -1424,7 +1424,7 @@ internal unsafe partial class ModuleFunctions
 		return ColumnDistanceTagged(_First, _Last, tag);
 	}
 
-	internal static std.ColumnVectorBase* ColumnVectorValConstruct(std.ColumnVectorBase* self, std.qt* _Al)
+	internal static std.ColumnVectorBase* ColumnVectorValConstruct(std.ColumnVectorBase* self, std.ColumnAllocator* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
 		ColumnVectorPairInitWithAlloc((std.ColumnVectorPair*)self, tag, ForwardColumnAllocator(_Al));
@@ -1449,12 +1449,12 @@ internal unsafe partial class ModuleFunctions
 		return byteCount;
 	}
 
-	internal static void DestroyColumn(std.qt* unused, CColumn* _Ptr)
+	internal static void DestroyColumn(std.ColumnAllocator* unused, CColumn* _Ptr)
 	{
 		ColumnScalarDelete(_Ptr, 0u);
 	}
 
-	internal static std._Unused_parameter* UnusedParameterInit(std._Unused_parameter* self, std.mc* unused)
+	internal static std._Unused_parameter* UnusedParameterInit(std._Unused_parameter* self, std.true_type* unused)
 	{
 		return self;
 	}
@@ -1474,12 +1474,12 @@ internal unsafe partial class ModuleFunctions
 		*_It = _UIt;
 	}
 
-	internal static std.qt* ForwardColumnAllocator(std.qt* _Arg)
+	internal static std.ColumnAllocator* ForwardColumnAllocator(std.ColumnAllocator* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.ColumnVectorPair* ColumnVectorPairInitWithAlloc(std.ColumnVectorPair* self, std._One_then_variadic_args_t unused, std.qt* _Val1)
+	internal static std.ColumnVectorPair* ColumnVectorPairInitWithAlloc(std.ColumnVectorPair* self, std._One_then_variadic_args_t unused, std.ColumnAllocator* _Val1)
 	{
 		ForwardColumnAllocator(_Val1);
 		ColumnVectorValClear((std.ColumnVectorVal*)self);
@@ -1516,18 +1516,18 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	internal static void ColumnBackoutDestroy(std.ColumnBackout* self)
 	{
-		DestroyColumnRange(*(CColumn**)self, *(CColumn**)((byte*)self + 4), *(std.qt**)((byte*)self + 8));
+		DestroyColumnRange(*(CColumn**)self, *(CColumn**)((byte*)self + 4), *(std.ColumnAllocator**)((byte*)self + 8));
 	}
 
 	/// <summary>
 	/// Layout: first at +0, current at +4, allocator at +8. Both pointers start at _Dest, meaning
 	/// nothing is built yet.
 	/// </summary>
-	internal static std.ColumnBackout* ColumnBackoutInit(std.ColumnBackout* self, CColumn* _Dest, std.qt* _Al_)
+	internal static std.ColumnBackout* ColumnBackoutInit(std.ColumnBackout* self, CColumn* _Dest, std.ColumnAllocator* _Al_)
 	{
 		*(CColumn**)self = _Dest;
 		*(CColumn**)((byte*)self + 4) = _Dest;
-		*(std.qt**)((byte*)self + 8) = _Al_;
+		*(std.ColumnAllocator**)((byte*)self + 8) = _Al_;
 		return self;
 	}
 
@@ -1537,7 +1537,7 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	internal static void ColumnBackoutEmplace(std.ColumnBackout* self, CColumn* value)
 	{
-		ConstructColumn(*(std.qt**)((byte*)self + 8), UnfancyColumn(*(CColumn**)((byte*)self + 4)), ForwardColumn(value));
+		ConstructColumn(*(std.ColumnAllocator**)((byte*)self + 8), UnfancyColumn(*(CColumn**)((byte*)self + 4)), ForwardColumn(value));
 		*(CColumn**)((byte*)self + 4) = (CColumn*)((byte*)*(CColumn**)((byte*)self + 4) + 48);
 	}
 
@@ -1546,7 +1546,7 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static void ConstructColumn(std.qt* unused, CColumn* _Ptr, CColumn* source)
+	internal static void ConstructColumn(std.ColumnAllocator* unused, CColumn* _Ptr, CColumn* source)
 	{
 		ColumnNativeCopy((CColumn*)@new(48u, _Ptr), ForwardColumn(source));
 	}
@@ -1743,12 +1743,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.WStringPair* WStringPairDefaultInit(std.WStringPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		WCharAllocatorInit((std.rk*)self);
+		WCharAllocatorInit((std.WCharAllocator*)self);
 		WStringValTidyInit((std.WStringVal*)self);
 		return self;
 	}
 
-	internal static std.rk* WCharAllocatorInit(std.rk* self)
+	internal static std.WCharAllocator* WCharAllocatorInit(std.WCharAllocator* self)
 	{
 		return self;
 	}
@@ -1818,12 +1818,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.StringPair* StringPairDefaultInit(std.StringPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		CharAllocatorInit((std.ra*)self);
+		CharAllocatorInit((std.CharAllocator*)self);
 		StringValTidyInit((std.StringVal*)self);
 		return self;
 	}
 
-	internal static std.ra* CharAllocatorInit(std.ra* self)
+	internal static std.CharAllocator* CharAllocatorInit(std.CharAllocator* self)
 	{
 		return self;
 	}
@@ -2019,7 +2019,7 @@ internal unsafe partial class ModuleFunctions
 		TreeFreeNode(self, *(std.AppTreeNode**)TreeValue(self));
 	}
 
-	internal static std.AppTree* AppMapConstruct(std.AppTree* self, std.abb* _Parg)
+	internal static std.AppTree* AppMapConstruct(std.AppTree* self, std.AppEntryAllocator* _Parg)
 	{
 		TreeConstruct((std.AppTreeCompAlloc*)self, _Parg);
 		return self;
@@ -2035,7 +2035,7 @@ internal unsafe partial class ModuleFunctions
 		return result;
 	}
 
-	internal static void StringPropagateAllocator(std.StringBase* self, std.ra* _Al)
+	internal static void StringPropagateAllocator(std.StringBase* self, std.CharAllocator* _Al)
 	{
 		PropagateCharAllocator(StringAlloc(self), _Al);
 	}
@@ -2045,7 +2045,7 @@ internal unsafe partial class ModuleFunctions
 		return StringAssign(self, _Ptr, ConvertSize(CharTraitsLength(_Ptr)));
 	}
 
-	internal static void StringTakeContents(std.String* self, std.String* _Right, std.mc unused)
+	internal static void StringTakeContents(std.String* self, std.String* _Right, std.true_type unused)
 	{
 		std.StringVal* rightVal = StringVal((std.StringBase*)_Right);
 		byte* target = (byte*)AddressOfStringVal(StringVal((std.StringBase*)self));
@@ -2101,7 +2101,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.abf* TreeNodeAllocator(std.AppTreeCompAlloc* self)
+	internal static std.AppTreeNodeAllocator* TreeNodeAllocator(std.AppTreeCompAlloc* self)
 	{
 		return TreeAllocatorOf(TreeCompressedPair((std.AppTreePair*)self));
 	}
@@ -2126,9 +2126,9 @@ internal unsafe partial class ModuleFunctions
 		*(int*)((byte*)head + 4) = 0;
 	}
 
-	internal static std.abf* TreeAllocatorOf(std.AppTreeInnerPair* self)
+	internal static std.AppTreeNodeAllocator* TreeAllocatorOf(std.AppTreeInnerPair* self)
 	{
-		return (std.abf*)self;
+		return (std.AppTreeNodeAllocator*)self;
 	}
 
 	internal static std.AppTreeNode** TreeRightmost(std.AppTreeVal* self)
@@ -2152,7 +2152,7 @@ internal unsafe partial class ModuleFunctions
 		{
 			TreeEraseSubtree(self, *(std.AppTreeNode**)((byte*)node + 8));
 			node = *(std.AppTreeNode**)node;
-			std.abf* allocator = TreeNodeAllocator((std.AppTreeCompAlloc*)self);
+			std.AppTreeNodeAllocator* allocator = TreeNodeAllocator((std.AppTreeCompAlloc*)self);
 			// The value is destroyed before its node is returned to the allocator.
 			DestroyAppEntry(allocator, AppEntryAddressOf((std.AppEntry*)((byte*)_Rootnode + 16)));
 			FreeTreeNodeStorage(allocator, _Rootnode);
@@ -2160,12 +2160,12 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.AppTreeNode* TreeNodeAllocate(std.abf* self, uint _Count)
+	internal static std.AppTreeNode* TreeNodeAllocate(std.AppTreeNodeAllocator* self, uint _Count)
 	{
 		return (std.AppTreeNode*)AllocateMemory(TreeNodeByteSize(_Count));
 	}
 
-	internal static void TreeNodeDeallocate(std.abf* self, std.AppTreeNode* _Ptr, uint _Count)
+	internal static void TreeNodeDeallocate(std.AppTreeNodeAllocator* self, std.AppTreeNode* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 44u);
 	}
@@ -2185,7 +2185,7 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static std.ra* ForwardCharAllocatorRef(std.ra* _Arg)
+	internal static std.CharAllocator* ForwardCharAllocatorRef(std.CharAllocator* _Arg)
 	{
 		return _Arg;
 	}
@@ -2195,9 +2195,9 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static void PropagateCharAllocator(std.ra* _Left, std.ra* _Right)
+	internal static void PropagateCharAllocator(std.CharAllocator* _Left, std.CharAllocator* _Right)
 	{
-		std.mc tag = default(std.mc);
+		std.true_type tag = default(std.true_type);
 		PropagateCharAllocator(_Left, _Right, tag);
 	}
 
@@ -2206,14 +2206,14 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static std.AppTreePair* TreeCompressedPairInit(std.AppTreePair* self, std._One_then_variadic_args_t unused, std.abb* _Val1, std._Zero_then_variadic_args_t* _Val2)
+	internal static std.AppTreePair* TreeCompressedPairInit(std.AppTreePair* self, std._One_then_variadic_args_t unused, std.AppEntryAllocator* _Val1, std._Zero_then_variadic_args_t* _Val2)
 	{
 		ForwardTreeAllocator(_Val1);
 		TreeValueInit((std.AppTreeInnerPair*)self, *ForwardZeroArgs(_Val2));
 		return self;
 	}
 
-	internal static void DestroyAppEntry(std.abf* unused, std.AppEntry* _Ptr)
+	internal static void DestroyAppEntry(std.AppTreeNodeAllocator* unused, std.AppEntry* _Ptr)
 	{
 		AppEntryScalarDelete(_Ptr, 0u);
 	}
@@ -2223,7 +2223,7 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static void ConstructNodePtr(std.abf* unused, std.AppTreeNode** _Ptr, std.AppTreeNode** source)
+	internal static void ConstructNodePtr(std.AppTreeNodeAllocator* unused, std.AppTreeNode** _Ptr, std.AppTreeNode** source)
 	{
 		*(std.AppTreeNode**)@new(4u, _Ptr) = *ForwardNodePtr(source);
 	}
@@ -2261,21 +2261,21 @@ internal unsafe partial class ModuleFunctions
 		WStringDestruct((std.WString*)((byte*)self + 4));
 	}
 
-	internal static void TreeNodeDeallocateRaw(std.abf* unused, std.AppTreeNode* _Ptr, uint _Count)
+	internal static void TreeNodeDeallocateRaw(std.AppTreeNodeAllocator* unused, std.AppTreeNode* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 44u);
 	}
 
-	internal static void PropagateCharAllocator(std.ra* _Left, std.ra* _Right, std.mc unused)
+	internal static void PropagateCharAllocator(std.CharAllocator* _Left, std.CharAllocator* _Right, std.true_type unused)
 	{
 		ForwardCharAllocatorRef(_Right);
 	}
 
-	internal static void DestroyNodePtr(std.abf* unused, std.AppTreeNode** _Ptr)
+	internal static void DestroyNodePtr(std.AppTreeNodeAllocator* unused, std.AppTreeNode** _Ptr)
 	{
 	}
 
-	internal static std.abb* ForwardTreeAllocator(std.abb* _Arg)
+	internal static std.AppEntryAllocator* ForwardTreeAllocator(std.AppEntryAllocator* _Arg)
 	{
 		return _Arg;
 	}
@@ -2287,7 +2287,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.AppTreeInnerPair* TreeValueInit(std.AppTreeInnerPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		TreeNodeAllocatorInit((std.abf*)self);
+		TreeNodeAllocatorInit((std.AppTreeNodeAllocator*)self);
 		TreeHeadInit((std.AppTreeVal*)self);
 		return self;
 	}
@@ -2309,7 +2309,7 @@ internal unsafe partial class ModuleFunctions
 		return self;
 	}
 
-	internal static std.abf* TreeNodeAllocatorInit(std.abf* self)
+	internal static std.AppTreeNodeAllocator* TreeNodeAllocatorInit(std.AppTreeNodeAllocator* self)
 	{
 		return self;
 	}
@@ -2500,7 +2500,7 @@ internal unsafe partial class ModuleFunctions
 		return (std.Int64Vector**)NestedVectorData(self);
 	}
 
-	internal static std.abz* NestedVectorAlloc(std.NestedVectorBase* self)
+	internal static std.Int64VectorAllocator* NestedVectorAlloc(std.NestedVectorBase* self)
 	{
 		return NestedVectorPairAlloc((std.NestedVectorPair*)self);
 	}
@@ -2527,7 +2527,7 @@ internal unsafe partial class ModuleFunctions
 		return (long**)Int64VectorData(self);
 	}
 
-	internal static std.acb* Int64VectorAlloc(std.Int64VectorBase* self)
+	internal static std.Int64Allocator* Int64VectorAlloc(std.Int64VectorBase* self)
 	{
 		return Int64VectorPairAlloc((std.Int64VectorPair*)self);
 	}
@@ -2549,7 +2549,7 @@ internal unsafe partial class ModuleFunctions
 		return (std.WString**)((byte*)WStringVectorData(self) + 4);
 	}
 
-	internal static std.acd* WStringVectorAlloc(std.WStringVectorBase* self)
+	internal static std.WStringAllocator* WStringVectorAlloc(std.WStringVectorBase* self)
 	{
 		return WStringVectorPairAlloc((std.WStringVectorPair*)self);
 	}
@@ -2642,9 +2642,9 @@ internal unsafe partial class ModuleFunctions
 		return *WStringVectorEndRefConst((std.WStringVectorBase*)self) != *WStringVectorLastRefConst((std.WStringVectorBase*)self);
 	}
 
-	internal static std.abz* NestedVectorPairAlloc(std.NestedVectorPair* self)
+	internal static std.Int64VectorAllocator* NestedVectorPairAlloc(std.NestedVectorPair* self)
 	{
-		return (std.abz*)self;
+		return (std.Int64VectorAllocator*)self;
 	}
 
 	internal static std.Int64Vector** NestedVectorEndRefConst(std.NestedVectorBase* self)
@@ -2667,9 +2667,9 @@ internal unsafe partial class ModuleFunctions
 		return NestedVectorPairData((std.NestedVectorPair*)self);
 	}
 
-	internal static std.acb* Int64VectorPairAlloc(std.Int64VectorPair* self)
+	internal static std.Int64Allocator* Int64VectorPairAlloc(std.Int64VectorPair* self)
 	{
-		return (std.acb*)self;
+		return (std.Int64Allocator*)self;
 	}
 
 	internal static long** Int64VectorEndRefConst(std.Int64VectorBase* self)
@@ -2692,9 +2692,9 @@ internal unsafe partial class ModuleFunctions
 		return Int64VectorPairData((std.Int64VectorPair*)self);
 	}
 
-	internal static std.acd* WStringVectorPairAlloc(std.WStringVectorPair* self)
+	internal static std.WStringAllocator* WStringVectorPairAlloc(std.WStringVectorPair* self)
 	{
-		return (std.acd*)self;
+		return (std.WStringAllocator*)self;
 	}
 
 	internal static std.WString** WStringVectorEndRefConst(std.WStringVectorBase* self)
@@ -2733,7 +2733,7 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*NestedVectorEndRefConst((std.NestedVectorBase*)self) - (byte*)*NestedVectorFirstRefConst((std.NestedVectorBase*)self)) / 12);
 	}
 
-	internal static void NestedVectorDeallocate(std.abz* self, std.Int64Vector* _Ptr, uint _Count)
+	internal static void NestedVectorDeallocate(std.Int64VectorAllocator* self, std.Int64Vector* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 12u);
 	}
@@ -2744,7 +2744,7 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*Int64VectorEndRefConst((std.Int64VectorBase*)self) - (byte*)*Int64VectorFirstRefConst((std.Int64VectorBase*)self)) >> 3);
 	}
 
-	internal static void Int64VectorDeallocate(std.acb* self, long* _Ptr, uint _Count)
+	internal static void Int64VectorDeallocate(std.Int64Allocator* self, long* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 8u);
 	}
@@ -2759,12 +2759,12 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*WStringVectorEndRefConst((std.WStringVectorBase*)self) - (byte*)*WStringVectorFirstRefConst((std.WStringVectorBase*)self)) / 24);
 	}
 
-	internal static void WStringVectorDeallocate(std.acd* self, std.WString* _Ptr, uint _Count)
+	internal static void WStringVectorDeallocate(std.WStringAllocator* self, std.WString* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 24u);
 	}
 
-	internal static void WStringTakeContents(std.WString* self, std.WString* _Right, std.mc unused)
+	internal static void WStringTakeContents(std.WString* self, std.WString* _Right, std.true_type unused)
 	{
 		std.WStringVal* rightVal = WStringVal((std.WStringBase*)_Right);
 		byte* target = (byte*)AddressOfWStringVal(WStringVal((std.WStringBase*)self));
@@ -2843,7 +2843,7 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static void ConstructInt64Vector(std.abz* unused, std.Int64Vector* _Ptr, std.Int64Vector* source)
+	internal static void ConstructInt64Vector(std.Int64VectorAllocator* unused, std.Int64Vector* _Ptr, std.Int64Vector* source)
 	{
 		Int64VectorCopyConstruct((std.Int64Vector*)@new(12u, _Ptr), ForwardInt64Vector(source));
 	}
@@ -2863,7 +2863,7 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static void ConstructInt64(std.acb* unused, long* _Ptr, long* source)
+	internal static void ConstructInt64(std.Int64Allocator* unused, long* _Ptr, long* source)
 	{
 		*(long*)@new(8u, _Ptr) = *ForwardInt64(source);
 	}
@@ -2873,7 +2873,7 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static void ConstructInt64Move(std.acb* unused, long* _Ptr, long* source)
+	internal static void ConstructInt64Move(std.Int64Allocator* unused, long* _Ptr, long* source)
 	{
 		*(long*)@new(8u, _Ptr) = *ForwardInt64Move(source);
 	}
@@ -2893,28 +2893,28 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static void ConstructWString(std.acd* unused, std.WString* _Ptr, std.WString* source)
+	internal static void ConstructWString(std.WStringAllocator* unused, std.WString* _Ptr, std.WString* source)
 	{
 		WStringCopyConstruct((std.WString*)@new(24u, _Ptr), ForwardWString(source));
 	}
 
 	internal static std.NestedVectorPair* NestedVectorPairInit(std.NestedVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		NestedAllocatorInit((std.abz*)self);
+		NestedAllocatorInit((std.Int64VectorAllocator*)self);
 		NestedVectorValClear((std.NestedVectorVal*)self);
 		return self;
 	}
 
 	internal static std.Int64VectorPair* Int64VectorPairInit(std.Int64VectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		Int64AllocatorInit((std.acb*)self);
+		Int64AllocatorInit((std.Int64Allocator*)self);
 		Int64VectorValClear((std.Int64VectorVal*)self);
 		return self;
 	}
 
 	internal static std.WStringVectorPair* WStringVectorPairInit(std.WStringVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		WStringAllocatorInit((std.acd*)self);
+		WStringAllocatorInit((std.WStringAllocator*)self);
 		WStringVectorValClear((std.WStringVectorVal*)self);
 		return self;
 	}
@@ -2924,7 +2924,7 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static std.rk* ForwardWCharAllocatorRef(std.rk* _Arg)
+	internal static std.WCharAllocator* ForwardWCharAllocatorRef(std.WCharAllocator* _Arg)
 	{
 		return _Arg;
 	}
@@ -2998,12 +2998,12 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Inner-vector elements are 12 bytes, so the 12-byte size helper is used despite its name.
 	/// </summary>
-	internal static std.Int64Vector* NestedVectorAllocate(std.abz* self, uint _Count)
+	internal static std.Int64Vector* NestedVectorAllocate(std.Int64VectorAllocator* self, uint _Count)
 	{
 		return (std.Int64Vector*)AllocateMemory(Int64VectorByteSize(_Count));
 	}
 
-	internal static std.abz* NestedAllocatorInit(std.abz* self)
+	internal static std.Int64VectorAllocator* NestedAllocatorInit(std.Int64VectorAllocator* self)
 	{
 		return self;
 	}
@@ -3042,12 +3042,12 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*Int64VectorLastRefConst((std.Int64VectorBase*)self) - (byte*)*Int64VectorFirstRefConst((std.Int64VectorBase*)self)) >> 3);
 	}
 
-	internal static long* Int64Allocate(std.acb* self, uint _Count)
+	internal static long* Int64Allocate(std.Int64Allocator* self, uint _Count)
 	{
 		return (long*)AllocateMemory(Int64ByteSize(_Count));
 	}
 
-	internal static std.acb* Int64AllocatorInit(std.acb* self)
+	internal static std.Int64Allocator* Int64AllocatorInit(std.Int64Allocator* self)
 	{
 		return self;
 	}
@@ -3086,12 +3086,12 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*WStringVectorLastRefConst((std.WStringVectorBase*)self) - (byte*)*WStringVectorFirstRefConst((std.WStringVectorBase*)self)) / 24);
 	}
 
-	internal static std.WString* WStringAllocate(std.acd* self, uint _Count)
+	internal static std.WString* WStringAllocate(std.WStringAllocator* self, uint _Count)
 	{
 		return (std.WString*)AllocateMemory(WStringByteSize(_Count));
 	}
 
-	internal static std.acd* WStringAllocatorInit(std.acd* self)
+	internal static std.WStringAllocator* WStringAllocatorInit(std.WStringAllocator* self)
 	{
 		return self;
 	}
@@ -3099,44 +3099,44 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// uint.MaxValue / 12.
 	/// </summary>
-	internal static uint NestedVectorMaxSize(std.abz* unused)
+	internal static uint NestedVectorMaxSize(std.Int64VectorAllocator* unused)
 	{
 		return 357913941u;
 	}
 
-	internal static std.abz* NestedVectorAllocConst(std.NestedVectorBase* self)
+	internal static std.Int64VectorAllocator* NestedVectorAllocConst(std.NestedVectorBase* self)
 	{
 		return NestedVectorPairAllocConst((std.NestedVectorPair*)self);
 	}
 
-	internal static std.acb* Int64AllocatorCopy(std.acb* self, std.acb* _Al)
+	internal static std.Int64Allocator* Int64AllocatorCopy(std.Int64Allocator* self, std.Int64Allocator* _Al)
 	{
 		return self;
 	}
 
-	internal static uint Int64MaxSize(std.acb* unused)
+	internal static uint Int64MaxSize(std.Int64Allocator* unused)
 	{
 		// uint.MaxValue / 8.
 		return 536870911u;
 	}
 
-	internal static std.acb* Int64VectorAllocConst(std.Int64VectorBase* self)
+	internal static std.Int64Allocator* Int64VectorAllocConst(std.Int64VectorBase* self)
 	{
 		return Int64VectorPairAllocConst((std.Int64VectorPair*)self);
 	}
 
-	internal static uint WStringMaxSize(std.acd* unused)
+	internal static uint WStringMaxSize(std.WStringAllocator* unused)
 	{
 		// uint.MaxValue / 24, for 24-byte string objects.
 		return 178956970u;
 	}
 
-	internal static std.acd* WStringVectorAllocConst(std.WStringVectorBase* self)
+	internal static std.WStringAllocator* WStringVectorAllocConst(std.WStringVectorBase* self)
 	{
 		return WStringVectorPairAllocConst((std.WStringVectorPair*)self);
 	}
 
-	internal static void NestedVectorMoveRange(std.NestedVector* self, std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64Vector* _Dest, std.mc unused)
+	internal static void NestedVectorMoveRange(std.NestedVector* self, std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64Vector* _Dest, std.true_type unused)
 	{
 		UninitializedMoveInt64Vectors(_First, _Last, _Dest, NestedVectorAlloc((std.NestedVectorBase*)self));
 	}
@@ -3161,32 +3161,32 @@ internal unsafe partial class ModuleFunctions
 		return true;
 	}
 
-	internal static void Int64VectorMoveRange(std.Int64Vector* self, long* _First, long* _Last, long* _Dest, std.mc unused)
+	internal static void Int64VectorMoveRange(std.Int64Vector* self, long* _First, long* _Last, long* _Dest, std.true_type unused)
 	{
 		UninitializedMoveInt64s(_First, _Last, _Dest, Int64VectorAlloc((std.Int64VectorBase*)self));
 	}
 
-	internal static void WStringVectorMoveRange(std.WStringVector* self, std.WString* _First, std.WString* _Last, std.WString* _Dest, std.mc unused)
+	internal static void WStringVectorMoveRange(std.WStringVector* self, std.WString* _First, std.WString* _Last, std.WString* _Dest, std.true_type unused)
 	{
 		UninitializedMoveWStrings(_First, _Last, _Dest, WStringVectorAlloc((std.WStringVectorBase*)self));
 	}
 
-	internal static std.abz* NestedVectorPairAllocConst(std.NestedVectorPair* self)
+	internal static std.Int64VectorAllocator* NestedVectorPairAllocConst(std.NestedVectorPair* self)
 	{
-		return (std.abz*)self;
+		return (std.Int64VectorAllocator*)self;
 	}
 
-	internal static std.acb* Int64VectorPairAllocConst(std.Int64VectorPair* self)
+	internal static std.Int64Allocator* Int64VectorPairAllocConst(std.Int64VectorPair* self)
 	{
-		return (std.acb*)self;
+		return (std.Int64Allocator*)self;
 	}
 
-	internal static std.acd* WStringVectorPairAllocConst(std.WStringVectorPair* self)
+	internal static std.WStringAllocator* WStringVectorPairAllocConst(std.WStringVectorPair* self)
 	{
-		return (std.acd*)self;
+		return (std.WStringAllocator*)self;
 	}
 
-	internal static void DestroyInt64VectorRange(std.Int64Vector* _First, std.Int64Vector* _Last, std.abz* _Al, std.mt unused)
+	internal static void DestroyInt64VectorRange(std.Int64Vector* _First, std.Int64Vector* _Last, std.Int64VectorAllocator* _Al, std.false_type unused)
 	{
 		while (_First != _Last)
 		{
@@ -3198,11 +3198,11 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// 64-bit integers need no destruction, so the range is left as is.
 	/// </summary>
-	internal static void DestroyInt64Range(long* first, long* last, std.acb* allocator, std.mc unused)
+	internal static void DestroyInt64Range(long* first, long* last, std.Int64Allocator* allocator, std.true_type unused)
 	{
 	}
 
-	internal static void DestroyWStringRange(std.WString* _First, std.WString* _Last, std.acd* _Al, std.mt unused)
+	internal static void DestroyWStringRange(std.WString* _First, std.WString* _Last, std.WStringAllocator* _Al, std.false_type unused)
 	{
 		while (_First != _Last)
 		{
@@ -3236,7 +3236,7 @@ internal unsafe partial class ModuleFunctions
 		return Int64DistanceTagged(_First, _Last, tag);
 	}
 
-	internal static std.Int64VectorBase* Int64VectorValConstruct(std.Int64VectorBase* self, std.acb* _Al)
+	internal static std.Int64VectorBase* Int64VectorValConstruct(std.Int64VectorBase* self, std.Int64Allocator* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
 		Int64VectorPairInitWithAlloc((std.Int64VectorPair*)self, tag, ForwardInt64Allocator(_Al));
@@ -3274,12 +3274,12 @@ internal unsafe partial class ModuleFunctions
 		return byteCount;
 	}
 
-	internal static void DestroyInt64Vector(std.abz* unused, std.Int64Vector* _Ptr)
+	internal static void DestroyInt64Vector(std.Int64VectorAllocator* unused, std.Int64Vector* _Ptr)
 	{
 		Int64VectorScalarDelete(_Ptr, 0u);
 	}
 
-	internal static void DestroyWString(std.acd* unused, std.WString* _Ptr)
+	internal static void DestroyWString(std.WStringAllocator* unused, std.WString* _Ptr)
 	{
 		WStringScalarDelete(_Ptr, 0u);
 	}
@@ -3324,7 +3324,7 @@ internal unsafe partial class ModuleFunctions
 		return tags;
 	}
 
-	internal static long* Int64UninitializedCopy(long* _First, long* _Last, long* _Dest, std.acb* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	internal static long* Int64UninitializedCopy(long* _First, long* _Last, long* _Dest, std.Int64Allocator* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.true_type unused3)
 	{
 		return CopyMemmoveInt64(_First, _Last, _Dest);
 	}
@@ -3334,12 +3334,12 @@ internal unsafe partial class ModuleFunctions
 		*_It = _UIt;
 	}
 
-	internal static std.acb* ForwardInt64Allocator(std.acb* _Arg)
+	internal static std.Int64Allocator* ForwardInt64Allocator(std.Int64Allocator* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.Int64VectorPair* Int64VectorPairInitWithAlloc(std.Int64VectorPair* self, std._One_then_variadic_args_t unused, std.acb* _Val1)
+	internal static std.Int64VectorPair* Int64VectorPairInitWithAlloc(std.Int64VectorPair* self, std._One_then_variadic_args_t unused, std.Int64Allocator* _Val1)
 	{
 		ForwardInt64Allocator(_Val1);
 		Int64VectorValClear((std.Int64VectorVal*)self);
@@ -3394,14 +3394,14 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void WStringBackoutDestroy(std.WStringBackout* self)
 	{
-		DestroyWStringRange(*(std.WString**)self, *(std.WString**)((byte*)self + 4), *(std.acd**)((byte*)self + 8));
+		DestroyWStringRange(*(std.WString**)self, *(std.WString**)((byte*)self + 4), *(std.WStringAllocator**)((byte*)self + 8));
 	}
 
-	internal static std.WStringBackout* WStringBackoutInit(std.WStringBackout* self, std.WString* _Dest, std.acd* _Al_)
+	internal static std.WStringBackout* WStringBackoutInit(std.WStringBackout* self, std.WString* _Dest, std.WStringAllocator* _Al_)
 	{
 		*(std.WString**)self = _Dest;
 		*(std.WString**)((byte*)self + 4) = _Dest;
-		*(std.acd**)((byte*)self + 8) = _Al_;
+		*(std.WStringAllocator**)((byte*)self + 8) = _Al_;
 		return self;
 	}
 
@@ -3413,14 +3413,14 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void Int64VectorBackoutDestroy(std.Int64VectorBackout* self)
 	{
-		DestroyInt64VectorRange(*(std.Int64Vector**)self, *(std.Int64Vector**)((byte*)self + 4), *(std.abz**)((byte*)self + 8));
+		DestroyInt64VectorRange(*(std.Int64Vector**)self, *(std.Int64Vector**)((byte*)self + 4), *(std.Int64VectorAllocator**)((byte*)self + 8));
 	}
 
-	internal static std.Int64VectorBackout* Int64VectorBackoutInit(std.Int64VectorBackout* self, std.Int64Vector* _Dest, std.abz* _Al_)
+	internal static std.Int64VectorBackout* Int64VectorBackoutInit(std.Int64VectorBackout* self, std.Int64Vector* _Dest, std.Int64VectorAllocator* _Al_)
 	{
 		*(std.Int64Vector**)self = _Dest;
 		*(std.Int64Vector**)((byte*)self + 4) = _Dest;
-		*(std.abz**)((byte*)self + 8) = _Al_;
+		*(std.Int64VectorAllocator**)((byte*)self + 8) = _Al_;
 		return self;
 	}
 
@@ -3431,7 +3431,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void Int64VectorBackoutEmplace(std.Int64VectorBackout* self, std.Int64Vector* value)
 	{
-		ConstructInt64VectorMove(*(std.abz**)((byte*)self + 8), UnfancyInt64Vector(*(std.Int64Vector**)((byte*)self + 4)), ForwardInt64VectorMove(value));
+		ConstructInt64VectorMove(*(std.Int64VectorAllocator**)((byte*)self + 8), UnfancyInt64Vector(*(std.Int64Vector**)((byte*)self + 4)), ForwardInt64VectorMove(value));
 		*(std.Int64Vector**)((byte*)self + 4) = (std.Int64Vector*)((byte*)*(std.Int64Vector**)((byte*)self + 4) + 12);
 	}
 
@@ -3453,14 +3453,14 @@ internal unsafe partial class ModuleFunctions
 		return tags;
 	}
 
-	internal static long* Int64UninitializedMoveRange(long* _First, long* _Last, long* _Dest, std.acb* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	internal static long* Int64UninitializedMoveRange(long* _First, long* _Last, long* _Dest, std.Int64Allocator* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.true_type unused3)
 	{
 		return CopyMemmoveInt64(_First, _Last, _Dest);
 	}
 
 	internal static void WStringBackoutEmplace(std.WStringBackout* self, std.WString* value)
 	{
-		ConstructWString(*(std.acd**)((byte*)self + 8), UnfancyWString(*(std.WString**)((byte*)self + 4)), ForwardWString(value));
+		ConstructWString(*(std.WStringAllocator**)((byte*)self + 8), UnfancyWString(*(std.WString**)((byte*)self + 4)), ForwardWString(value));
 		*(std.WString**)((byte*)self + 4) = (std.WString*)((byte*)*(std.WString**)((byte*)self + 4) + 24);
 	}
 
@@ -3469,7 +3469,7 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static void ConstructInt64VectorMove(std.abz* unused, std.Int64Vector* _Ptr, std.Int64Vector* source)
+	internal static void ConstructInt64VectorMove(std.Int64VectorAllocator* unused, std.Int64Vector* _Ptr, std.Int64Vector* source)
 	{
 		Int64VectorMoveConstruct((std.Int64Vector*)@new(12u, _Ptr), ForwardInt64VectorMove(source));
 	}
@@ -3478,7 +3478,7 @@ internal unsafe partial class ModuleFunctions
 	/// Takes the buffer of _Right and leaves it empty but valid, with all three pointers null, so
 	/// its later destruction frees nothing.
 	/// </summary>
-	internal static void Int64VectorMoveFrom(std.Int64Vector* self, std.Int64Vector* _Right, std.mc unused)
+	internal static void Int64VectorMoveFrom(std.Int64Vector* self, std.Int64Vector* _Right, std.true_type unused)
 	{
 		Int64VectorSwapProxy((std.Int64VectorBase*)self, (std.Int64VectorBase*)_Right);
 		*Int64VectorFirstRef((std.Int64VectorBase*)self) = *Int64VectorFirstRef((std.Int64VectorBase*)_Right);
@@ -3494,7 +3494,7 @@ internal unsafe partial class ModuleFunctions
 		ContainerSwapProxy((std._Container_base0*)Int64VectorData(self), (std._Container_base0*)Int64VectorData(_Right));
 	}
 
-	internal static std.acb* ForwardInt64AllocatorConst(std.acb* _Arg)
+	internal static std.Int64Allocator* ForwardInt64AllocatorConst(std.Int64Allocator* _Arg)
 	{
 		return _Arg;
 	}
@@ -3610,7 +3610,7 @@ internal unsafe partial class ModuleFunctions
 		*lastRef = (std.WString*)((byte*)*lastRef + 24);
 	}
 
-	internal static std.adg* FilesInfoAllocatorCopy(std.adg* self, std.adg* _Al)
+	internal static std.FilesInfoAllocator* FilesInfoAllocatorCopy(std.FilesInfoAllocator* self, std.FilesInfoAllocator* _Al)
 	{
 		return self;
 	}
@@ -3635,12 +3635,12 @@ internal unsafe partial class ModuleFunctions
 		return (IOFilesInfo**)FilesInfoVectorData(self);
 	}
 
-	internal static std.adg* FilesInfoVectorAllocConst(std.FilesInfoVectorBase* self)
+	internal static std.FilesInfoAllocator* FilesInfoVectorAllocConst(std.FilesInfoVectorBase* self)
 	{
 		return FilesInfoVectorPairAllocConst((std.FilesInfoVectorPair*)self);
 	}
 
-	internal static std.adg* FilesInfoVectorAlloc(std.FilesInfoVectorBase* self)
+	internal static std.FilesInfoAllocator* FilesInfoVectorAlloc(std.FilesInfoVectorBase* self)
 	{
 		return FilesInfoVectorPairAlloc((std.FilesInfoVectorPair*)self);
 	}
@@ -3770,14 +3770,14 @@ internal unsafe partial class ModuleFunctions
 		}
 	}
 
-	internal static std.adg* FilesInfoVectorPairAllocConst(std.FilesInfoVectorPair* self)
+	internal static std.FilesInfoAllocator* FilesInfoVectorPairAllocConst(std.FilesInfoVectorPair* self)
 	{
-		return (std.adg*)self;
+		return (std.FilesInfoAllocator*)self;
 	}
 
-	internal static std.adg* FilesInfoVectorPairAlloc(std.FilesInfoVectorPair* self)
+	internal static std.FilesInfoAllocator* FilesInfoVectorPairAlloc(std.FilesInfoVectorPair* self)
 	{
-		return (std.adg*)self;
+		return (std.FilesInfoAllocator*)self;
 	}
 
 	internal static IOFilesInfo** FilesInfoVectorEndRefConst(std.FilesInfoVectorBase* self)
@@ -3837,7 +3837,7 @@ internal unsafe partial class ModuleFunctions
 		return ListFilesVectorPairDataConst((std.ListFilesVectorPair*)self);
 	}
 
-	internal static std.adn* ListFilesVectorAlloc(std.ListFilesVectorBase* self)
+	internal static std.ListFilesAllocator* ListFilesVectorAlloc(std.ListFilesVectorBase* self)
 	{
 		return ListFilesVectorPairAlloc((std.ListFilesVectorPair*)self);
 	}
@@ -3857,13 +3857,13 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*FilesInfoVectorEndRefConst((std.FilesInfoVectorBase*)self) - (byte*)*FilesInfoVectorFirstRefConst((std.FilesInfoVectorBase*)self)) >> 3);
 	}
 
-	internal static IOFilesInfo* FilesInfoAllocate(std.adg* self, uint _Count)
+	internal static IOFilesInfo* FilesInfoAllocate(std.FilesInfoAllocator* self, uint _Count)
 	{
 		// IOFilesInfo elements are 8 bytes, the same as a long, so the 8-byte size helper fits.
 		return (IOFilesInfo*)AllocateMemory(Int64ByteSize(_Count));
 	}
 
-	internal static void FilesInfoDeallocate(std.adg* self, IOFilesInfo* _Ptr, uint _Count)
+	internal static void FilesInfoDeallocate(std.FilesInfoAllocator* self, IOFilesInfo* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 8u);
 	}
@@ -3878,7 +3878,7 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*ListFilesVectorEndRefConst((std.ListFilesVectorBase*)self) - (byte*)*ListFilesVectorFirstRefConst((std.ListFilesVectorBase*)self)) >> 5);
 	}
 
-	internal static void ListFilesDeallocate(std.adn* self, ListFiles* _Ptr, uint _Count)
+	internal static void ListFilesDeallocate(std.ListFilesAllocator* self, ListFiles* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 32u);
 	}
@@ -3893,7 +3893,7 @@ internal unsafe partial class ModuleFunctions
 		return (std.FilesInfoVectorVal*)self;
 	}
 
-	internal static uint FilesInfoMaxSize(std.adg* unused)
+	internal static uint FilesInfoMaxSize(std.FilesInfoAllocator* unused)
 	{
 		return 536870911u;
 	}
@@ -3903,9 +3903,9 @@ internal unsafe partial class ModuleFunctions
 		return (std.ListFilesVectorVal*)self;
 	}
 
-	internal static std.adn* ListFilesVectorPairAlloc(std.ListFilesVectorPair* self)
+	internal static std.ListFilesAllocator* ListFilesVectorPairAlloc(std.ListFilesVectorPair* self)
 	{
-		return (std.adn*)self;
+		return (std.ListFilesAllocator*)self;
 	}
 
 	internal static ListFiles** ListFilesVectorEndRefConst(std.ListFilesVectorBase* self)
@@ -3923,7 +3923,7 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static std.FilesInfoVectorBase* FilesInfoVectorValConstruct(std.FilesInfoVectorBase* self, std.adg* _Al)
+	internal static std.FilesInfoVectorBase* FilesInfoVectorValConstruct(std.FilesInfoVectorBase* self, std.FilesInfoAllocator* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
 		FilesInfoVectorPairInitWithAlloc((std.FilesInfoVectorPair*)self, tag, ForwardFilesInfoAllocator(_Al));
@@ -3945,21 +3945,21 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static void ConstructWStringMove(std.acd* unused, std.WString* _Ptr, std.WString* source)
+	internal static void ConstructWStringMove(std.WStringAllocator* unused, std.WString* _Ptr, std.WString* source)
 	{
 		WStringMoveConstruct((std.WString*)@new(24u, _Ptr), ForwardWStringMove(source));
 	}
 
 	internal static std.FilesInfoVectorPair* FilesInfoVectorPairInit(std.FilesInfoVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		FilesInfoAllocatorInit((std.adg*)self);
+		FilesInfoAllocatorInit((std.FilesInfoAllocator*)self);
 		FilesInfoVectorValClear((std.FilesInfoVectorVal*)self);
 		return self;
 	}
 
 	internal static std.ListFilesVectorPair* ListFilesVectorPairInit(std.ListFilesVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		ListFilesAllocatorInit((std.adn*)self);
+		ListFilesAllocatorInit((std.ListFilesAllocator*)self);
 		ListFilesVectorValClear((std.ListFilesVectorVal*)self);
 		return self;
 	}
@@ -4009,27 +4009,27 @@ internal unsafe partial class ModuleFunctions
 		return UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self));
 	}
 
-	internal static std.adg* FilesInfoAllocatorInit(std.adg* self)
+	internal static std.FilesInfoAllocator* FilesInfoAllocatorInit(std.FilesInfoAllocator* self)
 	{
 		return self;
 	}
 
-	internal static std.adn* ListFilesAllocatorInit(std.adn* self)
+	internal static std.ListFilesAllocator* ListFilesAllocatorInit(std.ListFilesAllocator* self)
 	{
 		return self;
 	}
 
-	internal static void FilesInfoVectorMoveRange(std.FilesInfoVector* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.mc unused)
+	internal static void FilesInfoVectorMoveRange(std.FilesInfoVector* self, IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.true_type unused)
 	{
 		UninitializedMoveFilesInfos(_First, _Last, _Dest, FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self));
 	}
 
-	internal static std.adg* ForwardFilesInfoAllocator(std.adg* _Arg)
+	internal static std.FilesInfoAllocator* ForwardFilesInfoAllocator(std.FilesInfoAllocator* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.FilesInfoVectorPair* FilesInfoVectorPairInitWithAlloc(std.FilesInfoVectorPair* self, std._One_then_variadic_args_t unused, std.adg* _Val1)
+	internal static std.FilesInfoVectorPair* FilesInfoVectorPairInitWithAlloc(std.FilesInfoVectorPair* self, std._One_then_variadic_args_t unused, std.FilesInfoAllocator* _Val1)
 	{
 		ForwardFilesInfoAllocator(_Val1);
 		FilesInfoVectorValClear((std.FilesInfoVectorVal*)self);
@@ -4045,11 +4045,11 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// IOFilesInfo and ListFiles elements are released without running any destructor.
 	/// </summary>
-	internal static void DestroyFilesInfoRange(IOFilesInfo* first, IOFilesInfo* last, std.adg* allocator, std.mc unused)
+	internal static void DestroyFilesInfoRange(IOFilesInfo* first, IOFilesInfo* last, std.FilesInfoAllocator* allocator, std.true_type unused)
 	{
 	}
 
-	internal static void DestroyListFilesRange(ListFiles* first, ListFiles* last, std.adn* allocator, std.mc unused)
+	internal static void DestroyListFilesRange(ListFiles* first, ListFiles* last, std.ListFilesAllocator* allocator, std.true_type unused)
 	{
 	}
 
@@ -4073,7 +4073,7 @@ internal unsafe partial class ModuleFunctions
 		return tags;
 	}
 
-	internal static IOFilesInfo* FilesInfoUninitializedCopyTagged(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	internal static IOFilesInfo* FilesInfoUninitializedCopyTagged(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.FilesInfoAllocator* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.true_type unused3)
 	{
 		return CopyMemmoveFilesInfo(_First, _Last, _Dest);
 	}
@@ -4088,7 +4088,7 @@ internal unsafe partial class ModuleFunctions
 		return tags;
 	}
 
-	internal static IOFilesInfo* FilesInfoUninitializedMoveTagged(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.adg* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.mc unused3)
+	internal static IOFilesInfo* FilesInfoUninitializedMoveTagged(IOFilesInfo* _First, IOFilesInfo* _Last, IOFilesInfo* _Dest, std.FilesInfoAllocator* unused1, std._Really_trivial_ptr_iterator_tag unused2, std.true_type unused3)
 	{
 		return CopyMemmoveFilesInfo(_First, _Last, _Dest);
 	}
@@ -4113,12 +4113,12 @@ internal unsafe partial class ModuleFunctions
 		return WStringAppend(self, _Ptr, ConvertSize(WCharTraitsLength(_Ptr)));
 	}
 
-	internal static void WStringPropagateAllocator(std.WStringBase* self, std.rk* _Al)
+	internal static void WStringPropagateAllocator(std.WStringBase* self, std.WCharAllocator* _Al)
 	{
 		PropagateWCharAllocator(WStringAlloc(self), _Al);
 	}
 
-	internal static std.rk* WStringGetAllocator(std.WString* self, std.rk* result)
+	internal static std.WCharAllocator* WStringGetAllocator(std.WString* self, std.WCharAllocator* result)
 	{
 		WStringAllocConst((std.WStringBase*)self);
 		return result;
@@ -4151,13 +4151,13 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static void PropagateWCharAllocator(std.rk* _Left, std.rk* _Right)
+	internal static void PropagateWCharAllocator(std.WCharAllocator* _Left, std.WCharAllocator* _Right)
 	{
-		std.mc tag = default(std.mc);
+		std.true_type tag = default(std.true_type);
 		PropagateWCharAllocator(_Left, _Right, tag);
 	}
 
-	internal static std.WStringBase* WStringCopyConstructAlloc(std.WStringBase* self, std.rk* _Al)
+	internal static std.WStringBase* WStringCopyConstructAlloc(std.WStringBase* self, std.WCharAllocator* _Al)
 	{
 		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
 		WStringPairInitCopyAlloc((std.WStringPair*)self, tag, ForwardWCharAllocatorMove(_Al));
@@ -4170,17 +4170,17 @@ internal unsafe partial class ModuleFunctions
 		return *(ushort*)_Left == *(ushort*)_Right;
 	}
 
-	internal static void PropagateWCharAllocator(std.rk* _Left, std.rk* _Right, std.mc unused)
+	internal static void PropagateWCharAllocator(std.WCharAllocator* _Left, std.WCharAllocator* _Right, std.true_type unused)
 	{
 		ForwardWCharAllocatorRef(_Right);
 	}
 
-	internal static std.rk* ForwardWCharAllocatorMove(std.rk* _Arg)
+	internal static std.WCharAllocator* ForwardWCharAllocatorMove(std.WCharAllocator* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal static std.WStringPair* WStringPairInitCopyAlloc(std.WStringPair* self, std._One_then_variadic_args_t unused, std.rk* _Val1)
+	internal static std.WStringPair* WStringPairInitCopyAlloc(std.WStringPair* self, std._One_then_variadic_args_t unused, std.WCharAllocator* _Val1)
 	{
 		ForwardWCharAllocatorMove(_Val1);
 		WStringValTidyInit((std.WStringVal*)self);
@@ -4266,7 +4266,7 @@ internal unsafe partial class ModuleFunctions
 		return (std.String**)StringVectorData(self);
 	}
 
-	internal static std.rg* StringVectorAlloc(std.StringVectorBase* self)
+	internal static std.StringAllocator* StringVectorAlloc(std.StringVectorBase* self)
 	{
 		return StringVectorPairAlloc((std.StringVectorPair*)self);
 	}
@@ -4301,9 +4301,9 @@ internal unsafe partial class ModuleFunctions
 		return *StringVectorEndRefConst((std.StringVectorBase*)self) != *StringVectorLastRefConst((std.StringVectorBase*)self);
 	}
 
-	internal static std.rg* StringVectorPairAlloc(std.StringVectorPair* self)
+	internal static std.StringAllocator* StringVectorPairAlloc(std.StringVectorPair* self)
 	{
-		return (std.rg*)self;
+		return (std.StringAllocator*)self;
 	}
 
 	internal static std.String** StringVectorEndRefConst(std.StringVectorBase* self)
@@ -4341,7 +4341,7 @@ internal unsafe partial class ModuleFunctions
 		return (uint)(((byte*)*StringVectorEndRefConst((std.StringVectorBase*)self) - (byte*)*StringVectorFirstRefConst((std.StringVectorBase*)self)) / 24);
 	}
 
-	internal static void StringVectorDeallocate(std.rg* self, std.String* _Ptr, uint _Count)
+	internal static void StringVectorDeallocate(std.StringAllocator* self, std.String* _Ptr, uint _Count)
 	{
 		DeallocateMemory(_Ptr, _Count * 24u);
 	}
@@ -4366,14 +4366,14 @@ internal unsafe partial class ModuleFunctions
 		return _Ptr;
 	}
 
-	internal static void ConstructStringCopy(std.rg* unused, std.String* _Ptr, std.String* source)
+	internal static void ConstructStringCopy(std.StringAllocator* unused, std.String* _Ptr, std.String* source)
 	{
 		StringCopyConstruct((std.String*)@new(24u, _Ptr), ForwardStringConst(source));
 	}
 
 	internal static std.StringVectorPair* StringVectorPairInit(std.StringVectorPair* self, std._Zero_then_variadic_args_t unused)
 	{
-		StringAllocatorInit((std.rg*)self);
+		StringAllocatorInit((std.StringAllocator*)self);
 		StringVectorValClear((std.StringVectorVal*)self);
 		return self;
 	}
@@ -4418,37 +4418,37 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// Narrow string objects are 24 bytes as well, so the 24-byte size helper is reused.
 	/// </summary>
-	internal static std.String* StringAllocate(std.rg* self, uint _Count)
+	internal static std.String* StringAllocate(std.StringAllocator* self, uint _Count)
 	{
 		return (std.String*)AllocateMemory(WStringByteSize(_Count));
 	}
 
-	internal static std.rg* StringAllocatorInit(std.rg* self)
+	internal static std.StringAllocator* StringAllocatorInit(std.StringAllocator* self)
 	{
 		return self;
 	}
 
-	internal static uint StringMaxSize(std.rg* unused)
+	internal static uint StringMaxSize(std.StringAllocator* unused)
 	{
 		return 178956970u;
 	}
 
-	internal static std.rg* StringVectorAllocConst(std.StringVectorBase* self)
+	internal static std.StringAllocator* StringVectorAllocConst(std.StringVectorBase* self)
 	{
 		return StringVectorPairAllocConst((std.StringVectorPair*)self);
 	}
 
-	internal static void StringVectorMoveRange(std.StringVector* self, std.String* _First, std.String* _Last, std.String* _Dest, std.mc unused)
+	internal static void StringVectorMoveRange(std.StringVector* self, std.String* _First, std.String* _Last, std.String* _Dest, std.true_type unused)
 	{
 		UninitializedMoveStrings(_First, _Last, _Dest, StringVectorAlloc((std.StringVectorBase*)self));
 	}
 
-	internal static std.rg* StringVectorPairAllocConst(std.StringVectorPair* self)
+	internal static std.StringAllocator* StringVectorPairAllocConst(std.StringVectorPair* self)
 	{
-		return (std.rg*)self;
+		return (std.StringAllocator*)self;
 	}
 
-	internal static void DestroyStringRange(std.String* _First, std.String* _Last, std.rg* _Al, std.mt unused)
+	internal static void DestroyStringRange(std.String* _First, std.String* _Last, std.StringAllocator* _Al, std.false_type unused)
 	{
 		while (_First != _Last)
 		{
@@ -4463,7 +4463,7 @@ internal unsafe partial class ModuleFunctions
 		return StringDistanceTagged(_First, _Last, tag);
 	}
 
-	internal static void DestroyString(std.rg* unused, std.String* _Ptr)
+	internal static void DestroyString(std.StringAllocator* unused, std.String* _Ptr)
 	{
 		StringScalarDelete(_Ptr, 0u);
 	}
@@ -4506,20 +4506,20 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void StringBackoutDestroy(std.StringBackout* self)
 	{
-		DestroyStringRange(*(std.String**)self, *(std.String**)((byte*)self + 4), *(std.rg**)((byte*)self + 8));
+		DestroyStringRange(*(std.String**)self, *(std.String**)((byte*)self + 4), *(std.StringAllocator**)((byte*)self + 8));
 	}
 
-	internal static std.StringBackout* StringBackoutInit(std.StringBackout* self, std.String* _Dest, std.rg* _Al_)
+	internal static std.StringBackout* StringBackoutInit(std.StringBackout* self, std.String* _Dest, std.StringAllocator* _Al_)
 	{
 		*(std.String**)self = _Dest;
 		*(std.String**)((byte*)self + 4) = _Dest;
-		*(std.rg**)((byte*)self + 8) = _Al_;
+		*(std.StringAllocator**)((byte*)self + 8) = _Al_;
 		return self;
 	}
 
 	internal static void StringBackoutEmplace(std.StringBackout* self, std.String* value)
 	{
-		ConstructStringMove(*(std.rg**)((byte*)self + 8), UnfancyString(*(std.String**)((byte*)self + 4)), ForwardStringMove(value));
+		ConstructStringMove(*(std.StringAllocator**)((byte*)self + 8), UnfancyString(*(std.String**)((byte*)self + 4)), ForwardStringMove(value));
 		*(std.String**)((byte*)self + 4) = (std.String*)((byte*)*(std.String**)((byte*)self + 4) + 24);
 	}
 
@@ -4528,7 +4528,7 @@ internal unsafe partial class ModuleFunctions
 		return _Arg;
 	}
 
-	internal static void ConstructStringMove(std.rg* unused, std.String* _Ptr, std.String* source)
+	internal static void ConstructStringMove(std.StringAllocator* unused, std.String* _Ptr, std.String* source)
 	{
 		StringMoveConstruct((std.String*)@new(24u, _Ptr), ForwardStringMove(source));
 	}

@@ -313,79 +313,79 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct ra
+	internal struct CharAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct rk
+	internal struct WCharAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct qt
+	internal struct ColumnAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct acb
+	internal struct Int64Allocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct acd
+	internal struct WStringAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct abz
+	internal struct Int64VectorAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct adg
+	internal struct FilesInfoAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct adn
+	internal struct ListFilesAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct rg
+	internal struct StringAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct abb
+	internal struct AppEntryAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct abf
+	internal struct AppTreeNodeAllocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct mc
+	internal struct true_type
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct mt
+	internal struct false_type
 	{
 	}
 

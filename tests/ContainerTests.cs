@@ -212,7 +212,7 @@ public unsafe class ContainerTests
 	public void AppMapStartsEmptyAndClearsBackToTheEmptyShape()
 	{
 		std.AppTree map;
-		std.abb allocator;
+		std.AppEntryAllocator allocator;
 		ModuleFunctions.AppMapConstruct(&map, &allocator);
 		std.AppMapIterator begin;
 		std.AppMapIterator end;
