@@ -247,7 +247,7 @@ public unsafe class ContainerTests
 	}
 
 	[Fact]
-	public void AllocateMemoryAlignsLargeBlocksAndBoxFreesBothKinds()
+	public void AllocateMemoryAlignsLargeBlocksAndDeallocateMemoryFreesBothKinds()
 	{
 		Assert.True(ModuleFunctions.AllocateMemory(0u) == null);
 		void* small = ModuleFunctions.AllocateMemory(100u);
