@@ -727,8 +727,7 @@ internal unsafe partial class ModuleFunctions
 		{
 			return;
 		}
-		std._Container_proxy* proxy = *(std._Container_proxy**)_Parent;
-		*(std._Container_proxy**)self = proxy;
+		*(std._Container_proxy**)self = *(std._Container_proxy**)_Parent;
 	}
 
 	internal static uint IdentityCount(uint _Count)
@@ -2047,10 +2046,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void StringTakeContents(std.String* self, std.String* _Right, std.true_type unused)
 	{
-		std.StringVal* rightVal = StringVal((std.StringBase*)_Right);
-		byte* target = (byte*)AddressOfStringVal(StringVal((std.StringBase*)self));
-		byte* source = (byte*)AddressOfStringVal(rightVal);
-		memcpy(target, source, 24u);
+		memcpy(AddressOfStringVal(StringVal((std.StringBase*)self)), AddressOfStringVal(StringVal((std.StringBase*)_Right)), 24u);
 		StringTidyInit(_Right);
 	}
 
@@ -2766,10 +2762,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void WStringTakeContents(std.WString* self, std.WString* _Right, std.true_type unused)
 	{
-		std.WStringVal* rightVal = WStringVal((std.WStringBase*)_Right);
-		byte* target = (byte*)AddressOfWStringVal(WStringVal((std.WStringBase*)self));
-		byte* source = (byte*)AddressOfWStringVal(rightVal);
-		memcpy(target, source, 24u);
+		memcpy(AddressOfWStringVal(WStringVal((std.WStringBase*)self)), AddressOfWStringVal(WStringVal((std.WStringBase*)_Right)), 24u);
 		WStringTidyInit(_Right);
 	}
 
@@ -4780,7 +4773,7 @@ internal unsafe partial class ModuleFunctions
 			{
 				CleanupAfterFailure(self, null);
 			}
-			ThrowModuleLoadException(GetLoadErrorMessage((gcroot*)self), (Exception)null);
+			ThrowModuleLoadException(GetLoadErrorMessage((gcroot*)self), null);
 		}
 	}
 
@@ -4789,8 +4782,7 @@ internal unsafe partial class ModuleFunctions
 	{
 		// The first 4-byte word of self holds a GCHandle as an int, which only fits in a 32-bit
 		// process. The handle must come from AllocLoadErrorMessage and not be freed yet.
-		IntPtr value = new IntPtr(*(int*)self);
-		GCHandle gcHandle = (GCHandle)value;
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)self);
 		return (string)gcHandle.Target;
 	}
 
@@ -4798,8 +4790,7 @@ internal unsafe partial class ModuleFunctions
 	[DebuggerStepThrough]
 	internal static gcroot* SetLoadErrorMessage(gcroot* self, string message)
 	{
-		IntPtr value = new IntPtr(*(int*)self);
-		GCHandle gcHandle = (GCHandle)value;
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)self);
 		gcHandle.Target = message;
 		return self;
 	}
@@ -4808,8 +4799,7 @@ internal unsafe partial class ModuleFunctions
 	[DebuggerStepThrough]
 	internal static void FreeLoadErrorMessage(gcroot* self)
 	{
-		IntPtr value = new IntPtr(*(int*)self);
-		GCHandle gcHandle = (GCHandle)value;
+		GCHandle gcHandle = (GCHandle)new IntPtr(*(int*)self);
 		// The word is zeroed after Free so a stale handle is not reused.
 		gcHandle.Free();
 		*(int*)self = 0;
@@ -4832,8 +4822,7 @@ internal unsafe partial class ModuleFunctions
 		// Null means no lock object yet.
 		if (lockHandle != null)
 		{
-			IntPtr value = new IntPtr(lockHandle);
-			return (ValueType)GCHandle.FromIntPtr(value);
+			return GCHandle.FromIntPtr(new IntPtr(lockHandle));
 		}
 		return null;
 	}
@@ -4947,13 +4936,12 @@ internal unsafe partial class ModuleFunctions
 	[SecurityCritical]
 	internal static int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, void*** __ponexitend_e, void*** __ponexitbegin_e)
 	{
-		bool locked = true;
 		delegate*<void> added = null;
 		if (func == null)
 		{
 			return -1;
 		}
-		if (TryEnterLock() == locked)
+		if (TryEnterLock())
 		{
 			try
 			{
@@ -5019,9 +5007,8 @@ internal unsafe partial class ModuleFunctions
 	[DebuggerStepThrough]
 	internal static int _initatexit_m()
 	{
-		bool initialized = true;
 		int result = 0;
-		if (InitializeLock() == initialized)
+		if (InitializeLock())
 		{
 			// 128 bytes hold 32 four-byte function pointers, matching the size of 32 set next.
 			// Begin and end both start encoded and equal, which means empty.
@@ -5038,8 +5025,7 @@ internal unsafe partial class ModuleFunctions
 	[DebuggerStepThrough]
 	internal static int _initatexit_app_domain()
 	{
-		bool initialized = true;
-		if (InitializeLock() == initialized)
+		if (InitializeLock())
 		{
 			IntPtr block = Marshal.AllocHGlobal(128);
 			__onexitbegin_app_domain = (void**)EncodePointer(block.ToPointer());
