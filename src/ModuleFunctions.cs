@@ -1182,8 +1182,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.StringBase* StringConstructWithAlloc(std.StringBase* self, std.CharAllocator* _Al)
 	{
-		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		StringPairInitWithAlloc((std.StringPair*)self, tag, ForwardCharAllocator(_Al));
+		StringPairInitWithAlloc((std.StringPair*)self, default(std._One_then_variadic_args_t), ForwardCharAllocator(_Al));
 		return self;
 	}
 
@@ -1203,8 +1202,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.WStringBase* WStringConstructWithAlloc(std.WStringBase* self, std.WCharAllocator* _Al)
 	{
-		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		WStringPairInitWithAlloc((std.WStringPair*)self, tag, ForwardWCharAllocator(_Al));
+		WStringPairInitWithAlloc((std.WStringPair*)self, default(std._One_then_variadic_args_t), ForwardWCharAllocator(_Al));
 		return self;
 	}
 
@@ -1419,14 +1417,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static int ColumnDistance(CColumn** _First, CColumn** _Last)
 	{
-		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
-		return ColumnDistanceTagged(_First, _Last, tag);
+		return ColumnDistanceTagged(_First, _Last, default(std.random_access_iterator_tag));
 	}
 
 	internal static std.ColumnVectorBase* ColumnVectorValConstruct(std.ColumnVectorBase* self, std.ColumnAllocator* _Al)
 	{
-		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		ColumnVectorPairInitWithAlloc((std.ColumnVectorPair*)self, tag, ForwardColumnAllocator(_Al));
+		ColumnVectorPairInitWithAlloc((std.ColumnVectorPair*)self, default(std._One_then_variadic_args_t), ForwardColumnAllocator(_Al));
 		return self;
 	}
 
@@ -1710,8 +1706,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.WStringBase* WStringDefaultConstruct(std.WStringBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		WStringPairDefaultInit((std.WStringPair*)self, tag);
+		WStringPairDefaultInit((std.WStringPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -1810,8 +1805,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.StringBase* StringDefaultConstruct(std.StringBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		StringPairDefaultInit((std.StringPair*)self, tag);
+		StringPairDefaultInit((std.StringPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -2193,8 +2187,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void PropagateCharAllocator(std.CharAllocator* _Left, std.CharAllocator* _Right)
 	{
-		std.true_type tag = default(std.true_type);
-		PropagateCharAllocator(_Left, _Right, tag);
+		PropagateCharAllocator(_Left, _Right, default(std.true_type));
 	}
 
 	internal static std.StringVal* AddressOfStringVal(std.StringVal* _Val)
@@ -2508,8 +2501,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.NestedVectorBase* NestedVectorValInit(std.NestedVectorBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		NestedVectorPairInit((std.NestedVectorPair*)self, tag);
+		NestedVectorPairInit((std.NestedVectorPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -2535,8 +2527,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.Int64VectorBase* Int64VectorValInit(std.Int64VectorBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		Int64VectorPairInit((std.Int64VectorPair*)self, tag);
+		Int64VectorPairInit((std.Int64VectorPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -2552,8 +2543,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.WStringVectorBase* WStringVectorValInit(std.WStringVectorBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		WStringVectorPairInit((std.WStringVectorPair*)self, tag);
+		WStringVectorPairInit((std.WStringVectorPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -3206,8 +3196,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static int Int64VectorDistance(std.Int64Vector** _First, std.Int64Vector** _Last)
 	{
-		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
-		return Int64VectorDistanceTagged(_First, _Last, tag);
+		return Int64VectorDistanceTagged(_First, _Last, default(std.random_access_iterator_tag));
 	}
 
 	/// <summary>
@@ -3225,14 +3214,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static int Int64Distance(long** _First, long** _Last)
 	{
-		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
-		return Int64DistanceTagged(_First, _Last, tag);
+		return Int64DistanceTagged(_First, _Last, default(std.random_access_iterator_tag));
 	}
 
 	internal static std.Int64VectorBase* Int64VectorValConstruct(std.Int64VectorBase* self, std.Int64Allocator* _Al)
 	{
-		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		Int64VectorPairInitWithAlloc((std.Int64VectorPair*)self, tag, ForwardInt64Allocator(_Al));
+		Int64VectorPairInitWithAlloc((std.Int64VectorPair*)self, default(std._One_then_variadic_args_t), ForwardInt64Allocator(_Al));
 		return self;
 	}
 
@@ -3253,8 +3240,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static int WStringDistance(std.WString** _First, std.WString** _Last)
 	{
-		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
-		return WStringDistanceTagged(_First, _Last, tag);
+		return WStringDistanceTagged(_First, _Last, default(std.random_access_iterator_tag));
 	}
 
 	internal static uint WStringByteSize(uint _Count)
@@ -3640,8 +3626,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.FilesInfoVectorBase* FilesInfoVectorValInit(std.FilesInfoVectorBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		FilesInfoVectorPairInit((std.FilesInfoVectorPair*)self, tag);
+		FilesInfoVectorPairInit((std.FilesInfoVectorPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -3697,8 +3682,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.ListFilesVectorBase* ListFilesVectorValInit(std.ListFilesVectorBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		ListFilesVectorPairInit((std.ListFilesVectorPair*)self, tag);
+		ListFilesVectorPairInit((std.ListFilesVectorPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -3918,8 +3902,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.FilesInfoVectorBase* FilesInfoVectorValConstruct(std.FilesInfoVectorBase* self, std.FilesInfoAllocator* _Al)
 	{
-		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		FilesInfoVectorPairInitWithAlloc((std.FilesInfoVectorPair*)self, tag, ForwardFilesInfoAllocator(_Al));
+		FilesInfoVectorPairInitWithAlloc((std.FilesInfoVectorPair*)self, default(std._One_then_variadic_args_t), ForwardFilesInfoAllocator(_Al));
 		return self;
 	}
 
@@ -4031,8 +4014,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static int FilesInfoDistance(IOFilesInfo** _First, IOFilesInfo** _Last)
 	{
-		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
-		return FilesInfoDistanceTagged(_First, _Last, tag);
+		return FilesInfoDistanceTagged(_First, _Last, default(std.random_access_iterator_tag));
 	}
 
 	/// <summary>
@@ -4146,14 +4128,12 @@ internal unsafe partial class ModuleFunctions
 
 	internal static void PropagateWCharAllocator(std.WCharAllocator* _Left, std.WCharAllocator* _Right)
 	{
-		std.true_type tag = default(std.true_type);
-		PropagateWCharAllocator(_Left, _Right, tag);
+		PropagateWCharAllocator(_Left, _Right, default(std.true_type));
 	}
 
 	internal static std.WStringBase* WStringCopyConstructAlloc(std.WStringBase* self, std.WCharAllocator* _Al)
 	{
-		std._One_then_variadic_args_t tag = default(std._One_then_variadic_args_t);
-		WStringPairInitCopyAlloc((std.WStringPair*)self, tag, ForwardWCharAllocatorMove(_Al));
+		WStringPairInitCopyAlloc((std.WStringPair*)self, default(std._One_then_variadic_args_t), ForwardWCharAllocatorMove(_Al));
 		return self;
 	}
 
@@ -4266,8 +4246,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.StringVectorBase* StringVectorValInit(std.StringVectorBase* self)
 	{
-		std._Zero_then_variadic_args_t tag = default(std._Zero_then_variadic_args_t);
-		StringVectorPairInit((std.StringVectorPair*)self, tag);
+		StringVectorPairInit((std.StringVectorPair*)self, default(std._Zero_then_variadic_args_t));
 		return self;
 	}
 
@@ -4452,8 +4431,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static int StringDistance(std.String** _First, std.String** _Last)
 	{
-		std.random_access_iterator_tag tag = default(std.random_access_iterator_tag);
-		return StringDistanceTagged(_First, _Last, tag);
+		return StringDistanceTagged(_First, _Last, default(std.random_access_iterator_tag));
 	}
 
 	internal static void DestroyString(std.StringAllocator* unused, std.String* _Ptr)
