@@ -73,7 +73,7 @@ internal unsafe partial class ModuleFunctions
 		return lastPart == "Info.plist" || lastPart == "Status.plist" || lastPart == "Manifest.plist" || lastPart == manifest;
 	}
 
-	internal static std.AppTreeCompAlloc* TreeConstruct(std.AppTreeCompAlloc* self, std.AppEntryAllocator* _Parg)
+	internal static std.AppTreeCompAlloc* TreeConstruct(std.AppTreeCompAlloc* self, std.less* _Parg)
 	{
 		std._Zero_then_variadic_args_t zero = default(std._Zero_then_variadic_args_t);
 		TreeCompressedPairInit((std.AppTreePair*)self, default(std._One_then_variadic_args_t), _Parg, &zero);

@@ -20,7 +20,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static uint NestedVectorMaxSize(std.NestedVector* self)
 	{
-		return MaxElements(NestedVectorMaxSize(NestedVectorAllocConst((std.NestedVectorBase*)self)));
+		return MaxElements(NestedAllocatorMaxSize(NestedVectorAllocConst((std.NestedVectorBase*)self)));
 	}
 
 	internal static uint Int64VectorMaxSize(std.Int64Vector* self)
@@ -48,7 +48,7 @@ internal unsafe partial class ModuleFunctions
 		RaiseStdError("vector<T> too long");
 	}
 
-	internal static void Int64VectorLengthError()
+	internal static void VectorLengthError()
 	{
 		RaiseStdError("vector<T> too long");
 	}
@@ -228,7 +228,7 @@ internal unsafe partial class ModuleFunctions
 		uint oldSize = NestedVectorSize(self);
 		if (oldSize == NestedVectorMaxSize(self))
 		{
-			Int64VectorLengthError();
+			VectorLengthError();
 		}
 		uint newCapacity = NestedVectorCalculateGrowth(self, oldSize + 1u);
 		std.Int64VectorAllocator* al = NestedVectorAlloc((std.NestedVectorBase*)self);
@@ -278,7 +278,7 @@ internal unsafe partial class ModuleFunctions
 		uint oldSize = Int64VectorSize(self);
 		if (oldSize == Int64VectorMaxSize(self))
 		{
-			Int64VectorLengthError();
+			VectorLengthError();
 		}
 		uint newCapacity = Int64VectorCalculateGrowth(self, oldSize + 1u);
 		std.Int64Allocator* al = Int64VectorAlloc((std.Int64VectorBase*)self);
@@ -328,7 +328,7 @@ internal unsafe partial class ModuleFunctions
 		uint oldSize = WStringVectorSize(self);
 		if (oldSize == WStringVectorMaxSize(self))
 		{
-			Int64VectorLengthError();
+			VectorLengthError();
 		}
 		uint newCapacity = WStringVectorCalculateGrowth(self, oldSize + 1u);
 		std.WStringAllocator* al = WStringVectorAlloc((std.WStringVectorBase*)self);
@@ -368,7 +368,7 @@ internal unsafe partial class ModuleFunctions
 		uint oldSize = StringVectorSize(self);
 		if (oldSize == StringVectorMaxSize(self))
 		{
-			Int64VectorLengthError();
+			VectorLengthError();
 		}
 		uint newCapacity = StringVectorCalculateGrowth(self, oldSize + 1u);
 		std.StringAllocator* al = StringVectorAlloc((std.StringVectorBase*)self);

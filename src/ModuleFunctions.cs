@@ -2012,7 +2012,7 @@ internal unsafe partial class ModuleFunctions
 		TreeFreeNode(self, *(std.AppTreeNode**)TreeValue(self));
 	}
 
-	internal static std.AppTree* AppMapConstruct(std.AppTree* self, std.AppEntryAllocator* _Parg)
+	internal static std.AppTree* AppMapConstruct(std.AppTree* self, std.less* _Parg)
 	{
 		TreeConstruct((std.AppTreeCompAlloc*)self, _Parg);
 		return self;
@@ -2195,9 +2195,9 @@ internal unsafe partial class ModuleFunctions
 		return _Val;
 	}
 
-	internal static std.AppTreePair* TreeCompressedPairInit(std.AppTreePair* self, std._One_then_variadic_args_t unused, std.AppEntryAllocator* _Val1, std._Zero_then_variadic_args_t* _Val2)
+	internal static std.AppTreePair* TreeCompressedPairInit(std.AppTreePair* self, std._One_then_variadic_args_t unused, std.less* _Val1, std._Zero_then_variadic_args_t* _Val2)
 	{
-		ForwardTreeAllocator(_Val1);
+		ForwardKeyCompare(_Val1);
 		TreeValueInit((std.AppTreeInnerPair*)self, *ForwardZeroArgs(_Val2));
 		return self;
 	}
@@ -2264,7 +2264,7 @@ internal unsafe partial class ModuleFunctions
 	{
 	}
 
-	internal static std.AppEntryAllocator* ForwardTreeAllocator(std.AppEntryAllocator* _Arg)
+	internal static std.less* ForwardKeyCompare(std.less* _Arg)
 	{
 		return _Arg;
 	}
@@ -3082,7 +3082,7 @@ internal unsafe partial class ModuleFunctions
 	/// <summary>
 	/// uint.MaxValue / 12.
 	/// </summary>
-	internal static uint NestedVectorMaxSize(std.Int64VectorAllocator* unused)
+	internal static uint NestedAllocatorMaxSize(std.Int64VectorAllocator* unused)
 	{
 		return 357913941u;
 	}
@@ -3136,7 +3136,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		if (_Newcapacity > Int64VectorMaxSize(self))
 		{
-			Int64VectorLengthError();
+			VectorLengthError();
 		}
 		*Int64VectorFirstRef((std.Int64VectorBase*)self) = Int64Allocate(Int64VectorAlloc((std.Int64VectorBase*)self), _Newcapacity);
 		*Int64VectorLastRef((std.Int64VectorBase*)self) = *Int64VectorFirstRef((std.Int64VectorBase*)self);

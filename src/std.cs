@@ -367,7 +367,7 @@ namespace std
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct AppEntryAllocator
+	internal struct less
 	{
 	}
 

@@ -212,8 +212,8 @@ public unsafe class ContainerTests
 	public void AppMapStartsEmptyAndClearsBackToTheEmptyShape()
 	{
 		std.AppTree map;
-		std.AppEntryAllocator allocator;
-		ModuleFunctions.AppMapConstruct(&map, &allocator);
+		std.less compare;
+		ModuleFunctions.AppMapConstruct(&map, &compare);
 		std.AppMapIterator begin;
 		std.AppMapIterator end;
 		ModuleFunctions.AppMapBegin(&map, &begin);
