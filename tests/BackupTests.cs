@@ -22,11 +22,11 @@ public unsafe class BackupTests
 
 	private static AppListInfo* Apps(params string[] identifiers)
 	{
-		AppListInfo* apps = (AppListInfo*)Marshal.AllocHGlobal(64 * identifiers.Length);
-		ModuleFunctions.memset(apps, 0, (uint)(64 * identifiers.Length));
+		AppListInfo* apps = (AppListInfo*)Marshal.AllocHGlobal(sizeof(AppListInfo) * identifiers.Length);
+		ModuleFunctions.memset(apps, 0, (uint)(sizeof(AppListInfo) * identifiers.Length));
 		for (int i = 0; i < identifiers.Length; i++)
 		{
-			*(sbyte**)((byte*)apps + i * 64 + 4) = Ansi(identifiers[i]);
+			*(sbyte**)((byte*)apps + i * sizeof(AppListInfo) + 4) = Ansi(identifiers[i]);
 		}
 		return apps;
 	}
@@ -62,8 +62,8 @@ public unsafe class BackupTests
 		DeviceBackupCallback* callback = NewCallback();
 		AppListInfo* apps = Apps("com.viber", "com.example.unknown", "net.whatsapp.WhatsAppSMB", "com.viber");
 		ModuleFunctions.DeviceBackupSetAppList(callback, apps, 4);
-		Assert.True(Slot(callback, 2) == (AppListInfo*)((byte*)apps + 3 * 64));
-		Assert.True(Slot(callback, 7) == (AppListInfo*)((byte*)apps + 2 * 64));
+		Assert.True(Slot(callback, 2) == apps + 3);
+		Assert.True(Slot(callback, 7) == apps + 2);
 		foreach (int empty in new[] { 0, 1, 3, 4, 5, 6, 8, 9 })
 		{
 			Assert.True(Slot(callback, empty) == null);
@@ -131,7 +131,7 @@ public unsafe class BackupTests
 		BookProgressCallback onStack;
 		ModuleFunctions.GuardLockConstruct((TSGuardLock*)((byte*)&onStack + 12));
 		Assert.True(ModuleFunctions.BookProgressCallbackScalarDelete(&onStack, 2u) == &onStack);
-		BookProgressCallback* onHeap = (BookProgressCallback*)ModuleFunctions.@new(40u);
+		BookProgressCallback* onHeap = (BookProgressCallback*)ModuleFunctions.@new((uint)sizeof(BookProgressCallback));
 		ModuleFunctions.GuardLockConstruct((TSGuardLock*)((byte*)onHeap + 12));
 		Assert.True(ModuleFunctions.BookProgressCallbackScalarDelete(onHeap, 1u) == onHeap);
 	}

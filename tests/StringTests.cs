@@ -21,7 +21,7 @@ public unsafe class StringTests
 
 	private static std.WString* NewWide(string text)
 	{
-		std.WString* result = (std.WString*)Marshal.AllocHGlobal(24);
+		std.WString* result = (std.WString*)Marshal.AllocHGlobal(sizeof(std.WString));
 		ModuleFunctions.WStringDefaultConstruct((std.WStringBase*)result);
 		fixed (char* chars = text)
 		{
@@ -32,7 +32,7 @@ public unsafe class StringTests
 
 	private static std.String* NewNarrow(string text)
 	{
-		std.String* result = (std.String*)Marshal.AllocHGlobal(24);
+		std.String* result = (std.String*)Marshal.AllocHGlobal(sizeof(std.String));
 		ModuleFunctions.StringDefaultConstruct((std.StringBase*)result);
 		ModuleFunctions.StringAssign(result, Ansi(text));
 		return result;
