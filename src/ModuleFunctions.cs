@@ -121,12 +121,12 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void ColumnNativeDestroy(CColumn* p0);
+	internal static extern void ColumnNativeDestroy(CColumn* column);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern CColumn* ColumnNativeCopy(CColumn* p0, CColumn* p1);
+	internal static extern CColumn* ColumnNativeCopy(CColumn* target, CColumn* source);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -136,7 +136,7 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern uint wcslen(char* p0);
+	internal static extern uint wcslen(char* text);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -161,7 +161,7 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern uint strlen(sbyte* p0);
+	internal static extern uint strlen(sbyte* text);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -171,12 +171,12 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void __ExceptionPtrDestroy(void* p0);
+	internal static extern void __ExceptionPtrDestroy(void* exceptionPtr);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void delete(void* p0, uint p1);
+	internal static extern void delete(void* block, uint size);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -186,7 +186,7 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void RaiseStdError(sbyte* p0);
+	internal static extern void RaiseStdError(sbyte* message);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -196,12 +196,12 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void __ExceptionPtrCopy(void* p0, void* p1);
+	internal static extern void __ExceptionPtrCopy(void* target, void* source);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void* @new(uint p0);
+	internal static extern void* @new(uint size);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -211,12 +211,12 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void* memcpy(void* p0, void* p1, uint p2);
+	internal static extern void* memcpy(void* destination, void* source, uint count);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void* calloc(uint p0, uint p1);
+	internal static extern void* calloc(uint count, uint size);
 
 	[DllImport("libtsnative", EntryPoint = "_Mbrtowc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -230,7 +230,7 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void __std_exception_destroy(__std_exception_data* p0);
+	internal static extern void __std_exception_destroy(__std_exception_data* data);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -245,12 +245,12 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void* memset(void* p0, int p1, uint p2);
+	internal static extern void* memset(void* destination, int value, uint count);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern tm* _localtime64(long* p0);
+	internal static extern tm* _localtime64(long* time);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -305,7 +305,7 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void* memmove(void* p0, void* p1, uint p2);
+	internal static extern void* memmove(void* destination, void* source, uint count);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -385,7 +385,7 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void GuardLockDestroy(TSGuardLock* p0);
+	internal static extern void GuardLockDestroy(TSGuardLock* guardLock);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -428,17 +428,17 @@ internal unsafe partial class ModuleFunctions
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern sbyte* NativeStrStr(sbyte* p0, sbyte* p1);
+	internal static extern sbyte* NativeStrStr(sbyte* text, sbyte* pattern);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void GuardLockAcquire(TSGuardLock* p0);
+	internal static extern void GuardLockAcquire(TSGuardLock* guardLock);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void GuardLockRelease(TSGuardLock* p0);
+	internal static extern void GuardLockRelease(TSGuardLock* guardLock);
 
 	[DllImport("libtsnative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
