@@ -1161,7 +1161,7 @@ internal unsafe partial class ModuleFunctions
 
 	internal static uint WCharMaxSize(std.WCharAllocator* unused)
 	{
-		// Largest count whose byte size (count * 2) still fits in a signed 32-bit length.
+		// Largest count whose byte size (count * 2) still fits in an unsigned 32-bit length.
 		return 2147483647u;
 	}
 
@@ -1949,15 +1949,15 @@ internal unsafe partial class ModuleFunctions
 
 	internal static std.AppMapIterator* AppMapEnd(std.AppTree* self, std.AppMapIterator* result)
 	{
-		std.AppTreeVal* head = TreeValue((std.AppTreeCompAlloc*)self);
-		AppMapIteratorInit(result, *(std.AppTreeNode**)head, ForwardTreeValue(head));
+		std.AppTreeVal* treeVal = TreeValue((std.AppTreeCompAlloc*)self);
+		AppMapIteratorInit(result, *(std.AppTreeNode**)treeVal, ForwardTreeValue(treeVal));
 		return result;
 	}
 
 	internal static std.AppMapIterator* AppMapBegin(std.AppTree* self, std.AppMapIterator* result)
 	{
-		std.AppTreeVal* head = TreeValue((std.AppTreeCompAlloc*)self);
-		AppMapIteratorInit(result, *TreeLeftmost(head), ForwardTreeValue(head));
+		std.AppTreeVal* treeVal = TreeValue((std.AppTreeCompAlloc*)self);
+		AppMapIteratorInit(result, *TreeLeftmost(treeVal), ForwardTreeValue(treeVal));
 		return result;
 	}
 
@@ -2107,13 +2107,13 @@ internal unsafe partial class ModuleFunctions
 	/// </summary>
 	internal static void TreeClear(std.AppTree* self)
 	{
-		std.AppTreeVal* head = TreeValue((std.AppTreeCompAlloc*)self);
-		std.AppTreeNode* headNode = *(std.AppTreeNode**)head;
-		TreeEraseSubtree(self, *TreeRoot(head));
-		*TreeRoot(head) = headNode;
-		*TreeLeftmost(head) = headNode;
-		*TreeRightmost(head) = headNode;
-		*(int*)((byte*)head + 4) = 0;
+		std.AppTreeVal* treeVal = TreeValue((std.AppTreeCompAlloc*)self);
+		std.AppTreeNode* headNode = *(std.AppTreeNode**)treeVal;
+		TreeEraseSubtree(self, *TreeRoot(treeVal));
+		*TreeRoot(treeVal) = headNode;
+		*TreeLeftmost(treeVal) = headNode;
+		*TreeRightmost(treeVal) = headNode;
+		*(int*)((byte*)treeVal + 4) = 0;
 	}
 
 	internal static std.AppTreeNodeAllocator* TreeAllocatorOf(std.AppTreeInnerPair* self)
