@@ -43,17 +43,7 @@ internal unsafe partial class ModuleFunctions
 		return MaxElements(FilesInfoMaxSize(FilesInfoVectorAllocConst((std.FilesInfoVectorBase*)self)));
 	}
 
-	internal static void ColumnVectorLengthError()
-	{
-		RaiseStdError("vector<T> too long");
-	}
-
 	internal static void VectorLengthError()
-	{
-		RaiseStdError("vector<T> too long");
-	}
-
-	internal static void FilesInfoVectorLengthError()
 	{
 		RaiseStdError("vector<T> too long");
 	}
@@ -408,7 +398,7 @@ internal unsafe partial class ModuleFunctions
 		uint oldSize = FilesInfoVectorSize(self);
 		if (oldSize == FilesInfoVectorMaxSize(self))
 		{
-			FilesInfoVectorLengthError();
+			VectorLengthError();
 		}
 		uint newCapacity = FilesInfoVectorCalculateGrowth(self, oldSize + 1u);
 		std.FilesInfoAllocator* al = FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self);

@@ -1283,7 +1283,7 @@ internal unsafe partial class ModuleFunctions
 
 	/// <summary>
 	/// Returns false for zero without allocating and leaves all three pointers null. Asking for
-	/// more than the maximum element count throws through ColumnVectorLengthError before any
+	/// more than the maximum element count throws through VectorLengthError before any
 	/// allocation.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1298,7 +1298,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		if (_Newcapacity > ColumnVectorMaxSize(self))
 		{
-			ColumnVectorLengthError();
+			VectorLengthError();
 		}
 		*ColumnVectorFirstRef((std.ColumnVectorBase*)self) = ColumnAllocate(ColumnVectorAlloc((std.ColumnVectorBase*)self), _Newcapacity);
 		*ColumnVectorLastRef((std.ColumnVectorBase*)self) = *ColumnVectorFirstRef((std.ColumnVectorBase*)self);
@@ -3715,7 +3715,7 @@ internal unsafe partial class ModuleFunctions
 		}
 		if (_Newcapacity > FilesInfoVectorMaxSize(self))
 		{
-			FilesInfoVectorLengthError();
+			VectorLengthError();
 		}
 		*FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self) = FilesInfoAllocate(FilesInfoVectorAlloc((std.FilesInfoVectorBase*)self), _Newcapacity);
 		*FilesInfoVectorLastRef((std.FilesInfoVectorBase*)self) = *FilesInfoVectorFirstRef((std.FilesInfoVectorBase*)self);
